@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class SkeletonNames : MonoBehaviour {
+	
+	public string[] m_skeletonnames;	
+}

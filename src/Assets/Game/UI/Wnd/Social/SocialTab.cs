@@ -1,0 +1,27 @@
+using UnityEngine;
+
+public class SocialTab : TabBar {
+    public enum SocialType
+    {
+        Friend = 0,
+        FightTeam,
+        Team
+    }
+
+    public SocialType socialType;
+
+    public override void OnAwakeTab()
+    {
+    
+    }
+
+    public override void OnCloseTab()
+    {
+        
+    }
+
+    public override object GetTabData()
+    {
+        return socialType;
+    }
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class SDKTools : MonoBehaviour
+{
+    void Start()
+    {
+        
+    }
+}

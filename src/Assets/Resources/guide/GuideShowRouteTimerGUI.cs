@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class GuideShowRouteTimerGUI : GuideTimerGUI
+{
+	public override void StartTrigger(GuideModel model = null)
+	{
+		base.StartTrigger(model);
+	}
+	
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class GuideTimerOK : GuideTimerTrigger {
+	
+	public override void OnGuideStepOk()
+	{
+		gameObject.SetActive(false);
+	}
+}

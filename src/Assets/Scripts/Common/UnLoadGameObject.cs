@@ -1,0 +1,11 @@
+using UnityEngine;
+
+class UnLoadGameObject : MonoBehaviour
+{
+
+   void Awake()
+    {
+        DontDestroyOnLoad(this);
+    }
+
+}

@@ -1,0 +1,21 @@
+using UnityEngine;
+
+public class Buff_TrapSlow : BuffBase
+{
+
+    public Buff_TrapSlow()
+    {
+    }
+
+    // Use this for initialization
+    void Awake()
+    {
+        m_BuffID = StaticData.BuffIDs.Buff_TrapSlow;
+        m_BuffEffectKind = StaticData.BuffEffectKind.BK_ReduceSpeed;
+
+        if (m_BuffCDTime == 0f)
+        {
+            this.m_BuffCDTime = this.m_BuffCDTimeBase = 5f;
+        }
+    }
+}

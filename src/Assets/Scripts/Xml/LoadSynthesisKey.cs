@@ -1,0 +1,23 @@
+public class LoadSynthesisKey : AbsLoadConfig
+{
+    public override bool load(string txt)
+    {
+        try
+        {
+            Mono.Xml.SecurityParser xmldoc = new Mono.Xml.SecurityParser();
+            xmldoc.LoadXml(txt);
+            System.Security.SecurityElement firstNode = xmldoc.ToXml();
+
+            foreach (System.Security.SecurityElement xmlItem in firstNode.Children)
+            {
+                SynthesisKeyHelper.InitXml(xmlItem.Attribute("keyId"), xmlItem.Attribute("needAmount"), xmlItem.Attribute("newKeyId"));
+            }
+        }
+        catch (System.Exception e)
+        {
+            UnityEngine.Debug.LogError(e.Message);
+            return false;
+        }
+        return true;
+    }
+}

@@ -1,0 +1,15 @@
+using UnityEngine;
+
+
+public class GuideCameraTarget : MonoBehaviour 
+{
+    void Start()
+    {
+
+    }
+
+    void Update()
+    {
+
+    }
+}

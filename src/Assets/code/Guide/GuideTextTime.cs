@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class GuideTextTime : MonoBehaviour
+{
+    public string showTextureName;
+    public string showMessage;
+    public float startTime;
+    public float endTime;
+}

@@ -1,0 +1,53 @@
+using UnityEngine;
+
+/// <summary>
+/// BuffContent:禁止移动
+/// </summary>
+public class BuffContent_NoMove : BuffContent_Base {
+    
+	public BuffContent_NoMove(BuffBase buff) {
+  	    InitBuffContent(buff);
+	}
+	
+	/// <summary>
+    /// 执行BuffContent
+    /// </summary>
+    /// <returns></returns>
+    public override bool DoBuffStart()
+    {
+        if (base.DoBuffStart())
+        {
+            if (m_Buff != null&&m_Buff.m_RoleAttribute!=null)
+            {
+				m_Buff.m_RoleAttribute.AddNoMove();
+				
+				m_DoEffectCount++;
+                return true;
+            }
+            Debug.LogWarning("The BuffContent don't have the effect role!");
+        }
+        return false;
+    }
+
+    /// <summary>
+    /// 回收BuffContent
+    /// </summary>
+    /// <returns></returns>
+    public override bool DoBuffEnd()
+    {
+        if (base.DoBuffEnd())
+        {
+            if (m_Buff != null && m_Buff.m_RoleAttribute != null)
+            {
+				for (int cutI=0; cutI<m_DoEffectCount ; cutI++) {
+					m_Buff.m_RoleAttribute.DecNoMove();
+				}
+
+                return true;
+				 
+            }
+            Debug.LogWarning("The BuffContent don't have the effect role!");
+        }
+        return false;
+    }
+}

@@ -1,0 +1,13 @@
+using UnityEngine;
+
+public class PointPathPointComponent : MonoBehaviour
+{
+    void Start()
+    {
+        
+    }
+
+    void Update()
+    {
+    }
+}

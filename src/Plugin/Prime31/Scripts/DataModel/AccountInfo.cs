@@ -1,0 +1,11 @@
+using UnityEngine;
+
+/// <summary>
+/// 性别
+/// </summary>
+public enum Gender
+{
+    UNKNOW,
+    MALE,
+    FEMALE,
+}

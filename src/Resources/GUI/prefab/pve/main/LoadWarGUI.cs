@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class LoadWarGUI : MonoBehaviour {
+
+	// Use this for initialization
+	void Start () {
+        LoadLinkModel.LoadWarGUI(LoadLinkModel.LOAD_SCENES.WAR_GUI);
+	}
+}

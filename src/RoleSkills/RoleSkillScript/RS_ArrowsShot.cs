@@ -1,0 +1,156 @@
+using UnityEngine;
+using System;
+
+/// <summary>
+/// 门徒作用中的箭雨。
+/// </summary>
+public class RS_ArrowsShot : RS_SkillBase
+{
+    protected float m_Rotation;//每个箭转动的角度。
+
+    protected FirePiece[] m_FirePieceInsArray;//射击飞行物实例。
+    //---------------
+    public Int32 m_FanShapeDegree = 60; //扇形的角度。
+    public Int32 m_ArrowNum = 3; //箭矢的数量。
+    #region 技能Piece
+    private void Awake()
+    {
+        CreatePieceRotation();
+        m_RSID = StaticData.RoleSkills.RS_ArrowsShot;
+    }
+    #endregion
+
+    #region 计算PieceRotation
+    /// <summary>
+    /// 计算piece旋转的值。
+    /// </summary>
+    private void CreatePieceRotation()
+    { try {
+            m_Rotation = m_FanShapeDegree / m_ArrowNum;
+        }
+        catch
+        {
+            Debug.LogError("The arrow num must be more than zero!");
+        }
+    }
+    #endregion
+
+
+
+
+    #region 创建飞行物
+    public override void OnCreateFirePiece(Vector3 pos, Quaternion rot, int pieceID, Int32 targetRoleID)
+    {
+        CreateFirePieceAni(targetRoleID);
+
+        if (m_DischargeTime == 0)
+        {
+            OnDischargeOk();
+        }
+
+        if (m_FirePiece != null)
+        {
+            if (m_FirePieceInsArray != null)
+            {
+                foreach (FirePiece fp in m_FirePieceInsArray)
+                {
+                    fp.OnCreateNextPiece();
+                }
+            }
+            else
+            {
+                m_FirePieceInsArray = new FirePiece[m_ArrowNum];
+            }
+            for (int i = 0; i < m_ArrowNum; i++)
+            {
+                m_FirePieceInsArray[i] = Instantiate(m_FirePiece, pos, rot) as FirePiece;
+                if (m_ArrowNum % 2 == 0)
+                {
+                    if (i % 2 == 0)
+                    {
+                        m_FirePieceInsArray[i].transform.rotation =
+                            new Quaternion(rot.x, rot.y - ((i + 2) / 2) * (m_Rotation / 100), rot.z, rot.w);
+                    }
+                    else
+                    {
+                        m_FirePieceInsArray[i].transform.rotation =
+                            new Quaternion(rot.x, rot.y + ((i + 1) / 2) * (m_Rotation / 100), rot.z, rot.w);
+                    }
+                }
+                else
+                {
+                    if (i == 0)
+                    {
+                        m_FirePieceInsArray[i].transform.rotation = rot;
+                    }
+                    else
+                    {
+                        if (i % 2 == 0)
+                        {
+                            m_FirePieceInsArray[i].transform.rotation =
+                                new Quaternion(rot.x, rot.y - (i / 2) * (m_Rotation / 100), rot.z, rot.w);
+                        }
+                        else
+                        {
+                            m_FirePieceInsArray[i].transform.rotation =
+                                new Quaternion(rot.x, rot.y + (((i + 1)/2)) * (m_Rotation/100), rot.z, rot.w);
+                        }
+                    }
+
+                }
+                m_FirePieceInsArray[i].m_FollowEffectTransform = m_FirePieceTransform;
+            }
+
+            if (!m_RoleAttribute)
+            {
+                m_RoleAttribute = GetComponent<RoleAttributeBase>();
+                if (!m_RoleAttribute)
+                {
+                    Debug.LogError("There is no RoleAttribute component!");
+                }
+            }
+            Transform target = m_RoleAttribute ? m_RoleAttribute.transform : null;
+            if (m_RoleAttribute && m_RoleAttribute.m_LookAtXSystem)
+            {
+                target = m_RoleAttribute.m_LookAtXSystem.m_TargetPosition.transform;
+            }
+            switch (m_SkillTargetKind)
+            {
+                case StaticData.SkillTargetKind.STK_Null:
+                    foreach (FirePiece fp in m_FirePieceInsArray)
+                    {
+                        fp.Init(m_RoleAttribute, this, fp.transform, pieceID);
+                    }
+                    break;
+                case StaticData.SkillTargetKind.STK_Target:
+                case StaticData.SkillTargetKind.STK_Rotation:
+                case StaticData.SkillTargetKind.STK_Place:
+                default:
+                    foreach (FirePiece fp in m_FirePieceInsArray)
+                    {
+                        fp.Init(m_RoleAttribute, this, target, pieceID);
+                    }
+                    break;
+            }
+        }
+        else
+        {
+
+            switch (m_SkillHitKind)
+            {
+                case StaticData.SkillHitKind.SHK_Self:
+                    DoSkillEffect(m_RoleAttribute);
+                    break;
+                default:
+                    RoleInfo _ri = RoleInfo.GetRoleInfo(targetRoleID);
+                    if (_ri != null && _ri.m_RoleAttribute)
+                    {
+                        DoSkillEffect(_ri.m_RoleAttribute);
+                    }
+                    break;
+            }
+        }
+
+    }
+    #endregion
+}

@@ -1,0 +1,13 @@
+using UnityEngine;
+
+public class RS_FB_AcidSpewing : RS_SkillBase
+{
+
+    #region 技能Piece
+    void Awake()
+    {
+        m_RSID = StaticData.RoleSkills.RS_FB_AcidSpewing;
+    }
+    #endregion
+
+}

@@ -1,0 +1,12 @@
+using UnityEngine;
+
+public class RS_FB_CallForHelp : RS_SkillBase
+{
+    #region 技能Piece
+    void Awake()
+    {
+        m_RSID = StaticData.RoleSkills.RS_FB_CallForHelp;
+    }
+    #endregion
+
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class RS_FB_VenomPool : RS_SkillBase
+{
+    #region 技能Piece
+    void Awake()
+    {
+        m_RSID = StaticData.RoleSkills.RS_FB_VenomPool;
+    }
+    #endregion
+}

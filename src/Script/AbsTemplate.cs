@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public abstract class AbsTemplate : MonoBehaviour
+{
+    public abstract void clear();
+
+
+}

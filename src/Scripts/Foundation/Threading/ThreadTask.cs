@@ -1,0 +1,7 @@
+namespace UnityThreading {
+	public enum TaskSortingSystem {
+		NeverReorder,
+		ReorderWhenAdded,
+		ReorderWhenExecuted
+	}
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class AwardExpEffect : PlayParticleSystemEffect {
+	
+	public int exp = 0;
+	
+}

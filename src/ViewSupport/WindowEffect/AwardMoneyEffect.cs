@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class AwardMoneyEffect : PlayParticleSystemEffect {
+	
+	public int money = 0;	
+}

@@ -1,0 +1,75 @@
+using UnityEngine;
+
+/// <summary>
+/// 角色踢死人后有个延迟OK
+/// </summary>
+public class GuideCharacterKillTrigger : GuideDelayOkTrigger
+{
+    public string score;
+    int count = 0;
+
+    public override void StartTrigger(GuideModel model = null)
+    {
+        base.StartTrigger(model);
+        Invoke("InitEvent", 0.1f);
+    }
+
+    void InitEvent()
+    {
+        try
+        {
+            PlayerInfo player = SpawnPlayerInGroup.Instance.GetLocalPlayerInfo();
+            player.m_RoleAttribute.OnKilledRoleEvent += OnCharacterKilledRole;
+        }
+        catch
+        {
+            count++;
+
+            if (count < 10)
+            {
+                Debug.LogError("no player or player no playerInput!");
+                Invoke("InitEvent", 1f);
+            }
+        }
+    }
+
+    public override void OnGuideStepOk()
+    {
+        base.OnGuideStepOk();
+
+        try
+        {
+            PlayerInfo player = SpawnPlayerInGroup.Instance.GetLocalPlayerInfo();
+            player.m_RoleAttribute.OnKilledRoleEvent -= OnCharacterKilledRole;
+        }
+        catch
+        {
+            Debug.LogError("no player or player no playerInput!");
+        }
+    }
+
+    public override void StopTrigger()
+    {
+        base.StopTrigger();
+
+        try
+        {
+            PlayerInfo player = SpawnPlayerInGroup.Instance.GetLocalPlayerInfo();
+            player.m_RoleAttribute.OnKilledRoleEvent -= OnCharacterKilledRole;
+        }
+        catch
+        {
+            Debug.LogError("no player or player no playerInput!");
+        }
+    }
+
+    void OnCharacterKilledRole(RoleAttributeBase role)
+    {
+        if (!string.IsNullOrEmpty(score))
+        {
+            GuideFightScore.Instance.SetScore(score);
+        }
+
+        OnGuideStepOk();
+    }
+}
