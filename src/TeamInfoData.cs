@@ -1,5 +1,5 @@
 using System;
-using StaticData;
+using static StaticData;
 public class TeamInfoData
 {
     public TeamInfoData(string team)

@@ -1,5 +1,5 @@
 using System;
-using StaticData;
+using static StaticData;
 public class TeamMemInfoData
 {
     public TeamMemInfoData(string nick, int lv, int battlePoint, int post,int state,int outDay)

@@ -117,11 +117,11 @@ public class Behave_SW_HPAndFollowAttack : MonsterBrain, IAgent
 
 
 
-				if (this.m_MonsterAttribute.HPCur <= m_LowHP1 * this.m_MonsterAttribute.m_HPMax && this.ShieldSkill != null && ShieldSkill.CheckCanUseSkill() == RS_SkillResult.CanUse && ShieldSkill.StartSkillMark) {
+				if (this.m_MonsterAttribute.HPCur <= m_LowHP1 * this.m_MonsterAttribute.m_HPMax && this.ShieldSkill != null && ShieldSkill.CheckCanUseSkill() == GameEnum.SkillReturn.SR_OK && ShieldSkill.StartSkillMark) {
 						ShieldSkill.FireDown (m_MonsterAttribute);
 						return BehaveResult.Success;
 				}
-		if (this.m_MonsterAttribute.HPCur <= m_LowHP2 * this.m_MonsterAttribute.m_HPMax && this.AngerSkill != null && AngerSkill.CheckCanUseSkill() == RS_SkillResult.CanUse && AngerSkill.StartSkillMark) {
+		if (this.m_MonsterAttribute.HPCur <= m_LowHP2 * this.m_MonsterAttribute.m_HPMax && this.AngerSkill != null && AngerSkill.CheckCanUseSkill() == GameEnum.SkillReturn.SR_OK && AngerSkill.StartSkillMark) {
 						AngerSkill.FireDown ();
 						return BehaveResult.Success;
 				}
@@ -228,7 +228,7 @@ public class Behave_SW_HPAndFollowAttack : MonsterBrain, IAgent
 				
 				Vector3 toTarget = Vector3.zero;
 
-				if(this.m_PathType == AIPATH_TYPE.Walk_To_TargetPosition)
+				if(this.m_PathType == LinkedPointPathComponent.PathType.PT_Straight)
 				{
 						if (m_TargetPos != Vector3.zero)
 						{

@@ -6,7 +6,8 @@ public class CharacterOperateDriving : Locomotion_Base
 	public enum Carrier
 	{
 		Default,
-		Skate
+		Skate,
+		Sword
 	}
 
 	public CharacterOperateDriving.Carrier m_Carrier;

@@ -47,6 +47,7 @@ namespace GameEnum{
 	{
 		SR_OK, SR_Err, SR_ErrMP, SR_ErrHP, SR_ErrThew, SR_ErrCD, SR_ErrIncanting, SR_ErrDead, SR_ErrCrystal, SR_ErrIncantFailed,
 		SR_Disable,
+		Ok = SR_OK,
 	}
 
 	public enum TrapReturn

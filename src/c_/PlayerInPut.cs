@@ -547,6 +547,7 @@ public class PlayerInPut : MonoBehaviour
 		MSI_jump = 2,
 		MSI_roll = 3,
 		MSI_DoubleJump = 4,
+		InJurd = 5,
 	}
 
 	public enum SkillInput

@@ -131,7 +131,7 @@ public class LoadingSceneAndRole : MonoBehaviour
     void Awake()
     {
         inst = this;
-        this.RegObject();
+        ObjectExtend.RegObject(this, 1);
     }
 
     public void SetSceneProgress(float pro, bool isScene = true)

@@ -1,4 +1,4 @@
-using StaticData;
+using static StaticData;
 using UnityEngine;
 
 public class RS_Archer_ArrowShoot : RS_SkillBase

@@ -2,7 +2,7 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 using System;
-using StaticData;
+using static StaticData;
 
 public class CharacterEquipLoader
 {
@@ -48,7 +48,7 @@ public class CharacterEquipLoader
         characterMaskTextures.Clear();
         gemObjects.Clear();
 
-        GC.Collect();
+        System.GC.Collect();
     }
 
     #region construct player in game data

@@ -1,6 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
-using StaticData;
+using static StaticData;
 
 public class ThreatInfo
 {
@@ -218,7 +218,7 @@ public class ThreatList
 
     #region 外部接口
     /// 增加威胁度
-    public void AddThreat(RoleAttributeBase role, int threatNum)
+    public void AddThreat(RoleAttributeBase role, int threatNum = 1)
     {
         if (m_ThreatInfoDic.ContainsKey(role))
         {
@@ -267,7 +267,7 @@ public class ThreatList
     }
 
     /// 降低威胁度，如果 num 小于等于 0，则移出，否则降低指定值
-    public void DecThreat(RoleAttributeBase role, int threatNum)
+    public void DecThreat(RoleAttributeBase role, int threatNum = 1)
     {
         if (m_ThreatInfoDic.ContainsKey(role))
         {

@@ -278,7 +278,7 @@ public class TrapItem : AbsPacketItem, IComparable, ICloneable
     /// </summary>
     /// <param name="maxLv">陷阱当前属性 是该陷阱的 1级效果（false)，还是 满级效果（true)</param>
     /// <returns></returns>
-    public string TrapEffectValue(bool maxLv)
+    public string TrapEffectValue(bool maxLv = false)
     {
         string str = trapDesc;
         float value = 0f;
@@ -332,7 +332,7 @@ public class TrapItem : AbsPacketItem, IComparable, ICloneable
     /// 消耗墨晶
     /// </summary>
     /// <returns></returns>
-    public int GetUseMojin(bool isMaxlv)
+    public int GetUseMojin(bool isMaxlv = false)
     {
         if (isMaxlv)
         {
@@ -347,7 +347,7 @@ public class TrapItem : AbsPacketItem, IComparable, ICloneable
     /// </summary>
     /// <param name="isMaxlv"></param>
     /// <returns></returns>
-    public int GetUseGold(bool isMaxlv)
+    public int GetUseGold(bool isMaxlv = false)
     {
         if (isMaxlv)
         {

@@ -24,7 +24,7 @@ public class RS_FB_BossShieldCharge : RS_SkillBase
         {
             m_RoleAttribute.CannotBeAttack(true);
         }
-        if (CheckCanUseSkill() == StaticData.SkillCDState.None)
+        if (CheckCanUseSkill() == GameEnum.SkillReturn.SR_OK)
         {
             FireDown();
         }

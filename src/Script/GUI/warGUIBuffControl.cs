@@ -1,5 +1,5 @@
 using UnityEngine;
-using StaticData;
+using static StaticData;
 
 /// <summary>
 /// buff图标管理类

@@ -109,7 +109,7 @@ public class warGUIPromptlyRelive: MonoBehaviour
                 if (int.Parse(promptlyReliveCostLabel.text) <= UserDataHelper.GetPrivateUserData().GetMoney(GameValueDefine.GAME_COIN_TYPE.COIN_RMB))
                 {
                     LogData.LogPurchase(GameTip.GetTip("RELIVE"), 1, int.Parse(promptlyReliveCostLabel.text));
-                    localPlayer.m_RoleAttribute.RelivePlayerPromptly();
+                    ((RoleAttribute)localPlayer.m_RoleAttribute).RelivePlayerPromptly();
                 }
             }
         }

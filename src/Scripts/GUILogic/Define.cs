@@ -170,16 +170,6 @@ public delegate void TriggerEnterEvent(RoleAttributeBase role);
 public delegate void OnLoadSpawnMonsterInfo(string spawnKey, MapSpawnMonsterInfo spawnMonsterInfo);
 
 /// <summary>
-/// 怪物行为种类
-/// </summary>
-public enum MonsterAction
-{
-    MA_MoveTo,          // 移动到某个门
-    MA_Attack,          // 攻击某个门或阵营，参数为当前怪物目标是什么
-    MA_DoFunny,         // 去搞搞笑(矿洞用的内容)
-}
-
-/// <summary>
 /// GUI显示的文字类型
 /// </summary>
 public enum GUIhintType

@@ -69,22 +69,22 @@ public class StaticTextEffect : NummberEffect {
         {            
             if (role.IsMine())
             {
-                CreatFightBuff(1, role.assistTrans[(int)RoleAttributeBase.AssistXform.XF_NAME_PLATE].localPosition.y);
+                CreatFightBuff(1, role.assistTrans[(int)StaticData.TransPart.Top].localPosition.y);
             }
             else
             {
-                CreatFightBuff(1, role.assistTrans[(int)RoleAttributeBase.AssistXform.XF_NAME_PLATE].localPosition.y + 80);
+                CreatFightBuff(1, role.assistTrans[(int)StaticData.TransPart.Top].localPosition.y + 80);
             }
         }
         if (role.m_BuffControl.ContainBuff(StaticData.BuffIDs.Buff_ScoreRewardFirstKill))
         {
             if (role.IsMine())
             {
-                CreatFightBuff(0, role.assistTrans[(int)RoleAttributeBase.AssistXform.XF_NAME_PLATE].localPosition.y);
+                CreatFightBuff(0, role.assistTrans[(int)StaticData.TransPart.Top].localPosition.y);
             }
             else
             {
-                CreatFightBuff(0, role.assistTrans[(int)RoleAttributeBase.AssistXform.XF_NAME_PLATE].localPosition.y + 80);  
+                CreatFightBuff(0, role.assistTrans[(int)StaticData.TransPart.Top].localPosition.y + 80);  
             }
         }
         if (role.IsMine())

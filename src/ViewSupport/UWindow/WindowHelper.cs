@@ -18,4 +18,15 @@ public class WindowHelper
 			UWindowNotifyCenter.SendNotifyEvent(arg,multiTargetMark,args);
 		}
 	}
+
+	public static void SendNotifyEvent(System.Enum arg){
+		SendNotifyEvent(arg,null,new object[0]);
+	}
+
+	public static void SendNotifyEvent(System.Enum arg,object arg1,params object[] args){
+		object[] all=new object[args.Length+1];
+		all[0]=arg1;
+		args.CopyTo(all,1);
+		SendNotifyEvent(arg,null,all);
+	}
 }

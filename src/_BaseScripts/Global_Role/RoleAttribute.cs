@@ -1,7 +1,7 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using StaticData;
+using static StaticData;
 
 public class RoleAttribute : RoleAttributeBase
 {

@@ -13,7 +13,8 @@ public class LinkedPointPathComponent : MonoBehaviour {
         PT_Straight,
         PT_StraightPatrol,
         PT_Patrol,
-        PT_Random
+        PT_Random,
+        PT_Path = PT_Straight
     }
     public Transform[] m_PointTransform;
     public Vector3[] Points{get; set;}

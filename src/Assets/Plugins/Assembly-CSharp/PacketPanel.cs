@@ -3,11 +3,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using JALMENO.RPC;
 
-public interface IChangeEquip
-{
-    void ChangeEquip(int sPos, AbsPacketItem sItem, AbsPacketItem tItem);
-}
-
 public class PacketPanel : PanelContent, IChangeEquip
 {
     public UIGrid grid;

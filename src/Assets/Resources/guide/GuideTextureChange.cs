@@ -169,6 +169,6 @@ public class GuideTextureChange : GuideTrigger
     {
         guideTextures.Clear();
         Resources.UnloadUnusedAssets();
-        GC.Collect();
+        System.GC.Collect();
     }
 }

@@ -15,7 +15,7 @@ public class GuideTimerGUI : GuideTimerTrigger {
 				&& AnimSwicth && AnimName != null)
                 {
 					warGUI.GuiObj[ShowGUIElement].animation.Play(AnimName);
-                    BattleSceneAudio.Instance.PlayAudio(BattleSceneAudio.SceneAudioClip.AM00010);
+                    BattleSceneAudio.Instance.PlayAudio(BattleSceneAudio.SET_TRAP);
                 }
 		}catch{
 			Debug.LogWarning("GuideTimerGUI error!" + gameObject.name);

@@ -27,7 +27,7 @@ public class TipPopupWindow0 : MonoBehaviour {
 
 class TipPopupWindowHelper
 {
-	public static void SetHasBtnWindowMsg(string msg, System.Action action)
+	public static void SetHasBtnWindowMsg(string msg, System.Action action = null)
 	{
 		TipPopupWindow.SetTip(msg, true, false, action);
 	}

@@ -18,7 +18,8 @@ public class LoadLinkModel : MonoBehaviour
         HERO_PANEL, CHAT_PANEL, SHOP_PANEL, TRAP_PANEL, PACKET_PANEL, VIP_PANEL, ACTIVITY_PANEL, MRT_PANEL, SOCIAL_PANEL,
         OTHER_USER_INFO_PANEL, GEM_BOX, EVENT_PANEL, SET_NICK_PANEL, EVENT_TOPS_PANEL, MISSION_PANEL, TEAM_PANEL, CJ_PANEL,
         SIGN_IN_PANEL, START_GUIDE_PANEL, CREATE_CHANGE_ROOM_PANEL, AWARD_PANEL, GIFT_PANEL, SELECT_FB_MAP_PANEL,
-        VIEW_PANEL, PVP_SELECT, STRENGTH_PANEL, LEVUP_PANEL
+        VIEW_PANEL, PVP_SELECT, STRENGTH_PANEL, LEVUP_PANEL,
+        LOAD_CREATE = PVP_ROOM_PANEL, LOAD_CREATE_TEST = FB_ROOM_PANEL, LOBBY_PANEL = PVP_PANEL, MAIN_UI_PANEL = LOBBY
     }
 
     public enum Load_Type
@@ -117,7 +118,7 @@ public class LoadLinkModel : MonoBehaviour
         load.SetActive(true);
     }
 
-    public static GameObject LoadModel(LOAD_MODEL model, Action<GameObject> action, bool isActive = true, bool destroyOldPanel = true)
+    public static GameObject LoadModel(LOAD_MODEL model, Action<GameObject> action = null, bool isActive = true, bool destroyOldPanel = true)
     {
         if (destroyOldPanel)
         {
@@ -194,7 +195,7 @@ public class LoadLinkModel : MonoBehaviour
 
     private static IEnumerator WaitEffect(UWindow window, Action<GameObject> action, GameObject obj, string modelName)
     {
-        while (window.effect == UWindow.EffectStatus.IN)
+        while (window.effect == AnimationTarget.EFFECT_STATE.OPEN)
         {
             yield return new WaitForSeconds(0.1f);
         }

@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using Common.ClientHandler;
 using GameProtocol;
-using StaticData;
+using static StaticData;
 
 /// <summary>
 /// 背包物品

@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using StaticData;
+using static StaticData;
 using UnityEngine;
 
 public class PropItemHelper

@@ -298,9 +298,9 @@ namespace JALMENO.RPC
                 privateUserData.teamInfoData = new TeamInfoDataDetail(unionId);
             }
 
-            TrapItemHelper.SetUserTrapData(traps, false);
-            PersonAction.OpenAvator(privateUserData, openAvator);
-            AvatorItemHelper.InitAvatorEquip(equips);
+            TrapItemHelper.SetUserTrapData(traps, false, true);
+            PersonAction.OpenAvator(privateUserData, openAvator, true, false);
+            AvatorItemHelper.InitAvatorEquip(equips, true);
 
             // 已经连接到大厅服, 发送登录
             TipPopupWindowHelper.SetNoBtnWindowMsg("GET_USER_DATA");

@@ -65,7 +65,7 @@ namespace JALMENO.RPC
                 }
             }
 
-            WindowHelper.SendNotifyEvent(GameEnum.FLUSH_DATA.FLUSH_PACKET, PacketPanel.PACKET_PANEL_UPDATE_TYPE.UPDATE,
+            WindowHelper.SendNotifyEvent(GameEnum.FLUSH_DATA.FLUSH_PACKET, null, PacketPanel.PACKET_PANEL_UPDATE_TYPE.UPDATE,
                 packetTip.Length > 0 ? packetTip.ToString(0, packetTip.Length - 1) : string.Empty, ',');
 
             if (showTip)
@@ -85,9 +85,9 @@ namespace JALMENO.RPC
         {
             var tmp = PacketItemHelper.ChangeEquip(itemUUID, (StaticData.RoleAct)hero, backEquipCnt, newEquiplimitTime);
             // 装饰
-            CharactarSwitch.ChangeEquip(tmp, (StaticData.RoleAct)hero);
+            CharactarSwitch.ChangeEquip(tmp, (StaticData.RoleAct)hero, true);
             // 包裹显示装备
-            WindowHelper.SendNotifyEvent(GameEnum.FLUSH_DATA.FLUSH_PACKET, PacketPanel.PACKET_PANEL_UPDATE_TYPE.UPDATE, itemUUID.ToString(), ',');
+            WindowHelper.SendNotifyEvent(GameEnum.FLUSH_DATA.FLUSH_PACKET, null, PacketPanel.PACKET_PANEL_UPDATE_TYPE.UPDATE, itemUUID.ToString(), ',');
         }
 
         [RPCClient]
@@ -112,7 +112,7 @@ namespace JALMENO.RPC
             {
                 PopupTipInfoMsg.SetMsg(GameTip.GetTip("SELL_SUCC"));
                 PacketItemHelper.DecreaseItemCount(itemUUID, count);
-                WindowHelper.SendNotifyEvent(GameEnum.FLUSH_DATA.FLUSH_PACKET, PacketPanel.PACKET_PANEL_UPDATE_TYPE.UPDATE, itemUUID.ToString(), ',');
+                WindowHelper.SendNotifyEvent(GameEnum.FLUSH_DATA.FLUSH_PACKET, null, PacketPanel.PACKET_PANEL_UPDATE_TYPE.UPDATE, itemUUID.ToString(), ',');
             }
             else
             {
@@ -124,9 +124,9 @@ namespace JALMENO.RPC
         static void RpcUseBack(string tip, long itemUUID, int groupType)
         {
             // 按uuid扣除
-            PacketItemHelper.SubPacketItem(itemUUID, 1);
+            PacketItemHelper.SubPacketItem(itemUUID, 1, true);
             // 刷新
-            WindowHelper.SendNotifyEvent(GameEnum.FLUSH_DATA.FLUSH_PACKET, PacketPanel.PACKET_PANEL_UPDATE_TYPE.UPDATE, itemUUID.ToString(), ',');
+            WindowHelper.SendNotifyEvent(GameEnum.FLUSH_DATA.FLUSH_PACKET, null, PacketPanel.PACKET_PANEL_UPDATE_TYPE.UPDATE, itemUUID.ToString(), ',');
         }
 
         [RPCClient]
@@ -150,9 +150,9 @@ namespace JALMENO.RPC
         {
             var tmp = PacketItemHelper.UnEquip(itemUUID, (StaticData.RoleAct)role);
             // 装饰
-            CharactarSwitch.UnEquip(tmp, (StaticData.RoleAct)role);
+            CharactarSwitch.UnEquip(tmp, (StaticData.RoleAct)role, true);
             // 包裹显示装备
-            WindowHelper.SendNotifyEvent(GameEnum.FLUSH_DATA.FLUSH_PACKET, PacketPanel.PACKET_PANEL_UPDATE_TYPE.UPDATE, itemUUID.ToString(), ',');
+            WindowHelper.SendNotifyEvent(GameEnum.FLUSH_DATA.FLUSH_PACKET, null, PacketPanel.PACKET_PANEL_UPDATE_TYPE.UPDATE, itemUUID.ToString(), ',');
         }
 
         public static void SendChangeEquip(long itemUUID, StaticData.RoleAct role)

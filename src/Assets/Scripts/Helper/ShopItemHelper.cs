@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
-using StaticData;
+using static StaticData;
 
 /// <summary>
 /// 商城物品

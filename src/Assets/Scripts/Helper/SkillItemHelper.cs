@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
-using StaticData;
+using static StaticData;
 
 public class SkillItemHelper
 {

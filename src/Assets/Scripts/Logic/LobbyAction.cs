@@ -84,7 +84,7 @@ namespace JALMENO.RPC
                                     int.Parse(infos[5]),
                                     int.Parse(infos[6]),
                                     bool.Parse(infos[7]),
-                                    int.Parse(infos[8]));
+                                    int.Parse(infos[8]), false);
                             }
                             else if(flag == 2)
                             {

@@ -2,7 +2,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using StaticData;
+using static StaticData;
 
 
 public class RoleAttributeBase : ObjAttribute
@@ -1119,7 +1119,7 @@ public class RoleAttributeBase : ObjAttribute
 
     }
 
-    public virtual void OnHurtHP(float hurt, RoleAttributeBase role, SkillHitAttribute skillHA , bool isTriggerDead, bool isCriticalHit)
+    public virtual void OnHurtHP(float hurt, RoleAttributeBase role, SkillHitAttribute skillHA , bool isTriggerDead = true, bool isCriticalHit = false)
     {
         if (hurt > 0)
         {
@@ -1969,7 +1969,7 @@ public class RoleAttributeBase : ObjAttribute
             BattleItemEffect bie = BattleItemEffectHelper.GetBattleItemEffect(propID);
             if (bie != null && bie.DoBattleItemEffect(this))
             {
-                m_CDTimer.SetCDTimer(item.propCDId, bie.cooldown);
+                m_CDTimer.SetCDTimer(item.propCDId, bie.cooldown, 0.1f);
             }
         }
     }

@@ -32,7 +32,8 @@ public class GameValueDefine
         NORMAL = 1,
         HARD = 2,
         HELL = 3,
-		INCUBUS = 4
+		INCUBUS = 4,
+        PVE_DM_NORMAL = NORMAL
     }
 
     public enum PVE_MODE
@@ -53,7 +54,8 @@ public class GameValueDefine
         PVE = 0,
         PVP,
         PVPVE = 3,
-        PVE_FB = 100
+        PVE_FB = 100,
+        PVE_NOR = PVE, OFFICIAL = PVE_FB, TEST = PVE_FB
     }
 
     public enum PVP_MODE
@@ -63,7 +65,8 @@ public class GameValueDefine
         OCCUPY,//资源占领
         ANNIHILATE,//团体屠杀
         ANGER,//最强的声音
-        PUSH//推图
+        PUSH,//推图
+        MODE_SLAUGHTER = SLAUGHTER
     }
 
     public enum PVP_GameOverMode
@@ -115,7 +118,8 @@ public class GameValueDefine
         GREEN = 4,
         YELLOW = 5,
         ORANGE = 6,
-        PURPLE = 7
+        PURPLE = 7,
+        NULL = NONE
     }
 
     public enum TASK_TYPE
@@ -128,7 +132,8 @@ public class GameValueDefine
 		
 		EliteLine					=	1<<4,				///<精英本
 		MasterLine					=	1<<5,				///<大师本
-		GuildLine					=	1<<6				///<公会本
+		GuildLine					=	1<<6,				///<公会本
+		UNSET = AnyLine
 	}
 
 	public enum PROP_GROUP_TYPE 

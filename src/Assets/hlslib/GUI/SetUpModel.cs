@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 using JALMENO.RPC;
-public delegate void OnBgMusic(float value);
 public class SetUpModel : KeyProcess
 {
     public UIFilledSprite m_mask;

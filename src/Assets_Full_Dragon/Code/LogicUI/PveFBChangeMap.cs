@@ -2,6 +2,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
+using JALMENO.RPC;
 
 public class PveFBChangeMap : MonoBehaviour {
   public GameObject changeBtn;

@@ -150,7 +150,7 @@ public class Behave_SW_RunAwayAndHelpSkillAndFollowAttack : MonsterBrain, IAgent
         if (m_MonsterAttribute.HPCur <= m_LowHP1 * m_MonsterAttribute.m_HPMax)
         {
             if (RunAwaySkill != null)
-                if (RunAwaySkill.CheckCanUseSkill() == SkillCheckReturn.SCR_Successful)
+                if (RunAwaySkill.CheckCanUseSkill() == GameEnum.SkillReturn.SR_OK)
                 {
                     if (RunAwaySkill.StartSkillMark)
                     {
@@ -158,7 +158,7 @@ public class Behave_SW_RunAwayAndHelpSkillAndFollowAttack : MonsterBrain, IAgent
                     }
                 }
             if (HelpSkill != null)
-                if (HelpSkill.CheckCanUseSkill() == SkillCheckReturn.SCR_Successful)
+                if (HelpSkill.CheckCanUseSkill() == GameEnum.SkillReturn.SR_OK)
                 {
                     if (HelpSkill.StartSkillMark)
                     {

@@ -157,7 +157,7 @@ public class Behave_SW_ShieldAndAngerAndFollowAttack : MonsterBrain, IAgent
 
         if (m_MonsterAttribute.HPCur <= m_LowHP1 * m_MonsterAttribute.m_HPMax && ShieldSkill != null)
         {
-            if (ShieldSkill.CheckCanUseSkill() == SkillCheckReturn.SCR_Successful)
+            if (ShieldSkill.CheckCanUseSkill() == GameEnum.SkillReturn.SR_OK)
             {
                 if (ShieldSkill.StartSkillMark)
                 {
@@ -168,7 +168,7 @@ public class Behave_SW_ShieldAndAngerAndFollowAttack : MonsterBrain, IAgent
         }
         if (m_MonsterAttribute.HPCur <= m_LowHP2 * m_MonsterAttribute.m_HPMax && AngerSkill != null)
         {
-            if (AngerSkill.CheckCanUseSkill() == SkillCheckReturn.SCR_Successful)
+            if (AngerSkill.CheckCanUseSkill() == GameEnum.SkillReturn.SR_OK)
             {
                 if (AngerSkill.StartSkillMark)
                 {

@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using UnityEngine;
-using StaticData;
-using GameValueDefine;
+using static StaticData;
+using static GameValueDefine;
 using JALMENO.RPC;
 using System;
 
@@ -86,7 +86,7 @@ public class SelectHero : TabContent, IChangeEquip
             GameValueDefine.GEM_TYPE gem = (GameValueDefine.GEM_TYPE)((int)tab.GetTabData());
             List<HeroAttrDefault> allHeros;
 
-            if (gem == GEM_TYPE.All)
+            if (gem == GEM_TYPE.ALL)
             {
                 allHeros = HeroAttrHelper.GetAllHeroList();
             }

@@ -1,6 +1,6 @@
 using UnityEngine;
 using JALMENO.RPC;
-using GameValueDefine;
+using static GameValueDefine;
 
 public class SelectHeroCard : UWindowNode
 {

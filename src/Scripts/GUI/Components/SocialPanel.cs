@@ -3,7 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using JALMENO.RPC;
-using GameValueDefine;
+using static GameValueDefine;
 
 public class SocialPanel : TabContent
 {

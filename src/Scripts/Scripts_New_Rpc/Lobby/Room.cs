@@ -340,7 +340,7 @@ namespace JALMENO.RPC
                 RoomInfoData roomData = RoomTeamHelper.GetRoomInfoData();
                 string battleType = roomData.isSingleAI ? Ghost.Utilities.GameTip.GetTip("PVP_AI") : Ghost.Utilities.GameTip.GetTip("PVP");
                 string battleMode = roomData.pvpWinCondition + Ghost.Utilities.GameTip.GetTip("MIN");
-                MapInfo info = MapInfoHelper.GetMapInfo((int)roomData.pvpPveFb, (int)roomData.mapId);
+                MapInfo info = MapInfoHelper.GetMapInfo(roomData.pvpPveFb, (int)roomData.mapId);
                 string battleMap = info.name;
 
                 LogData.LogBattleFailed(roomData.pvpPveFb.ToString(), battleType, battleMode, battleMap, string.Empty, error);
@@ -447,7 +447,7 @@ namespace JALMENO.RPC
             int newMapId = -1;
             if (checkPoint == GameValueDefine.PVE_BATTLE_SELECT_CHECKPOINT.PLAY_NEXT)
             {
-                MapInfo nextMap = MapInfoHelper.GetNextPVEMap((int)UserDataHelper.GetPrivateUserData().selectPvpPve, Netbase.Singleton.m_MapID);
+                MapInfo nextMap = MapInfoHelper.GetNextPVEMap(UserDataHelper.GetPrivateUserData().selectPvpPve, Netbase.Singleton.m_MapID);
                 if (nextMap != null)
                     newMapId = nextMap.id;
             }

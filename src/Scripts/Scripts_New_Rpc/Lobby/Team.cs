@@ -81,7 +81,7 @@ namespace JALMENO.RPC
                 if (localData.teamInfoData != null)
                 {
                     localData.unionId = guildId;
-                    localData.unionPos = (int)(GameValueDefine.TEAM_MEMBER_TITLE.LEADER);
+                    localData.unionPos = (int)(StaticData.TeamPosition.TEAM_POST_CAPTAIN);
                     localData.teamInfoData.teamId = guildId;
                 }
             }

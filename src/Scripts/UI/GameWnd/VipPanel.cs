@@ -41,7 +41,7 @@ public class VipPanel : PanelContent
     {
         vipDatas = VipDataHelper.GetVipData(group);
         if (vipDatas != null)
-            ContentListHelper.CloneEnumerator(SetData, vipDatas, this, vip.gameObject, grid, vipDatas.Count, false);
+            ContentListHelper.CloneEnumerator<Vip, List<VipData>, int>(SetData, vipDatas, this, vip.gameObject, grid, vipDatas.Count, false);
     }
 
     public void SetData(Vip clone, List<VipData> vipDatas, int idx)

@@ -148,7 +148,7 @@ public class MonsterBrain : MonoBehaviour
         RS_SkillBase[] tRet = m_SkillControl.GetSkills();
         foreach (var skill in tRet)
         {
-                if (skill.RSID == skillId && skill.CheckCanUseSkill() == RS_SkillBase.CanUseSkillState.TRUE)
+                if (skill.RSID == skillId && skill.CheckCanUseSkill() == GameEnum.SkillReturn.SR_OK)
                     return true;
         }
         return false;
@@ -193,9 +193,9 @@ public class MonsterBrain : MonoBehaviour
         paths.Clear();
         foreach (var skill in tRet)
         {
-            if (!skill.m_DefaultSkill && skill.m_ActivateSkillCondition == RS_SkillBase.ActivateSkillCondition.FALSE)
+            if (!skill.m_DefaultSkill && skill.m_ActivateSkillCondition == StaticData.SkillCondition.SC_Normal)
             {
-                if (skill.CheckCanUseSkill() == RS_SkillBase.CanUseSkillState.TRUE)
+                if (skill.CheckCanUseSkill() == GameEnum.SkillReturn.SR_OK)
                 {
                     if (skill.StartSkillMark == true)
                     {//发起技能
@@ -236,7 +236,7 @@ public class MonsterBrain : MonoBehaviour
         {
             if (skill.m_DefaultSkill && skill.StartSkillMark == true)
             {
-                if (skill.CheckCanUseSkill() == RS_SkillBase.CanUseSkillState.TRUE)
+                if (skill.CheckCanUseSkill() == GameEnum.SkillReturn.SR_OK)
                 {
                     if (!paths.Contains(skill))
                     {

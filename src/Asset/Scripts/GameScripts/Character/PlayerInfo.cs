@@ -2,7 +2,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using LitJson;
-using StaticData;
+using static StaticData;
 using UnityEngine;
 using Hashtable = System.Collections.Hashtable;
 

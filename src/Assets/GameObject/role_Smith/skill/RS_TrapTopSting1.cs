@@ -1,5 +1,5 @@
 using UnityEngine;
-using StaticData;
+using static StaticData;
 
 /// <summary>
 /// 关节毒针陷阱

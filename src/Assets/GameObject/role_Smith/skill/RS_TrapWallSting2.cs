@@ -1,5 +1,5 @@
 using UnityEngine;
-using StaticData;
+using static StaticData;
 
 /// <summary>
 /// 锯齿尖刺陷阱

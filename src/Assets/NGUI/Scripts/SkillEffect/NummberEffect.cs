@@ -113,7 +113,7 @@ public class NummberEffect : MonoBehaviour
 			
 		}
 		
-		public void SetNumberEffect(int num, bool isCriticalHit, CustomColor color, float offTime)
+		public void SetNumberEffect(int num, bool isCriticalHit, CustomColor color, float offTime = 1f)
 		{			
 			if(spriteNumber)
 			{

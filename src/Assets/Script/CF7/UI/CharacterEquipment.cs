@@ -1,4 +1,4 @@
-using StaticData;
+using static StaticData;
 using System;
 using System.Collections;
 using System.Collections.Generic;

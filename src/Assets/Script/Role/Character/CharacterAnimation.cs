@@ -77,7 +77,7 @@ public class CharacterAnimation : LocomotionAnimation
             return m_LastAni;
         }
         string Jumpstr = "idle";
-        if (m_CharacterDriving != null && m_CharacterDriving.GetComponent<CharacterOperateDriving>().m_Carrier == CharacterOperateDriving.eCarrierType.Sword)
+        if (m_CharacterDriving != null && m_CharacterDriving.GetComponent<CharacterOperateDriving>().m_Carrier == CharacterOperateDriving.Carrier.Sword)
         {
             switch (jState)
             {

@@ -104,7 +104,7 @@ public class ShopHeroPanel : TabContent
 	
 	public override void OnOpenContent(TabBar tab)
 	{
-		List<ShopItem> propByUIType = ShopItemHelper.GetPropByUIType(PropItem.UI_TYPE.SHOP_PANEL);
+		List<ShopItem> propByUIType = ShopItemHelper.GetPropByUIType((int)GameValueDefine.SHOP_UI_TYPE.HERO);
 		ShopItem shopItem = propByUIType[0];
 		this.SetPanelData(shopItem);
 		ContentListHelper.CloneEnumerator<HeroCard, List<ShopItem>, int>(new Callback<HeroCard, List<ShopItem>, int>(this.SetData), propByUIType, this, this.card.gameObject, this.contentGrid, propByUIType.Count, false);

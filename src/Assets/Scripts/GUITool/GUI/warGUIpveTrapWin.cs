@@ -2,8 +2,6 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 
-public delegate void submitTrap(bool key);
-
 public class warPveTrapWin : warGUIFloat
 {
     private static warPveTrapWin inst = null;

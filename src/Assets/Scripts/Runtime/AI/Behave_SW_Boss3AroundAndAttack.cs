@@ -243,7 +243,7 @@ public class Behave_SW_Boss3AroundAndAttack : MonsterBrain, IAgent {
             /*Get the destination */
             Vector3 destination = Vector3.zero;
 
-            if (m_PathType == PathType.PT_Point) {
+            if (m_PathType == LinkedPointPathComponent.PathType.PT_Straight) {
                 if (m_TargetPos != Vector3.zero) {
                     destination = m_TargetPos;
                 }

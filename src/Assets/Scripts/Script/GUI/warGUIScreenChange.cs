@@ -1,4 +1,4 @@
-public abstract class warGUIScreenChange : UnityEngine.MonoBehaviour
+public abstract class warGUIScreenChange : warGUI
 {
     public virtual void Awake()
     {

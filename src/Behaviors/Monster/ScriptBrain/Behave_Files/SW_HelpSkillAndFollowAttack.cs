@@ -168,7 +168,7 @@ public class Behave_SW_HelpSkillAndFollowAttack : MonsterBrain, Behave.Runtime.I
         }
 
         if (m_MonsterAttribute.HPCur <= m_LowHpPer * m_MonsterAttribute.m_HPMax
-            && HelpSkill != null && (int)HelpSkill.CheckCanUseSkill() == (int)SkillState.SS_READY)
+            && HelpSkill != null && (int)HelpSkill.CheckCanUseSkill() == (int)GameEnum.SkillReturn.SR_OK)
         {
             ThreatInfo tThread = m_MonsterAttribute.m_ThreatList.GetHeadThreatInfo();
             RoleAttributeBase[] monorAtts = MonsterSpawn.Instances[0].GetMonsterAttributeListWithMonsterGroup(m_MonsterAttribute.GetRoleGroupID()).ToArray(typeof(RoleAttributeBase)) as RoleAttributeBase[];
@@ -403,7 +403,7 @@ public class Behave_SW_HelpSkillAndFollowAttack : MonsterBrain, Behave.Runtime.I
 			
             // 判断寻路类型
 			Vector3 tPoint = Vector3.zero;
-            if (m_PathType == MonsterPatrolType.MPT_Once)
+            if (m_PathType == LinkedPointPathComponent.PathType.PT_Straight)
             {
                 // 单点到达
                 if (m_TargetPos != Vector3.zero)

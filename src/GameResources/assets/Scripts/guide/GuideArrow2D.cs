@@ -32,7 +32,7 @@ public class GuideArrow2D : MonoBehaviour {
 	/// <param name='tip'>
 	/// 需要显示的提示内容
 	/// </param>
-	public void SetTip(string tip,int fontSize)
+	public void SetTip(string tip,int fontSize = 0)
 	{
 		tips.text = tip;
 		Transform tf = tips.transform;

@@ -75,6 +75,8 @@
         WuyaoKing,//芬罗斯
         SwordMan,//大卫
         Ningjya,//阿兰达提
+        None = NoOne, DEFAULT = NoOne,
+        RoleAct_Man = CannonMan, RoleAct_Boy = CrossbowBoy, RoleAct_Girl = FireGirl, RoleAct_Cat = KungfuAnima, RoleAct_Shooter = TimerLord,
     }
 
     //陷阱表现类型
@@ -248,6 +250,7 @@
         Bottom=0,
         Mid ,
         Top ,
+        TP_FEET = Bottom,
     }
     //技能实体类型
     public enum SkillPieceKind
@@ -256,6 +259,7 @@
         SPK_Line,//直线
         SPK_Parabola,//抛物线
         SPK_Follow,//追踪目标
+        SpawnedByCasters = SPK_Null,
     }
     //触发技能条件
     public enum SkillCondition
@@ -286,6 +290,7 @@
     //后期Buff编号
     public enum BuffIDs
     {
+        BI_Null = -1,
         Buff_Oil = 0,//油脂
         Buff_Fire,//火焰
         Buff_FrostRound,//冰霜领域光环效果
@@ -440,6 +445,11 @@
     #endregion
 
     #region 组队相关内容
+    public enum PVPRace { red = 1, blue = 2 }
+    public enum BattleEntryType { ENTRY_REPLACE = 1 }
+    //隐身状态, RoleSneak 的参数
+    public static class RoleSneakState { public const int RS_hide = 1; public const int RS_none = 3; }
+
     public enum TeamPosition
     {
         TEAM_POST_NORMAL = 0x00,
@@ -515,6 +525,7 @@
         SHK_SelfOrOtherFriend = 3,
         SHK_SelfOrOtherEnemy = 5,
         SHK_All = 7,
+        SHK_Others = SHK_Other,
     }
 
     //技能伤害属性
@@ -526,6 +537,7 @@
         SHA_Ice = 4,
         SHA_Poison = 8,
         SHA_Nature = 16,
+        SHA_Physical = SHA_Common,
     }
 
     #endregion

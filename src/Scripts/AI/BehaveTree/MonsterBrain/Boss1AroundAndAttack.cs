@@ -65,7 +65,7 @@ public class Behave_SW_Boss1AroundAndAttack : MonsterBrain, IAgent
         ArrayList SkillArray = new ArrayList();
         foreach (RS_SkillBase bs in m_SkillByStages)
         {
-            if (bs.CheckCanUseSkill() == SkillUseSate.CanUse && bs.StartSkillMark)
+            if (bs.CheckCanUseSkill() == GameEnum.SkillReturn.SR_OK && bs.StartSkillMark)
             {
                 if (!SkillArray.Contains(bs))
                     SkillArray.Add(bs);
@@ -580,7 +580,7 @@ public class Behave_SW_Boss1AroundAndAttack : MonsterBrain, IAgent
             m_Locomotion.CancelLookAtTarget();
             Vector3 destination = Vector3.zero;
             //如果不采用寻路规则的方式移动直接赋予目标点
-            if (m_PathType == MoveControl.PathType.WayDefault)
+            if (m_PathType == LinkedPointPathComponent.PathType.PT_Straight)
             {
                 if (m_TargetPos != Vector3.zero)
                 {

@@ -95,7 +95,7 @@ public class Behave_SW_Boss2AroundAndAttack : MonsterBrain, IAgent
                 }
             }
         }
-        if(m_MonsterAttribute.HPCur <= m_LowHP1*m_MonsterAttribute.m_HPMax&& (AngerMoreSkill != null )&& AngerMoreSkill.CheckCanUseSkill() == SkillUseSate.CanUse && AngerMoreSkill.StartSkillMark)
+        if(m_MonsterAttribute.HPCur <= m_LowHP1*m_MonsterAttribute.m_HPMax&& (AngerMoreSkill != null )&& AngerMoreSkill.CheckCanUseSkill() == GameEnum.SkillReturn.SR_OK && AngerMoreSkill.StartSkillMark)
         {
             AngerMoreSkill.FireDown();
             return BehaveResult.Failure;
@@ -282,7 +282,7 @@ public class Behave_SW_Boss2AroundAndAttack : MonsterBrain, IAgent
         {
             m_Locomotion.CancelLookAtTarget();
             Vector3 destination = Vector3.zero;
-            if (m_PathType == MoveControl.PathType.WayDefault)
+            if (m_PathType == LinkedPointPathComponent.PathType.PT_Straight)
             {
                 if (m_TargetPos != Vector3.zero)
                 {

@@ -1,4 +1,4 @@
-using Protocol;
+using static Protocol;
 using UnityEngine;
 
 public class ChatTab : TabBar

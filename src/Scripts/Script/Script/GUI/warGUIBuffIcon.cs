@@ -1,6 +1,6 @@
 using UnityEngine;
 using System.Collections;
-using StaticData;
+using static StaticData;
 
 public class warGUIBuffIcon : warGUI 
 {

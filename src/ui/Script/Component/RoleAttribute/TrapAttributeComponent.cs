@@ -5,33 +5,6 @@ using System.Collections.Generic;
 using GameEnum;
 
 /// <summary>
-/// 类型:
-/// 地面类型
-/// 墙类型
-/// </summary>
-public enum TrapType
-{
-    //地面陷阱
-    TT_Ground,
-    //墙类型
-    TT_Wall
-}
-
-/// <summary>
-/// 放置陷阱的状态
-/// </summary>
-public enum TrapState
-{
-    TS_Null,
-    TS_CannotPlan_Grid,//不能放置在这个网格
-    TS_CannotPlan_Pay,//不能购买
-    TS_CanPlan,//可以布防
-    TS_Planed,//布防好了
-    TS_Hide,//隐藏状态
-    TS_Sell //出售
-}
-
-/// <summary>
 /// 陷阱状态管理
 /// </summary>
 public class TrapAttributeComponent : RoleAttributeBase

@@ -5,7 +5,8 @@ public class SocialTab : TabBar {
     {
         Friend = 0,
         FightTeam,
-        Team
+        Team,
+        FriendList = Friend
     }
 
     public SocialType socialType;

@@ -141,7 +141,7 @@ public class Behave_SW_AddHPAndFollowAttack : MonsterBrain, IAgent
 		{
 			foreach(RoleAttributeBase role in roleMonster)
 			{
-				if(role.HPCur <= m_LowHP1 * role.m_HPMax &&    HPSkill	!= null && HPSkill.CheckCanUseSkill()	== SkillUseResult.OK && HPSkill.StartSkillMark )
+				if(role.HPCur <= m_LowHP1 * role.m_HPMax &&    HPSkill	!= null && HPSkill.CheckCanUseSkill()	== GameEnum.SkillReturn.SR_OK && HPSkill.StartSkillMark )
 				{
 					HPSkill.FireDown(role);
 					return BehaveResult.Success;
@@ -272,7 +272,7 @@ public class Behave_SW_AddHPAndFollowAttack : MonsterBrain, IAgent
 		{
 			m_Locomotion.CancelLookAtTarget();
 			Vector3 pos = Vector3.zero;
-			if(m_PathType == MoveStyle.FreeTarget)
+			if(m_PathType == LinkedPointPathComponent.PathType.PT_Straight)
 			{
 				if( m_TargetPos != Vector3.zero )
 				{

@@ -344,7 +344,7 @@ public class Behave_SW_AroundAndFollowAttack : MonsterBrain, IAgent
 		{
 			m_Locomotion.CancelLookAtTarget();
 			Vector3 pos = Vector3.zero;
-			if(m_PathType == MoveStyle.FreeTarget)
+			if(m_PathType == LinkedPointPathComponent.PathType.PT_Straight)
 			{
 				if( m_TargetPos != Vector3.zero )
 				{

@@ -208,7 +208,7 @@ public class PvpRoomInfoSet : SavePanel
 		PvpCreateChangeRoom.isCreate = false;
 		LoadLinkModel.LoadModel(LoadLinkModel.LOAD_MODEL.CREATE_CHANGE_ROOM_PANEL, delegate(GameObject inst)
 		{
-			inst.GetComponent<PvpCreateChangeRoom>().setCurrentMap(this.mapInfo, new int?(this.gameMode), new int?(-1), new int?(this.winValue), new int?(this.vsCount));
+			inst.GetComponent<PvpCreateChangeRoom>().setCurrentMap(this.mapInfo, this.gameMode, -1, this.winValue, this.vsCount);
 		}, true, false);
 	}
 	public void OnStartBtnClick(GameObject obj)
@@ -423,10 +423,7 @@ public class PvpRoomInfoSet : SavePanel
 	{
 		base.gameObject.SetActive(true);
 	}
-	[DelegateRegAttribute(DelegateRegAttribute.InitType.AWAKE, new Enum[]
-	{
-		LobbyEnum.LOBBY_ROOM.START_ERROR
-	})]
+	[DelegateRegAttribute(DelegateRegAttribute.InitType.AWAKE, LobbyEnum.LOBBY_ROOM.START_ERROR)]
 	private void StartGameError(bool cancelMask)
 	{
 		this.startBtn.collider.enabled = true;
@@ -440,10 +437,7 @@ public class PvpRoomInfoSet : SavePanel
 			this.cancelBtn.SetActive(false);
 		}
 	}
-	[DelegateRegAttribute(DelegateRegAttribute.InitType.AWAKE, new Enum[]
-	{
-		LobbyEnum.LOBBY_ROOM.ROOM_INFO
-	})]
+	[DelegateRegAttribute(DelegateRegAttribute.InitType.AWAKE, LobbyEnum.LOBBY_ROOM.ROOM_INFO)]
 	private void SetRoomInfo(bool isSingleAI, GameValueDefine.PVP_PVE pvpPveFb, string roomName, int mapId, int gameMode, int pvpWinValue, bool anyTimeJoin, bool changeRoomInfo, bool isNew, int vsCount, bool isRoomer, Action cExe)
 	{
 		this.isSingleAI = isSingleAI;
@@ -490,10 +484,7 @@ public class PvpRoomInfoSet : SavePanel
 			cExe();
 		}
 	}
-	[DelegateRegAttribute(DelegateRegAttribute.InitType.AWAKE, new Enum[]
-	{
-		LobbyEnum.LOBBY_ROOM.PLAYER_INFO
-	})]
+	[DelegateRegAttribute(DelegateRegAttribute.InitType.AWAKE, LobbyEnum.LOBBY_ROOM.PLAYER_INFO)]
 	private void SetPlayerInfo()
 	{
 		if (!base.gameObject.activeSelf)
@@ -533,10 +524,7 @@ public class PvpRoomInfoSet : SavePanel
 			}
 		}
 	}
-	[DelegateRegAttribute(DelegateRegAttribute.InitType.AWAKE, new Enum[]
-	{
-		LobbyEnum.LOBBY_ROOM.PLAYER_JOIN
-	})]
+	[DelegateRegAttribute(DelegateRegAttribute.InitType.AWAKE, LobbyEnum.LOBBY_ROOM.PLAYER_JOIN)]
 	private void JoinPlayerInfo(RoomPlayerData player)
 	{
 		LobbyUserInfo privateUserData = UserDataHelper.GetPrivateUserData();
@@ -546,10 +534,7 @@ public class PvpRoomInfoSet : SavePanel
 			player
 		});
 	}
-	[DelegateRegAttribute(DelegateRegAttribute.InitType.AWAKE, new Enum[]
-	{
-		LobbyEnum.LOBBY_ROOM.PLAYER_STATUS
-	})]
+	[DelegateRegAttribute(DelegateRegAttribute.InitType.AWAKE, LobbyEnum.LOBBY_ROOM.PLAYER_STATUS)]
 	private void PlayerStatus(bool resetAll, string roomerUID, long userUID, int readyStatus, string selectHero)
 	{
 		string text = userUID.ToString();
@@ -608,10 +593,7 @@ public class PvpRoomInfoSet : SavePanel
 		}
 		this.startBtn.collider.enabled = true;
 	}
-	[DelegateRegAttribute(DelegateRegAttribute.InitType.AWAKE, new Enum[]
-	{
-		LobbyEnum.LOBBY_ROOM.PLAYER_EXIT
-	})]
+	[DelegateRegAttribute(DelegateRegAttribute.InitType.AWAKE, LobbyEnum.LOBBY_ROOM.PLAYER_EXIT)]
 	private void ExitUser(LobbyUserInfo uinfo, string exitUserUID, string roomerUID, bool exit)
 	{
 		if (exit || uinfo.UID.ToString() == exitUserUID)
@@ -630,10 +612,7 @@ public class PvpRoomInfoSet : SavePanel
 			}
 		}
 	}
-	[DelegateRegAttribute(DelegateRegAttribute.InitType.AWAKE, new Enum[]
-	{
-		LobbyEnum.LOBBY_ROOM.AI_CHANGE
-	})]
+	[DelegateRegAttribute(DelegateRegAttribute.InitType.AWAKE, LobbyEnum.LOBBY_ROOM.AI_CHANGE)]
 	private void AIChange(int pos, int teamType, int mode, string hero)
 	{
 		if (teamType == 1)
@@ -651,27 +630,18 @@ public class PvpRoomInfoSet : SavePanel
 			this.bluePlayerInfo[pos - 1].SetAIData((GameValueDefine.PVE_DIFFICULTY_MODE)mode, false, this.isSingleAI, string.Empty, pos.ToString());
 		}
 	}
-	[DelegateRegAttribute(DelegateRegAttribute.InitType.AWAKE, new Enum[]
-	{
-		LobbyEnum.LOBBY_ROOM.ROOM_OVER_FIGHT
-	})]
+	[DelegateRegAttribute(DelegateRegAttribute.InitType.AWAKE, LobbyEnum.LOBBY_ROOM.ROOM_OVER_FIGHT)]
 	private void OverFight()
 	{
 		this.startMask.SetActive(false);
 		this.startBtn.collider.enabled = true;
 	}
-	[DelegateRegAttribute(DelegateRegAttribute.InitType.AWAKE, new Enum[]
-	{
-		GameEnum.ACTIVE.BACK_RETURN
-	})]
+	[DelegateRegAttribute(DelegateRegAttribute.InitType.AWAKE, GameEnum.ACTIVE.BACK_RETURN)]
 	private void DestroyListener()
 	{
 		ModelPools.Destroy(base.gameObject);
 	}
-	[DelegateRegAttribute(DelegateRegAttribute.InitType.AWAKE, new Enum[]
-	{
-		LobbyEnum.LOBBY_ROOM.ROOM_TALK
-	})]
+	[DelegateRegAttribute(DelegateRegAttribute.InitType.AWAKE, LobbyEnum.LOBBY_ROOM.ROOM_TALK)]
 	private void Talk(string nick, string msg)
 	{
 		Dictionary<string, List<string>> obj = this.talkList;
@@ -687,10 +657,7 @@ public class PvpRoomInfoSet : SavePanel
 			list.Add(msg);
 		}
 	}
-	[DelegateRegAttribute(DelegateRegAttribute.InitType.AWAKE, new Enum[]
-	{
-		GameEnum.ACTIVE.DESTROY
-	})]
+	[DelegateRegAttribute(DelegateRegAttribute.InitType.AWAKE, GameEnum.ACTIVE.DESTROY)]
 	private void DestroyNow()
 	{
 		this.time = 61;
@@ -703,10 +670,7 @@ public class PvpRoomInfoSet : SavePanel
 		base.CancelInvoke("WaitTime");
 		ModelPools.Destroy(base.gameObject);
 	}
-	[DelegateRegAttribute(DelegateRegAttribute.InitType.AWAKE, new Enum[]
-	{
-		LobbyEnum.MATCH_EVENT.OPEN_ROOM
-	})]
+	[DelegateRegAttribute(DelegateRegAttribute.InitType.AWAKE, LobbyEnum.MATCH_EVENT.OPEN_ROOM)]
 	private void MatchSystem()
 	{
 		if (!base.gameObject.activeSelf)

@@ -21,7 +21,7 @@ namespace JALMENO
             [RPCClient]
             static void RpcChatBack(string name, string content, int type)
             {
-                WindowHelper.SendNotifyEvent(GameEnum.FLUSH_DATA.FLUSH_CHAT_INFO, null, ChatInfoHelper.AddChatData((ChatInfo.ChatType)type, name, name, content), true);
+                WindowHelper.SendNotifyEvent(GameEnum.FLUSH_DATA.FLUSH_CHAT_INFO, null, ChatInfoHelper.AddChatData((ChatInfo.ChatType)type, name, name, content, false), true);
             }
 
 			[RPCClient]

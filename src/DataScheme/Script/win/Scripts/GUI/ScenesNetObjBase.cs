@@ -4,7 +4,7 @@ using System.Collections;
 using System.Collections.Generic;
 using Behave.Runtime;
 using GameProtocol;
-using StaticData;
+using static StaticData;
 
 public class ScenesNetObjBase : MonoBehaviour
 {

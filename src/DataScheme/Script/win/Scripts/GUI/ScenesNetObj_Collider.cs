@@ -3,7 +3,7 @@ using System;
 using System.Collections.Generic;
 using GameProtocol;
 using LitJson;
-using StaticData;
+using static StaticData;
 
 public class ScenesNetObj_Collider : ScenesNetObj_Base
 {

@@ -1,7 +1,7 @@
 using UnityEngine;
 using GameProtocol;
 using LitJson;
-using StaticData;
+using static StaticData;
 
 public class ScenesNetObj_FBDoor : ScenesNetObj_Base
 {

@@ -1,7 +1,7 @@
 using UnityEngine;
 using GameProtocol;
 using LitJson;
-using StaticData;
+using static StaticData;
 using Behave.Runtime;
 
 public class ScenesNetObj_Monster : ScenesNetObj_Base

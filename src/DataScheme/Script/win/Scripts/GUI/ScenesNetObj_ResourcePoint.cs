@@ -3,7 +3,7 @@ using System;
 using System.Collections;
 using LitJson;
 using GameProtocol;
-using StaticData;
+using static StaticData;
 using System.Collections.Generic;
 
 public class ScenesNetObj_ResourcePoint : ScenesNetObj_Collider

@@ -1,7 +1,7 @@
 using UnityEngine;
 using LitJson;
 using GameProtocol;
-using StaticData;
+using static StaticData;
 
 public class ScenesNetObj_ResumeHealthMana : ScenesNetObj_Collider
 {

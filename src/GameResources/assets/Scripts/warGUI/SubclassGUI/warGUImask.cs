@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections;
-public delegate void OnTimingEnd() ;
 public class warGUImask : warGUIScreenChange {
 	
 	public enum maskType

@@ -5,7 +5,7 @@ using GameEnum;
 using LobbyEnum;
 using HL.UDPSender;
 using Tables;
-using UWindow;
+using static UWindow;
 using UnityEngine;
 using LogManagerBpsw;
 using GameLogic;
@@ -245,7 +245,7 @@ public class RoomInfoSet : SavePanel
         if(!gameObject.activeSelf){
             gameObject.SetActive(true);
         }
-        List<RoomPlayerData> players = RoomTeamHelper.GetRoomPlayers();
+        RoomPlayerData[] players = RoomTeamHelper.GetRoomPlayers();
         foreach(var a in players){
             bandRandomJoin.collider.enabled = a.isRoomer;
             SetPlayer(a);

@@ -1,7 +1,8 @@
 using GameDefine;
 using GameEnum;
+using LobbyEnum;
 using Tables;
-using UWindow;
+using static UWindow;
 using UnityEngine;
 using GameLogic;
 

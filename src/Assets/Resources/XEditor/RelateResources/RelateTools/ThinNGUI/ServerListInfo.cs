@@ -64,7 +64,8 @@ public class ServerListInfo
     {
         Close,
         Open,
-        Hot
+        Hot,
+        NotReady = Close
     }
 
 }

@@ -1,5 +1,5 @@
 using UnityEngine;
-using StaticData;
+using static StaticData;
 
 public class warGUIFloat : warGUI
 {

@@ -1,6 +1,6 @@
 using UnityEngine;
 using System.Collections;
-using StaticData;
+using static StaticData;
 using System.Collections.Generic;
 /// <summary>
 /// PVE结算

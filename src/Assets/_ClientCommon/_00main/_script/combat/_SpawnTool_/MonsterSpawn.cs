@@ -210,7 +210,7 @@ public class MonsterSpawn : MonoBehaviour
         List<SpawnMonsterInfo> list2 = GetAllSpawnMonsterInfoList(difficultyMode);
         foreach (SpawnMonsterInfo item in list2)
         {
-            StaticData.MonsterPrefabID[] spawnMonsterInfoIDs = item.GetSpawnMonsterInfoIDs();
+            StaticData.MonsterPrefabID[] spawnMonsterInfoIDs = item.GetSpawnMonsterInfoIDs().ToArray();
             StaticData.MonsterPrefabID[] array = spawnMonsterInfoIDs;
             foreach (StaticData.MonsterPrefabID item2 in array)
             {
@@ -242,7 +242,7 @@ public class MonsterSpawn : MonoBehaviour
             {
                 continue;
             }
-            StaticData.MonsterPrefabID[] spawnMonsterInfoIDs = item.GetSpawnMonsterInfoIDs();
+            StaticData.MonsterPrefabID[] spawnMonsterInfoIDs = item.GetSpawnMonsterInfoIDs().ToArray();
             StaticData.MonsterPrefabID[] array = spawnMonsterInfoIDs;
             foreach (StaticData.MonsterPrefabID item2 in array)
             {

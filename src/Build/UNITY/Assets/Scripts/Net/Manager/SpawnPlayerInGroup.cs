@@ -33,7 +33,7 @@ public class SpawnPlayerInGroup : MonoBehaviour
 
     public List<int> m_AutoObjId = new List<int>();
     
-    private PlayerCamp.playerCamp m_LocalPlayerCamp = PlayerCamp.playerCamp.PC_NULL;
+    private PlayerCamp.playerCamp m_LocalPlayerCamp = PlayerCamp.playerCamp.PC_Null;
     private int m_LocalVocation;
 
     private NetworkViewID m_LocalTransformViewID;

@@ -61,7 +61,8 @@ public class LvlUpInfoHelper : MonoBehaviour
         TRAP,
         HERO,
         TASK,
-        LVL
+        LVL,
+        NEW
     }
 
     public static lvlInfo GetInfo(int lv)

@@ -1,7 +1,7 @@
 using UnityEngine;
 using System.Collections;
 
-public class warGUIMap : MonoBehaviour
+public class warGUIMap : warGUI
 {
     #region 路径
     private static warGUIMap inst;

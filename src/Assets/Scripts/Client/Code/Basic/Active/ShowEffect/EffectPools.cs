@@ -40,7 +40,7 @@ public class EffectPools : MonoBehaviour
     /// </summary>
     /// <param name="type"></param>
     /// <param name="playOK"></param>
-    public static void Play(Action<IEffect> doAction, IEffect.EffectStatus playOK, EffectEnum.ParticleSystemType type, Func<bool> waitPlayDelegate)
+    public static void Play(Action<IEffect> doAction, IEffect.EffectStatus playOK, EffectEnum.ParticleSystemType type, Func<bool> waitPlayDelegate = null)
     {
         if (isDestroy)
         {

@@ -1,0 +1,99 @@
+// Stand-in server: the lobby connection (port 11011). Hall login with the account's data, then the lobby calls.
+namespace GameServer
+{
+    using System;
+    using System.Collections.Generic;
+    using System.Threading;
+
+    public static class LobbyService
+    {
+        // grows with the other lobby calls (rooms, shop, ...): name -> method
+        public static readonly Dictionary<string, Action<Peer, object[]>> Handlers = new Dictionary<string, Action<Peer, object[]>>
+        {
+            { "RpcLoginHall", RpcLoginHall },
+            { "RpcLoadHallSucc", RpcLoadHallSucc },
+            { "RpcSetNick", RpcSetNick },
+            { "h", (peer, args) => { } },
+        };
+
+        private static int online;
+
+        public static int Online
+        {
+            get { return online; }
+        }
+
+        // RpcLoginHall(token, cacheIp)
+        private static void RpcLoginHall(Peer peer, object[] args)
+        {
+            Account account = Account.ByToken(Arg.Str(args, 0));
+            if (account == null)
+            {
+                Program.Log("    unknown token, connection closed");
+                peer.Close();
+                return;
+            }
+            if (peer.account == null)
+            {
+                Interlocked.Increment(ref online);
+                peer.Closed += () => Interlocked.Decrement(ref online);
+            }
+            peer.account = account;
+            string rate = "0%";
+            // the 37 arguments of LoginHallAction.RpcLoginHallBack, in its order
+            peer.Send("RpcLoginHallBack",
+                string.Empty,                       // encryptKey: the lobby is not encrypted
+                account.uid,                        // UID
+                account.name,                       // nnuid
+                account.guideId,
+                -1,                                 // bandChatType: BAND_CHAT.NONE
+                account.level,
+                account.nick,
+                string.Empty,                       // equips
+                string.Empty,                       // maps: the client unlocks its default map
+                string.Empty,                       // traps
+                string.Empty,                       // selectMap: the client's default maps
+                string.Empty,                       // userSkill
+                false,                              // isOpenFb
+                0,                                  // starLvl
+                string.Empty,                       // gemPageSet
+                account.openAvator,                 // "role,flag:..."
+                account.selectAvator.ToString(),
+                0,                                  // power
+                rate, rate,                         // winRate, fleeRate
+                0L, 0L, 0L, 0L, 0L, 0L,             // winCnt, pvpScore, killCount, battleCount, fleeCount, MVPCount
+                account.selectAvator,               // maxUseRole
+                0L, 0L, 0L,                         // currentExp, curLvlExp, totalExp
+                string.Empty,                       // title
+                0,                                  // unionId
+                string.Empty,                       // cjPoint
+                0, 0, 0,                            // matchScore, matchCnt, matchWinCnt
+                "1");                               // headImg
+        }
+
+        // RpcLoadHallSucc(): the user's money, then the end of the initial data
+        private static void RpcLoadHallSucc(Peer peer, object[] args)
+        {
+            Account account = peer.account;
+            if (account == null)
+            {
+                return;
+            }
+            // RpcInitUserCollection(money, rmb, vip "lvl,value,days" or empty, tops "userLvl,rankData,rankOld,rankNew")
+            peer.Send("RpcInitUserCollection", account.money, account.rmb, string.Empty, account.level + ",0,0,0");
+            peer.Send("RpcInitOK");
+        }
+
+        // RpcSetNick(nick) -> RpcSetNickBack(error, nick): error true proposes a free nick instead
+        private static void RpcSetNick(Peer peer, object[] args)
+        {
+            if (peer.account == null)
+            {
+                return;
+            }
+            string nick;
+            bool taken = !peer.account.SetNick(Arg.Str(args, 0), out nick);
+            peer.Send("RpcSetNickBack", taken, nick);
+        }
+    }
+}
