@@ -3,18 +3,28 @@ namespace GameServer
 {
     using System;
     using System.Collections.Generic;
+    using System.Reflection;
     using System.Threading;
 
-    public static class LobbyService
+    // one file a part of the lobby (LobbyService*.cs); each static method (Peer, object[]) answers the call of its name
+    public static partial class LobbyService
     {
-        // grows with the other lobby calls (rooms, shop, ...): name -> method
-        public static readonly Dictionary<string, Action<Peer, object[]>> Handlers = new Dictionary<string, Action<Peer, object[]>>
+        public static readonly Dictionary<string, Action<Peer, object[]>> Handlers = Collect();
+
+        private static Dictionary<string, Action<Peer, object[]>> Collect()
         {
-            { "RpcLoginHall", RpcLoginHall },
-            { "RpcLoadHallSucc", RpcLoadHallSucc },
-            { "RpcSetNick", RpcSetNick },
-            { "h", (peer, args) => { } },
-        };
+            Dictionary<string, Action<Peer, object[]>> handlers = new Dictionary<string, Action<Peer, object[]>>();
+            foreach (MethodInfo m in typeof(LobbyService).GetMethods(BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.Public))
+            {
+                ParameterInfo[] ps = m.GetParameters();
+                if (ps.Length == 2 && ps[0].ParameterType == typeof(Peer) && ps[1].ParameterType == typeof(object[]))
+                {
+                    handlers[m.Name] = (Action<Peer, object[]>)Delegate.CreateDelegate(typeof(Action<Peer, object[]>), m);
+                }
+            }
+            handlers["h"] = (peer, args) => { };
+            return handlers;
+        }
 
         private static int online;
 

@@ -21,32 +21,42 @@ namespace GameServer
 
     public static class Program
     {
-        public const int HTTP_PORT = 11009;
-        public const int LOGIN_PORT = 11010;
-        public const int LOBBY_PORT = 11011;
+        // the login port is the one the client's ServerConfig names; the others follow it
+        public static int HTTP_PORT = 11009;
+        public static int LOGIN_PORT = 11010;
+        public static int LOBBY_PORT = 11011;
 
         public static string Host;
 
         public static int Main(string[] args)
         {
-            Host = args.Length > 0 ? args[0] : Environment.GetEnvironmentVariable("GAME_SERVER_HOST");
-            if (string.IsNullOrEmpty(Host))
+            if (!Start(args.Length > 0 ? args[0] : Environment.GetEnvironmentVariable("GAME_SERVER_HOST")))
             {
-                Host = "127.0.0.1";
+                return 1;
             }
+            Thread.Sleep(Timeout.Infinite);
+            return 0;
+        }
+
+        // starts the listeners in the background (the tests start the server in their own process)
+        public static bool Start(string host, int httpPort = 11009)
+        {
+            Host = string.IsNullOrEmpty(host) ? "127.0.0.1" : host;
+            HTTP_PORT = httpPort;
+            LOGIN_PORT = httpPort + 1;
+            LOBBY_PORT = httpPort + 2;
             IPAddress address;
             if (!IPAddress.TryParse(Host, out address) || address.Equals(IPAddress.Any) || address.Equals(IPAddress.IPv6Any))
             {
                 Log("not a single local address: " + Host);
-                return 1;
+                return false;
             }
 
             HttpService.Start(Host, HTTP_PORT);
             Peer.Listen(address, LOGIN_PORT, "login", LoginService.Handlers);
             Peer.Listen(address, LOBBY_PORT, "lobby", LobbyService.Handlers);
             Log("game server on " + Host + ": http " + HTTP_PORT + ", login " + LOGIN_PORT + ", lobby " + LOBBY_PORT);
-            Thread.Sleep(Timeout.Infinite);
-            return 0;
+            return true;
         }
 
         public static void Log(string line)

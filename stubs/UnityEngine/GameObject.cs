@@ -28,6 +28,14 @@ namespace UnityEngine
             foreach (Type t in types) AddComponent(t);
         }
 
+        // a prefab asset: not part of the scene until it is instantiated
+        internal static GameObject Asset(string name)
+        {
+            GameObject go = new GameObject(name);
+            lock (all) all.Remove(go);
+            return go;
+        }
+
         internal static List<GameObject> AllObjects() { lock (all) return new List<GameObject>(all); }
 
         public Transform transform { get { return m_Transform; } }

@@ -44,6 +44,17 @@ namespace UnityEngine
             Input.keysDown.Clear(); Input.keysUp.Clear(); Input.buttonsDown.Clear(); Input.buttonsUp.Clear();
         }
 
+        /// <summary>Destroys every object and forgets the pending coroutines, invokes and levels.</summary>
+        public static void Clear()
+        {
+            foreach (GameObject go in GameObject.AllObjects())
+                if (go.transform.parent == null && !go.destroyed) go.DestroyNow();
+            lock (coroutines) coroutines.Clear();
+            lock (invokes) invokes.Clear();
+            lock (destroyQueue) destroyQueue.Clear();
+            lock (levelQueue) levelQueue.Clear();
+        }
+
         static List<MonoBehaviour> Snapshot() { lock (behaviours) return new List<MonoBehaviour>(behaviours); }
 
         static void Broadcast(string message)

@@ -1,6 +1,7 @@
 // Stand-in for UnityEngine.Resources and the asset types it hands back. Load reads the files kept under the
 // folders named Resources that are copied beside the program: .xml/.txt/.bytes/.json/.csv come back as TextAsset;
-// a path with no file comes back null, as in Unity.
+// a path with no file comes back null, as in Unity, but for a prefab: the prefabs are not part of the project, so a
+// GameObject asked for in a folder that holds no data files is a blank prefab of that name (an asset, not in the scene).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -61,9 +62,23 @@ namespace UnityEngine
         public static Object Load(string path, Type systemTypeInstance)
         {
             string file;
-            if (path == null || !Index().TryGetValue(path.Replace('\\', '/').ToLowerInvariant(), out file)) return null;
-            return LoadFile(file, systemTypeInstance);
+            if (path == null) return null;
+            string key = path.Replace('\\', '/').ToLowerInvariant();
+            if (Index().TryGetValue(key, out file)) return LoadFile(file, systemTypeInstance);
+            if (systemTypeInstance != null && systemTypeInstance != typeof(GameObject) && systemTypeInstance != typeof(Object)) return null;
+            int slash = key.LastIndexOf('/');
+            if (slash < 0) return null;
+            string folder = key.Substring(0, slash + 1);
+            foreach (string k in index.Keys) if (k.StartsWith(folder, StringComparison.Ordinal)) return null;
+            lock (prefabs)
+            {
+                GameObject prefab;
+                if (!prefabs.TryGetValue(key, out prefab) || prefab.destroyed)
+                    prefabs[key] = prefab = GameObject.Asset(path.Substring(path.LastIndexOfAny(new[] { '/', '\\' }) + 1));
+                return prefab;
+            }
         }
+        static readonly Dictionary<string, GameObject> prefabs = new Dictionary<string, GameObject>();
         public static T Load<T>(string path) where T : Object { return Load(path, typeof(T)) as T; }
         public static ResourceRequest LoadAsync(string path) { return new ResourceRequest(Load(path)); }
         public static ResourceRequest LoadAsync(string path, Type type) { return new ResourceRequest(Load(path, type)); }
