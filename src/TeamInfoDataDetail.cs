@@ -90,7 +90,6 @@ public class TeamInfoDataDetail
             if (mem.nick.Equals(nick))
             {
                 mem.post = 512;
-                return;
             }
         }
     }

@@ -4,7 +4,7 @@ namespace GameServer
     using System;
     using System.Collections.Generic;
 
-    public class Account
+    public partial class Account
     {
         public const int ALL_GUIDES = 0x3FFFFFFF;
         public const int STARTING_HERO = 2;

@@ -22,7 +22,6 @@ namespace GameServer
                     handlers[m.Name] = (Action<Peer, object[]>)Delegate.CreateDelegate(typeof(Action<Peer, object[]>), m);
                 }
             }
-            handlers["h"] = (peer, args) => { };
             return handlers;
         }
 
@@ -49,6 +48,7 @@ namespace GameServer
                 peer.Closed += () => Interlocked.Decrement(ref online);
             }
             peer.account = account;
+            account.Attach(peer);
             string rate = "0%";
             // the 37 arguments of LoginHallAction.RpcLoginHallBack, in its order
             peer.Send("RpcLoginHallBack",
@@ -78,7 +78,7 @@ namespace GameServer
                 0,                                  // unionId
                 string.Empty,                       // cjPoint
                 0, 0, 0,                            // matchScore, matchCnt, matchWinCnt
-                "1");                               // headImg
+                account.headImg);                   // headImg
         }
 
         // RpcLoadHallSucc(): the user's money, then the end of the initial data
@@ -91,6 +91,21 @@ namespace GameServer
             }
             // RpcInitUserCollection(money, rmb, vip "lvl,value,days" or empty, tops "userLvl,rankData,rankOld,rankNew")
             peer.Send("RpcInitUserCollection", account.money, account.rmb, string.Empty, account.level + ",0,0,0");
+            // each area's initial data: a static void HallData<Area>(Peer) in its LobbyService<Area>.cs
+            foreach (MethodInfo m in typeof(LobbyService).GetMethods(BindingFlags.Static | BindingFlags.NonPublic))
+            {
+                try
+                {
+                    if (m.Name.StartsWith("HallData", StringComparison.Ordinal))
+                    {
+                        m.Invoke(null, new object[] { peer });
+                    }
+                }
+                catch (TargetInvocationException e)
+                {
+                    Program.Log("    " + m.Name + " failed: " + e.InnerException.Message);
+                }
+            }
             peer.Send("RpcInitOK");
         }
 

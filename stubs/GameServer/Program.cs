@@ -4,6 +4,7 @@
 //   login :11010  RpcLogin / RpcTokenLogin -> RpcLoginBack(token, lobbyIp, 11011, error, cacheIp, isSDK)
 //   lobby :11011  RpcLoginHall -> RpcLoginHallBack; RpcLoadHallSucc -> RpcInitUserCollection, RpcInitOK;
 //                 RpcSetNick -> RpcSetNickBack; "h" (heartbeat) needs no answer; other calls are logged and ignored
+//   battle:11012  the client's Netbase connection, 3DES-encrypted (BattlePeer.cs, BattleService.cs)
 // Frames as the client's RpcNetwork writes them: [u16 LE length][00 00][string name][varint argc]
 // [per argument: varint tag 'i' int | 'l' long | 'b' bool | 's' string, then the value], written and read with the
 // game's codec (stubs/Google.ProtocolBuffers, compiled in from there).
@@ -25,12 +26,14 @@ namespace GameServer
         public static int HTTP_PORT = 11009;
         public static int LOGIN_PORT = 11010;
         public static int LOBBY_PORT = 11011;
+        public static int BATTLE_PORT = 11012;
 
         public static string Host;
 
         public static int Main(string[] args)
         {
-            if (!Start(args.Length > 0 ? args[0] : Environment.GetEnvironmentVariable("GAME_SERVER_HOST")))
+            string port = Environment.GetEnvironmentVariable("GAME_SERVER_PORT");
+            if (!Start(args.Length > 0 ? args[0] : Environment.GetEnvironmentVariable("GAME_SERVER_HOST"), string.IsNullOrEmpty(port) ? 11009 : int.Parse(port)))
             {
                 return 1;
             }
@@ -45,6 +48,7 @@ namespace GameServer
             HTTP_PORT = httpPort;
             LOGIN_PORT = httpPort + 1;
             LOBBY_PORT = httpPort + 2;
+            BATTLE_PORT = httpPort + 3;
             IPAddress address;
             if (!IPAddress.TryParse(Host, out address) || address.Equals(IPAddress.Any) || address.Equals(IPAddress.IPv6Any))
             {
@@ -55,7 +59,8 @@ namespace GameServer
             HttpService.Start(Host, HTTP_PORT);
             Peer.Listen(address, LOGIN_PORT, "login", LoginService.Handlers);
             Peer.Listen(address, LOBBY_PORT, "lobby", LobbyService.Handlers);
-            Log("game server on " + Host + ": http " + HTTP_PORT + ", login " + LOGIN_PORT + ", lobby " + LOBBY_PORT);
+            BattlePeer.Listen(address, BATTLE_PORT);
+            Log("game server on " + Host + ": http " + HTTP_PORT + ", login " + LOGIN_PORT + ", lobby " + LOBBY_PORT + ", battle " + BATTLE_PORT);
             return true;
         }
 

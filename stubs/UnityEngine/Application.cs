@@ -186,7 +186,8 @@ namespace UnityEngine
         public static string deviceModel { get { return "PC"; } }
         public static string deviceName { get { return Environment.MachineName; } }
         public static string deviceUniqueIdentifier { get { return "stand-in-device"; } }
-        public static string operatingSystem { get { return Environment.OSVersion.ToString(); } }
+        // "<system> / <details>", the form Unity gives on a device
+        public static string operatingSystem { get { return System.Runtime.InteropServices.RuntimeInformation.OSDescription + " / " + System.Runtime.InteropServices.RuntimeInformation.OSArchitecture; } }
         public static bool supportsImageEffects { get { return false; } }
         public static int systemMemorySize { get { return 4096; } }
         public static int graphicsMemorySize { get { return 512; } }

@@ -1,5 +1,6 @@
 // Stand-in for Unity's immediate-mode GUI (GUI, GUILayout, GUIStyle, Event) and the rest of the engine's small
-// services (Terrain, NavMeshAgent, Handheld, the touch keyboard, Profiler). OnGUI is not called: nothing is drawn.
+// services (Terrain, NavMeshAgent, Handheld, the touch keyboard, Profiler). OnGUI is not called: nothing is drawn;
+// a text field takes the key typed in the current Event.
 using System;
 using System.Collections.Generic;
 
@@ -93,9 +94,18 @@ namespace UnityEngine
         public static bool Button(Rect position, GUIContent content) { return false; }
         public static bool Button(Rect position, Texture image, GUIStyle style) { return false; }
         public static bool RepeatButton(Rect position, string text) { return false; }
-        public static string TextField(Rect position, string text) { return text; }
-        public static string TextField(Rect position, string text, int maxLength) { return text; }
-        public static string TextField(Rect position, string text, GUIStyle style) { return text; }
+        public static string TextField(Rect position, string text) { return Typed(text, int.MaxValue); }
+        public static string TextField(Rect position, string text, int maxLength) { return Typed(text, maxLength); }
+        public static string TextField(Rect position, string text, GUIStyle style) { return Typed(text, int.MaxValue); }
+        // the key typed in the current event goes into the field; Backspace takes the last character off
+        static string Typed(string text, int maxLength)
+        {
+            Event e = Event.current;
+            text = text ?? "";
+            if (e.type != EventType.KeyDown) return text;
+            if (e.keyCode == KeyCode.Backspace) return text.Length > 0 ? text.Substring(0, text.Length - 1) : text;
+            return e.character >= ' ' && text.Length < maxLength ? text + e.character : text;
+        }
         public static string TextArea(Rect position, string text) { return text; }
         public static string TextArea(Rect position, string text, GUIStyle style) { return text; }
         public static string PasswordField(Rect position, string password, char maskChar) { return password; }

@@ -14,6 +14,7 @@ namespace UnityEngine
         internal readonly List<Component> components = new List<Component>();
         internal bool dontDestroyOnLoad;
         bool m_ActiveSelf = true;
+        bool m_IsAsset;
         Transform m_Transform;
 
         public GameObject() : this("New Game Object") { }
@@ -33,6 +34,7 @@ namespace UnityEngine
         {
             GameObject go = new GameObject(name);
             lock (all) all.Remove(go);
+            go.m_IsAsset = true;
             return go;
         }
 
@@ -48,7 +50,7 @@ namespace UnityEngine
         public bool activeSelf { get { return m_ActiveSelf; } }
         public bool activeInHierarchy
         {
-            get { return m_ActiveSelf && (m_Transform.parent == null || m_Transform.parent.gameObject.activeInHierarchy); }
+            get { return m_ActiveSelf && (m_Transform.parent == null ? !m_IsAsset : m_Transform.parent.gameObject.activeInHierarchy); }
         }
         public bool active { get { return activeInHierarchy; } set { SetActive(value); } }
 

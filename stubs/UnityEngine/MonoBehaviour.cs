@@ -68,7 +68,7 @@ namespace UnityEngine
 
     public class MonoBehaviour : Behaviour
     {
-        internal bool awoken, started;
+        internal bool awoken, started, enabledCalled;
 
         public bool useGUILayout { get; set; } = true;
 

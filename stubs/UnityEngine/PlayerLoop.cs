@@ -142,7 +142,21 @@ namespace UnityEngine
                 b.awoken = true;
                 CallMessage(b, "Awake", null, false);
             }
-            if (b.m_Enabled && !b.destroyed && b.gameObject.activeInHierarchy) CallMessage(b, "OnEnable", null, false);
+            if (b.m_Enabled && !b.destroyed && b.gameObject.activeInHierarchy) Enable(b);
+        }
+
+        // OnDisable only follows an OnEnable, as in Unity: a script that deactivates its object in Awake gets neither
+        static void Enable(MonoBehaviour b)
+        {
+            b.enabledCalled = true;
+            CallMessage(b, "OnEnable", null, false);
+        }
+
+        static void Disable(MonoBehaviour b)
+        {
+            if (!b.enabledCalled) return;
+            b.enabledCalled = false;
+            CallMessage(b, "OnDisable", null, false);
         }
 
         internal static void Instantiated(GameObject root)
@@ -175,7 +189,7 @@ namespace UnityEngine
                 if (nowActive) { if (go.activeInHierarchy) Wake(b); }
                 else
                 {
-                    if (b.awoken && b.m_Enabled) CallMessage(b, "OnDisable", null, false);
+                    if (b.awoken && b.m_Enabled) Disable(b);
                     StopCoroutines(b, x => true);
                 }
             }
@@ -187,7 +201,7 @@ namespace UnityEngine
         {
             MonoBehaviour b = bh as MonoBehaviour;
             if (b == null || !b.awoken || b.destroyed || !b.gameObject.activeInHierarchy) return;
-            CallMessage(b, b.m_Enabled ? "OnEnable" : "OnDisable", null, false);
+            if (b.m_Enabled) Enable(b); else Disable(b);
         }
 
         internal static void ComponentDestroyed(Component c)
@@ -196,7 +210,7 @@ namespace UnityEngine
             if (b == null) return;
             if (b.awoken)
             {
-                if (b.m_Enabled && b.gameObject.activeInHierarchy) CallMessage(b, "OnDisable", null, false);
+                if (b.m_Enabled && b.gameObject.activeInHierarchy) Disable(b);
                 CallMessage(b, "OnDestroy", null, false);
             }
             StopCoroutines(b, x => true);

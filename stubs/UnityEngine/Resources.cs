@@ -1,7 +1,8 @@
 // Stand-in for UnityEngine.Resources and the asset types it hands back. Load reads the files kept under the
 // folders named Resources that are copied beside the program: .xml/.txt/.bytes/.json/.csv come back as TextAsset;
-// a path with no file comes back null, as in Unity, but for a prefab: the prefabs are not part of the project, so a
-// GameObject asked for in a folder that holds no data files is a blank prefab of that name (an asset, not in the scene).
+// a path with no file comes back null, as in Unity, but for the UI's prefabs: they are not part of the project and
+// the code loading its panels can't go on without one, so a GameObject asked for under GUI/ (in a folder that holds
+// no data files) is a blank prefab of that name (an asset, not in the scene).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -65,9 +66,10 @@ namespace UnityEngine
             if (path == null) return null;
             string key = path.Replace('\\', '/').ToLowerInvariant();
             if (Index().TryGetValue(key, out file)) return LoadFile(file, systemTypeInstance);
+            lock (prefabs) if (prefabs.ContainsKey(key) && !prefabs[key].destroyed && (systemTypeInstance == null || systemTypeInstance.IsInstanceOfType(prefabs[key]))) return prefabs[key];
             if (systemTypeInstance != null && systemTypeInstance != typeof(GameObject) && systemTypeInstance != typeof(Object)) return null;
             int slash = key.LastIndexOf('/');
-            if (slash < 0) return null;
+            if (slash < 0 || !key.StartsWith("gui/", StringComparison.Ordinal)) return null;
             string folder = key.Substring(0, slash + 1);
             foreach (string k in index.Keys) if (k.StartsWith(folder, StringComparison.Ordinal)) return null;
             lock (prefabs)
@@ -79,6 +81,15 @@ namespace UnityEngine
             }
         }
         static readonly Dictionary<string, GameObject> prefabs = new Dictionary<string, GameObject>();
+        internal static void AddPrefab(string path, GameObject prefab) { lock (prefabs) prefabs[path.Replace('\\', '/').ToLowerInvariant()] = prefab; }
+        // the blank prefab already handed out for a path, if any (the game may keep it, as ModelPools' cache does)
+        internal static GameObject BlankPrefab(string path)
+        {
+            GameObject go;
+            lock (prefabs)
+                return prefabs.TryGetValue(path.Replace('\\', '/').ToLowerInvariant(), out go) && !go.destroyed
+                    && go.components.Count == 1 && go.transform.childCount == 0 ? go : null;
+        }
         public static T Load<T>(string path) where T : Object { return Load(path, typeof(T)) as T; }
         public static ResourceRequest LoadAsync(string path) { return new ResourceRequest(Load(path)); }
         public static ResourceRequest LoadAsync(string path, Type type) { return new ResourceRequest(Load(path, type)); }

@@ -18,11 +18,13 @@ public class LoginTests
         StaticData.SERVERLIST_URL = "http://127.0.0.1:" + GameServer.Program.HTTP_PORT + "/GetServer";
         StaticData.EVENT_BULLETIN_URL = "http://127.0.0.1:" + GameServer.Program.HTTP_PORT + "/GetEventBulletin";
         UserDataHelper.ReNewUserData();
-        Placeholder.Create<TipPopupWindow>();
-        Placeholder.Create<LoadLinkModel>("ModelNode", m => m.type = LoadLinkModel.Load_Type.MODEL);
+        LoadLinkModel.Clear();
+        ServerListData.instance.tokenId = null;
+        World.Lobby();
         CoroutineDelegate runner = Object.FindObjectOfType<CoroutineDelegate>();
 
         bool listed = false;
+        SDKDelegate.loginOverAction = () => { }; // what SDKLoading does next: load the scenes
         runner.StartCoroutine(Run(SDKDelegate.LoginPlatform(), () => { }));
         runner.StartCoroutine(Run(SDKDelegate.GetServerList(null), () => listed = true));
         Assert.True(World.Until(() => listed && ServerListData.instance.tokenId != null));

@@ -14,9 +14,14 @@ public static class World
         if (!tablesLoaded)
         {
             tablesLoaded = true;
+            Application.LogCallback onLog = (text, stack, type) => { if (type == LogType.Error || type == LogType.Exception) BootErrors.Add(text); };
+            Application.logMessageReceived += onLog;
             new GameObject("UILoading").AddComponent<UILoading>(); // tables, bad words, [RPCClient] handlers
+            Application.logMessageReceived -= onLog;
         }
     }
+    /// <summary>The errors the game logged while UILoading booted.</summary>
+    public static readonly System.Collections.Generic.List<string> BootErrors = new System.Collections.Generic.List<string>();
 
     /// <summary>Starts the stand-in game server in this process (once) and points the client at it through
     /// the game's own IP setting.</summary>
@@ -32,6 +37,29 @@ public static class World
         ServerConfig.Instance.loginIP = "127.0.0.1";
         ServerConfig.Instance.loginPort = GameServer.Program.LOGIN_PORT;
     }
+
+    /// <summary>Logs in with the game's own account login (LoginGame's path) and waits for RpcInitOK: the lobby
+    /// panel, or the set-nick panel for an account whose name starts with "new" (the server's first-login rule).</summary>
+    public static LobbyUserInfo Login(string account)
+    {
+        Server();
+        Lobby();
+        if (!ServerInfoWnd.Instance) Placeholder.Create<ServerInfoWnd>().gameObject.SetActive(false);
+        UserDataHelper.ReNewUserData();
+        LoadLinkModel.Clear();
+        ThreadHelper.RunThread(() => JALMENO.RPC.LoginAction.Login(account, "pw"));
+        bool firstLogin = account.StartsWith("new");
+        Until(() => LoadLinkModel.isCurrentPanel(firstLogin ? LoadLinkModel.LOAD_MODEL.SET_NICK_PANEL : LoadLinkModel.LOAD_MODEL.LOBBY));
+        return UserDataHelper.GetPrivateUserData();
+    }
+    /// <summary>The lobby scene's tip window and panel container (once).</summary>
+    public static void Lobby()
+    {
+        if (!TipWindow) TipWindow = Placeholder.Create<TipPopupWindow>();
+        if (!LinkModel) LinkModel = Placeholder.Create<LoadLinkModel>("ModelNode", m => m.type = LoadLinkModel.Load_Type.MODEL);
+    }
+    public static TipPopupWindow TipWindow;
+    public static LoadLinkModel LinkModel;
 
     /// <summary>Runs frames of game time, sleeping a little each frame so that network replies can arrive.</summary>
     public static void Step(float seconds)
@@ -52,5 +80,67 @@ public static class World
             Thread.Sleep(2);
         }
         return done();
+    }
+
+    /// <summary>The lobby's effect player (EffectPools, a scene object) holding the new-card effect that the code plays
+    /// when a hero is gained; the effect ends at once (no animation or particles to wait for).</summary>
+    public static void Effects()
+    {
+        if (UnityEngine.Object.FindObjectOfType<EffectPools>()) return;
+        GameObject pools = new GameObject("EffectPools");
+        pools.SetActive(false);
+        Transform list = new GameObject("Effects").transform;
+        list.parent = pools.transform;
+        Placeholder.Create<PlayParticleSystemEffect>("NewCard", e =>
+        {
+            e.transform.parent = list;
+            e.checkFinishAnimation = null;
+            e.checkFinishedParticle = null;
+        });
+        pools.AddComponent<EffectPools>();
+        pools.SetActive(true);
+    }
+
+    /// <summary>Puts the script T (its references filled as Placeholder does) on the panel prefab that LoadLinkModel
+    /// loads for `model`, through the game's own preload list (ModelPools.firstInitObject), as the real prefabs came.</summary>
+    public static void Prefab<T>(LoadLinkModel.LOAD_MODEL model, Action<T> setup = null) where T : Component
+    {
+        GameObject shelf = new GameObject("Prefabs");
+        shelf.SetActive(false);
+        T prefab = Placeholder.Create<T>(LoadLinkModel.linkModel[model], c =>
+        {
+            c.transform.parent = shelf.transform;
+            if (setup != null) setup(c);
+        });
+        ModelPools.firstInitObject.Insert(0, prefab.gameObject);
+        new GameObject("ModelPools").AddComponent<ModelPools>();
+        Step(0.1f);
+    }
+
+    /// <summary>Puts the script T (references filled as Placeholder does) on a prefab of the game's list-item prefab set
+    /// (PrefabSet, which loads GUI/Prefabs/1Child: ActivityEvent, Vip, ...), once; gives that prefab.</summary>
+    public static T ChildPrefab<T>(Action<T> setup = null) where T : Component
+    {
+        T prefab = PrefabSet.GetPrefab<T>();
+        if (prefab) return prefab;
+        GameObject shelf = new GameObject("ChildPrefabs");
+        shelf.SetActive(false);
+        prefab = Placeholder.Create<T>(typeof(T).Name, c => { c.transform.parent = shelf.transform; if (setup != null) setup(c); });
+        var set = (System.Collections.Generic.List<GameObject>)typeof(PrefabSet).GetField("prefabs", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).GetValue(null);
+        set.Add(prefab.gameObject);
+        return prefab;
+    }
+
+    /// <summary>A window whose first child is the node it shows and hides (hidden at first), as the prefabs have it
+    /// (AlertWindow, MsgBoxWindow, WaitTip).</summary>
+    public static T Window<T>() where T : Component
+    {
+        return Placeholder.Create<T>(null, c =>
+        {
+            GameObject panel = new GameObject("Panel");
+            panel.SetActive(false);
+            panel.transform.parent = c.transform;
+            panel.transform.SetAsFirstSibling();
+        });
     }
 }

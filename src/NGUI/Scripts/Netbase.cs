@@ -201,7 +201,7 @@ public class Netbase : MonoBehaviour
             des_encrypt.Padding = System.Security.Cryptography.PaddingMode.PKCS7;
 
             des_decrypt.Mode = System.Security.Cryptography.CipherMode.CBC;
-            des_decrypt.Padding = System.Security.Cryptography.PaddingMode.PKCS7;
+            des_decrypt.Padding = System.Security.Cryptography.PaddingMode.None;
             encrypt = des_encrypt.CreateEncryptor();
 
             decrypt = des_decrypt.CreateDecryptor();

@@ -483,6 +483,7 @@ public class PacketItemHelper
 	{
 		PacketItem packetItem = new PacketItem();
 		PropItem gamePropItem = PropItemHelper.GetGamePropItem(equip.propId);
+		packetItem.itemUUID = equip.itemUUID;
 		packetItem.timeLimit = equip.timeLimit;
 		packetItem.propId = equip.propId;
 		packetItem.SetGem(equip.GetGems().Clone() as int[]);

@@ -1,0 +1,590 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+using Xunit;
+
+// J42-J46: traps, monsters, scene objects, HUD and guide on a battle field that the game's single-player spawn
+// (Local_SpawnPlayerInit, stand-alone rules) fills, run by the frame loop
+public class FieldTests : IDisposable
+{
+    // J42: a trap is chosen with its shortcut, placed on the grid (its cells blocked, its crystals paid), fires on a
+    // monster entering its range, and is sold (cells freed, crystals refunded at the sell rate)
+    [Fact]
+    public void TrapIsPlacedFiresAndIsSold()
+    {
+        PlayerInfo me = Battle("10,1:1,1", new Vector3(30, 0, 0));
+        TrapGridComponent grid = Grid();
+        TrapSkillControl traps = me.m_RoleAttribute.m_TrapControl;
+        TrapItem item = TrapItemHelper.GetTrapInfoByXml(10);
+
+        Press("ChangeShortCut");                                    // Q: trap mode
+        Press("ShortCut1");                                         // the first trap of the player's list: 10
+        Assert.True(traps.enabled);
+        traps.SelectTarget(grid.GetComponent<ObjAttribute>(), Aim(grid, new Vector3(3, 0, 3)));
+        Assert.Equal((int)GameEnum.TrapReturn.TR_OK, traps.OnKeyTrapLeftDown());
+        TrapAttributeComponent trap = (TrapAttributeComponent)grid.m_TrapList.Values.Single().m_RoleAttribute;
+        Assert.Equal(new[] { 22, 23, 32, 33 }, Blocked(grid));      // the 2x2 footprint around the vertex (3, 3)
+        Assert.Equal(450 - item.crystalValue, me.CrystalCur);
+        Assert.Equal((450 - item.crystalValue).ToString(), warGUIPveTc.Instance.m_moneyValue.text);
+
+        MonsterAttribute monster = Monster(new Vector3(3, 0, 4));
+        float hp = monster.HPCur;
+        trap.SendMessage("OnTriggerEnter", monster.collider);       // physics: the monster walks into its range
+        Step(1);
+        float hurt = item.trapEffect1[0] * (1 - monster.GetArmorRelief(item.trapEffect2[0]));   // level 1: Effect1/2[0]
+        Assert.Equal(hp - (hurt * (1 - monster.m_DefencePer) - monster.m_Defence), monster.HPCur, 3);
+        Assert.Equal(GameEnum.SkillReturn.SR_ErrCD, trap.GetComponent<RS_SkillBase>().CheckCanUseSkill());
+
+        traps.SelectTarget(trap, Aim(trap, trap.transform.position));
+        Press("Sell");
+        Assert.Equal(450 - item.crystalValue * (1 - me.m_RoleAttribute.GetTrapSellRate()), me.CrystalCur, 3);
+        Assert.Empty(Blocked(grid));
+        Step(1.2f);
+        Assert.False(trap);
+    }
+
+    // the grid takes a trap only on free cells inside it, of its own type, and only when the player can pay
+    [Theory]
+    [InlineData(3f, 3f, TrapType.TT_Wall, 0, GameEnum.TrapReturn.TR_OK)]
+    [InlineData(4f, 4f, TrapType.TT_Wall, 0, GameEnum.TrapReturn.TR_ErrPlace)]      // overlaps the placed trap
+    [InlineData(6f, 3f, TrapType.TT_Wall, 0, GameEnum.TrapReturn.TR_OK)]            // next to it
+    [InlineData(0f, 0f, TrapType.TT_Wall, 0, GameEnum.TrapReturn.TR_ErrPlace)]      // half off the grid's corner
+    [InlineData(10f, 5f, TrapType.TT_Wall, 0, GameEnum.TrapReturn.TR_ErrPlace)]     // half off its edge
+    [InlineData(9f, 5f, TrapType.TT_Wall, 0, GameEnum.TrapReturn.TR_OK)]
+    [InlineData(3f, 3f, TrapType.TT_Ground, 0, GameEnum.TrapReturn.TR_ErrPlace)]    // a floor grid: not for a wall trap
+    [InlineData(3f, 3f, TrapType.TT_Wall, 440, GameEnum.TrapReturn.TR_ErrCrystal)]  // 10 crystals left
+    public void GridRefusesBlockedOutsideWrongTypeAndUnpaidPlaces(float x, float z, TrapType type, int spent, GameEnum.TrapReturn ret)
+    {
+        PlayerInfo me = Battle("10,1", new Vector3(30, 0, 0));
+        TrapGridComponent grid = Grid(type);
+        TrapSkillControl traps = me.m_RoleAttribute.m_TrapControl;
+        Press("ChangeShortCut");
+        Press("ShortCut1");
+        if (x != 3 || z != 3)
+        {
+            traps.SelectTarget(grid.GetComponent<ObjAttribute>(), Aim(grid, new Vector3(3, 0, 3)));
+            traps.OnKeyTrapLeftDown();
+        }
+        me.CrystalCur -= spent;
+        int placed = grid.m_TrapList.Count;
+
+        traps.SelectTarget(grid.GetComponent<ObjAttribute>(), Aim(grid, new Vector3(x, 0, z)));
+        Assert.Equal((int)ret, traps.OnKeyTrapLeftDown());
+        Assert.Equal(placed + (ret == GameEnum.TrapReturn.TR_OK ? 1 : 0), grid.m_TrapList.Count);
+    }
+
+    // J43: map 101's first wave spawns from its table, opens the door and walks its path to the crystal; a monster takes
+    // the hero who comes near as its target by threat and attacks him; monsters at the crystal hurt it, the guardian's
+    // HP follows it on the HUD, and at 0 the game is over for the monsters
+    [Fact]
+    public void WaveWalksToTheCrystalTargetsByThreatAndEndsTheGame()
+    {
+        UnityEngine.Random.seed = 1;    // the monsters' random choices, the same each run
+        PlayerInfo me = Battle("10,1", new Vector3(30, 0, 0));
+        MonsterSpawnTF spawn = Level();
+        CampCrystalAttribute crystal = spawn.m_MonsterTarget.GetComponent<CampCrystalAttribute>();
+        Rpc(SpawnPlayerInGroup.Instance, "RPC_SyncGuardHp", 100, 100);   // the server's guardian HP brings the crystal alive
+        spawn.CltStartSpawnMonster();
+        Assert.True(spawn.Pve_door.GetComponent<DoorCon>().IsConllapsed);
+        Step(11);
+        SpawnMonsterInfo wave = spawn.m_MapSpawnMonsterInfo.GetSpawnMonsterInfos(0, 0).Single();
+        MonsterAttribute[] monsters = UnityEngine.Object.FindObjectsOfType<MonsterAttribute>();
+        Assert.Equal(wave.SpawnCount, monsters.Length);
+        Assert.All(monsters, m => Assert.Equal(MonsterInfoHelper.GetMonsterItem(StaticData.MonsterPrefabID.MA_Beggar).GetHPBase(wave.MonsterLv), m.m_HPMax));
+        Assert.All(monsters, m => Assert.True(m.transform.position.z > 5));   // past the path's first point
+
+        MonsterAttribute last = monsters.OrderBy(m => m.transform.position.z).First();
+        me.m_RoleAttribute.transform.position = last.transform.position + new Vector3(1, 0, 0);
+        Step(1);
+        Assert.Same(me.m_RoleAttribute, last.m_ThreatList.GetHeadThreatInfo().m_RoleAttribute);
+        Step(2);
+        Assert.True(me.m_RoleAttribute.HPCur < me.m_RoleAttribute.m_HPMax);
+
+        Step(10);
+        Assert.True(crystal.HPCur <= 0);
+        Assert.Equal(0, warGUIcentre.Instance._watchmenHpCurValue);
+        Assert.Equal("0", warGUIPveTc.Instance.m_defendSchedule.fillValue.text);
+        Assert.True(warGUIcentre.Instance.pveGameOver);
+        float hp = me.m_RoleAttribute.HPCur;
+        bool hit = false;
+        me.m_RoleAttribute.OnRoleUpdateHP += (go, cur, max) => { hit |= cur < hp; hp = cur; };
+        Step(3);
+        Assert.False(hit);                                          // the monsters' brains stop
+    }
+
+    // a monster's threat list: its head, the target its brain attacks, is the role with the most threat; threat added
+    // moves a role up, threat taken away moves it down, and to 0 or below it leaves the list
+    [Theory]
+    [InlineData("a+1 b+2", "b", 2)]
+    [InlineData("a+1 b+2 a+2", "a", 2)]
+    [InlineData("a+1 b+1 c+1", "a", 3)]
+    [InlineData("a+3 b+2 c+1 c+5", "c", 3)]
+    [InlineData("a+3 b+2 a-2", "b", 2)]
+    [InlineData("a+3 b+2 a-3", "b", 1)]
+    [InlineData("a+3 b+2 c+1 a-9 b-9", "c", 1)]
+    [InlineData("a+3 a-3", null, 0)]
+    public void ThreatListHeadIsTheMostThreatening(string steps, string head, int count)
+    {
+        Dictionary<string, RoleAttributeBase> roles = new Dictionary<string, RoleAttributeBase>();
+        ThreatList list = new ThreatList();
+        foreach (string step in steps.Split(' '))
+        {
+            string name = step.Substring(0, 1);
+            if (!roles.ContainsKey(name))
+            {
+                GameObject go = new GameObject(name);
+                go.SetActive(false);
+                roles[name] = go.AddComponent<MonsterAttribute>();
+                scene.Add(go);
+            }
+            int n = int.Parse(step.Substring(1));
+            if (n > 0) list.AddThreat(roles[name], n);
+            else list.DecThreat(roles[name], -n);
+        }
+        Assert.Equal(count, list.GetThreatNum());
+        Assert.Same(head == null ? null : roles[head], list.GetHeadThreatInfo() == null ? null : list.GetHeadThreatInfo().m_RoleAttribute);
+    }
+
+    // the score game-over rule: counting up, the camp reaching the top wins; counting down (a boss fight), the game ends
+    // when a camp's score is down to 0 and the lower score wins, equal scores none
+    [Theory]
+    [InlineData(GameOverMode_Score.GameOverSocreMode.DPM_Add, 30, 30, 10, true, PlayerCamp.playerCamp.PC_Red)]
+    [InlineData(GameOverMode_Score.GameOverSocreMode.DPM_Add, 30, 10, 31, true, PlayerCamp.playerCamp.PC_Blue)]
+    [InlineData(GameOverMode_Score.GameOverSocreMode.DPM_Add, 30, 29, 10, false, PlayerCamp.playerCamp.PC_Red)]
+    [InlineData(GameOverMode_Score.GameOverSocreMode.DPM_Dec, 0, 0, 10, true, PlayerCamp.playerCamp.PC_Red)]
+    [InlineData(GameOverMode_Score.GameOverSocreMode.DPM_Dec, 0, 7, 0, true, PlayerCamp.playerCamp.PC_Blue)]
+    [InlineData(GameOverMode_Score.GameOverSocreMode.DPM_Dec, 0, 5, 5, false, PlayerCamp.playerCamp.PC_Null)]
+    [InlineData(GameOverMode_Score.GameOverSocreMode.DPM_Dec, 0, 0, 0, true, PlayerCamp.playerCamp.PC_Null)]
+    public void ScoreRuleEndsTheGameAndPicksTheWinner(GameOverMode_Score.GameOverSocreMode mode, int top, int red, int blue, bool over, PlayerCamp.playerCamp winner)
+    {
+        PlayerGroup group = new PlayerGroup();
+        group.m_Camps.Add(PlayerCamp.playerCamp.PC_Red, new PlayerCamp(group, PlayerCamp.playerCamp.PC_Red));
+        group.m_Camps.Add(PlayerCamp.playerCamp.PC_Blue, new PlayerCamp(group, PlayerCamp.playerCamp.PC_Blue));
+        group.m_GameOverMode = new GameOverMode_Score(group, top, mode);
+        group.OnSyncCampScore("1," + red + ",2," + blue);            // the camps' scores, as the battle server syncs them
+        group.m_GameOverMode.CheckGameOver();
+        Assert.Equal(over, group.m_GameIsOver);
+        PlayerCamp win = group.GetWinCamp();
+        Assert.Equal(winner, win == null ? PlayerCamp.playerCamp.PC_Null : win.m_PlayerCamp);
+    }
+
+    // J44: the hero enters a capture point; the point's progress, synced by the server, shows on the HUD bar and gives
+    // the point to the camp its sign stands for (tinted in the camp's colour, announced when the enemy takes it); an
+    // HP/MP spring used by the hero goes dark for its cooldown and comes back with its hint
+    [Fact]
+    public void CapturePointFollowsProgressAndSpringCoolsDown()
+    {
+        ScenesNetObj_ResourcePoint point = null;
+        ScenesObjControl spring = null;
+        PlayerInfo me = Battle("", new Vector3(5, 0, 5), true, (int)GameValueDefine.PVP_MODE.OCCUPY, hud =>
+        {
+            Placeholder.Create<WarGUIModePointTc>(null, null, hud.transform).ProgressObj.SetActive(false);
+            Placeholder.Create<WarGUIModePointEnergy>(null, null, hud.transform);
+            hud.GetComponent<warGUIcentre>().sceneHint = Placeholder.Create<warGUIHintMessage>(null, h => h.messageItem = new[] { Placeholder.Create<warGUItimeLapseHideTxt>() }, hud.transform);
+            point = Placeholder.Create<ScenesNetObj_ResourcePoint>("PointA", r =>
+            {
+                r.m_Id = 1;
+                r.m_PointName = "A";
+                r.m_ResourcePoint = Placeholder.Prefab("PointEffect", go => go.AddComponent<GetEffectMeshRendererMaterial>().materials.Add(new Material((Shader)null)));
+            });
+            spring = Placeholder.Create<ScenesObjControl>("Spring", c => { c.id = 7; c.flashText = "The spring is back"; c.gameObject.AddComponent<MeshRenderer>(); });
+            scene.Add(point.gameObject);
+            scene.Add(spring.gameObject);
+        });
+        SpawnPlayerInGroup spawn = SpawnPlayerInGroup.Instance;
+        Material tint = point.GetComponentInChildren<GetEffectMeshRendererMaterial>().materials[0];
+
+        point.SendMessage("OnTriggerEnter", me.m_RoleAttribute.collider);
+        Assert.Equal("您已进入A资源点", Hint(warGUIcentre.Instance.userHint));
+        Assert.True(WarGUIModePointTc.Instance.ProgressObj.activeSelf);
+        Rpc(spawn, "RPC_OnSyncOccupyProgress", 1, 6f);             // past the line on the blue side
+        Step(0.3f);
+        Assert.Equal(PlayerCamp.playerCamp.PC_Blue, point.GetCampFromProgress(point.CurOccupyProgress));
+        Assert.Equal(Color.blue, tint.GetColor("_TintColor"));
+        Assert.Equal("A资源点已被[006cd0]蓝方队占领", Hint(warGUIcentre.Instance.userHint));
+        Assert.Equal(0.6f, WarGUIModePointEnergy.Instance.m_EnergyBar.fillAmount, 3);
+        Rpc(spawn, "RPC_OnSyncOccupyProgress", 1, -3f);            // back within the line: no one's
+        Step(0.3f);
+        Assert.Equal(Color.white, tint.GetColor("_TintColor"));
+        Rpc(spawn, "RPC_OnSyncOccupyProgress", 1, -8f);            // the hero's red camp
+        Step(0.3f);
+        Assert.Equal(Color.red, tint.GetColor("_TintColor"));
+        Assert.Equal(0.8f, WarGUIModePointEnergy.Instance.m_EnergyBar.fillAmount, 3);
+
+        Rpc(spawn, "RPC_SOC_OnDoEffect", 7);                       // the server: the hero drank from it
+        Assert.False(spring.renderer.enabled);
+        Rpc(spawn, "RPC_OnScenesObjCoolDown", 7);
+        Assert.True(spring.renderer.enabled);
+        Assert.Equal("The spring is back", Hint(warGUIcentre.Instance.sceneHint));
+    }
+
+    // J45: the PVP HUD shows the camps' scores and the fight's time left as the server syncs them, the time counting
+    // down with the frames, and the hero's HP after an enemy's hit
+    [Fact]
+    public void HudShowsScoresTimeLeftAndHealth()
+    {
+        PlayerInfo me = Battle("", new Vector3(5, 0, 5), true, (int)GameValueDefine.PVP_MODE.SLAUGHTER, hud =>
+        {
+            Placeholder.Create<warGUIPvpTc>(null, t => t.myKey = "PvpTc", hud.transform);
+            Placeholder.Create<warGUIRedenergyUpdate>(null, null, hud.transform);
+            Placeholder.Create<warGUIStarting>(null, null, hud.transform);
+            Placeholder.Create<LoadingSceneAndRole>(null, null, hud.transform);
+        });
+        SpawnPlayerInGroup spawn = SpawnPlayerInGroup.Instance;
+
+        Rpc(spawn, "RPC_SyncGroupScore", "1,3,2,1");
+        Assert.Equal("3", warGUIPvpTc.Instance.redValue.text);
+        Assert.Equal("1", warGUIPvpTc.Instance.blueValue.text);
+        Rpc(spawn, "RPC_SyncFightTime", 75.5f);
+        Step(0.1f);
+        Assert.Equal("01 : 15", warGUIPvpTc.Instance.timeSpan.text);
+        Step(3);
+        Assert.Equal("01 : 12", warGUIPvpTc.Instance.timeSpan.text);
+
+        Rpc(spawn, "RPC_SyncPlayerCamp", 2000L, 2, 2, string.Empty, false, string.Empty, string.Empty, 1, 0, 0, 0, 600f, string.Empty);
+        Rpc(spawn, "RPC_SyncPlayerRole", 2, "enemy", new Vector3(-5, 0, -5), 0, 2, 0, 0, 0, 0, 0, 0, 1, 0, 0, 0);
+        Step(0.5f);
+        RoleAttributeBase hero = me.m_RoleAttribute;
+        hero.OnHurtHP(150, spawn.GetRole(2), StaticData.SkillHitAttribute.SHA_Nature);
+        Assert.Equal((int)hero.HPCur + "/" + (int)hero.m_HPMax, warGUIRedenergyUpdate.Instance.hpValue.text);
+        Assert.True(hero.HPCur < hero.m_HPMax);
+    }
+
+    // J46: in the guide a step waits for its condition, the hero switching to trap mode (Q, refused before the step
+    // allows it), then the hint system hides the step's Q hint and shows the next step's hint
+    [Fact]
+    public void GuideStepFiresOnItsConditionAndShowsTheNextHint()
+    {
+        GuideModel guide = null;
+        PlayerInfo me = Battle("10,1", new Vector3(5, 0, 5), false, 0, hud =>
+        {
+            Placeholder.Create<HintManage>(null, h =>
+            {
+                h.hintPanel = new GameObject[19];
+                for (int i = 0; i < 19; i++)
+                {
+                    h.hintPanel[i] = new GameObject("Hint" + i, typeof(Animation));
+                    h.hintPanel[i].transform.parent = h.transform;
+                }
+            }, hud.transform);
+            GameObject steps = new GameObject("Guide");
+            steps.SetActive(false);
+            GuideQkeyToTrap q = Placeholder.Create<GuideQkeyToTrap>("StepQ", t => t.m_InvokeTime = 1, steps.transform);   // its timer: 1 s
+            GuideHintShow sell = Placeholder.Create<GuideHintShow>("StepSell", t => { t.m_hintPanel = HintManage.warGuiHint.KeyEHint; t.m_InvokeTime = 30; }, steps.transform);
+            guide = steps.AddComponent<GuideModel>();
+            guide.m_GuideTriggers = new GuideTrigger[] { q, sell };
+            steps.SetActive(true);
+            scene.Add(steps);
+            hud.GetComponent<warGUIcentre>().m_GuideMode = true;
+        });
+        TrapSkillControl traps = me.m_RoleAttribute.m_TrapControl;
+        GameObject qHint = HintManage.Instance.hintPanel[(int)HintManage.warGuiHint.KeyQHint];
+        GameObject eHint = HintManage.Instance.hintPanel[2];        // the E (sell) hint's panel
+
+        Press("ChangeShortCut");
+        Assert.False(traps.enabled);                                // not yet: the guide holds the key
+        guide.StartGuide();
+        Assert.Equal(0, guide.GetCurStep());
+        Assert.NotEqual(Vector3.zero, qHint.transform.localPosition);
+        Step(2);
+        Assert.Equal(0, guide.GetCurStep());                        // it waits for the key, not for its timer
+        Press("ChangeShortCut");
+        Assert.True(traps.enabled);
+        Step(1.2f);
+        Assert.Equal(1, guide.GetCurStep());
+        Assert.Equal(Vector3.zero, qHint.transform.localPosition);
+        Assert.NotEqual(Vector3.zero, eHint.transform.localPosition);
+        Assert.False(me.CanChangeShortCut);
+    }
+
+    static string Hint(warGUIHintMessage hints)
+    {
+        return hints.messageItem[0].label.text;
+    }
+
+    // ---- the battle field ----
+    readonly List<GameObject> scene = new List<GameObject>();
+
+    // the level's scene objects, the HUD, and the local hero (hero_attr 2) that the game's single-player spawn puts at `at`
+    PlayerInfo Battle(string traps, Vector3 at, bool pvp = false, int gameMode = 0, Action<GameObject> hud = null)
+    {
+        World.Boot();
+        HeroPrefab();
+        scene.Add(Placeholder.Create<ConfigSingle>(null, c => c.m_stand_alone = true).gameObject);
+        if (ReferenceEquals(Netbase.Singleton, null)) Placeholder.Create<Netbase>();
+        Netbase.Singleton.m_IsSingleMode = true;
+        Netbase.Singleton.m_IsPvPMode = pvp ? GameValueDefine.PVP_PVE.PVP : GameValueDefine.PVP_PVE.PVE;   // as the lobby sets it
+        GameObject camera = new GameObject("Main Camera", typeof(Camera));
+        camera.tag = "MainCamera";
+        camera.AddComponent<CameraCon>().m_MainCameraPos = camera.transform;
+        scene.Add(camera);
+
+        GameObject gui = new GameObject("GUI");
+        gui.SetActive(false);
+        gui.AddComponent<warGUIInPut>();
+        warGUIcentre centre = gui.AddComponent<warGUIcentre>();
+        centre.SpwanDesc = new GameObject("SpawnDesc");
+        centre.SpwanDesc.transform.parent = gui.transform;
+        centre.spawnTxt = Placeholder.Create<UILabel>("SpawnTxt", null, gui.transform);
+        centre.userHint = Placeholder.Create<warGUIHintMessage>(null, h => h.messageItem = new[] { Placeholder.Create<warGUItimeLapseHideTxt>() }, gui.transform);
+        if (!pvp) Placeholder.Create<warGUIPveTc>(null, t => t.m_shakeObj.AddComponent<Animation>(), gui.transform);
+        if (hud != null) hud(gui);
+        gui.SetActive(true);
+        scene.Add(gui);
+
+        StartPosition red = StartAt("Red", PlayerCamp.playerCamp.PC_Red, at);
+        StartPosition blue = StartAt("Blue", PlayerCamp.playerCamp.PC_Blue, -at);
+        SpawnPlayerInGroup spawn = Placeholder.Create<SpawnPlayerInGroup>(null, s => s.m_StartPosition = new[] { red.gameObject, blue.gameObject });
+        scene.Add(spawn.gameObject);
+        Rpc(spawn, "RPC_SyncGuardHp", 100, 100);                    // the guardian's HP, as the battle server sends it
+
+        GameObject start = new GameObject("Local_SpawnPlayerInit");
+        start.SetActive(false);
+        Local_SpawnPlayerInit init = start.AddComponent<Local_SpawnPlayerInit>();
+        init.spawnTime = 0;
+        init.vocation = 2;
+        init.trapListStr = traps;
+        init.isPvP = pvp;
+        init.pvpOrPve = pvp ? 1 : 2;
+        init.gameMode = gameMode;
+        init.m_SpawnPlayerInGroup = spawn;
+        init.startPosition = red;
+        start.SetActive(true);
+        scene.Add(start);
+        Step(0.2f);
+        PlayerInfo me = spawn.GetLocalPlayerInfo();
+        scene.Add(me.m_RoleAttribute.gameObject);
+        return me;
+    }
+
+    StartPosition StartAt(string name, PlayerCamp.playerCamp camp, Vector3 at)
+    {
+        StartPosition start = Placeholder.Create<StartPosition>(name, s => { s.m_PlayerCamp = camp; s.transform.position = at; });
+        scene.Add(start.gameObject);
+        return start;
+    }
+
+    // a trap grid of the level: 10 x 10 cells of 1 m from its frame's origin, aimed at through its collider
+    TrapGridComponent Grid(TrapType type = TrapType.TT_Wall)
+    {
+        TrapPrefab();
+        GameObject frame = new GameObject("TrapGrids");
+        scene.Add(frame);
+        return Placeholder.Create<TrapGridComponent>("TrapGrid_Wall_01", g =>
+        {
+            g.m_TrapType = type;
+            g.gameObject.AddComponent<MeshRenderer>();
+            g.gameObject.AddComponent<BoxCollider>();
+            g.gameObject.AddComponent<ObjAttribute>();
+        }, frame.transform);
+    }
+
+    // the crosshair's ray hitting the target at a point (TargetPos's raycast; the stand-in's physics finds nothing)
+    static RaycastHit Aim(Component target, Vector3 point)
+    {
+        RaycastHit hit = new RaycastHit();
+        hit.point = point;
+        hit.collider = target.GetComponent<Collider>();
+        return hit;
+    }
+
+    static int[] Blocked(TrapGridComponent grid)
+    {
+        return Enumerable.Range(0, grid.TrapGrid.NumberOfCells).Where(grid.TrapGrid.IsBlocked).ToArray();
+    }
+
+    // a monster the level's spawn point brings in, as the server's RPC_SyncMonster has it (MonsterSpawnTF.SyncMonster)
+    MonsterAttribute Monster(Vector3 at)
+    {
+        MonsterSpawnTF spawn = MonsterSpawn.GetInstance(0) as MonsterSpawnTF ?? Level();
+        int objid = RoleInfo.AllocateRoleID();
+        spawn.SyncMonster(RoleInfo.SelfObjID, 0, objid, 0, (int)PlayerCamp.playerCamp.PC_Monster, "beggar", 0, at, 0, 1);
+        Step(0.2f);
+        MonsterAttribute monster = (MonsterAttribute)RoleInfo.GetRoleInfo(objid).m_RoleAttribute;
+        scene.Add(monster.gameObject);
+        return monster;
+    }
+
+    // the PVE level's monster side: the spawn point of map 101, the door it opens, the monsters' path and the crystal
+    MonsterSpawnTF Level()
+    {
+        MonsterPrefab("beggar", StaticData.MonsterPrefabID.MA_Beggar);
+        MonsterPrefab("armor", StaticData.MonsterPrefabID.MA_Armor);
+        MonsterPrefab("bosshorse", StaticData.MonsterPrefabID.MA_BossHorse);
+        GameObject crystal = new GameObject("Crystal");
+        crystal.transform.position = new Vector3(0, 0, 30);
+        crystal.AddComponent<CampCrystalAttribute>().m_ObjAttributeType = ObjAttributeType.OAT_NPC;
+        scene.Add(crystal);
+        SpawnPlayerInGroup.Instance.campCrystals = new[] { crystal.GetComponent<CampCrystalAttribute>() };
+        LinkedPointPathComponent path = Placeholder.Create<LinkedPointPathComponent>("Path", p =>
+        {
+            p.pathID = 1;
+            p.m_PointTransform = new Transform[3];
+            for (int i = 0; i < 3; i++)
+            {
+                p.m_PointTransform[i] = new GameObject("Point" + i).transform;
+                p.m_PointTransform[i].parent = p.transform;
+                p.m_PointTransform[i].position = new Vector3(1, 0, 5 + 12 * i);
+            }
+        });
+        scene.Add(path.gameObject);
+        DoorCon door = Placeholder.Create<DoorCon>("Door", d =>
+        {
+            d.gameObject.AddComponent<Animation>();
+            new GameObject("DoorMesh", typeof(SkinnedMeshRenderer)).transform.parent = d.transform;
+        });
+        scene.Add(door.gameObject);
+        MonsterSpawnTF spawn = Placeholder.Create<MonsterSpawnTF>("MonsterSpawn", m =>
+        {
+            m.m_SpawnID = 0;
+            m.m_SpawnKeyID = "101_0";
+            m.m_PointPath = new[] { path };
+            m.m_MonsterTarget = crystal;
+            m.Pve_door = door.gameObject;
+        });
+        scene.Add(spawn.gameObject);
+        return spawn;
+    }
+
+    // ---- the prefabs the code loads, which the project lacks ----
+    static GameObject hero;
+
+    static void HeroPrefab()
+    {
+        const string path = "characters/CrossbowBoy";                // hero_attr 2
+        if (hero && Resources.Load(path) == hero) return;             // other tests give this path their own hero
+        hero = Placeholder.ResourcePrefab(path, go =>
+        {
+            go.AddComponent<CharacterController>();
+            RoleAttribute role = go.AddComponent<RoleAttribute>();
+            role.m_ObjAttributeType = ObjAttributeType.OAT_Player;
+            role.m_StaticNickNamePrefab = Placeholder.Prefab<StaticTextEffect>().gameObject;
+            role.m_NummberPrefab = Number();
+            go.AddComponent<TrapSkillControl>().enabled = false;      // skill mode until Q
+            go.AddComponent<RoleSkillControl>();
+            go.AddComponent<BuffControl>();
+            go.AddComponent<CDTimer>();
+            go.AddComponent<PlayerInPut>();
+            go.AddComponent<CharacterOperateDriving>();
+            go.AddComponent<GameObjectQuote>();
+            go.AddComponent<AIOfCharacter>().enabled = false;
+            go.AddComponent<AutoFighting>().enabled = false;
+            new GameObject("MidTrans").transform.parent = go.transform;
+        });
+    }
+
+    // the wall sting (trap 10): its footprint, its skill (a burst hitting the enemies within 2.5 m) and the brain that
+    // fires it when one enters its range
+    static void TrapPrefab()
+    {
+        string path = ResourcePath.GM_TRAP_PREFABS + "RT_WallSting";
+        if (Resources.Load(path) != null) return;
+        Placeholder.ResourcePrefab(path, go =>
+        {
+            go.AddComponent<BoxCollider>().isTrigger = true;
+            TrapAttributeComponent trap = go.AddComponent<TrapAttributeComponent>();
+            trap.m_TrapType = TrapType.TT_Wall;
+            trap.m_ObjAttributeType = ObjAttributeType.OAT_Trap;
+            trap.m_NummberPrefab = Number();
+            go.AddComponent<TrapObstacleComponent>();
+            go.AddComponent<CharacterAnimation>();
+            go.AddComponent<CDTimer>();
+            go.AddComponent<SkillIncant>();
+            go.AddComponent<SkillDischarge>();
+            go.AddComponent<RoleSkillControl>();
+            RS_TrapWallSting sting = go.AddComponent<RS_TrapWallSting>();
+            sting.m_SkillHitKind = StaticData.SkillHitKind.SHK_OtherEnemy;
+            sting.m_RealsePoint = StaticData.RealsePoint.LocalZero;
+            sting.m_FirePiece = Burst("StingBurst", 2.5f);
+            go.AddComponent<TrapBrainBase>();
+        });
+    }
+
+    // a monster of the spawn table: its attributes (monster_attr by its id), its walk along paths and its cut
+    static void MonsterPrefab(string name, StaticData.MonsterPrefabID id)
+    {
+        string path = "assetbundles/MonPrefabs/" + name;
+        if (Resources.Load(path) != null) return;
+        Placeholder.ResourcePrefab(path, go =>
+        {
+            go.AddComponent<CharacterController>();
+            MonsterAttribute monster = go.AddComponent<MonsterAttribute>();
+            monster.m_MonsterPrefabID = id;
+            monster.m_ObjAttributeType = ObjAttributeType.OAT_Monster;
+            monster.m_NummberPrefab = Number();
+            go.AddComponent<Locomotion_Point>();
+            go.AddComponent<CharacterAnimation>();
+            go.AddComponent<CDTimer>();
+            go.AddComponent<BuffControl>();
+            go.AddComponent<SkillIncant>();
+            go.AddComponent<SkillDischarge>();
+            go.AddComponent<RoleSkillControl>();
+            RS_NormalCut cut = go.AddComponent<RS_NormalCut>();
+            cut.m_SkillHitKind = StaticData.SkillHitKind.SHK_OtherEnemy;
+            cut.m_RealsePoint = StaticData.RealsePoint.LocalZero;
+            cut.m_FirePiece = Burst("Cut", 10);                       // it strikes from the ring 9 m around the crystal
+        });
+    }
+
+    // a skill's burst: it goes off where it is made and hits the enemies within its range
+    static FirePiece Burst(string name, float range)
+    {
+        PointPiece piece = null;
+        Placeholder.Prefab(name, go =>
+        {
+            piece = go.AddComponent<PointPiece>();
+            piece.m_PieceMaxLong = 0.1f;
+            piece.m_EffectRange = range;
+            piece.m_PieceEffectTimeArr = new float[0];
+            piece.m_FollowEffect = new GameObject[0];
+            piece.m_FollowEffectTransform = new Transform[0];
+        });
+        return piece;
+    }
+
+    // the damage number that pops up over a hurt role
+    static GameObject Number()
+    {
+        return Placeholder.Prefab<NummberEffect>(null, n =>
+        {
+            n.gameObject.AddComponent<Animation>();
+            n.m_randomAmimation = n.m_CriticalHitAnimations = new[] { new AnimationClip { name = "NummberEffect" } };
+        }).gameObject;
+    }
+
+    // ---- input and time ----
+    static void Press(string button)
+    {
+        Input.buttonsDown.Add(button);
+        PlayerLoop.Step(1f / 30f);
+    }
+
+    static void Step(float seconds)
+    {
+        for (float t = 0; t < seconds; t += 1f / 30f) PlayerLoop.Step(1f / 30f);
+    }
+
+    // what the battle connection does with a server's message: calls the [RPC] method of that name on its receiver
+    static void Rpc(MonoBehaviour target, string name, params object[] args)
+    {
+        target.GetType().GetMethod(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).Invoke(target, args);
+    }
+
+    public void Dispose()
+    {
+        SpawnPlayerInGroup spawn = SpawnPlayerInGroup.Instance;
+        if (spawn && spawn.GetLocalPlayerInfo() != null) spawn.OnPlayerDisconnected(RoleInfo.SelfObjID);   // drops its monster group
+        foreach (GameObject go in scene) if (go) UnityEngine.Object.Destroy(go);
+        foreach (TrapGridComponent grid in TrapGridComponent.m_TrapGridList.ToArray())
+            foreach (TrapInfo t in grid.m_TrapList.Values) if (t.m_RoleAttribute) UnityEngine.Object.Destroy(t.m_RoleAttribute.gameObject);
+        ConfigSingle.stand_alone = false;
+        if (!ReferenceEquals(Netbase.Singleton, null)) Netbase.Singleton.m_IsSingleMode = false;
+        RoleInfo.Clear();
+        PlayerGroup.Clear();
+        RoleInfo.SelfRoleID = -1;
+        RoleInfo.SelfObjID = -1;
+        PlayerLoop.Step(1f / 30f);
+    }
+}
