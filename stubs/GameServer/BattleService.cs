@@ -466,6 +466,7 @@ namespace GameServer
             {
                 f.account.money += money;
             }
+            f.account.BattleOver(won, f.kills);     // the tasks, activity and achievements it counts toward
             return share;
         }
 

@@ -49,6 +49,7 @@ namespace GameServer
             }
             peer.account = account;
             account.Attach(peer);
+            account.Stock();
             string rate = "0%";
             // the 37 arguments of LoginHallAction.RpcLoginHallBack, in its order
             peer.Send("RpcLoginHallBack",
@@ -61,7 +62,7 @@ namespace GameServer
                 account.nick,
                 string.Empty,                       // equips
                 string.Empty,                       // maps: the client unlocks its default map
-                string.Empty,                       // traps
+                account.TrapRows(),                 // traps "id,strongLvl:..."
                 string.Empty,                       // selectMap: the client's default maps
                 string.Empty,                       // userSkill
                 false,                              // isOpenFb
