@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Net.Sockets;
-using System.Text;
 using System.Threading;
 
 // Another player's client, for the jobs that need two: an account of the server's, logged in to the lobby over the
@@ -29,7 +28,7 @@ public sealed class OtherPlayer : IDisposable
 
     public void Send(string name, params object[] args)
     {
-        lock (lobby) Write(lobby.GetStream(), name, args);
+        lock (lobby) Write(lobby.Client, name, args);
     }
 
     /// <summary>Runs the game's frames until the server has pushed this call to the player; gives its arguments.</summary>
@@ -62,85 +61,26 @@ public sealed class OtherPlayer : IDisposable
         {
             while (true)
             {
-                KeyValuePair<string, object[]> call = Read(lobby.GetStream());
+                KeyValuePair<string, object[]> call = Read(lobby.Client);
                 lock (received) received.Add(call);
             }
         }
         catch (Exception) { }
     }
 
-    // [u16 length][00 00][name][argc][tag 'i'/'l'/'b'/'s' + value]..., varints and UTF-8 strings as the game's codec
-    static void Write(Stream s, string name, params object[] args)
+    // the game's own lobby frames
+    static void Write(Socket s, string name, params object[] args)
     {
-        MemoryStream body = new MemoryStream();
-        WriteString(body, name);
-        WriteVarint(body, (ulong)args.Length);
-        foreach (object a in args)
-        {
-            if (a is bool b) { WriteVarint(body, 'b'); WriteVarint(body, b ? 1UL : 0UL); }
-            else if (a is long l) { WriteVarint(body, 'l'); WriteVarint(body, (ulong)l); }
-            else if (a is int i) { WriteVarint(body, 'i'); WriteVarint(body, (uint)i); }
-            else { WriteVarint(body, 's'); WriteString(body, Convert.ToString(a)); }
-        }
-        int n = (int)body.Length;
-        s.Write(new byte[] { (byte)n, (byte)(n >> 8), 0, 0 }, 0, 4);
-        body.WriteTo(s);
+        s.Send(RpcFrame.Write(name, args));
     }
 
-    static KeyValuePair<string, object[]> Read(Stream s)
+    static KeyValuePair<string, object[]> Read(Socket s)
     {
-        byte[] head = ReadFully(s, 4);
-        MemoryStream body = new MemoryStream(ReadFully(s, head[0] | head[1] << 8));
-        string name = ReadString(body);
-        object[] args = new object[(int)ReadVarint(body)];
-        for (int i = 0; i < args.Length; i++)
-        {
-            switch ((char)ReadVarint(body))
-            {
-                case 'b': args[i] = ReadVarint(body) != 0; break;
-                case 'l': args[i] = (long)ReadVarint(body); break;
-                case 'i': args[i] = (int)ReadVarint(body); break;
-                default: args[i] = ReadString(body); break;
-            }
-        }
+        byte[] head = new byte[4], body;
+        string name;
+        object[] args;
+        if (!RpcFrame.ReadFully(s, head) || !RpcFrame.ReadFully(s, body = new byte[head[0] | head[1] << 8]) || !RpcFrame.Read(body, out name, out args))
+            throw new EndOfStreamException();
         return new KeyValuePair<string, object[]>(name, args);
-    }
-
-    static byte[] ReadFully(Stream s, int n)
-    {
-        byte[] b = new byte[n];
-        for (int read = 0, r; read < n; read += r)
-            if ((r = s.Read(b, read, n - read)) <= 0) throw new EndOfStreamException();
-        return b;
-    }
-
-    static void WriteVarint(Stream s, ulong v)
-    {
-        for (; v >= 0x80; v >>= 7) s.WriteByte((byte)(v | 0x80));
-        s.WriteByte((byte)v);
-    }
-
-    static ulong ReadVarint(Stream s)
-    {
-        ulong v = 0;
-        for (int shift = 0; ; shift += 7)
-        {
-            int b = s.ReadByte();
-            if (b < 0) throw new EndOfStreamException();
-            v |= (ulong)(b & 0x7F) << shift;
-            if (b < 0x80) return v;
-        }
-    }
-
-    static void WriteString(Stream s, string v)
-    {
-        byte[] b = Encoding.UTF8.GetBytes(v ?? string.Empty);
-        WriteVarint(s, (ulong)b.Length);
-        s.Write(b, 0, b.Length);
-    }
-
-    static string ReadString(Stream s)
-    {
-        return Encoding.UTF8.GetString(ReadFully(s, (int)ReadVarint(s)));
     }
 }

@@ -1,8 +1,6 @@
 using System;
-using System.IO;
 using System.Net.Sockets;
 using System.Threading;
-using Google.ProtocolBuffers;
 using UnityEngine;
 
 /// <summary>
@@ -47,16 +45,16 @@ public class RpcConnection
         byte[] head = new byte[4];
         try
         {
-            while (ReadFully(head))
+            while (RpcFrame.ReadFully(socket, head))
             {
                 byte[] body = new byte[BitConverter.ToUInt16(head, 0)];
-                if (!ReadFully(body))
+                if (!RpcFrame.ReadFully(socket, body))
                 {
                     break;
                 }
                 string name;
                 object[] args;
-                if (!ReadCall(body, out name, out args))
+                if (!RpcFrame.Read(body, out name, out args))
                 {
                     Debug.LogWarning("RpcConnection: bad frame (" + body.Length + " bytes)");
                     continue;
@@ -79,72 +77,5 @@ public class RpcConnection
             }
         }
         closed = true;
-    }
-
-    private bool ReadFully(byte[] buffer)
-    {
-        int read = 0;
-        while (read < buffer.Length)
-        {
-            int n = socket.Receive(buffer, read, buffer.Length - read, SocketFlags.None);
-            if (n <= 0)
-            {
-                return false;
-            }
-            read += n;
-        }
-        return true;
-    }
-
-    private static bool ReadCall(byte[] body, out string name, out object[] args)
-    {
-        CodedInputStream cin = CodedInputStream.CreateInstance(new MemoryStream(body));
-        name = null;
-        args = null;
-        int count = 0;
-        if (!cin.ReadString(ref name) || !cin.ReadInt32(ref count) || count < 0)
-        {
-            return false;
-        }
-        args = new object[count];
-        for (int i = 0; i < count; i++)
-        {
-            int tag = 0;
-            if (!cin.ReadInt32(ref tag))
-            {
-                return false;
-            }
-            bool ok;
-            switch (tag)
-            {
-                case 'i':
-                    int iv = 0;
-                    ok = cin.ReadInt32(ref iv);
-                    args[i] = iv;
-                    break;
-                case 'l':
-                    long lv = 0;
-                    ok = cin.ReadInt64(ref lv);
-                    args[i] = lv;
-                    break;
-                case 'b':
-                    uint bv = 0;
-                    ok = cin.ReadUInt32(ref bv);
-                    args[i] = bv > 0;
-                    break;
-                case 's':
-                    string sv = null;
-                    ok = cin.ReadString(ref sv);
-                    args[i] = sv;
-                    break;
-                default:
-                    return false;
-            }
-            if (!ok)
-            {
-                return false;
-            }
-        }
-        return true;
     }
 }

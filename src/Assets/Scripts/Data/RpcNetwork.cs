@@ -1,18 +1,15 @@
 using System;
-using System.IO;
-using Google.ProtocolBuffers;
 using UnityEngine;
 
 /// <summary>
-/// 登录服/大厅服的调用：按方法名发送
-/// 帧 = [u16 长度][00 00][方法名, 参数个数, 每个参数: 类型标记 i/l/b/s + 值]
+/// 登录服/大厅服的调用：按方法名发送（帧见 RpcFrame）
 /// </summary>
 public static class RpcNetwork
 {
     // 当前连接，没有连接时为 null
     public static RpcConnection connect;
 
-    private static readonly MemoryStream stream = new MemoryStream();
+    private static readonly object sendLock = new object();
 
     /// <summary>
     /// 调用格式里开头的 null（回调位）去掉；其后单独一个 object[] 时展开为参数
@@ -41,61 +38,23 @@ public static class RpcNetwork
             return;
         }
 
-        // 心跳在计时器线程发送，编码与发送都在锁内
-        lock (stream)
+        byte[] frame = RpcFrame.Write(name, args);
+        if (frame == null)
         {
-            stream.SetLength(0);
-            stream.Write(new byte[4], 0, 4);
-            CodedOutputStream cout = CodedOutputStream.CreateInstance(stream);
-            cout.WriteStringNoTag(name);
-            cout.WriteRawVarint32((uint)args.Length);
-            foreach (object arg in args)
-            {
-                WriteArg(cout, arg);
-            }
-            cout.Flush();
-
-            int length = (int)stream.Length - 4;
-            if (length > ushort.MaxValue)
-            {
-                Debug.LogError("RpcNetwork: " + name + " is too long (" + length + " bytes)");
-                return;
-            }
-            byte[] buffer = stream.GetBuffer();
-            buffer[0] = (byte)length;
-            buffer[1] = (byte)(length >> 8);
+            Debug.LogError("RpcNetwork: " + name + " is too long");
+            return;
+        }
+        // 心跳在计时器线程发送，发送在锁内
+        lock (sendLock)
+        {
             try
             {
-                conn.Send(buffer, length + 4);
+                conn.Send(frame, frame.Length);
             }
             catch (Exception e)
             {
                 Debug.LogWarning("RpcNetwork: " + name + " not sent: " + e.Message);
             }
-        }
-    }
-
-    private static void WriteArg(CodedOutputStream cout, object arg)
-    {
-        if (arg is bool)
-        {
-            cout.WriteRawVarint32('b');
-            cout.WriteRawVarint32((bool)arg ? 1u : 0u);
-        }
-        else if (arg is long)
-        {
-            cout.WriteRawVarint32('l');
-            cout.WriteInt64NoTag((long)arg);
-        }
-        else if (arg is int || arg is Enum)
-        {
-            cout.WriteRawVarint32('i');
-            cout.WriteRawVarint32((uint)Convert.ToInt32(arg));
-        }
-        else
-        {
-            cout.WriteRawVarint32('s');
-            cout.WriteStringNoTag(arg == null ? string.Empty : arg.ToString());
         }
     }
 }
