@@ -56,16 +56,11 @@ namespace GameServer
         private void Run(Dictionary<string, Action<Peer, object[]>> handlers)
         {
             Program.Log(label + " connected");
-            byte[] head = new byte[4];
+            byte[] body;
             try
             {
-                while (RpcFrame.ReadFully(socket, head))
+                while (RpcFrame.Receive(socket, out body))
                 {
-                    byte[] body = new byte[BitConverter.ToUInt16(head, 0)];
-                    if (!RpcFrame.ReadFully(socket, body))
-                    {
-                        break;
-                    }
                     string name;
                     object[] args;
                     if (!RpcFrame.Read(body, out name, out args))

@@ -76,10 +76,10 @@ public sealed class OtherPlayer : IDisposable
 
     static KeyValuePair<string, object[]> Read(Socket s)
     {
-        byte[] head = new byte[4], body;
+        byte[] body;
         string name;
         object[] args;
-        if (!RpcFrame.ReadFully(s, head) || !RpcFrame.ReadFully(s, body = new byte[head[0] | head[1] << 8]) || !RpcFrame.Read(body, out name, out args))
+        if (!RpcFrame.Receive(s, out body) || !RpcFrame.Read(body, out name, out args))
             throw new EndOfStreamException();
         return new KeyValuePair<string, object[]>(name, args);
     }

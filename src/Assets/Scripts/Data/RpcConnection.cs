@@ -42,16 +42,11 @@ public class RpcConnection
 
     private void ReceiveLoop()
     {
-        byte[] head = new byte[4];
+        byte[] body;
         try
         {
-            while (RpcFrame.ReadFully(socket, head))
+            while (RpcFrame.Receive(socket, out body))
             {
-                byte[] body = new byte[BitConverter.ToUInt16(head, 0)];
-                if (!RpcFrame.ReadFully(socket, body))
-                {
-                    break;
-                }
                 string name;
                 object[] args;
                 if (!RpcFrame.Read(body, out name, out args))

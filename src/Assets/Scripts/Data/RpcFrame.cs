@@ -114,9 +114,21 @@ public static class RpcFrame
     }
 
     /// <summary>
-    /// 读满 buffer；连接关闭时为 false
+    /// 收一帧，给出帧头之后的内容；连接关闭时为 false
     /// </summary>
-    public static bool ReadFully(Socket socket, byte[] buffer)
+    public static bool Receive(Socket socket, out byte[] body)
+    {
+        byte[] head = new byte[4];
+        body = null;
+        if (!ReadFully(socket, head))
+        {
+            return false;
+        }
+        body = new byte[BitConverter.ToUInt16(head, 0)];
+        return ReadFully(socket, body);
+    }
+
+    private static bool ReadFully(Socket socket, byte[] buffer)
     {
         int read = 0;
         while (read < buffer.Length)
