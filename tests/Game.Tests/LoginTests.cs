@@ -41,3 +41,29 @@ public class LoginTests
         Assert.Equal(5000, user.GetMoney(GameValueDefine.GAME_COIN_TYPE.MONEY));
     }
 }
+
+// J2: a login the server refuses takes the error path the code has: its tip, and the login button back
+public class LoginRefusedTests
+{
+    [Theory]
+    [InlineData("carol", "wrong", "LOGIN_PWD_ERROR")]
+    [InlineData("dave", "", "LOGIN_NAME_EMPTY")]
+    public void RefusedLoginShowsTheErrorAndGivesTheButtonBack(string name, string password, string error)
+    {
+        World.Server();
+        World.Lobby();
+        string ignored;
+        GameServer.Account.Login("carol", "pw", out ignored);       // carol's first login set her password
+        UserDataHelper.ReNewUserData();
+        LoginGame login = Placeholder.Create<LoginGame>();
+        login.inputNameText.text = name;
+        login.inputPassText.text = password;
+
+        login.loginBtn.SendMessage("OnClick");
+        Assert.False(login.loginBtn.collider.enabled);
+        Assert.True(World.Until(() => login.loginBtn.collider.enabled));
+        Assert.Equal(GameTip.GetTip(error), World.TipWindow.tip.text);
+        Assert.False(UserDataHelper.GetPrivateUserData().hasOnline);
+        Object.Destroy(login.gameObject);
+    }
+}
