@@ -24,9 +24,13 @@ public class LobbyTests
         panel.randomNameBtn.SendMessage("OnClick");
         Assert.True(World.Until(() => panel.nickInput.text.Length > 0));
         string nick = panel.nickInput.text;
+        while (PopupTipInfoMsg.GetMsg(UserDataHelper.GetPrivateUserData()) != null) { }
         panel.okBtn.SendMessage("OnClick");
 
         Assert.True(World.Until(() => LoadLinkModel.isCurrentPanel(LoadLinkModel.LOAD_MODEL.START_GUIDE_PANEL)));
+        PopupMsg toast = PopupTipInfoMsg.GetMsg(UserDataHelper.GetPrivateUserData());
+        Assert.Equal("NEW_HERO", toast.data);                   // the new hero's toast names it
+        Assert.Equal(HeroAttrHelper.GetHeroAttr(2).name, toast.replaceStr);
         Assert.Equal(nick, UserDataHelper.GetPrivateUserData().nickName);
         Assert.Equal(nick, Account("newnk1").nick);
         StartGuideByName guide = Object.FindObjectOfType<StartGuideByName>();

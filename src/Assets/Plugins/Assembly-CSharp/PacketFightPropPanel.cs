@@ -302,10 +302,10 @@ public class PacketFightPropPanel : PacketPanel
                 }
                 else
                 {
-                    PopupTipInfoMsg.SetMsg("PROP_TO_BATTLE_FULL", 0);
+                    PopupTipInfoMsg.SetMsg("PROP_TO_BATTLE_FULL", 0f);
                     return;
                 }
-                PopupTipInfoMsg.SetMsg("PROP_TO_BATTLE", 0);
+                PopupTipInfoMsg.SetMsg("PROP_TO_BATTLE", 0f);
                 item.equiped = true;
             }
             else

@@ -140,7 +140,7 @@ public class PacketPanel : PanelContent, IChangeEquip
 
         if (!Packet.Select.PacketItem.canUse)
         {
-            PopupTipInfoMsg.SetMsg(GameTip.GetTip("CANNOT_USE"), 0);
+            PopupTipInfoMsg.SetMsg(GameTip.GetTip("CANNOT_USE"), 0f);
             return;
         }
 
@@ -158,7 +158,7 @@ public class PacketPanel : PanelContent, IChangeEquip
 
         if (!Packet.Select.PacketItem.canSell)
         {
-            PopupTipInfoMsg.SetMsg(GameTip.GetTip("CANNOT_SELL"), 0);
+            PopupTipInfoMsg.SetMsg(GameTip.GetTip("CANNOT_SELL"), 0f);
             return;
         }
 

@@ -54,7 +54,7 @@ public class PveFBChangeMap : MonoBehaviour {
     }
     else {
       PropItem item = PropItemHelper.GetGamePropItem(int.Parse(mapInfo.mapInfo.prop));
-      PopupTipInfoMsg.SetMsg(GameTip.GetTip("NO_MORE").Replace("%s", item != null ? item.propName : string.Empty), 0);
+      PopupTipInfoMsg.SetMsg(GameTip.GetTip("NO_MORE").Replace("%s", item != null ? item.propName : string.Empty), 0f);
     }
   }
 

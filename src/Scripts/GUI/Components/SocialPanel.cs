@@ -82,7 +82,7 @@ public class SocialPanel : TabContent
         {
             if (nick == UserDataHelper.GetPrivateUserData().nickName)
             {
-                PopupTipInfoMsg.SetMsg("CAN_NOT_ADD_SELF", 0);
+                PopupTipInfoMsg.SetMsg("CAN_NOT_ADD_SELF", 0f);
                 return;
             }
 
@@ -92,7 +92,7 @@ public class SocialPanel : TabContent
                 return r.nickName == nick;
             }))
             {
-                PopupTipInfoMsg.SetMsg("FRIEND_EXIST", 0);
+                PopupTipInfoMsg.SetMsg("FRIEND_EXIST", 0f);
                 return;
             }
             PersonAction.SendAddFriendOrBlack(SocialOperation.ADD_FRIEND, nick);

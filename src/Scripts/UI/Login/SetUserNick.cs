@@ -140,7 +140,7 @@ public class SetUserNick : MonoBehaviour
                 HeroAttrDefault hero = HeroAttrHelper.GetHeroAttr(2);
                 PlayParticleSystemEffect playEffect = effect as PlayParticleSystemEffect;
                 playEffect.showTexture.mainTexture = Resources.Load("GUI/Icon/" + hero.iconName) as Texture2D;
-                PopupTipInfoMsg.SetMsg("NEW_HERO", "%s", hero.name, 0);
+                PopupTipInfoMsg.SetMsg("NEW_HERO", "%s", hero.name, 0f);
             }, GetRoleAwardOk,
             EffectEnum.ParticleSystemType.NewCard, IEffect.LobbyPlayWaitCheck);
     }

@@ -9,6 +9,6 @@ public class NoOpen : MonoBehaviour {
 
     private void OnClickTip(GameObject obj)
     {
-        PopupTipInfoMsg.SetMsg("NO_SUPPORT", 0);
+        PopupTipInfoMsg.SetMsg("NO_SUPPORT", 0f);
     }
 }

@@ -220,13 +220,13 @@ public class TrapUpgradeWnd : AbsNode {
     {
         if (needMj > curMj)
         {
-            PopupTipInfoMsg.SetMsg("NO_MORE", "%s", "PROP_MOJIN", 0);
+            PopupTipInfoMsg.SetMsg("NO_MORE", "%s", "PROP_MOJIN", 0f);
             return;
         }
 		
 		if(needGd>UserDataHelper.GetPrivateUserData().GetMoney(GameValueDefine.GAME_COIN_TYPE.MONEY))
 		{
-			PopupTipInfoMsg.SetMsg("NO_MORE", "%s", "MONEY_MONEY", 0);
+			PopupTipInfoMsg.SetMsg("NO_MORE", "%s", "MONEY_MONEY", 0f);
             return;
 		}
 		

@@ -92,7 +92,7 @@ public class GiftSignPanel : TabContent
         {
             if (UserDataHelper.GetPrivateUserData().GetMoney(GameValueDefine.GAME_COIN_TYPE.COIN_RMB) < 30)
             {
-                PopupTipInfoMsg.SetMsg(GameTip.GetTip("NO_MORE"), "%s", GameTip.GetTip("MONEY_COIN_RMB"), 0);
+                PopupTipInfoMsg.SetMsg(GameTip.GetTip("NO_MORE"), "%s", GameTip.GetTip("MONEY_COIN_RMB"), 0f);
                 return;
             }
             buSignBtn.SetActive(false);

@@ -53,7 +53,7 @@ namespace JALMENO
                 }
                 else
                 {
-                    PopupTipInfoMsg.SetMsg(error, 0);
+                    PopupTipInfoMsg.SetMsg(error, 0f);
                 }
 
                 WindowHelper.SendNotifyEvent(GameEnum.ACTIVE.OPEN_WAIT_TIP_NO_TIME, null, false);
@@ -74,18 +74,18 @@ namespace JALMENO
                     {
                         ShopItemHelper.ChangeShopItem(shopId);
                     }
-                    PopupTipInfoMsg.SetMsg("BUY_SUCC", 0);
+                    PopupTipInfoMsg.SetMsg("BUY_SUCC", 0f);
                 }
                 else
                 {
-                    PopupTipInfoMsg.SetMsg(error, 0);
+                    PopupTipInfoMsg.SetMsg(error, 0f);
                 }
             }
 
             [RPCClient]
             static void RpcShopBuyTip(string name, string tipCode)
             {
-                PopupTipInfoMsg.SetMsg("%s: " + name, "%s", tipCode, 0);
+                PopupTipInfoMsg.SetMsg("%s: " + name, "%s", tipCode, 0f);
             }
         }
     }
