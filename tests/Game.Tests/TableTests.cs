@@ -42,7 +42,7 @@ public class TableTests
         Assert.Equal(1.1f, Position3DHelper.GetAvator3DPostion(StaticData.RoleAct.CrossbowBoy, GameValueDefine.Position3D.Scale).x);
         Assert.Equal("百人斩", AchievementItemHelper.GetAchievement(2).AchiName);
         Assert.Equal("新兵", TitleDefine.GetTitle(TitleDefine.TitleType.Match, 1210));
-        Assert.Equal(3, SignItem.signItem.Count);
+        Assert.Equal(31, SignItem.signItem.Count);   // a sign-in award for each day of a month
         Assert.Equal("2", LvlUpInfoHelper.GetInfo(3).infoLen[LvlUpInfoHelper.LevInfoType.HERO]);
         string said = "你是傻逼吧";
         goodwords.goodwords.instance.filter(ref said);
