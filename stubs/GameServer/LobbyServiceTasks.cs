@@ -72,13 +72,13 @@ namespace GameServer
             }
         }
 
-        // RpcGetActiveTaskListInfo() -> the tasks and the daily task resets of vip.xml's purview 2 at the VIP level
+        // RpcGetActiveTaskListInfo() -> the tasks and the daily task resets (vip.xml's purview 40) at the VIP level
         private static void RpcGetActiveTaskListInfo(Peer peer, object[] args)
         {
             Account a = peer.account;
             lock (a)
             {
-                XElement reset = EconomyTables.Rows("vip.xml", "purview").Find(r => EconomyTables.Str(r, "purviewType") == "2");
+                XElement reset = EconomyTables.Rows("vip.xml", "purview").Find(r => EconomyTables.Str(r, "purviewType") == "40");
                 int vip = a.VipLevel();
                 int canRevert = vip > 0 ? EconomyTables.Ints(reset, "vipData", ',')[vip - 1] : 0;
                 peer.Send("RpcGetActiveTaskListInfoBack", a.TaskRows(), canRevert);
