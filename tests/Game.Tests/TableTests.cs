@@ -26,7 +26,7 @@ public class TableTests
         Assert.Equal(3.5f, TrapItemHelper.GetTrapCDTime(10, 2));
         Assert.Equal("轰天巨炮", SkillItemHelper.GetGameSkill(10).name);
         Assert.Equal(7002, MeltingGemItemHelper.GetMeltingGemByGroup(4).meltingGemId);
-        Assert.Equal(1, ActivityDataHelper.GetAcvitityAward(30).lotteryDropId);
+        Assert.Equal(1, ActivityDataHelper.GetAcvitityAward(40).lotteryDropId);
         Assert.Equal(2, VipDataHelper.GetVipLvl(600));
         Assert.True(SynthesisKeyHelper.canSynthesis(14001, 3));
         Assert.Equal("mon_bosshorse", IconInfoHelper.GetIconList(0, 5).iconName);
