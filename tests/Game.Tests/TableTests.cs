@@ -85,7 +85,7 @@ public class TableTests
         TrapObject wall = OneKeyTrapData.lstTrap[2];
         Assert.Equal("TrapGrid_Wall_01", wall.mGrid);
         Assert.Equal(10, wall.mTrapId);
-        Assert.Equal(90, wall.mRotate);
+        Assert.Equal(1, wall.mRotate);          // a quarter turn, as the trap grid counts them
 
         OneKeyTrapData.SetOneKeyTrapData(102);
         Assert.Empty(OneKeyTrapData.lstTrap);
