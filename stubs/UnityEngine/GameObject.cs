@@ -244,8 +244,9 @@ namespace UnityEngine
         {
             if (destroying) return;
             destroying = true;
-            foreach (Transform t in new List<Transform>(m_Transform.Children)) t.gameObject.DestroyNow();
+            // its own scripts first, their children still in place (as in Unity), then the children
             foreach (Component c in components.ToArray()) if (!(c is Transform)) c.DestroyNow();
+            foreach (Transform t in new List<Transform>(m_Transform.Children)) t.gameObject.DestroyNow();
             m_Transform.SetParentRaw(null);
             m_Transform.destroyed = true;
             lock (all) all.Remove(this);
