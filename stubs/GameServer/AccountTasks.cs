@@ -1,5 +1,5 @@
 // Stand-in server: an account's progress: tasks (taskinfo.xml), daily activity (Activity.xml), achievements
-// (Achievement.xml) and the battles and kills that move them.
+// (cj.xml) and the battles, wins and kills that move them.
 namespace GameServer
 {
     using System;
@@ -18,14 +18,20 @@ namespace GameServer
         public const int TASK_WAIT = 1, TASK_ACTIVE = 2, TASK_COMPLETE = 3, TASK_REVERTED = 4;
         // the activities the server counts: Activity.xml ids of the daily login and of a finished battle
         public const int ACTIVITY_LOGIN = 1, ACTIVITY_BATTLE = 2;
-        // the server's achievement rules for Achievement.xml's ids: id, battles, kills, points
-        private static readonly int[,] ACHIEVEMENTS = { { 1, 1, 0, 10 }, { 2, 0, 100, 20 } };
+        // the server's achievement rules for cj.xml's ids: id, target key (0: the achievement itself), battles, wins and
+        // kills needed; one with targets is earned when each of them is reached
+        private static readonly int[,] ACHIEVEMENTS = { { 1, 0, 1, 0, 0 }, { 2, 0, 0, 0, 100 }, { 3, 1, 1, 0, 0 }, { 3, 2, 0, 0, 10 },
+            { 4, 0, 10, 0, 0 }, { 5, 0, 0, 1, 0 }, { 6, 0, 0, 10, 0 }, { 7, 0, 0, 0, 1000 } };
 
         private SortedDictionary<int, TaskState> tasks;
         public readonly Dictionary<int, int> activity = new Dictionary<int, int>();
         public readonly List<int> activityAwards = new List<int>();
         public readonly SortedDictionary<int, DateTime> achieved = new SortedDictionary<int, DateTime>();
-        public int battles, kills;
+        public int battles, wins, kills;
+        // the lobby connection that asked for the achievement overview (its client then takes newly earned ones), and the
+        // achievements told it as newly earned: that client has them on its achieved lists already
+        public Peer cjPeer;
+        public readonly List<int> cjTold = new List<int>();
 
         /// <summary>Every task of taskinfo.xml, waiting to be accepted until the player takes it.</summary>
         public SortedDictionary<int, TaskState> Tasks()
@@ -54,13 +60,15 @@ namespace GameServer
         }
 
         /// <summary>A finished battle (the battle stand-in reports it): each accepted task counts it toward its Count,
-        /// the battle activity counts it, achievements are checked; gives the tasks it completed.</summary>
+        /// the battle activity counts it, achievements are checked (those earned are told to a client showing them);
+        /// gives the tasks it completed.</summary>
         public List<int> BattleOver(bool won, int killed)
         {
             List<int> done = new List<int>();
             lock (this)
             {
                 battles++;
+                wins += won ? 1 : 0;
                 kills += killed;
                 foreach (KeyValuePair<int, TaskState> kv in Tasks())
                 {
@@ -72,12 +80,24 @@ namespace GameServer
                     }
                 }
                 Count(ACTIVITY_BATTLE);
-                for (int i = 0; i < ACHIEVEMENTS.GetLength(0); i++)
+                List<string> earned = new List<string>();
+                bool tell = cjPeer != null && cjPeer == peer;
+                foreach (XElement row in EconomyTables.Rows("cj.xml", "cj"))
                 {
-                    if (!achieved.ContainsKey(ACHIEVEMENTS[i, 0]) && battles >= ACHIEVEMENTS[i, 1] && kills >= ACHIEVEMENTS[i, 2])
+                    int id = EconomyTables.Int(row, "id");
+                    if (!achieved.ContainsKey(id) && Earned(id))
                     {
-                        achieved[ACHIEVEMENTS[i, 0]] = DateTime.Now;
+                        achieved[id] = DateTime.Now;
+                        earned.Add(EconomyTables.Str(row.Parent, "id") + "," + id + "," + achieved[id].ToString("yyMMdd"));
+                        if (tell)
+                        {
+                            cjTold.Add(id);
+                        }
                     }
+                }
+                if (tell && earned.Count > 0)
+                {
+                    Push("RpcCjDataBack", string.Join("@", earned), 3);     // "type,id,yyMMdd@...": newly earned
                 }
             }
             return done;
@@ -115,16 +135,24 @@ namespace GameServer
             return string.Join(";", rows) + (activityAwards.Count > 0 ? "_" + string.Join(";", activityAwards) : string.Empty);
         }
 
-        public static int AchievementPoints(int id)
+        /// <summary>The rules of an achievement (their target keys), those the account has reached or all of them.</summary>
+        public List<int> Rules(int id, bool reachedOnly)
         {
+            List<int> keys = new List<int>();
             for (int i = 0; i < ACHIEVEMENTS.GetLength(0); i++)
             {
-                if (ACHIEVEMENTS[i, 0] == id)
+                bool reached = battles >= ACHIEVEMENTS[i, 2] && wins >= ACHIEVEMENTS[i, 3] && kills >= ACHIEVEMENTS[i, 4];
+                if (ACHIEVEMENTS[i, 0] == id && (reached || !reachedOnly))
                 {
-                    return ACHIEVEMENTS[i, 3];
+                    keys.Add(ACHIEVEMENTS[i, 1]);
                 }
             }
-            return 0;
+            return keys;
+        }
+
+        public bool Earned(int id)
+        {
+            return Rules(id, false).Count > 0 && Rules(id, true).Count == Rules(id, false).Count;
         }
     }
 }

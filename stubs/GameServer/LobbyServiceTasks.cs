@@ -4,7 +4,8 @@
 //   RpcActiveTask(id) -> RpcActiveTaskBack(id, or -1); RpcRevertTask(id): a complete task gives its award, an accepted
 //   one is abandoned -> RpcRevertTaskBack(id)
 //   RpcGetActivityInfo -> RpcUserActivity; RpcGetAcvitityAward(point) -> award, RpcGetAcvitityAwardBack(point)
-//   RpcGetZlData -> RpcCjDataBack(overview, 1)
+//   RpcGetZlData -> RpcCjDataBack(overview, 1); RpcGetTabData(type, ext) -> RpcCjDataBack(the type's state, 2); an
+//   achievement earned in a battle -> RpcCjDataBack(new ones, 3) (Account.BattleOver)
 //   awards: RpcNotifyPersonInfo, RpcPushPacketItemBack, RpcNotifyRoleExp, and on a new level RpcNotifyUpgradeLvl,
 //   the traps and skills Lvs.xml and skills.xml open then (RpcUserTrapPush, RpcOpenSkillPush)
 namespace GameServer
@@ -161,27 +162,37 @@ namespace GameServer
             }
         }
 
-        // RpcGetZlData(ext) -> RpcCjDataBack("lastType,lastId,yyMMdd@all,type1,type2,type3,type4,type5@points", 1): done
-        // of each Achievement.xml Type as "done/total", type t being tab t * 10000
+        // RpcGetZlData(ext) -> RpcCjDataBack("lastType,lastId,yyMMdd@all,page1,page2,page3,page4,page5@points", 1): done
+        // of cj.xml's achievements as "done/total", in all and in each page (type / 10000); this connection is then told
+        // of achievements newly earned
         private static void RpcGetZlData(Peer peer, object[] args)
         {
             Account a = peer.account;
             lock (a)
             {
+                if (a.cjPeer != peer)
+                {
+                    a.cjPeer = peer;
+                    a.cjTold.Clear();
+                }
                 int[] done = new int[6], total = new int[6];
                 int points = 0, last = 0;
-                foreach (XElement row in EconomyTables.Rows("Achievement.xml", "achievement"))
+                string mine = "0,,";
+                foreach (XElement row in EconomyTables.Rows("cj.xml", "cj"))
                 {
-                    int id = EconomyTables.Int(row, "Id"), type = EconomyTables.Int(row, "Type");
-                    bool got = a.achieved.ContainsKey(id);
+                    int id = EconomyTables.Int(row, "id"), type = EconomyTables.Int(row.Parent, "id");
                     total[0]++;
-                    total[type]++;
-                    if (got)
+                    total[type / 10000]++;
+                    if (a.achieved.ContainsKey(id))
                     {
                         done[0]++;
-                        done[type]++;
-                        points += Account.AchievementPoints(id);
-                        last = last == 0 || a.achieved[id] >= a.achieved[last] ? id : last;
+                        done[type / 10000]++;
+                        points += EconomyTables.Int(row, "point");
+                        if (last == 0 || a.achieved[id] >= a.achieved[last])
+                        {
+                            last = id;
+                            mine = type + "," + id + "," + a.achieved[id].ToString("yyMMdd");
+                        }
                     }
                 }
                 string[] counts = new string[6];
@@ -189,9 +200,38 @@ namespace GameServer
                 {
                     counts[i] = done[i] + "/" + total[i];
                 }
-                string mine = last == 0 ? "0,," : (EconomyTables.Int(EconomyTables.Find("Achievement.xml", "achievement", "Id", last), "Type") * 10000)
-                    + "," + last + "," + a.achieved[last].ToString("yyMMdd");
                 peer.Send("RpcCjDataBack", mine + "@" + string.Join(",", counts) + "@" + points, 1);
+            }
+        }
+
+        // RpcGetTabData(type, ext ",id,id,": its achievements with targets the client has not achieved yet) ->
+        // RpcCjDataBack("type@id,yyMMdd;id,NULL,key*key;...", 2): the type's achieved ones (but those this connection was
+        // told of as new: its client has moved them already) and the targets reached of those in ext
+        private static void RpcGetTabData(Peer peer, object[] args)
+        {
+            Account a = peer.account;
+            int type = EconomyArg.Int(args, 0);
+            string ext = Arg.Str(args, 1);
+            lock (a)
+            {
+                List<string> rows = new List<string>();
+                foreach (XElement row in EconomyTables.Rows("cj.xml", "cj"))
+                {
+                    int id = EconomyTables.Int(row, "id");
+                    if (EconomyTables.Int(row.Parent, "id") != type)
+                    {
+                        continue;
+                    }
+                    if (a.achieved.ContainsKey(id) && !(a.cjPeer == peer && a.cjTold.Contains(id)))
+                    {
+                        rows.Add(id + "," + a.achieved[id].ToString("yyMMdd"));
+                    }
+                    else if (!a.achieved.ContainsKey(id) && ext.Contains("," + id + ",") && a.Rules(id, true).Count > 0)
+                    {
+                        rows.Add(id + ",NULL," + string.Join("*", a.Rules(id, true)));
+                    }
+                }
+                peer.Send("RpcCjDataBack", type + "@" + string.Join(";", rows), 2);
             }
         }
     }

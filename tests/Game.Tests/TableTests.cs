@@ -41,6 +41,7 @@ public class TableTests
         Assert.Equal(3, RandomNick.GetARandomNick().Length);
         Assert.Equal(1.1f, Position3DHelper.GetAvator3DPostion(StaticData.RoleAct.CrossbowBoy, GameValueDefine.Position3D.Scale).x);
         Assert.Equal("百人斩", AchievementItemHelper.GetAchievement(2).AchiName);
+        Assert.Equal("累计击杀10个怪物", CjDataHelper.inst.cjDataIndex[3].items["2"][1]);   // cj: an achievement's second target
         Assert.Equal("新兵", TitleDefine.GetTitle(TitleDefine.TitleType.Match, 1210));
         Assert.Equal(31, SignItem.signItem.Count);   // a sign-in award for each day of a month
         Assert.Equal("2", LvlUpInfoHelper.GetInfo(3).infoLen[LvlUpInfoHelper.LevInfoType.HERO]);
@@ -57,6 +58,7 @@ public class TableTests
     [InlineData(typeof(LoadHeroAttrInfo))]
     [InlineData(typeof(LoadMonsterInfo))]
     [InlineData(typeof(LoadPropXml))]
+    [InlineData(typeof(LoadCjInitData))]
     public void MalformedTableIsRefused(Type loaderType)
     {
         World.Boot();
