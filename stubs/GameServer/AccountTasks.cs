@@ -152,7 +152,8 @@ namespace GameServer
 
         public bool Earned(int id)
         {
-            return Rules(id, false).Count > 0 && Rules(id, true).Count == Rules(id, false).Count;
+            List<int> all = Rules(id, false);
+            return all.Count > 0 && Rules(id, true).Count == all.Count;
         }
     }
 }

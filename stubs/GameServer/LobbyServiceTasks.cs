@@ -226,9 +226,13 @@ namespace GameServer
                     {
                         rows.Add(id + "," + a.achieved[id].ToString("yyMMdd"));
                     }
-                    else if (!a.achieved.ContainsKey(id) && ext.Contains("," + id + ",") && a.Rules(id, true).Count > 0)
+                    else if (!a.achieved.ContainsKey(id) && ext.Contains("," + id + ","))
                     {
-                        rows.Add(id + ",NULL," + string.Join("*", a.Rules(id, true)));
+                        List<int> reached = a.Rules(id, true);
+                        if (reached.Count > 0)
+                        {
+                            rows.Add(id + ",NULL," + string.Join("*", reached));
+                        }
                     }
                 }
                 peer.Send("RpcCjDataBack", type + "@" + string.Join(";", rows), 2);
