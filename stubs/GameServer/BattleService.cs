@@ -36,6 +36,12 @@ namespace GameServer
         RPC_SyncChatMessageClt = 113, RPC_SyncSendExit = 115, RPC_RemovePlayer = 116, RPC_LoginFailed = 120,
         RPC_PVEGameOver = 125, RPC_LoadProgress = 126, RPC_Countdown = 127, RPC_Start = 128, RPC_LoadDone = 129,
         RPC_LoadStart = 130, RPC_CheckClock = 135,
+        RPC_MA_AutoDead = 14, RPC_OnTriggerCharacterDead = 15, RPC_OnPlayerCarrier = 24, RPC_SyncGetDropInfo = 27,
+        RPC_OnPlayerCarrierBack = 41, RPC_OnScenesObjCoolDown = 65, RPC_SellTrap = 75, RPC_StartSpawnMonster = 79,
+        RPC_SetATrap = 80, RPC_GetDifficultyMode = 81, RPC_OnTriggerEnter = 83, RPC_OnTriggerExit = 84, RPC_SOC_DoEffect = 85,
+        RPC_OnMonsterCross = 88, RPC_SOC_OnDoEffect = 98, RPC_OnDoMonsterCross = 101, RPC_OnSyncOccupyProgress = 102,
+        RPC_ResumeHPMP = 103, RPC_SyncFightState = 106, RPC_OnSetATrap = 109, RPC_OnGetDifficultyMode = 110,
+        RPC_OnSellTrap = 117, RPC_SyncMonster = 118, RPC_SyncGuardHp = 121,
     }
 
     // a player of the battle; account null: an AI of the room, played by a client (roleID 0, automaton aiMode + 1)

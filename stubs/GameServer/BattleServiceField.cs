@@ -1,0 +1,424 @@
+// Stand-in server: the battle's field, its traps, monster waves, crystal, capture points, springs and drops. The
+// client runs the monsters' brains and the damage on the client that hosts them (the roomer's); the server places,
+// paces and relays. Objects it creates are numbered from FIRST_FIELD_OBJID.
+//   RPC_GetDifficultyMode(objid)        RPC_OnGetDifficultyMode(room's difficulty) to object 0 of the caller; PvE: the
+//                                       crystal's health RPC_SyncGuardHp(hp, GUARD_HP) to it, object 1
+//   RPC_SetATrap(grid, trap, idx, part, rotate)  a trap of trap.xml on a free grid place: RPC_OnSetATrap(setter, grid,
+//                                       trap, idx, part, rotate, objid, objid) to every fighter, object 1
+//   RPC_SellTrap() on a trap            its owner's: RPC_OnSellTrap() to every fighter on the trap's object
+//   RPC_StartSpawnMonster(objid)        PvE: RPC_SyncFightState(objid, ready, players) to every fighter; all ready: the
+//                                       map's next wave at the room's difficulty (Config/monster/spawnmonster_<map>_<spawn>
+//                                       .xml), RPC_SyncMonster(host, spawn, 0, objid, wave, monster camp, prefab,
+//                                       difficulty, position, 0, brain, path) to every fighter, object 1, Time / (Count *
+//                                       prefabs) seconds apart
+//   RPC_OnMonsterCross(monster)         RPC_OnDoMonsterCross(monster) to every fighter, object 1; the crystal loses the
+//                                       monster's monster_attr consumechickenhp: RPC_SyncGuardHp(hp, GUARD_HP)
+//   RPC_MA_AutoDead() on a monster      RPC_MA_AutoDead() to every fighter on the monster's object
+//   RPC_OnTriggerCharacterDead() on a role  a monster as RPC_MA_AutoDead, a hero as its RPC_GoDead(-1)
+//   RPC_OnPlayerCarrier(down)           RPC_OnPlayerCarrierBack(!down) to every fighter on the hero's object
+//   RPC_OnTriggerEnter/Exit(point, objid)  occupy rooms: the fighter stands on the capture point or leaves it; each
+//                                       second the point moves OCCUPY_SPEED toward the camp with more fighters on it (red
+//                                       to -OCCUPY_MAX, blue to +OCCUPY_MAX): RPC_OnSyncOccupyProgress(point, progress) to
+//                                       every fighter, object 1; past OCCUPY_LINE the point is the camp's and scores it a
+//                                       point a second, RPC_SyncGroupScore("1,red,2,blue")
+//   RPC_SOC_DoEffect(spring, objid)     a spring standing by: RPC_SOC_OnDoEffect(spring) to every fighter, object 1, the
+//                                       hero filled to its hero_attr HP and MP, RPC_ResumeHPMP(hp, mp) on its object;
+//                                       SpringCooldown seconds later RPC_OnScenesObjCoolDown(spring)
+//   RPC_SyncGetDropInfo(uuid) on a hero a drop not picked yet: RPC_SyncGetDropInfo(uuid) to every fighter on the hero
+namespace GameServer
+{
+    using System;
+    using System.Collections.Generic;
+    using System.Globalization;
+    using System.IO;
+    using System.Runtime.CompilerServices;
+    using System.Threading;
+    using System.Threading.Tasks;
+    using System.Xml.Linq;
+
+    // what a battle's field holds
+    public class Field
+    {
+        public int nextObjid = BattleService.FIRST_FIELD_OBJID;
+        public readonly Dictionary<int, int[]> traps = new Dictionary<int, int[]>();    // objid: owner, grid, idx, part
+        public readonly Dictionary<int, string> monsters = new Dictionary<int, string>(); // objid: prefab
+        public readonly HashSet<int> ready = new HashSet<int>();
+        public readonly HashSet<long> picked = new HashSet<long>();
+        public readonly HashSet<int> cooling = new HashSet<int>();
+        public readonly Dictionary<int, float> points = new Dictionary<int, float>();     // capture point: progress
+        public readonly Dictionary<int, int> standing = new Dictionary<int, int>();       // fighter objid: point
+        public int wave, guardHp = BattleService.GUARD_HP;
+        public bool spawning;
+        public Timer occupy;
+    }
+
+    public static partial class BattleService
+    {
+        public const int FIRST_FIELD_OBJID = 1000, GUARD_HP = 100, MONSTER_CAMP = 8;
+        public static int SpringCooldown = 50;    // seconds, as ScenesObjControl.m_CDTime
+        public const float OCCUPY_LINE = 5f, OCCUPY_MAX = 10f, OCCUPY_SPEED = 1f;
+        private const int OCCUPY = 1;   // PVP_MODE.OCCUPY
+        private static readonly ConditionalWeakTable<Battle, Field> fields = new ConditionalWeakTable<Battle, Field>();
+
+        private static Field FieldOf(Battle b)
+        {
+            return fields.GetValue(b, _ => new Field());
+        }
+
+        // the caller's battle while it runs, else null
+        private static Battle Running(BattlePeer peer)
+        {
+            Fighter me = peer.fighter;
+            return me != null && me.battle.started && !me.battle.over ? me.battle : null;
+        }
+
+        // RPC_GetDifficultyMode(objid) from MonsterSpawnTF once the group is in
+        private static void RPC_GetDifficultyMode(BattlePeer peer, int objid)
+        {
+            Fighter me = peer.fighter;
+            if (me == null)
+            {
+                return;
+            }
+            me.Send(0, Call.RPC_OnGetDifficultyMode, me.battle.gameMode);
+            if (!me.battle.IsPvp)
+            {
+                me.Send(1, Call.RPC_SyncGuardHp, FieldOf(me.battle).guardHp, GUARD_HP);
+            }
+        }
+
+        // RPC_SetATrap(grid id, trap id, cell, corner, rotation) from TrapGridComponent
+        private static void RPC_SetATrap(BattlePeer peer, int grid, int trap, int idx, int part, int rotate)
+        {
+            Battle b = Running(peer);
+            if (b == null || EconomyTables.Trap(trap) == null)
+            {
+                return;
+            }
+            lock (b)
+            {
+                Field field = FieldOf(b);
+                foreach (int[] t in field.traps.Values)
+                {
+                    if (t[1] == grid && t[2] == idx && t[3] == part)
+                    {
+                        return;
+                    }
+                }
+                int objid = field.nextObjid++;
+                field.traps[objid] = new[] { peer.fighter.objid, grid, idx, part };
+                b.SendAll(1, Call.RPC_OnSetATrap, peer.fighter.objid, grid, trap, idx, part, rotate, objid, objid);
+            }
+        }
+
+        // RPC_SellTrap() from the trap's owner, on the trap
+        private static void RPC_SellTrap(BattlePeer peer)
+        {
+            Battle b = Running(peer);
+            if (b == null)
+            {
+                return;
+            }
+            lock (b)
+            {
+                int[] t;
+                Field field = FieldOf(b);
+                if (field.traps.TryGetValue(peer.objid, out t) && t[0] == peer.fighter.objid)
+                {
+                    field.traps.Remove(peer.objid);
+                    b.SendAll(peer.objid, Call.RPC_OnSellTrap);
+                }
+            }
+        }
+
+        // RPC_StartSpawnMonster(objid): the fighter is ready for the next wave (its start button or its countdown)
+        private static void RPC_StartSpawnMonster(BattlePeer peer, int objid)
+        {
+            Battle b = Running(peer);
+            if (b == null || b.IsPvp)
+            {
+                return;
+            }
+            lock (b)
+            {
+                Field field = FieldOf(b);
+                List<Fighter> players = b.fighters.FindAll(f => f.account != null && !f.left);
+                field.ready.Add(peer.fighter.objid);
+                int ready = players.FindAll(f => field.ready.Contains(f.objid)).Count;
+                b.SendAll(1, Call.RPC_SyncFightState, peer.fighter.objid, ready, players.Count);
+                List<Tuple<int, XElement>> wave = field.spawning || ready < players.Count ? null : Wave(b, field.wave);
+                if (wave != null)
+                {
+                    field.ready.Clear();
+                    field.spawning = true;
+                    new Thread(() => Spawn(b, field, players[0].objid, wave)) { IsBackground = true }.Start();
+                }
+            }
+        }
+
+        // a wave's rows at the room's difficulty, each with its spawn point's id; null past the last wave
+        private static List<Tuple<int, XElement>> Wave(Battle b, int wave)
+        {
+            string mode = ((Difficulty)Math.Clamp(b.gameMode, 0, 2)).ToString(), prefix = "spawnmonster_" + b.mapId + "_";
+            List<Tuple<int, XElement>> rows = new List<Tuple<int, XElement>>();
+            string folder = Path.Combine(Path.GetDirectoryName(MapTable.Locate("mapinfo.xml")), "..", "monster");
+            foreach (string file in Directory.GetFiles(folder, prefix + "*.xml"))
+            {
+                int spawn = int.Parse(Path.GetFileNameWithoutExtension(file).Substring(prefix.Length));
+                List<string> waves = new List<string>();
+                foreach (XElement row in EconomyTables.Rows(Path.Combine("..", "monster", Path.GetFileName(file)), "spawn"))
+                {
+                    string id = EconomyTables.Str(row, "WavId");
+                    if (EconomyTables.Str(row, "Mode") == mode && !waves.Contains(id))
+                    {
+                        waves.Add(id);
+                    }
+                    if (EconomyTables.Str(row, "Mode") == mode && waves.IndexOf(id) == wave)
+                    {
+                        rows.Add(Tuple.Create(spawn, row));
+                    }
+                }
+            }
+            return rows.Count > 0 ? rows : null;
+        }
+
+        private enum Difficulty { Easy, Normal, Hard }
+
+        // the wave's monsters, one after another, its rows' monsters hosted by the host's client
+        private static void Spawn(Battle b, Field field, int host, List<Tuple<int, XElement>> rows)
+        {
+            int wave = field.wave;
+            foreach (Tuple<int, XElement> spawnRow in rows)
+            {
+                XElement row = spawnRow.Item2;
+                string[] names = EconomyTables.Str(row, "MonsterPrefabName").Split(',');
+                string[] brains = EconomyTables.Str(row, "BrainID").Split(',');
+                string[] paths = EconomyTables.Str(row, "PathId").Split(',');
+                string[] at = EconomyTables.Str(row, "Position").Split(':');
+                int count = EconomyTables.Int(row, "Count");
+                float time = float.Parse(EconomyTables.Str(row, "Time"), CultureInfo.InvariantCulture);
+                for (int n = 0; n < count * names.Length && !b.over; n++)
+                {
+                    int k = n % names.Length;
+                    float[] p = Array.ConvertAll(at[n % at.Length].Split(','), v => float.Parse(v, CultureInfo.InvariantCulture));
+                    lock (b)
+                    {
+                        int objid = field.nextObjid++;
+                        field.monsters[objid] = names[k];
+                        b.SendAll(1, Call.RPC_SyncMonster, host, spawnRow.Item1, 0, objid, wave, MONSTER_CAMP, names[k],
+                            b.gameMode, new Vec3(p[0], p[1], p[2]), 0f, int.Parse(brains[brains.Length == names.Length ? k : 0]),
+                            int.Parse(paths[paths.Length == names.Length ? k : 0]));
+                    }
+                    Thread.Sleep((int)(time * 1000 / (count * names.Length)));
+                }
+            }
+            lock (b)
+            {
+                field.wave++;
+                field.spawning = false;
+            }
+        }
+
+        // RPC_OnMonsterCross(monster objid) from the crystal's MonsterTargetPosition
+        private static void RPC_OnMonsterCross(BattlePeer peer, int monster)
+        {
+            Battle b = Running(peer);
+            if (b == null)
+            {
+                return;
+            }
+            lock (b)
+            {
+                string prefab;
+                Field field = FieldOf(b);
+                if (field.monsters.TryGetValue(monster, out prefab))
+                {
+                    field.monsters.Remove(monster);
+                    XElement attr = EconomyTables.Rows("monster_attr.xml", "monster").Find(m => EconomyTables.Str(m, "name") == prefab);
+                    field.guardHp = Math.Max(0, field.guardHp - (attr == null ? 0 : EconomyTables.Int(attr, "consumechickenhp")));
+                    b.SendAll(1, Call.RPC_OnDoMonsterCross, monster);
+                    b.SendAll(1, Call.RPC_SyncGuardHp, field.guardHp, GUARD_HP);
+                }
+            }
+        }
+
+        // RPC_MA_AutoDead() from the monster's host, on the monster: it dies on every client
+        private static void RPC_MA_AutoDead(BattlePeer peer)
+        {
+            Battle b = Running(peer);
+            if (b != null)
+            {
+                lock (b)
+                {
+                    if (FieldOf(b).monsters.Remove(peer.objid))
+                    {
+                        b.SendAll(peer.objid, Call.RPC_MA_AutoDead);
+                    }
+                }
+            }
+        }
+
+        // RPC_OnTriggerCharacterDead() on a role that fell out of the field (CheckCharacterInside)
+        private static void RPC_OnTriggerCharacterDead(BattlePeer peer)
+        {
+            Battle b = Running(peer);
+            if (b == null)
+            {
+                return;
+            }
+            if (b.fighters.Exists(f => f.objid == peer.objid))
+            {
+                RPC_GoDead(peer, -1);
+            }
+            else
+            {
+                RPC_MA_AutoDead(peer);
+            }
+        }
+
+        // RPC_OnPlayerCarrier(no carrier yet) from CharacterOperateDriving: on (true) or off it
+        private static void RPC_OnPlayerCarrier(BattlePeer peer, bool up)
+        {
+            Battle b = Running(peer);
+            if (b != null)
+            {
+                b.SendAll(peer.objid, Call.RPC_OnPlayerCarrierBack, up);
+            }
+        }
+
+        // RPC_OnTriggerEnter(point id, role objid) from a ScenesNetObj_Collider
+        private static void RPC_OnTriggerEnter(BattlePeer peer, int point, int role)
+        {
+            Stand(peer, role, point);
+        }
+
+        // RPC_OnTriggerExit(point id, role objid) from a ScenesNetObj_Collider or the crystal's MonsterTargetPosition (0)
+        private static void RPC_OnTriggerExit(BattlePeer peer, int point, int role)
+        {
+            Stand(peer, role, -1);
+        }
+
+        // an occupy room's fighter on a capture point (-1: on none); the points' clock runs from the first
+        private static void Stand(BattlePeer peer, int role, int point)
+        {
+            Battle b = Running(peer);
+            if (b == null || !b.IsPvp || b.gameMode != OCCUPY || !b.fighters.Exists(f => f.objid == role))
+            {
+                return;
+            }
+            lock (b)
+            {
+                Field field = FieldOf(b);
+                field.standing[role] = point;
+                if (point >= 0 && !field.points.ContainsKey(point))
+                {
+                    field.points[point] = 0f;
+                }
+                if (field.occupy == null)
+                {
+                    field.occupy = new Timer(_ => Occupy(b, field), null, 1000, 1000);
+                }
+            }
+        }
+
+        // a second of the capture points: each moves toward the camp with more fighters on it, and scores its holder
+        private static void Occupy(Battle b, Field field)
+        {
+            lock (b)
+            {
+                if (b.over)
+                {
+                    field.occupy.Dispose();
+                    return;
+                }
+                bool scored = false;
+                foreach (int point in new List<int>(field.points.Keys))
+                {
+                    int more = 0;
+                    foreach (Fighter f in b.fighters)
+                    {
+                        int on;
+                        if (!f.left && field.standing.TryGetValue(f.objid, out on) && on == point)
+                        {
+                            more += f.camp == 2 ? 1 : -1;
+                        }
+                    }
+                    float was = field.points[point];
+                    float now = Math.Clamp(was + more * OCCUPY_SPEED, -OCCUPY_MAX, OCCUPY_MAX);
+                    field.points[point] = now;
+                    if (now != was)
+                    {
+                        b.SendAll(1, Call.RPC_OnSyncOccupyProgress, point, now);
+                    }
+                    if (Math.Abs(now) > OCCUPY_LINE)
+                    {
+                        b.scores[now < 0 ? 1 : 2]++;
+                        scored = true;
+                    }
+                }
+                if (scored)
+                {
+                    b.SendAll(1, Call.RPC_SyncGroupScore, "1," + b.scores[1] + ",2," + b.scores[2]);
+                }
+            }
+        }
+
+        // RPC_SOC_DoEffect(spring id, role objid) from ScenesObjControl: the hero drinks from the spring
+        private static void RPC_SOC_DoEffect(BattlePeer peer, int spring, int role)
+        {
+            Battle b = Running(peer);
+            Fighter drinker = b == null ? null : b.fighters.Find(f => f.objid == role);
+            if (drinker == null)
+            {
+                return;
+            }
+            lock (b)
+            {
+                Field field = FieldOf(b);
+                if (!field.cooling.Add(spring))
+                {
+                    return;
+                }
+                b.SendAll(1, Call.RPC_SOC_OnDoEffect, spring);
+                XElement hero = EconomyTables.Hero(drinker.hero);
+                int level = drinker.account != null ? drinker.account.level : 1;
+                if (hero != null)
+                {
+                    b.SendAll(role, Call.RPC_ResumeHPMP, Attr(hero, 4, level), Attr(hero, 5, level));
+                }
+            }
+            Task.Delay(SpringCooldown * 1000).ContinueWith(_ =>
+            {
+                lock (b)
+                {
+                    FieldOf(b).cooling.Remove(spring);
+                    b.SendAll(1, Call.RPC_OnScenesObjCoolDown, spring);
+                }
+            });
+        }
+
+        // a hero's attribute at a level, as the client's LoadHeroAttrXml reads it: init_data[i] + level * inc_data[i]
+        private static float Attr(XElement hero, int i, int level)
+        {
+            Func<string, float> at = field => float.Parse(EconomyTables.Str(hero, field).Split(',')[i], CultureInfo.InvariantCulture);
+            return at("init_data") + level * at("inc_data");
+        }
+
+        // RPC_SyncGetDropInfo(uuid) from the hero a drop flew to
+        private static void RPC_SyncGetDropInfo(BattlePeer peer, long uuid)
+        {
+            Battle b = Running(peer);
+            if (b == null)
+            {
+                return;
+            }
+            lock (b)
+            {
+                if (FieldOf(b).picked.Add(uuid))
+                {
+                    b.SendAll(peer.objid, Call.RPC_SyncGetDropInfo, uuid);
+                }
+            }
+        }
+    }
+}
