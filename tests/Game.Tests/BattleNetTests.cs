@@ -187,7 +187,7 @@ public class BattleNetTests
 
     // a player of a battle the lobby opened (with an AI in the other camp for PvP when kills are counted): the client in
     // the state RpcEntryGameBack leaves it, then the game's own UILoading.LoadingBattleScene
-    static Fighter Enter(string name, int mapId, int pvpPveFb, int killTarget = 0, int gameMode = 0)
+    internal static Fighter Enter(string name, int mapId, int pvpPveFb, int killTarget = 0, int gameMode = 0)
     {
         LobbyUserInfo user = World.Login(name);
         string error;
@@ -228,7 +228,7 @@ public class BattleNetTests
     static GameObject[] heroes;
 
     // RPC_Start has run on the client when the server gets its first RPC_CheckClock
-    static bool Started(Fighter me)
+    internal static bool Started(Fighter me)
     {
         return World.Until(() => me.clock >= 0, 300f);
     }
@@ -321,7 +321,7 @@ public class BattleNetTests
     }
 
     // the player leaves as the game's exit does (SpawnPlayerInGroup.OnExit); what the levels left goes with it
-    static void Leave()
+    internal static void Leave()
     {
         PlayerLoop.LevelLoader = null;
         if (SpawnPlayerInGroup.Instance)

@@ -6,7 +6,8 @@ using UnityEngine;
 using Xunit;
 
 // J42-J46: traps, monsters, scene objects, HUD and guide on a battle field that the game's single-player spawn
-// (Local_SpawnPlayerInit, stand-alone rules) fills, run by the frame loop
+// (Local_SpawnPlayerInit, stand-alone rules) fills, run by the frame loop; J39, J42-J44 also online, through the battle
+// server
 public class FieldTests : IDisposable
 {
     // J42: a trap is chosen with its shortcut, placed on the grid (its cells blocked, its crystals paid), fires on a
@@ -299,6 +300,208 @@ public class FieldTests : IDisposable
         Assert.False(me.CanChangeShortCut);
     }
 
+    // ---- the same jobs online: a battle the lobby opened, through the game's Netbase and the stand-in battle server ----
+    const int PVE = (int)GameValueDefine.PVP_PVE.PVE, PVP = (int)GameValueDefine.PVP_PVE.PVP;
+
+    // J42 online: a trap laid on the grid is placed by the battle server for every fighter, under an objid of the
+    // server's; its sale comes back from the server and frees its cells; the crystals are paid and refunded by trap.xml
+    [Fact]
+    public void TrapIsPlacedAndSoldThroughTheBattleServer()
+    {
+        TrapGridComponent grid = null;
+        GameServer.Fighter me = Online("fld42", 101, PVE, 0, () =>
+        {
+            grid = Grid(TrapType.TT_Ground);
+            Placeholder.ResourcePrefab(ResourcePath.GM_TRAP_PREFABS + "RT_Sting", go =>
+            {
+                go.AddComponent<BoxCollider>().isTrigger = true;
+                TrapAttributeComponent t = go.AddComponent<TrapAttributeComponent>();
+                t.m_TrapType = TrapType.TT_Ground;
+                t.m_ObjAttributeType = ObjAttributeType.OAT_Trap;
+                go.AddComponent<TrapObstacleComponent>();
+                go.AddComponent<CharacterAnimation>();
+            });
+        });
+        PlayerInfo player = SpawnPlayerInGroup.Instance.GetLocalPlayerInfo();
+        TrapSkillControl traps = player.m_RoleAttribute.m_TrapControl;
+        TrapItem item = TrapItemHelper.GetTrapInfoByXml(1);
+
+        traps.OnKeyChangeShortCut();
+        traps.OnKeyShortCutDown(0);                                 // the player's trap: the default ground sting (1)
+        traps.SelectTarget(grid.GetComponent<ObjAttribute>(), Aim(grid, new Vector3(3, 0, 3)));
+        Assert.Equal((int)GameEnum.TrapReturn.TR_OK, traps.OnKeyTrapLeftDown());
+        Assert.True(Until(() => grid.m_TrapList.Count == 1, 5f));
+        TrapInfo trap = grid.m_TrapList.Values.Single();
+        Assert.True(trap.objid >= GameServer.BattleService.FIRST_FIELD_OBJID);
+        Assert.Equal(me.objid, trap.m_PlayerRoleID);
+        Assert.Equal(new[] { 22, 23, 32, 33 }, Blocked(grid));
+        Assert.Equal(450 - item.crystalValue, player.CrystalCur);
+
+        TrapAttributeComponent placed = (TrapAttributeComponent)trap.m_RoleAttribute;
+        Wait(0.2f);
+        traps.SelectTarget(placed, Aim(placed, placed.transform.position));
+        traps.OnKeySellDown();
+        Assert.True(Until(() => Blocked(grid).Length == 0, 5f));
+        Assert.Empty(grid.m_TrapList);
+        Assert.Equal(450 - item.crystalValue * (1 - player.m_RoleAttribute.GetTrapSellRate()), player.CrystalCur, 3);
+    }
+
+    // J43 online: the battle server answers the level's difficulty and gives the crystal its health; the player's start
+    // brings the first wave of the map's spawn table at the room's difficulty (normal: 4 beggars and 4 armours, level 2),
+    // one after another, and their brains on this client walk them to the crystal; once it is down, the next start
+    // brings the next wave
+    [Fact]
+    public void ServerSpawnsTheWavesOfTheRoomsDifficulty()
+    {
+        UnityEngine.Random.seed = 1;
+        MonsterSpawnTF spawn = null;
+        GameValueDefine.PVE_DIFFICULTY_MODE told = GameValueDefine.PVE_DIFFICULTY_MODE.NONE;
+        GameServer.Fighter me = Online("fld43", 101, PVE, (int)GameValueDefine.PVE_DIFFICULTY_MODE.NORMAL, () =>
+        {
+            spawn = Level();
+            SpawnPlayerInGroup.Instance.OnGetDifficultyMode += m => told = m;
+        });
+        CampCrystalAttribute crystal = spawn.m_MonsterTarget.GetComponent<CampCrystalAttribute>();
+        Assert.Equal(GameValueDefine.PVE_DIFFICULTY_MODE.NORMAL, told);
+        Assert.Equal(100, warGUIcentre.Instance._watchmenHpCurValue);
+        Assert.Equal(100f, crystal.HPCur);
+        RoleAttributeBase hero = SpawnPlayerInGroup.Instance.GetRole(me.objid);
+        hero.transform.position = new Vector3(30, 0, 0);            // off to the side, out of the monsters' sight
+
+        SpawnPlayerInGroup.Instance.StartBattle();                  // the start button's call
+        Assert.True(Until(() => Alive().Length == 8, 15f));
+        Assert.True(spawn.Pve_door.GetComponent<DoorCon>().IsConllapsed);
+        Assert.Equal(4, Alive().Count(m => m.m_MonsterPrefabID == StaticData.MonsterPrefabID.MA_Armor));
+        Assert.All(Alive(), m => Assert.Equal(MonsterInfoHelper.GetMonsterItem(m.m_MonsterPrefabID).GetHPBase(2), m.m_HPMax));
+        Wait(2);
+        Assert.All(Alive(), m => Assert.True(m.transform.position.z > 5));   // past the path's first point
+
+        SpawnPlayerInGroup.Instance.StartBattle();                  // refused while the wave lives
+        Wait(1);
+        Assert.Equal(8, Alive().Length);
+        foreach (MonsterAttribute m in Alive()) m.OnHPEmpty(hero);  // the hero's killing blows
+        Wait(0.5f);
+        SpawnPlayerInGroup.Instance.StartBattle();
+        Assert.True(Until(() => Alive().Length == 1, 10f));
+        Assert.Equal(StaticData.MonsterPrefabID.MA_BossHorse, Alive()[0].m_MonsterPrefabID);
+    }
+
+    static MonsterAttribute[] Alive()
+    {
+        return UnityEngine.Object.FindObjectsOfType<MonsterAttribute>().Where(m => m.GetLifeState() == LifeState.LS_Live).ToArray();
+    }
+
+    // J44 online, an occupy room: the hero standing on a capture point moves it toward his (red) camp, second by second
+    // as the server counts, until it is red and scores for red; off it, the point stays; the hero drinks from a spring,
+    // which the server heals him from (to hero_attr's HP at his level) and cools down, and which comes back after its
+    // cooldown
+    [Fact]
+    public void CapturePointAndSpringThroughTheBattleServer()
+    {
+        ScenesNetObj_ResourcePoint point = null;
+        ScenesObjControl spring = null;
+        int cooldown = GameServer.BattleService.SpringCooldown;
+        GameServer.BattleService.SpringCooldown = 2;
+        try
+        {
+            GameServer.Fighter me = Online("fld44", 10001, PVP, (int)GameValueDefine.PVP_MODE.OCCUPY, () =>
+            {
+                Transform hud = GameObject.Find("GUI").transform;
+                Placeholder.Create<WarGUIModePointTc>(null, null, hud).ProgressObj.SetActive(false);
+                Placeholder.Create<WarGUIModePointEnergy>(null, null, hud);
+                point = Placeholder.Create<ScenesNetObj_ResourcePoint>("PointA", r =>
+                {
+                    r.m_Id = 1;
+                    r.m_PointName = "A";
+                    r.m_ResourcePoint = Placeholder.Prefab("PointEffect", go => go.AddComponent<GetEffectMeshRendererMaterial>().materials.Add(new Material((Shader)null)));
+                });
+                spring = Placeholder.Create<ScenesObjControl>("Spring", c => { c.id = 7; c.gameObject.AddComponent<MeshRenderer>(); });
+                scene.Add(point.gameObject);
+                scene.Add(spring.gameObject);
+            });
+            RoleAttributeBase hero = SpawnPlayerInGroup.Instance.GetRole(me.objid);
+            Material tint = point.GetComponentInChildren<GetEffectMeshRendererMaterial>().materials[0];
+
+            point.SendMessage("OnTriggerEnter", hero.collider);
+            Assert.True(Until(() => point.CurOccupyProgress == -1f, 3f));
+            Assert.Equal(Color.white, tint.GetColor("_TintColor"));
+            Assert.True(Until(() => point.CurOccupyProgress == -6f, 8f));
+            Assert.Equal(Color.red, tint.GetColor("_TintColor"));
+            Assert.True(Until(() => PlayerGroup.GetPlayerGroup(1).m_GroupScore[1] == 1, 3f));
+            point.SendMessage("OnTriggerExit", hero.collider);
+            float held = point.CurOccupyProgress;
+            Wait(2);
+            Assert.Equal(held, point.CurOccupyProgress);
+            Assert.True(PlayerGroup.GetPlayerGroup(1).m_GroupScore[1] >= 3);
+
+            hero.HPCur = 200;                                           // hurt in the fight
+            spring.SendMessage("OnTriggerEnter", hero.collider);
+            float filled = HeroAttrHelper.GetHeroAttr(me.hero).GetHPBase(1);   // hero_attr's HP at his level
+            Assert.True(Until(() => !spring.renderer.enabled && hero.HPCur == filled, 5f));
+            Assert.True(Until(() => spring.renderer.enabled, 5f));
+        }
+        finally
+        {
+            GameServer.BattleService.SpringCooldown = cooldown;
+        }
+    }
+
+    // J39 online: a drop that reached the hero is picked up through the battle server (gold to the player), once
+    [Fact]
+    public void DropIsPickedUpOnceThroughTheBattleServer()
+    {
+        GameServer.Fighter me = Online("fld39", 101, PVE, 0, () => { });
+        RoleAttributeBase hero = SpawnPlayerInGroup.Instance.GetRole(me.objid);
+        PlayerInfo player = SpawnPlayerInGroup.Instance.GetLocalPlayerInfo();
+        DropItem gold = new DropItem { uuid = 7001, dropType = Drop.GoodsType.GT_Gold, dropNumMin = 30, itemId = new int[0] };
+
+        hero.SyncDropInfo(new List<DropItem> { gold });             // the monster's drop, as its killer's client rolled it
+        hero.SyncGetDropInfo(gold.uuid);                            // DropGoods, on reaching the hero
+        Assert.True(Until(() => player.m_DropGold == 30, 5f));
+        hero.SyncDropInfo(new List<DropItem> { gold });             // the same drop picked again
+        hero.SyncGetDropInfo(gold.uuid);
+        Wait(1);
+        Assert.Equal(30, player.m_DropGold);
+    }
+
+    bool online;
+
+    // the frames in step with the clock, as the battle server paces its waves and points in real seconds
+    static bool Until(Func<bool> done, float seconds)
+    {
+        System.Diagnostics.Stopwatch clock = System.Diagnostics.Stopwatch.StartNew();
+        while (!done() && clock.Elapsed.TotalSeconds < seconds)
+        {
+            PlayerLoop.Step(1f / 30f);
+            System.Threading.Thread.Sleep(30);
+        }
+        return done();
+    }
+
+    static void Wait(float seconds)
+    {
+        Until(() => false, seconds);
+    }
+
+    // the player in a battle the lobby opened (BattleNetTests.Enter), its map level also holding what `field` builds
+    GameServer.Fighter Online(string name, int mapId, int pvpPveFb, int gameMode, Action field)
+    {
+        World.Boot();
+        GameServer.Fighter me = BattleNetTests.Enter(name, mapId, pvpPveFb, 0, gameMode);
+        online = true;
+        Action<string> level = PlayerLoop.LevelLoader;
+        PlayerLoop.LevelLoader = n =>
+        {
+            level(n);
+            if (n == "Loading") return;
+            GameObject prefab = Resources.Load("characters/" + HeroAttrHelper.GetHeroAttr(me.hero).prefabName) as GameObject;
+            if (!prefab.GetComponent<TrapSkillControl>()) prefab.AddComponent<TrapSkillControl>().enabled = false;
+            field();
+        };
+        Assert.True(BattleNetTests.Started(me));
+        return me;
+    }
+
     static string Hint(warGUIHintMessage hints)
     {
         return hints.messageItem[0].label.text;
@@ -574,6 +777,7 @@ public class FieldTests : IDisposable
 
     public void Dispose()
     {
+        if (online) BattleNetTests.Leave();
         SpawnPlayerInGroup spawn = SpawnPlayerInGroup.Instance;
         if (spawn && spawn.GetLocalPlayerInfo() != null) spawn.OnPlayerDisconnected(RoleInfo.SelfObjID);   // drops its monster group
         foreach (GameObject go in scene) if (go) UnityEngine.Object.Destroy(go);
