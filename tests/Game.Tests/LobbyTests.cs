@@ -255,8 +255,8 @@ public class LobbyTests
     }
 
     // J8: the lobby home shows the player's name, level, money and diamonds and the money bar; the head opens the
-    // person panel (the home closes, the bar hides), the chat button hides the home under the chat panel, and a
-    // panel's back button returns to a new home
+    // person panel (the home closes, the bar hides; a new home shows it again), the chat button hides the home under
+    // the chat panel and closing the chat's world tab brings it back, and a panel's back button returns to a new home
     [Fact]
     public void LobbyHomeShowsThePlayerAndNavigates()
     {
@@ -280,9 +280,13 @@ public class LobbyTests
         Assert.False(bar.gameObject.activeSelf);
 
         home = LoadLinkModel.LoadModel(LoadLinkModel.LOAD_MODEL.LOBBY).GetComponent<LobbyHome>();
+        Assert.True(bar.gameObject.activeSelf);
         home.OnOpenChatClick(null);
         Assert.True(LoadLinkModel.isCurrentPanel(LoadLinkModel.LOAD_MODEL.CHAT_PANEL));
         Assert.False(home.gameObject.activeSelf);
+        ChatTab world = Placeholder.Create<ChatTab>();                      // the chat's world tab, open at first
+        NGUITools.Destroy(world.gameObject);                                // the chat closes
+        Assert.True(World.Until(() => home.gameObject.activeSelf));
 
         BackToLobbyHome back = Placeholder.Create<BackToLobbyHome>();
         back.back.SendMessage("OnClick");

@@ -20,7 +20,7 @@ public class DelegateRegAttribute : MyAttribute
     {
         Init = init;
         MethodReturn = ReturnType.VOID;
-        isUnload = true;
+        isUnload = init == InitType.ON_ENABLE;
         Type e = regEnum.GetType();
         RegEnum = e.ToString() + Enum.GetName(e, regEnum);
     }

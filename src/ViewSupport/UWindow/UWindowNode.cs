@@ -126,13 +126,14 @@ public abstract class UWindowNode : MonoBehaviour
 
     public void OnDestroyNow()
     {
-        OnUnRegDelegate(false);
+        OnUnRegDelegate(true);
         OnDestroyIt();
     }
 
     public void OnDestroy()
     {
         OnUnRegDelegate(true);
+        methodCache.Clear();
     }
 
     internal void ScanRegMethod()
@@ -180,7 +181,5 @@ public abstract class UWindowNode : MonoBehaviour
             if (allUnReg || attribute.isUnload)
                 UWindowNotifyCenter.UnRegNotifyEvent(attribute.RegEnum, invoker);
         }
-        if (allUnReg)
-            methodCache.Clear();
     }
 }
