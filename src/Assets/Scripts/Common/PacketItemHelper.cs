@@ -489,6 +489,8 @@ public class PacketItemHelper
 		packetItem.SetGem(equip.GetGems().Clone() as int[]);
 		packetItem.level = equip.level;
 		packetItem.itemType = gamePropItem.itemGroupType;
+		packetItem.itemClassType = gamePropItem.itemClass;
+		packetItem.role = equip.role;
 		packetItem.canDrop = gamePropItem.canDiscard;
 		packetItem.canSell = gamePropItem.canSell;
 		packetItem.canUse = gamePropItem.canUse;

@@ -63,6 +63,7 @@ public class AvatorItemHelper{
         findItem.isBand = item.isBand;
         findItem.icon = item.icon;
         findItem.timeLimit = newEquiplimitTime;
+        findItem.role = role;
 
         findItem.SetGem(item.GetGems());
 
