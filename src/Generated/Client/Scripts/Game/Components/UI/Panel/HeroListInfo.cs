@@ -36,6 +36,7 @@ public class HeroListInfo : PanelContent
     public UILabel skillDesc;
 
     private bool inited = false;
+    private StaticData.RoleAct role;
 
     public enum HeroListInfo_Type
     {
@@ -122,6 +123,7 @@ public class HeroListInfo : PanelContent
     [DelegateReg(DelegateRegAttribute.InitType.ON_ENABLE, HeroListInfo_Type.INIT_ROLE)]
     void InitRole(StaticData.RoleAct role)
     {
+        this.role = role;
         if (heroIcon)
         {
             heroIcon.gameObject.SetActive(true);
@@ -278,5 +280,10 @@ public class HeroListInfo : PanelContent
     public override System.Enum GetTargetMark()
     {
         return null;
+    }
+
+    public override object GetPanelData()
+    {
+        return role;
     }
 }
