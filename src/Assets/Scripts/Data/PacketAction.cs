@@ -67,6 +67,11 @@ namespace JALMENO.RPC
 
             WindowHelper.SendNotifyEvent(GameEnum.FLUSH_DATA.FLUSH_PACKET, null, PacketPanel.PACKET_PANEL_UPDATE_TYPE.UPDATE,
                 packetTip.Length > 0 ? packetTip.ToString(0, packetTip.Length - 1) : string.Empty, ',');
+            if (TreasureBoxPanel.Instance)
+            {
+                TreasureBoxPanel.Instance.UpdateData();
+                TreasureBoxPanel.Instance.IntoBox();
+            }
 
             if (showTip)
             {
