@@ -50,6 +50,7 @@ public class SocialTests
 
     // J18: a GM command typed into chat goes to the server (money, diamonds set and pushed back) and is not shown as a
     // chat line; "fps" is the client's own; the debug console, opened with four corners touched, runs its own commands
+    // and the game's (the fps switch)
     [Fact]
     public void GmCommandsAndTheDebugConsole()
     {
@@ -76,8 +77,11 @@ public class SocialTests
         console.SendMessage("OnGUI");
         Input.touches.Clear();
         Assert.True(console.isShow);
+        Type(console, "fps 0");                                             // the console's game commands
+        Assert.False(warGUIfps.isShowFps);
         Type(console, "find close");
         Type(console, "copy");
+        Assert.Contains("当前fps状态为:False", NGUITools.clipboard);
         Assert.Contains("共找到1条", NGUITools.clipboard);
         Assert.Contains("2|close 关闭控制台", NGUITools.clipboard);
         Type(console, "close");

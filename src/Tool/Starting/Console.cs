@@ -108,6 +108,7 @@ public class Console : MonoBehaviour {
         //设置类型开始
         SetCmdType(0, "基础", "base");
         RegeditFunc();
+        RegeditGMFunc();
         DontDestroyOnLoad(this);
     }
     public bool isShow {
