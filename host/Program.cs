@@ -44,6 +44,7 @@ static class Program
                 Placeholder.Create<LoginMain>(null, null, main.transform);
                 Placeholder.Create<ServerInfoWnd>(null, null, main.transform);
                 Placeholder.Create<StartGameEffect>(null, e => e.mainNode = main);
+                Placeholder.Create<TimerThread>(); // the shop rows' sale-window timer
             } },
     };
 
