@@ -1,6 +1,8 @@
 // Stand-in server: events, sign-in, gift codes and bulletins. The events are the server's own rows:
 //   at hall login: RpcPushBulletin (the server's bulletin: id/title/text/showTime/start ms/end ms/vipShow)
 //   RpcGetEvents -> RpcGetEventsBack(events JSON (GameEvent_new), user rows "actionType~id~data..." '!'-separated)
+//   RpcGetEventDescStr(id, -1 all) -> RpcGetEventDescStrBack(the events JSON (GameEvent), JSON of each one's player
+//   param: the login award's seconds until it can be taken again, 0 when it can)
 //   RpcSign(makeUp) -> the day's sign (a make-up sign takes a missed day for 30 diamonds): signaward.xml's row of the
 //   n-th sign, and the event's extra award at its sign counts -> award, RpcGetEventAwardBack(user row)
 //   RpcGetEventAward(id) -> today's login award, RpcGetEventAwardBack(user row)
@@ -95,6 +97,37 @@ namespace GameServer
             {
                 peer.Send("RpcGetEventsBack", EventsJson(), a.LoginAwardRow(EVENT_LOGIN_AWARD, DateTime.Today) + "!" + a.SignRow(EVENT_SIGN, DateTime.Today));
             }
+        }
+
+        // RpcGetEventDescStr(eventId) -> RpcGetEventDescStrBack(events, params)
+        private static void RpcGetEventDescStr(Peer peer, object[] args)
+        {
+            Account a = peer.account;
+            int id = EconomyArg.Int(args, 0);
+            List<object> events = new List<object>();
+            List<string> param = new List<string>();
+            lock (a)
+            {
+                foreach (JsonElement e in JsonDocument.Parse(EventsJson()).RootElement.EnumerateArray())
+                {
+                    int eventId = e.GetProperty("id").GetInt32();
+                    if (id != -1 && id != eventId)
+                    {
+                        continue;
+                    }
+                    events.Add(new
+                    {
+                        id = eventId, type = e.GetProperty("type").GetInt32(), name = e.GetProperty("eventname").GetString(),
+                        desc = e.GetProperty("eventdesc").GetString(), startTime = e.GetProperty("starttime").GetString(),
+                        endTime = e.GetProperty("endtime").GetString(), haveTops = e.GetProperty("hasTop").GetBoolean(),
+                        awardStartTime = e.GetProperty("awardstarttime").GetString(),
+                        awardEndTime = e.GetProperty("awardendtime").GetString(), awardDesc = e.GetProperty("awarddesc").GetString(),
+                    });
+                    param.Add(eventId != EVENT_LOGIN_AWARD ? string.Empty : a.loginAwardTaken.Date != DateTime.Today ? "0"
+                        : ((int)(DateTime.Today.AddDays(1) - DateTime.Now).TotalSeconds).ToString());
+                }
+            }
+            peer.Send("RpcGetEventDescStrBack", JsonSerializer.Serialize(events), JsonSerializer.Serialize(param));
         }
 
         // RpcSign(makeUp)

@@ -19,6 +19,7 @@ public class LoginTests
         StaticData.EVENT_BULLETIN_URL = "http://127.0.0.1:" + GameServer.Program.HTTP_PORT + "/GetEventBulletin";
         UserDataHelper.ReNewUserData();
         LoadLinkModel.Clear();
+        GameEvent_new.Clear();
         ServerListData.instance.tokenId = null;
         World.Lobby();
         CoroutineDelegate runner = Object.FindObjectOfType<CoroutineDelegate>();
@@ -35,6 +36,7 @@ public class LoginTests
         wnd.loginServer.SendMessage("OnClick");
 
         Assert.True(World.Until(() => LoadLinkModel.isCurrentPanel(LoadLinkModel.LOAD_MODEL.LOBBY)));
+        Assert.True(World.Until(() => LoadLinkModel.isCurrentPanel(LoadLinkModel.LOAD_MODEL.GIFT_PANEL)));  // then the events' gift panel
         LobbyUserInfo user = UserDataHelper.GetPrivateUserData();
         Assert.True(user.hasOnline);
         Assert.Equal("testlogin!", user.nickName);

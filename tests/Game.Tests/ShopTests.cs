@@ -97,21 +97,19 @@ public class ShopTests
         Assert.Equal(items + (error.Length > 0 ? 0 : count), PacketItemHelper.GetItemAllCnt(ShopItemHelper.GetGameShopItem(shopId).propId));
     }
 
-    // J27: the recharge tab lists the month card; paying goes through the channel SDK's stand-in, which leaves it unpaid:
-    // the order is logged as requested and no diamonds arrive
+    // J27: the recharge tab, opened first after the login, lists the month card, buyable as none is held; paying goes
+    // through the channel SDK's stand-in, which leaves it unpaid: the order is logged as requested and no diamonds arrive
     [Fact]
     public void RechargeStaysUnpaid()
     {
         EconomyTests.Enter("eco27");
-        EventsAction.SendGetEventInfo();                                    // the month card's event
-        Assert.True(World.Until(() => GameEvent_new.descInited));
-        ShopPayPanel pay = Placeholder.Create<ShopPayPanel>();
+        ShopPayPanel pay = Placeholder.Create<ShopPayPanel>(null, p => p.shopPay.buyBtn.SetActive(false));
         pay.OnOpenContent(null);
         Assert.True(World.Until(() => pay.contentGrid.transform.childCount == 1));
         ShopPay card = pay.contentGrid.transform.GetChild(0).GetComponent<ShopPay>();
         Assert.Equal("月卡", card.title.text);
         Assert.Equal("30", card.mny.text);
-        Assert.True(card.buyBtn.activeSelf);
+        Assert.True(card.buyBtn.activeSelf);                                 // no month card held: it can be bought
         World.Step(0.1f);
 
         bool platform = GlobalData.g_startPlatform;

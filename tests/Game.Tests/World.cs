@@ -38,8 +38,9 @@ public static class World
         ServerConfig.Instance.loginPort = GameServer.Program.LOGIN_PORT;
     }
 
-    /// <summary>Logs in with the game's own account login (LoginGame's path) and waits for RpcInitOK: the lobby
-    /// panel, or the set-nick panel for an account whose name starts with "new" (the server's first-login rule).</summary>
+    /// <summary>Logs in with the game's own account login (LoginGame's path) and waits for RpcInitOK: the lobby, then
+    /// the gift panel with the events it asks for, or the set-nick panel for an account whose name starts with "new"
+    /// (the server's first-login rule).</summary>
     public static LobbyUserInfo Login(string account)
     {
         Server();
@@ -47,9 +48,10 @@ public static class World
         if (!ServerInfoWnd.Instance) Placeholder.Create<ServerInfoWnd>().gameObject.SetActive(false);
         UserDataHelper.ReNewUserData();
         LoadLinkModel.Clear();
+        GameEvent_new.Clear();
         ThreadHelper.RunThread(() => JALMENO.RPC.LoginAction.Login(account, "pw"));
         bool firstLogin = account.StartsWith("new");
-        Until(() => LoadLinkModel.isCurrentPanel(firstLogin ? LoadLinkModel.LOAD_MODEL.SET_NICK_PANEL : LoadLinkModel.LOAD_MODEL.LOBBY));
+        Until(() => LoadLinkModel.isCurrentPanel(firstLogin ? LoadLinkModel.LOAD_MODEL.SET_NICK_PANEL : LoadLinkModel.LOAD_MODEL.GIFT_PANEL));
         return UserDataHelper.GetPrivateUserData();
     }
     /// <summary>The lobby scene's tip window and panel container (once).</summary>

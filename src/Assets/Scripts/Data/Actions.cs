@@ -353,6 +353,7 @@ namespace JALMENO.RPC
                     LobbyUserInfo privateUserData = UserDataHelper.GetPrivateUserData();
                     if (privateUserData.IsCompletedGuide(GameEnum.GuideID.GUIDE_AI_OPERATE))
                     {
+                        EventsAction.SendGetEventInfo();
                     }
                     else if (privateUserData.IsCompletedGuide(GameEnum.GuideID.GUIDE_BATTLE_OPERATE))
                     {

@@ -1,6 +1,8 @@
+using System.Collections.Generic;
 using JALMENO.Core;
 using JALMENO.Rpc;
 using JALMENO.UnityApi;
+using LitJson;
 
 
 namespace JALMENO
@@ -54,6 +56,21 @@ namespace JALMENO
             {
                 UserEventData.InitEvent(userEventDatas);
                 GameEvent_new.jsonToObject(gameEventDatas);
+                SendGetEventInfo();
+            }
+
+            [RPCClient]
+            static void RpcGetEventDescStrBack(string gameEventDescs, string eventParams)
+            {
+                List<GameEvent> gameEvents = JsonMapper.ToObject<List<GameEvent>>(gameEventDescs);
+                string[] eventParam = JsonMapper.ToObject<string[]>(eventParams);
+                for (int i = 0; i < gameEvents.Count; i++)
+                {
+                    gameEvents[i].SetEventData(eventParam[i]);
+                    GameEvent.SetGameEvent(gameEvents[i]);
+                }
+                GameEvent.descInited = true;
+                WindowHelper.SendNotifyEvent(GameEnum.FLUSH_DATA.FLUSH_EVENT_DATA);
             }
 
             public static void GetGiftByCode(string code)
