@@ -2,7 +2,8 @@
 // the body is the payload zero-padded to a multiple of 8 and 3DES-CBC encrypted with the key string of the client's
 // Netbase (IV = its chars 0..7, key = chars 8..31), one chain per direction for the whole connection, no padding
 // scheme. Payload: varint objid, varint sender (the RPCMode on the way in, 0 on the way out), varint Protocol id,
-// then the arguments with no tags: int/bool varint, long varint64, float fixed32, string length + UTF-8, Vec3 3 floats.
+// then the arguments with no tags: int/bool varint, long varint64, float fixed32, string length + UTF-8, Vec3 3 floats,
+// Quat 4 floats.
 namespace GameServer
 {
     using System;
@@ -29,6 +30,17 @@ namespace GameServer
         public override string ToString()
         {
             return "(" + x + ", " + y + ", " + z + ")";
+        }
+    }
+
+    // a Quaternion as the client writes it (x, y, z, w)
+    public struct Quat
+    {
+        public float x, y, z, w;
+
+        public override string ToString()
+        {
+            return "(" + x + ", " + y + ", " + z + ", " + w + ")";
         }
     }
 
@@ -103,6 +115,14 @@ namespace GameServer
                     cout.WriteFloatNoTag(v.x);
                     cout.WriteFloatNoTag(v.y);
                     cout.WriteFloatNoTag(v.z);
+                }
+                else if (arg is Quat)
+                {
+                    Quat q = (Quat)arg;
+                    cout.WriteFloatNoTag(q.x);
+                    cout.WriteFloatNoTag(q.y);
+                    cout.WriteFloatNoTag(q.z);
+                    cout.WriteFloatNoTag(q.w);
                 }
                 else
                 {
@@ -233,7 +253,7 @@ namespace GameServer
         {
             int i = 0;
             long l = 0;
-            float x = 0, y = 0, z = 0;
+            float x = 0, y = 0, z = 0, w = 0;
             string s = null;
             bool ok;
             if (type == typeof(long))
@@ -255,6 +275,11 @@ namespace GameServer
             {
                 ok = cin.ReadFloat(ref x) && cin.ReadFloat(ref y) && cin.ReadFloat(ref z);
                 value = new Vec3(x, y, z);
+            }
+            else if (type == typeof(Quat))
+            {
+                ok = cin.ReadFloat(ref x) && cin.ReadFloat(ref y) && cin.ReadFloat(ref z) && cin.ReadFloat(ref w);
+                value = new Quat { x = x, y = y, z = z, w = w };
             }
             else
             {

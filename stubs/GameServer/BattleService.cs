@@ -10,9 +10,12 @@
 //                                      is in: RPC_LoadDone, RPC_Countdown(3, 2, 1) a second apart, RPC_SyncFightTime, RPC_Start
 //   RPC_CheckClock(seconds)            kept as the fighter's clock
 //   RPC_SyncChatMessage(uid, text)     RPC_SyncChatMessageClt(its objid, text) to every fighter
-//   RPC_GoDead(killer) from the dead   the kill counts for the killer's camp: RPC_GoDead(killer) to every fighter on the
-//                                      dead one's object, RPC_SyncGroupScore("1,red,2,blue"); a PvP camp reaching the
-//                                      room's kill target wins (win mode 0)
+//   RPC_GoDead(killer) from the dead   (its first report; killer -1: its beast time ran out) the kill counts for the camp of
+//                                      the hero that made it a beast, else of the killer: RPC_OnGoDead(killer, the beast's
+//                                      maker or the dead itself, false) to every fighter on the dead one's object (as
+//                                      RoleAttribute.RPC_GoDead), RPC_SyncGroupScore("1,red,2,blue"); a PvP camp reaching
+//                                      the room's kill target wins (win mode 0), else the dead is relived
+//                                      (BattleServiceHeroes.cs)
 //   RPC_PVEGameOver(guardHp, crystal, "monster,count;...")  PvE: RPC_SyncPveResult to every fighter
 //   RPC_SyncSendExit(objid), or the connection drops: RPC_RemovePlayer(objid) to the others; the battle ends when no
 //                                      player is left
@@ -36,10 +39,16 @@ namespace GameServer
         RPC_SyncChatMessageClt = 113, RPC_SyncSendExit = 115, RPC_RemovePlayer = 116, RPC_LoginFailed = 120,
         RPC_PVEGameOver = 125, RPC_LoadProgress = 126, RPC_Countdown = 127, RPC_Start = 128, RPC_LoadDone = 129,
         RPC_LoadStart = 130, RPC_CheckClock = 135,
+        RPC_AddBackPackItem = 11, RPC_SyncAttribute = 18, RPC_GoLive = 23, RPC_SyncPropUse = 26, RPC_OnGoLive = 36,
+        RPC_Relive = 37, RPC_OnRelive = 38, RPC_ResumeMP = 47, RPC_OnWaitDead = 50, RPC_AccontSkillHit = 52,
+        RPC_GetSyncAttribute = 54, RPC_DischargeOk = 55, RPC_IncantSkill = 56, RPC_DischargeSkill = 57, RPC_CreatePiece = 58,
+        RPC_OnFireDownTarget = 59, RPC_SyncOnHurtHP = 63, RPC_SyncMP = 73, RPC_SelectRace = 78, RPC_ReliveLocalPlayer = 82,
+        RPC_ResumeHPMP = 103, RPC_SyncDropInfos = 119, RPC_SyncUsePropRlt = 122, RPC_CreateTargetPiece = 132,
+        RPC_IncantSkillOk = 140, RPC_OnGoDead = 39,
     }
 
     // a player of the battle; account null: an AI of the room, played by a client (roleID 0, automaton aiMode + 1)
-    public class Fighter
+    public partial class Fighter
     {
         public Battle battle;
         public Account account;
@@ -71,7 +80,7 @@ namespace GameServer
         }
     }
 
-    public class Battle
+    public partial class Battle
     {
         public long roomId;
         public string token;
@@ -346,14 +355,19 @@ namespace GameServer
             int win = 0;
             lock (b)
             {
+                int maker;
+                if (!Dies(dead, out maker))
+                {
+                    return;
+                }
                 dead.deaths++;
-                Fighter k = b.fighters.Find(f => f.objid == killer);
+                Fighter k = b.fighters.Find(f => f.objid == (maker != dead.objid ? maker : killer));
                 if (k != null && k.camp != dead.camp)
                 {
                     k.kills++;
                     b.scores[k.camp]++;
                 }
-                b.SendAll(dead.objid, Call.RPC_GoDead, killer);
+                b.SendAll(dead.objid, Call.RPC_OnGoDead, killer, maker, false);
                 b.SendAll(1, Call.RPC_SyncGroupScore, "1," + b.scores[1] + ",2," + b.scores[2]);
                 if (b.IsPvp && b.winMode == 0 && k != null && b.scores[k.camp] >= b.winCondition)
                 {
@@ -363,6 +377,10 @@ namespace GameServer
             if (win > 0)
             {
                 GameOver(b, win);
+            }
+            else
+            {
+                Relive(dead, peer);
             }
         }
 

@@ -1,5 +1,4 @@
 using System;
-using System.Reflection;
 using GameServer;
 using JALMENO.RPC;
 using UnityEngine;
@@ -81,8 +80,9 @@ public class BattleNetTests
         }
     }
 
-    // J37: both players are spawned and registered under their objids; a kill the dead hero reports scores for the
-    // killer's camp, and reaching the room's kill target ends the battle with the prize in OnGameOver
+    // J37, J45: both players are spawned and registered under their objids; the player's shell takes the AI's last HP: it
+    // turns beast, a kill for the player (first blood on the HUD); its death when its time runs out scores for the killer's
+    // camp, and reaching the room's kill target ends the battle with the prize in OnGameOver and the kill in the honours
     [Fact]
     public void KillsScoreAndTheKillTargetEndsTheBattle()
     {
@@ -99,10 +99,16 @@ public class BattleNetTests
             spawn.AddEventGameOver((result, exp, money, expPer, levUpExp, cj) => over = new object[] { result, exp, money, expPer, levUpExp, cj });
 
             RoleAttribute dead = (RoleAttribute)spawn.GetRole(ai.objid);
-            typeof(RoleAttribute).GetMethod("GoDead", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(dead, new object[] { spawn.GetRole(me.objid) });
+            lock (me.battle) ai.hp = 1f;                                     // worn down to its last HP
+            FireButtonInit.SetFireButtonActive(true);
+            Assert.True(World.Until(() => dead.m_LifeState == LifeState.LS_WaitDead, 100f));
+            FireButtonInit.SetFireButtonActive(false);
+            Assert.Equal(1, spawn.GetLocalPlayerInfo().KillCount);
+            Assert.True(warGUIKillIcon.Instance.killIconItem[(int)warGUIKillIcon.KillType.firstblood].activeSelf);
             Assert.True(World.Until(() => over != null, 100f));
             Assert.Equal(LifeState.LS_Dead, dead.m_LifeState);
             Assert.Equal(new[] { 1, 1, 2, 0 }, PlayerGroup.GetPlayerGroup(1).m_GroupScore);
+            Assert.Equal(new[] { 1, 2, 1 }, new[] { spawn.GetLocalPlayerInfo().KillCount, spawn.GetLocalPlayerInfo().Score, robot.DeadCount });
             Assert.Equal(new object[] { 0, 50, 50, 1f, 100, string.Empty }, over);   // map 10000's prize in full
             Assert.Equal(50, spawn.GetLocalPlayerInfo().Money);
             Assert.Equal(5050, me.account.money);
@@ -185,13 +191,15 @@ public class BattleNetTests
 
     // ---- shared setup ----
 
-    // a player of a battle the lobby opened (with an AI in the other camp for PvP when kills are counted): the client in
-    // the state RpcEntryGameBack leaves it, then the game's own UILoading.LoadingBattleScene
-    static Fighter Enter(string name, int mapId, int pvpPveFb, int killTarget = 0, int gameMode = 0)
+    // a player on hero 1 (CannonMan) in a battle the lobby opened (with an AI of hero 1 in the other camp for PvP when
+    // kills are counted): the client in the state RpcEntryGameBack leaves it, then the game's own UILoading.LoadingBattleScene
+    internal static Fighter Enter(string name, int mapId, int pvpPveFb, int killTarget = 0, int gameMode = 0)
     {
-        LobbyUserInfo user = World.Login(name);
         string error;
         Account account = Account.Login(name, "pw", out error);
+        account.openAvator = "1,1:2,1";
+        account.selectAvator = 1;
+        LobbyUserInfo user = World.Login(name);
         Battle battle = BattleService.Open(++roomIds, mapId, pvpPveFb, gameMode, 0, killTarget);
         Fighter me = battle.Add(account, 1, account.selectAvator, true, string.Empty);
         if (killTarget > 0)
@@ -209,7 +217,7 @@ public class BattleNetTests
     }
     static long roomIds = 900000;
 
-    // what the player and the host hold for a battle: the boot scene's Netbase (online), the hero prefabs, the levels'
+    // what the player and the host hold for a battle: the boot scene's Netbase (online), the hero prefab, the levels'
     // scripts
     static void Host()
     {
@@ -221,14 +229,14 @@ public class BattleNetTests
         global::Netbase.Singleton.m_IsSingleMode = false;
         ConfigSingle.stand_alone = false;
         ScenesDestoryControl.conDisconnect = false;
-        heroes = new[] { HeroPrefab(1), HeroPrefab(2) };
+        heroes = new[] { HeroTests.CannonMan() };
         PlayerGroup.Clear();
         PlayerLoop.LevelLoader = Level;
     }
     static GameObject[] heroes;
 
     // RPC_Start has run on the client when the server gets its first RPC_CheckClock
-    static bool Started(Fighter me)
+    internal static bool Started(Fighter me)
     {
         return World.Until(() => me.clock >= 0, 300f);
     }
@@ -254,11 +262,26 @@ public class BattleNetTests
         camera.AddComponent<CameraCon>().m_MainCameraPos = new GameObject("CameraPos").transform;
         camera.transform.parent = Scene("Map").transform;
         new GameObject("ScenesDestoryControl", typeof(ScenesDestoryControl)).transform.parent = Scene("Control").transform;
-        new GameObject("GUI", typeof(warGUIInPut), typeof(warGUIcentre)).transform.parent = Scene("Gui").transform;
+        Hud(Scene("Gui").transform);
         Placeholder.Create<warGUIStarting>().transform.parent = Scene("Starting").transform;
         Placeholder.Create<warGUITalkPanel>().transform.parent = Scene("Talk").transform;
         GameObject[] starts = { StartPoint(PlayerCamp.playerCamp.PC_Red), StartPoint(PlayerCamp.playerCamp.PC_Blue) };
         Placeholder.Create<SpawnPlayerInGroup>(null, s => s.m_StartPosition = starts).transform.parent = Scene("Spawn").transform;
+    }
+
+    // the battle HUD: the hint line, the MP bar, the battle item slot, the relive window, the kill icons and their announcer,
+    // the fire button
+    static void Hud(Transform root)
+    {
+        GameObject gui = new GameObject("GUI", typeof(warGUIInPut), typeof(warGUIcentre), typeof(FireButtonInit));
+        gui.transform.parent = root;
+        warGUIcentre centre = gui.GetComponent<warGUIcentre>();
+        centre.userHint = Placeholder.Create<warGUIHintMessage>(null, h => h.messageItem = new[] { Placeholder.Create<warGUItimeLapseHideTxt>(null, null, gui.transform) }, gui.transform);
+        centre.promptlyReliveWnd = Placeholder.Create<warGUIPromptlyRelive>(null, r => r.reliveTickLabel = new UILabel[0], gui.transform).gameObject;
+        Placeholder.Create<warGUIBlueenergyUpdate>(null, null, gui.transform);
+        Placeholder.Create<warGUIPropIcon>(null, p => p.propIconList = new[] { Placeholder.Create<warGUIIcon>(null, null, gui.transform) }, gui.transform);
+        Placeholder.Create<BattleSceneAudio>(null, a => a.m_SoundsClip = new AudioClip[5], gui.transform);
+        Placeholder.Create<warGUIKillIcon>(null, k => k.killIconItem = Array.ConvertAll(new int[9], i => Placeholder.Create<Animation>(null, null, k.transform).gameObject), gui.transform);
     }
 
     // a root of the map scene, which the battle's end destroys (AddToDestoryControl)
@@ -285,43 +308,8 @@ public class BattleNetTests
         return cards;
     }
 
-    // the hero prefab "characters/<prefab>" (the project holds no prefabs): what the spawn of a hero reaches on it
-    static GameObject HeroPrefab(int hero)
-    {
-        return Placeholder.ResourcePrefab("characters/" + HeroAttrHelper.GetHeroAttr(hero).prefabName, go =>
-        {
-            go.AddComponent<CharacterController>();
-            go.AddComponent<NavMeshAgent>().enabled = false;
-            RoleAttribute role = go.AddComponent<RoleAttribute>();
-            role.m_ObjAttributeType = ObjAttributeType.OAT_Player;
-            role.m_StaticNickNamePrefab = Placeholder.Prefab<StaticTextEffect>().gameObject;
-            go.AddComponent<CDTimer>();
-            go.AddComponent<BuffControl>();
-            go.AddComponent<PlayerInPut>().enabled = false;
-            CharacterOperateDriving driving = go.AddComponent<CharacterOperateDriving>();
-            go.AddComponent<RoleSkillControl>();
-            go.AddComponent<AIOfCharacter>().enabled = false;
-            go.AddComponent<AutoFighting>().enabled = false;
-            GameObject mesh = Child(go, "PlayerMesh"), look = Child(mesh, "LookAtX");
-            GameObjectQuote quote = go.AddComponent<GameObjectQuote>();
-            quote.CharacterMesh = mesh;
-            quote.LookAt = driving.m_LookAt = look;
-            Child(go, "MidTrans");
-            foreach (MonoBehaviour b in go.GetComponents<MonoBehaviour>())
-                foreach (FieldInfo f in b.GetType().GetFields())
-                    if (f.FieldType.IsArray && f.GetValue(b) == null) f.SetValue(b, Array.CreateInstance(f.FieldType.GetElementType(), 0));
-        }, false);
-    }
-
-    static GameObject Child(GameObject parent, string name)
-    {
-        GameObject go = new GameObject(name);
-        go.transform.parent = parent.transform;
-        return go;
-    }
-
     // the player leaves as the game's exit does (SpawnPlayerInGroup.OnExit); what the levels left goes with it
-    static void Leave()
+    internal static void Leave()
     {
         PlayerLoop.LevelLoader = null;
         if (SpawnPlayerInGroup.Instance)

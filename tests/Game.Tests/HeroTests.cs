@@ -296,7 +296,7 @@ public class HeroTests : IDisposable
     // the battle server's RPC_SyncPlayerCamp then RPC_SyncPlayerRole for a hero of hero_attr 1 (a robot has roleID 0)
     RoleAttribute Spawn(SpawnPlayerInGroup spawn, int objid, int camp, Vector3 pos, bool local, string props = "", bool robot = false)
     {
-        if (!hero) HeroPrefab();
+        if (!hero) hero = CannonMan();
         long roleID = robot ? 0 : 1000 + objid;
         if (local) RoleInfo.SelfRoleID = roleID;
         Rpc(spawn, "RPC_SyncPlayerCamp", roleID, objid, camp, string.Empty, local, props, string.Empty,
@@ -320,9 +320,9 @@ public class HeroTests : IDisposable
     // ---- the hero prefab "characters/CannonMan" (hero_attr 1), which the project lacks, as a hero prefab is made ----
     GameObject hero;
 
-    void HeroPrefab()
+    internal static GameObject CannonMan()
     {
-        hero = Placeholder.ResourcePrefab("characters/CannonMan", Serialized(prefab =>
+        return Placeholder.ResourcePrefab("characters/CannonMan", Serialized(prefab =>
         {
             prefab.AddComponent<CharacterController>();
             prefab.AddComponent<NavMeshAgent>().enabled = false;

@@ -138,4 +138,5 @@ public enum Protocol
     RPC_LP_OnChangeCurTargetPos = 137,
     RPC_OnDoRoll = 138,
     RPC_SyncSendMessage = 139,
+    RPC_IncantSkillOk = 140,
 }

@@ -1,0 +1,112 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.Threading;
+using GameServer;
+using UnityEngine;
+using Xunit;
+
+// J39, J40, J47: heroes in a PvP battle with an AI, through the game's Netbase against the stand-in battle server, played in
+// real time (the server's waits are real seconds)
+public class HeroNetTests
+{
+    const int PVP = (int)GameValueDefine.PVP_PVE.PVP;
+
+    // J40: the held fire button casts the shell again each time it cools down (1 / attack speed), each shell hurting the AI
+    // by the skill's damage (skills.xml 10 at level 0, hero_attr 1 at level 1 on both sides)
+    [Fact]
+    public void HeldFireCastsAgainAndHurtsEachTime()
+    {
+        Fighter me = BattleNetTests.Enter("hnet40", 10000, PVP, 1);
+        try
+        {
+            Assert.True(BattleNetTests.Started(me));
+            RoleAttribute robot = Role(me.battle.fighters[1]);
+            List<float> hp = new List<float>();
+            robot.OnRoleUpdateHP += (go, cur, max) => hp.Add(cur);
+            FireButtonInit.SetFireButtonActive(true);
+            Assert.True(Play(() => hp.Count == 3, 10f));
+            FireButtonInit.SetFireButtonActive(false);
+            float hurt = 1.2f * Hero.GetPDBase(1) * (1 - Hero.GetPRBase(1));
+            Assert.Equal(new[] { 630 - hurt, 630 - 2 * hurt, 630 - 3 * hurt }, hp.ToArray(), (a, b) => Math.Abs(a - b) < 1e-3);
+        }
+        finally
+        {
+            BattleNetTests.Leave();
+        }
+    }
+
+    // J39, J47: the chain's MP (20 × (0.5 + 1/20)) comes back on the HUD; the HUD's potion heals 30% of the HP the server
+    // keeps, a second one within its cooldown is refused. The AI hero takes the player who comes within its range as its
+    // target and casts at it; its hit on the player's last HP makes the player a beast, then dead: the relive window names
+    // the AI and offers the relive at once for a diamond, which brings the hero back with full HP
+    [Fact]
+    public void AiHeroFightsBackAndTheDeadPlayerComesBack()
+    {
+        string error;
+        Account.Login("hnet39", "pw", out error).rmb = 1;
+        Fighter me = BattleNetTests.Enter("hnet39", 10000, PVP, 2);
+        try
+        {
+            Assert.True(BattleNetTests.Started(me));
+            RoleAttribute mine = Role(me), robot = Role(me.battle.fighters[1]);
+            List<string> mp = new List<string>();
+            UILabel bar = warGUIBlueenergyUpdate.Instance.mpValue;
+            Input.buttonsDown.Add("ShortCut2");
+            Assert.True(Play(() => { if (mp.Count == 0 || mp[mp.Count - 1] != bar.text) mp.Add(bar.text); return mp.Count == 3; }, 5f));
+            Assert.Equal(new[] { "210/210", "199/210", "210/210" }, mp.ToArray());
+
+            SpawnPlayerInGroup.Instance.GetLocalPlayerInfo().GetPropList("5001,0,5,1");   // the slots as RPC_SyncPlayerCamp gives them
+            warGUIPropIcon.Instance.propList();
+            GameObject potion = warGUIPropIcon.Instance.propIconList[0].gameObject;
+            UILabel count = warGUIPropIcon.Instance.propIconList[0].NumElement;
+            lock (me.battle) me.hp = 315f;
+            potion.SendMessage("OnClick");
+            Assert.True(Play(() => mine.HPCur == 504f && count.text == "4", 2f));      // 315 + 30% of 630; 4 left in the bag
+            potion.SendMessage("OnClick");
+            Assert.True(Play(() => Hint() == "战斗道具cd中，请稍后再使用", 2f));
+
+            lock (me.battle) me.hp = 1f;
+            mine.transform.position = robot.transform.position + new Vector3(0, 0, 12);   // in front of the AI, in its range
+            robot.transform.FindChild("MidTrans").SendMessage("OnTriggerEnter", mine.collider);
+            Assert.True(Play(() => mine.GetLifeState() == LifeState.LS_WaitDead, 10f));
+            Assert.Equal(AIOfCharacter.Strategy.fighting, robot.GetComponent<AIOfCharacter>().CurrentDecision);
+            Assert.True(Play(() => warGUIPromptlyRelive.Instance.gameObject.activeSelf, 10f));
+            Assert.Equal(LifeState.LS_Dead, mine.GetLifeState());
+            Assert.Equal(robot.m_Player.m_Nick, warGUIPromptlyRelive.Instance.killerName.text);
+            Assert.Equal("1", warGUIPromptlyRelive.Instance.promptlyReliveCostLabel.text);
+            warGUIPromptlyRelive.Instance.promptlyReliveBtn.SendMessage("OnClick");
+            Assert.True(Play(() => mine.GetLifeState() == LifeState.LS_Live, 5f));
+            Assert.Equal(630f, mine.HPCur);
+            Assert.Equal(0, me.account.rmb);
+        }
+        finally
+        {
+            BattleNetTests.Leave();
+        }
+    }
+
+    static HeroAttrDefault Hero { get { return HeroAttrHelper.GetHeroAttr(1); } }
+
+    static RoleAttribute Role(Fighter f)
+    {
+        return (RoleAttribute)SpawnPlayerInGroup.Instance.GetRole(f.objid);
+    }
+
+    static string Hint()
+    {
+        return warGUIcentre.Instance.userHint.messageItem[0].label.text;
+    }
+
+    // the frame loop at the pace of real time until the condition holds
+    static bool Play(Func<bool> done, float seconds)
+    {
+        Stopwatch clock = Stopwatch.StartNew();
+        while (!done() && clock.Elapsed.TotalSeconds < seconds)
+        {
+            PlayerLoop.Step(1f / 30f);
+            Thread.Sleep(33);
+        }
+        return done();
+    }
+}
