@@ -1,39 +1,43 @@
 // Stand-in server: the battle's heroes, the calls a hero's client sends to the server (RoleSkillControl, RoleAttribute,
-// RoleAttributeBase, SpawnPlayerInGroup), answered on the object of the call (the caster's, the user's) unless named. A hero's
-// figures are the game's tables at its level: hero_attr.xml init_data + level x inc_data, paired as LoadHeroAttrInfo reads
-// them (0 attack, 1 armor, 2 magic attack, 3 resistance, 4 HP, 5 MP), RSBase its speed; a skill's are skills.xml's at the
-// caster's skill level (the up* lists by level). The server keeps each hero's HP, MP and life, and each caster's cooldowns.
-//   RPC_IncantSkill(skill), RPC_OnFireDownTarget(skill, pos, rot)   RPC_IncantSkill(skill, incantTime) to every fighter, after
-//                                   incantTime RPC_IncantSkillOk(skill)
+// RoleAttributeBase, SpawnPlayerInGroup), answered on the object of the call (the caster's, the user's) unless named. A
+// hero's figures are the game's tables at its level: hero_attr.xml init_data + level x inc_data, paired as LoadHeroAttrInfo
+// reads them (0 attack, 1 armor, 2 magic attack, 3 resistance, 4 HP, 5 MP), and the pieces the account wears on it
+// (equip.xml), RSBase its speed; a skill's are skills.xml's at the caster's skill level (the up* lists by level). The server
+// keeps each hero's HP, MP and life, and each caster's cooldowns.
+//   RPC_IncantSkill(skill), RPC_OnFireDownTarget(skill, pos, rot)   RPC_IncantSkill(skill, incantTime) to every fighter,
+//                                   after incantTime RPC_IncantSkillOk(skill)
 //   RPC_CreatePiece(skill, pos, rot), RPC_CreateTargetPiece(skill, point, target)   a piece of the cast under way, or the
 //                                   first of a new cast of a skill off its cooldown (cdtime - upcd; a hero's default skill,
 //                                   hero_attr DefaultSkill, 1 / attack speed and no MP, as RS_ArtilleryShell/RS_ArrowShoot;
 //                                   another skill costs the hero mp x (0.5 + level / 20) as RS_SkillBase.InitSkillMP:
 //                                   RPC_SyncMP(mp)): the same call with a new piece id to every fighter; else (a second
 //                                   request of the cast) ignored
-//   RPC_DischargeSkill(skill)       a new cast of pieceCount pieces: RPC_DischargeSkill(skill) to the caller (its client makes
-//                                   the piece) every dischargeTime / pieceCount, then RPC_DischargeOk(skill) to every fighter
+//   RPC_DischargeSkill(skill)       a new cast of pieceCount pieces: RPC_DischargeSkill(skill) to the caller (its client
+//                                   makes the piece) every dischargeTime / pieceCount, then RPC_DischargeOk(skill) to every
+//                                   fighter, as SkillDischarge does stand-alone
 //   RPC_DischargeOk(skill)          RPC_DischargeOk(skill) to every fighter
 //   RPC_AccontSkillHit(skill, target, rp, piece)   a living hero hit by a hero (its client judged the hit and its falloff
 //                                   rp): hurt = (hurtp (1 + uphurt%) attack (1 - armor) + hurtm (1 - upmp%) magic
 //                                   (1 - resistance)) (1 - rp), as RS_SkillBase.DefaultSkillHurt; RPC_SyncOnHurtHP(hp, hurt,
 //                                   caster, false) to every fighter on the target's object; at 0 HP it turns beast:
 //                                   RPC_OnWaitDead(caster, false), its death comes with RPC_GoDead (BattleService.cs)
-//   RPC_GoLive(saver)               a beast touched by its camp lives with a third of its HP in PvP, all in PvE, and all its
-//                                   MP (RoleAttribute.RPC_OnGoLive stand-alone): RPC_OnGoLive(saver), RPC_ResumeHPMP(hp, mp)
+//   RPC_GoLive(saver)               a beast touched by its camp lives with a third of its HP in PvP, all in PvE, and all
+//                                   its MP (RoleAttribute.RPC_OnGoLive stand-alone): RPC_OnGoLive(saver),
+//                                   RPC_ResumeHPMP(hp, mp)
 //   after a death                   RPC_Relive(RELIVE_SECONDS, deaths: the diamonds of an at-once relive) to the dead one's
 //                                   client (an AI's: the client that reported the death), RPC_OnRelive() when the wait is
 //                                   over (none in a dungeon)
-//   RPC_ReliveLocalPlayer(objid, hero, promptly)   a dead hero, or one that changes hero, at once for its price if promptly;
-//                                   RPC_SelectRace(hero) the player's: full HP and MP, RPC_SyncPlayerRole to every fighter
+//   RPC_ReliveLocalPlayer(objid, hero, promptly)   a dead hero, or one that changes hero, at once for its price if
+//                                   promptly; RPC_SelectRace(hero) the player's: full HP and MP, RPC_SyncPlayerRole to every
+//                                   fighter
 //   RPC_GetSyncAttribute(objid)     RPC_SyncAttribute(hp, mp, hpMax, mpMax, speed, speed, attack speed, 0) to the caller
 //                                   (attack speed: Attack_Spd raised by strongstar.xml's AttackSpdT, as InitAttackSpdT)
 //   RPC_SyncPropUse(prop)           a battle item (battle_items.xml) in the account's bag, its group (prop.xml CdId) cool:
-//                                   one used up if disposable, an HP/MP item (type 2, 10, 11: effects "hp,mp", each N or N%)
-//                                   heals (RPC_ResumeHPMP(hp, mp) to every fighter), RPC_SyncUsePropRlt(0, prop, count left,
-//                                   cooldown) to the caller; none: RPC_SyncUsePropRlt(1, prop, 0, 0), cooling: (2, ...)
-//   RPC_AddBackPackItem(uid, item, count)   a drop picked up goes into the account's bag: RPC_SyncDropInfos(its dropinfo.xml
-//                                   droptype, count, item, count) to the caller
+//                                   one used up if disposable, an HP/MP item (type 2, 10, 11: effects "hp,mp", each N or
+//                                   N%) heals (RPC_ResumeHPMP(hp, mp) to every fighter), RPC_SyncUsePropRlt(0, prop, count
+//                                   left, cooldown) to the caller; none: RPC_SyncUsePropRlt(1, prop, 0, 0), cooling: (2, ...)
+//   RPC_AddBackPackItem(uid, item, count)   a drop picked up goes into the account's bag: RPC_SyncDropInfos(its
+//                                   dropinfo.xml droptype, count, item, count) to the caller
 // Every second a living hero short of MP regains MP_RESUME: RPC_ResumeMP(mp) to every fighter.
 namespace GameServer
 {
@@ -478,10 +482,23 @@ namespace GameServer
             return f.account != null ? f.account.level : 1;
         }
 
+        // a hero figure at its level with what the account wears on the hero, as RoleAttribute.UpdateEquipValue adds it:
+        // equip.xml's HP, MP, SkillDg (to attack) and Attack (to magic attack) × (1 + the piece's level / 10)
         private static float Attr(Fighter f, int figure)
         {
             XElement row = EconomyTables.Hero(f.hero);
-            return Floats(row, "init_data")[figure] + Level(f) * Floats(row, "inc_data")[figure];
+            float value = Floats(row, "init_data")[figure] + Level(f) * Floats(row, "inc_data")[figure];
+            string field = figure == HP ? "HP" : figure == MP ? "MP" : figure == ATTACK ? "SkillDg" : figure == MAGIC ? "Attack" : null;
+            List<Item> worn;
+            if (field != null && f.account != null && f.account.worn.TryGetValue(f.hero, out worn))
+            {
+                foreach (Item it in worn.ToArray())
+                {
+                    XElement equip = EconomyTables.Find("equip.xml", "equip", "Id", it.propId);
+                    value += equip == null ? 0f : Float(equip, field) * (1 + it.level / 10f);
+                }
+            }
+            return value;
         }
 
         // Attack_Spd raised by strongstar.xml's AttackSpdT at the hero's level, as RoleAttribute.InitAttackSpdT

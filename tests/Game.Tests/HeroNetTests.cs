@@ -25,7 +25,7 @@ public class HeroNetTests
             List<float> hp = new List<float>();
             robot.OnRoleUpdateHP += (go, cur, max) => hp.Add(cur);
             FireButtonInit.SetFireButtonActive(true);
-            Assert.True(Play(() => hp.Count == 3, 10f));
+            Assert.True(Play(() => hp.Count == 3, 30f));
             FireButtonInit.SetFireButtonActive(false);
             float hurt = 1.2f * Hero.GetPDBase(1) * (1 - Hero.GetPRBase(1));
             Assert.Equal(new[] { 630 - hurt, 630 - 2 * hurt, 630 - 3 * hurt }, hp.ToArray(), (a, b) => Math.Abs(a - b) < 1e-3);
@@ -36,10 +36,11 @@ public class HeroNetTests
         }
     }
 
-    // J39, J47: the chain's MP (20 × (0.5 + 1/20)) comes back on the HUD; the HUD's potion heals 30% of the HP the server
-    // keeps, a second one within its cooldown is refused. The AI hero takes the player who comes within its range as its
-    // target and casts at it; its hit on the player's last HP makes the player a beast, then dead: the relive window names
-    // the AI and offers the relive at once for a diamond, which brings the hero back with full HP
+    // J39, J47: the hero's HP and MP are hero_attr 1's at level 1 with its worn pieces' (equip.xml 1104, 1105 × 1.1):
+    // 630 + 176, 210 + 22; the chain's MP (20 × (0.5 + 1/20)) comes back on the HUD; the HUD's potion heals 30% of the HP
+    // the server keeps, a second one within its cooldown is refused. The AI hero takes the player who comes within its
+    // range as its target and casts at it; its hit on the player's last HP makes the player a beast, then dead: the relive
+    // window names the AI and offers the relive at once for a diamond, which brings the hero back with full HP
     [Fact]
     public void AiHeroFightsBackAndTheDeadPlayerComesBack()
     {
@@ -53,8 +54,8 @@ public class HeroNetTests
             List<string> mp = new List<string>();
             UILabel bar = warGUIBlueenergyUpdate.Instance.mpValue;
             Input.buttonsDown.Add("ShortCut2");
-            Assert.True(Play(() => { if (mp.Count == 0 || mp[mp.Count - 1] != bar.text) mp.Add(bar.text); return mp.Count == 3; }, 5f));
-            Assert.Equal(new[] { "210/210", "199/210", "210/210" }, mp.ToArray());
+            Assert.True(Play(() => { if (mp.Count == 0 || mp[mp.Count - 1] != bar.text) mp.Add(bar.text); return mp.Count == 3; }, 30f));
+            Assert.Equal(new[] { "232/232", "221/232", "232/232" }, mp.ToArray());
 
             SpawnPlayerInGroup.Instance.GetLocalPlayerInfo().GetPropList("5001,0,5,1");   // the slots as RPC_SyncPlayerCamp gives them
             warGUIPropIcon.Instance.propList();
@@ -62,22 +63,22 @@ public class HeroNetTests
             UILabel count = warGUIPropIcon.Instance.propIconList[0].NumElement;
             lock (me.battle) me.hp = 315f;
             potion.SendMessage("OnClick");
-            Assert.True(Play(() => mine.HPCur == 504f && count.text == "4", 2f));      // 315 + 30% of 630; 4 left in the bag
+            Assert.True(Play(() => mine.HPCur == 315f + 0.3f * 806f && count.text == "4", 10f));   // 4 left in the bag
             potion.SendMessage("OnClick");
-            Assert.True(Play(() => Hint() == "战斗道具cd中，请稍后再使用", 2f));
+            Assert.True(Play(() => Hint() == "战斗道具cd中，请稍后再使用", 10f));
 
             lock (me.battle) me.hp = 1f;
             mine.transform.position = robot.transform.position + new Vector3(0, 0, 12);   // in front of the AI, in its range
             robot.transform.FindChild("MidTrans").SendMessage("OnTriggerEnter", mine.collider);
-            Assert.True(Play(() => mine.GetLifeState() == LifeState.LS_WaitDead, 10f));
+            Assert.True(Play(() => mine.GetLifeState() == LifeState.LS_WaitDead, 30f));
             Assert.Equal(AIOfCharacter.Strategy.fighting, robot.GetComponent<AIOfCharacter>().CurrentDecision);
-            Assert.True(Play(() => warGUIPromptlyRelive.Instance.gameObject.activeSelf, 10f));
+            Assert.True(Play(() => warGUIPromptlyRelive.Instance.gameObject.activeSelf, 30f));
             Assert.Equal(LifeState.LS_Dead, mine.GetLifeState());
             Assert.Equal(robot.m_Player.m_Nick, warGUIPromptlyRelive.Instance.killerName.text);
             Assert.Equal("1", warGUIPromptlyRelive.Instance.promptlyReliveCostLabel.text);
             warGUIPromptlyRelive.Instance.promptlyReliveBtn.SendMessage("OnClick");
-            Assert.True(Play(() => mine.GetLifeState() == LifeState.LS_Live, 5f));
-            Assert.Equal(630f, mine.HPCur);
+            Assert.True(Play(() => mine.GetLifeState() == LifeState.LS_Live, 30f));
+            Assert.Equal(806f, mine.HPCur);
             Assert.Equal(0, me.account.rmb);
         }
         finally

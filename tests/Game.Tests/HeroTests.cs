@@ -261,7 +261,8 @@ public class HeroTests : IDisposable
     SpawnPlayerInGroup Battle(Action<GameObject> hud = null, int skillLevel = 1)
     {
         World.Boot();
-        LobbyUserInfo user = UserDataHelper.GetPrivateUserData();   // the lobby's user: guides done, skills at skillLevel
+        LobbyUserInfo user = UserDataHelper.GetPrivateUserData();   // the lobby's user: guides done, skills at skillLevel,
+        AvatorItemHelper.InitAvatorEquip(string.Empty, true);       // no pieces worn
         guideId = user.guideId;
         roleLevel = user.roleLevel;
         userSkill = user.userSkill;
