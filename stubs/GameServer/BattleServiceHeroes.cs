@@ -254,12 +254,13 @@ namespace GameServer
         private static void Relive(Fighter dead, BattlePeer reporter)
         {
             BattlePeer owner = dead.peer ?? reporter;
-            owner.Send(dead.objid, Call.RPC_Relive, RELIVE_SECONDS, dead.deaths);
+            int death = dead.deaths;
+            owner.Send(dead.objid, Call.RPC_Relive, RELIVE_SECONDS, death);
             if (dead.battle.pvpPveFb != PVE_FB)
             {
                 Later(dead.battle, RELIVE_SECONDS, () =>
                 {
-                    if (dead.life == Life.Dead)
+                    if (dead.life == Life.Dead && dead.deaths == death)   // still this death's
                     {
                         owner.Send(dead.objid, Call.RPC_OnRelive);
                     }
