@@ -46,6 +46,12 @@ namespace GameServer
             }
         }
 
+        // after hall login: the settings string the client saved, RpcPushGameSetting(setting)
+        private static void HallDataSocial(Peer peer)
+        {
+            peer.Send("RpcPushGameSetting", peer.account.setting);
+        }
+
         // RpcUserAttributeInfo(userID) -> RpcUserAttributeInfoBack: the player's own attributes (empty equips: the
         // client's branch for its own data)
         private static void RpcUserAttributeInfo(Peer peer, object[] args)

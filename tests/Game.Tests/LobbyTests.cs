@@ -77,8 +77,8 @@ public class LobbyTests
         Assert.True(Application.quitRequested);
     }
 
-    // J5: the settings panel's choices go to the server as the settings string when it closes, and the string read back
-    // on the next start sets a fresh panel's controls to the same choices
+    // J5: the settings panel's choices go to the server as the settings string when it closes; on the next start the
+    // server gives the string back after hall login, and it sets a fresh panel's controls to the same choices
     [Fact]
     public void SettingsPersistAndReadBackOnTheNextStart()
     {
@@ -97,8 +97,11 @@ public class LobbyTests
         Assert.True(World.Until(() => Account("set1").setting.Length > 0));
         Assert.Equal("0,0,0.3,0.8,0.4,0,1,1,0,0", Account("set1").setting);
 
+        Object.Destroy(panel.gameObject);
+        World.Step(0.1f);
+        SetUpHelper.Instance.StringSplit(string.Empty);                    // a new start: the defaults until the server's
+        World.Login("set1");
         SetUpModel next = SettingsPanel();
-        SetUpHelper.Instance.StringSplit(Account("set1").setting);
         Assert.True(next.windowMode.isChecked);
         Assert.True(next.gameLowQuality.isChecked);
         Assert.Equal(0.3f, next.backgroundMusic.sliderValue, 3);

@@ -56,6 +56,10 @@ public class SetUpModel : KeyProcess
         UIEventListener.Get(BackToGameBtn).onClick += OnBackToGameClick;
         Messenger.AddListener("battleExitWarn", BattleExitOK);
         RegKeyListener.RegKey(this);
+        if (SetUpHelper.Instance.savedSetting != null)
+        {
+            SetUpHelper.Instance.StringSplit(SetUpHelper.Instance.savedSetting);
+        }
     }
     public override void KeyActive()
     {

@@ -69,6 +69,11 @@ public class SetUpHelper
     public bool m_FocusValue = true;
 
     /// <summary>
+    /// 服务器保存的设置字符串
+    /// </summary>
+    public string savedSetting;
+
+    /// <summary>
     /// 添加游戏音效变更事件
     /// </summary>
     public void AddEventSoundVolumeChanged(EventSoundVolumeChanged onEvent)

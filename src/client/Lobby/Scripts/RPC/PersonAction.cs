@@ -617,5 +617,16 @@ namespace JALMENO.RPC
 			//保存设置信息
 			RpcNetwork.RPC("RpcGameSetting",null,(object)setting);
 		}
+		
+		[RPCClient]
+		private static void RpcPushGameSetting(string setting)
+		{
+			//服务器保存的设置: 设置面板存在时应用, 否则面板唤醒时应用
+			SetUpHelper.Instance.savedSetting = setting;
+			if(SetUpModel.Instance)
+			{
+				SetUpHelper.Instance.StringSplit(setting);
+			}
+		}
 	}
 }
