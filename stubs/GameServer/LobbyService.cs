@@ -110,15 +110,23 @@ namespace GameServer
             peer.Send("RpcInitOK");
         }
 
-        // RpcSetNick(nick) -> RpcSetNickBack(error, nick): error true proposes a free nick instead
+        // RpcSetNick(nick) -> RpcSetNickBack(error, nick): error true proposes a free nick instead; the first nick opens the
+        // starting hero, whose skills come first (RpcOpenSkillPush)
         private static void RpcSetNick(Peer peer, object[] args)
         {
-            if (peer.account == null)
+            Account a = peer.account;
+            if (a == null)
             {
                 return;
             }
             string nick;
-            bool taken = !peer.account.SetNick(Arg.Str(args, 0), out nick);
+            bool first = a.selectAvator == 0;
+            bool taken = !a.SetNick(Arg.Str(args, 0), out nick);
+            if (!taken && first)
+            {
+                a.Stock();
+                peer.Send("RpcOpenSkillPush", SkillRows(a), false);
+            }
             peer.Send("RpcSetNickBack", taken, nick);
         }
     }

@@ -5,8 +5,8 @@ using Xunit;
 // window and dialog framework, the lobby home and the player's state pushes.
 public class LobbyTests
 {
-    // J3: a first login takes the server's proposed nick (random-name button, then OK), gets its first hero and is
-    // offered the guide battle
+    // J3: a first login takes the server's proposed nick (random-name button, then OK), gets its first hero with the
+    // skills its level opens (which the guide battle's hero reads) and is offered the guide battle
     [Fact]
     public void FirstLoginSetsNickAndOffersGuideBattle()
     {
@@ -33,6 +33,7 @@ public class LobbyTests
         Assert.Equal(HeroAttrHelper.GetHeroAttr(2).name, toast.replaceStr);
         Assert.Equal(nick, UserDataHelper.GetPrivateUserData().nickName);
         Assert.Equal(nick, Account("newnk1").nick);
+        Assert.Equal(new[] { "20" }, UserDataHelper.GetPrivateUserData().userSkill[StaticData.RoleAct.CrossbowBoy].ConvertAll(k => k.skillIdStr));
         StartGuideByName guide = Object.FindObjectOfType<StartGuideByName>();
         Assert.True(guide.guideTip.activeSelf);
 
