@@ -158,7 +158,8 @@ namespace GameServer
             }
         }
 
-        // RpcUse(itemUUID, group): a usable prop (Operation flag 2) not cooling down; its cooldown group starts
+        // RpcUse(itemUUID, group): a usable prop (Operation flag 2) not cooling down; its cooldown group starts; refused, the
+        // item comes back as it is (the bag's buttons wait for an answer)
         private static void RpcUse(Peer peer, object[] args)
         {
             Account a = peer.account;
@@ -176,6 +177,7 @@ namespace GameServer
                 DateTime end;
                 if (!EconomyTables.Can(prop, 2) || (a.cooldowns.TryGetValue(cdId, out end) && end > now))
                 {
+                    SendBag(peer, Changed(it, 0));
                     return;
                 }
                 a.TakeItem(it, 1);
@@ -385,7 +387,7 @@ namespace GameServer
         }
 
         // RpcStrengthSkill(hero, skillId): one level up, below the top level (uphurt has a value for each level from
-        // 0); the next level n costs upNeedMny[n-1] money
+        // 0); the next level n costs upNeedMny[n-1] money and upNeedRmb[n-1] diamonds
         private static void RpcStrengthSkill(Peer peer, object[] args)
         {
             Account a = peer.account;
@@ -397,11 +399,13 @@ namespace GameServer
                 int lvl;
                 bool ok = skill != null && EconomyTables.Int(skill, "role") == hero && a.skillLevels.TryGetValue(skillId, out lvl)
                     && lvl + 1 < EconomyTables.Ints(skill, "uphurt", ',').Length
-                    && a.money >= EconomyTables.Ints(skill, "upNeedMny", ',')[lvl];
+                    && a.money >= EconomyTables.Ints(skill, "upNeedMny", ',')[lvl]
+                    && a.rmb >= EconomyTables.Ints(skill, "upNeedRmb", ',')[lvl];
                 if (ok)
                 {
                     lvl = a.skillLevels[skillId];
                     a.money -= EconomyTables.Ints(skill, "upNeedMny", ',')[lvl];
+                    a.rmb -= EconomyTables.Ints(skill, "upNeedRmb", ',')[lvl];
                     a.skillLevels[skillId] = lvl + 1;
                     SendMoney(peer, a);
                 }
