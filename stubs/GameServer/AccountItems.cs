@@ -86,8 +86,16 @@ namespace GameServer
             return heroes;
         }
 
-        // the hero's starting equipment (hero_attr.xml Equip: "pos,propId,...") and its skills open at the account's level
-        private void OpenHero(int hero)
+        /// <summary>Opens a hero (bought) with its starting equipment and skills; gives the skills it opened.</summary>
+        public string OpenAvatar(int hero)
+        {
+            openAvator += (openAvator.Length > 0 ? ":" : string.Empty) + hero + ",1";
+            return OpenHero(hero);
+        }
+
+        // the hero's starting equipment (hero_attr.xml Equip: "pos,propId,...") and its skills open at the account's level;
+        // gives the skills opened
+        private string OpenHero(int hero)
         {
             XElement row = EconomyTables.Hero(hero);
             List<Item> wearing = new List<Item>();
@@ -100,7 +108,7 @@ namespace GameServer
                 }
             }
             worn[hero] = wearing;
-            OpenSkills();
+            return OpenSkills();
         }
 
         /// <summary>Opens the skills of the account's heroes that its level reaches; gives the newly opened ones
@@ -187,17 +195,23 @@ namespace GameServer
         public string WornRows()
         {
             List<string> roles = new List<string>();
-            foreach (KeyValuePair<int, List<Item>> kv in worn)
+            foreach (int hero in worn.Keys)
             {
-                StringBuilder s = new StringBuilder();
-                s.Append((char)(kv.Key + 128)).Append((char)(kv.Value.Count + 128)).Append((char)128);
-                foreach (Item it in kv.Value)
-                {
-                    s.Append(Pack(it)).Append((char)(EquipPos(it.propId) + 128));
-                }
-                roles.Add(s.ToString());
+                roles.Add(WornRow(hero));
             }
             return string.Join(";", roles);
+        }
+
+        /// <summary>One hero's worn equipment in that form (AvatorItemHelper.UpdateEquip's).</summary>
+        public string WornRow(int hero)
+        {
+            StringBuilder s = new StringBuilder();
+            s.Append((char)(hero + 128)).Append((char)(worn[hero].Count + 128)).Append((char)128);
+            foreach (Item it in worn[hero])
+            {
+                s.Append(Pack(it)).Append((char)(EquipPos(it.propId) + 128));
+            }
+            return s.ToString();
         }
 
         public static int EquipPos(int propId)

@@ -7,7 +7,8 @@ using Xunit;
 public class ShopTests
 {
     // J26: the prop tab lists the server's rows; a buy with gold and one with diamonds change money and bag; too few
-    // diamonds stops the buy in the client
+    // diamonds stops the buy in the client; the hero tab lists the heroes and the one not open yet is bought in its buy
+    // dialog; the equipment tab lists that hero's pieces and one is bought; a set of pieces is bought in one payment
     [Fact]
     public void ShopListsAndBuysWithGoldAndDiamonds()
     {
@@ -53,7 +54,62 @@ public class ShopTests
         Assert.Equal(5, EconomyTests.Money(GameValueDefine.GAME_COIN_TYPE.COIN_RMB));
         Assert.Equal(3, PacketItemHelper.GetItemAllCnt(7001));
         Assert.Equal(4, ShopItemHelper.GetGameShopItem(3).amountLimit);      // 5 a player, 1 bought
-        EconomyTests.Done(shop, buy, result);
+
+        SystemAction.SendGMCommond("rmb", "100");
+        Assert.True(World.Until(() => EconomyTests.Money(GameValueDefine.GAME_COIN_TYPE.COIN_RMB) == 100));
+        if (CharactarSwitch.Instance(true) == null) Placeholder.Create<CharactarSwitch>();   // the lobby's 3D hero view
+        ShopHeroPanel heroes = Placeholder.Create<ShopHeroPanel>(null, p =>
+        {
+            foreach (string part in new[] { "Side", "BG" }) new GameObject(part).AddComponent<UISprite>().transform.parent = p.buyBtn.transform;
+            new GameObject("Label").AddComponent<UILabel>().transform.parent = p.buyBtn.transform;
+            p.buyBtn.AddComponent<BoxCollider>();
+            p.skills = new[] { SkillIcon(p.transform), SkillIcon(p.transform) };
+        });
+        heroes.OnOpenContent(null);
+        Assert.True(World.Until(() => heroes.contentGrid.transform.childCount == 2));
+        Assert.Equal("伊拉塔", heroes.heroName.text);                           // the first row's hero, not open yet
+        heroes.buyBtn.SendMessage("OnClick");
+        buy.buyBtn.SendMessage("OnClick");                                   // 80 diamonds
+        Assert.True(World.Until(() => result.propName.text == "【伊拉塔英雄卡】"));
+        Assert.True(UserDataHelper.GetPrivateUserData().openAvator.ContainsKey(StaticData.RoleAct.CannonMan));
+        Assert.Equal(20, EconomyTests.Money(GameValueDefine.GAME_COIN_TYPE.COIN_RMB));
+
+        ShopHeroEquipPanel equips = Placeholder.Create<ShopHeroEquipPanel>(null, p =>
+        {
+            Under(p.shopProp.sellPriceGold, "Gold");
+            Under(p.shopProp.sellPriceRMB, "Rmb");
+        });
+        equips.LoadEquips(StaticData.RoleAct.CannonMan);
+        Assert.True(World.Until(() => equips.contentGrid.transform.childCount == 2));   // its weapon and breastplate
+        equips.contentGrid.transform.Find("1101").GetComponent<ShopProp>().buyBtn.SendMessage("OnClick");
+        buy.money.transform.parent.gameObject.SendMessage("OnClick");       // gold
+        buy.buyBtn.SendMessage("OnClick");
+        Assert.True(World.Until(() => PacketItemHelper.GetItemAllCnt(1101) == 1));
+        Assert.Equal(4950 - 600, EconomyTests.Money());
+
+        BuyEquip set = Placeholder.Create<BuyEquip>(null, b =>
+        {
+            new GameObject("Mask").transform.parent = b.timeSelect.transform;
+            foreach (GameObject button in new[] { b.buyBtn, b.cancelBtn, b.timeSelect }) button.AddComponent<BoxCollider>();
+        });
+        EquipGroupWnd.selectEquipCache[0] = new GameObject("1204").AddComponent<UISprite>();   // the set window's pick
+        set.BuyIt(StaticData.RoleAct.CrossbowBoy, 6);
+        set.buyBtn.SendMessage("OnClick");                                   // gold, as its check box is
+        Assert.True(EconomyTests.WaitTip("BUY_SUCC"));
+        Assert.Equal(1, PacketItemHelper.GetItemAllCnt(1204));
+        Assert.Equal(4950 - 600 - 500, EconomyTests.Money());
+        EconomyTests.Done(shop, buy, result, heroes, equips, set);
+    }
+
+    // a skill icon of the hero tab, under its button with the button's "Select" mark
+    static UITexture SkillIcon(Transform panel)
+    {
+        GameObject button = new GameObject("Skill");
+        button.transform.parent = panel;
+        new GameObject("Select").transform.parent = button.transform;
+        UITexture icon = new GameObject("Icon").AddComponent<UITexture>();
+        icon.transform.parent = button.transform;
+        return icon;
     }
 
     static ShopProp Row(ShopPropPanel shop, int propId)
