@@ -276,10 +276,23 @@ namespace GameServer
             }
         }
 
+        // RPC_SyncPlayerCamp(roleID, objid, camp, equips, isRoomer, battle items, traps, pvpPveFb, gameMode, winMode,
+        // winCondition, leftTime, skills): the fighter's loadout from the lobby (an AI's: none): its hero's worn pieces and
+        // battle items, its traps, the levels of its suite's skills
         private static void SyncCamp(Fighter to, Fighter f)
         {
             Battle b = f.battle;
-            to.Send(1, Call.RPC_SyncPlayerCamp, f.Uid, f.objid, f.camp, string.Empty, f.roomer, string.Empty, string.Empty,
+            string equips = string.Empty, items = string.Empty, traps = string.Empty;
+            if (f.account != null)
+            {
+                lock (f.account)
+                {
+                    equips = f.account.BattleEquips(f.hero);
+                    items = f.account.BattleItems(f.hero);
+                    traps = f.account.TrapRows();
+                }
+            }
+            to.Send(1, Call.RPC_SyncPlayerCamp, f.Uid, f.objid, f.camp, equips, f.roomer, items, traps,
                 b.pvpPveFb, b.gameMode, b.winMode, b.winCondition, b.leftTime, f.skills);
         }
 

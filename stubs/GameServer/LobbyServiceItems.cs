@@ -1,9 +1,12 @@
 // Stand-in server: the lobby's item, equipment, gem, trap and skill calls, priced and ruled by the game's tables:
-//   at hall login: worn equipment, open skills, gem pages, traps, the bag and running item cooldowns
+//   at hall login: worn equipment, open skills, gem pages, traps, the bag with the heroes' battle items, running item
+//   cooldowns
 //   RpcChangeHead(head); RpcChangeEquip(uuid, role) -> RpcChangeEquipBack; RpcUnEquipRing(role, uuid) -> RpcUnEquipRingBack
+//   RpcFightUseProp(slot, uuid, role): a battle item into a hero's slot
 //   RpcSell(uuid, group, count) -> money, RpcSellBack(succ, uuid, count sold); RpcUse(uuid, group) -> RpcUseBack,
-//   RpcPropCDTime; RpcPacketTreasureChest / RpcSynthesisKey -> bag changes; RpcMosaicGem, RpcMosaicUninstall,
-//   RpcMeltingGem -> gem pages, bag, money; RpcStrengthSkill -> RpcStrengthSkillBack; RpcStrongTrap -> RpcStrongTrapBack
+//   RpcPropCDTime (while its group cools: the item unchanged, RpcPushPacketItemBack);
+//   RpcPacketTreasureChest / RpcSynthesisKey -> bag changes; RpcMosaicGem, RpcMosaicUninstall, RpcMeltingGem -> gem
+//   pages, bag, money; RpcStrengthSkill -> money, diamonds, RpcStrengthSkillBack; RpcStrongTrap -> RpcStrongTrapBack
 namespace GameServer
 {
     using System;
@@ -27,7 +30,7 @@ namespace GameServer
                 peer.Send("RpcOpenSkillPush", SkillRows(a), false);
                 peer.Send("RpcPushPersonMosaicGem", a.GemPageSet());
                 peer.Send("RpcUserTrapPush", a.TrapRows(), false);
-                peer.Send("RpcGetPacketItemBack", a.BagRows() + "|");
+                peer.Send("RpcGetPacketItemBack", a.BagRows() + "|" + a.FightPropRows());
                 peer.Send("RpcPropCDTime", a.CooldownRows(DateTime.Now));
             }
         }
@@ -133,6 +136,16 @@ namespace GameServer
                 it.uuid = uuid;
                 a.bag[uuid] = it;
                 peer.Send("RpcUnEquipRingBack", hero, uuid);
+            }
+        }
+
+        // RpcFightUseProp(position, itemUUID, role): a bag item into the hero's battle item slot, or the slot emptied (uuid 0);
+        // the client sets its own slots (no answer)
+        private static void RpcFightUseProp(Peer peer, object[] args)
+        {
+            lock (peer.account)
+            {
+                peer.account.SetFightProp(EconomyArg.Int(args, 2), EconomyArg.Int(args, 0), EconomyArg.Long(args, 1));
             }
         }
 

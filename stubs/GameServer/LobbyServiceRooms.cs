@@ -14,7 +14,7 @@ namespace GameServer
     public class RoomMember
     {
         public Account account; // null: an AI
-        public int pos, team, ready = Room.NOT_READY, aiMode, hero;
+        public int pos, team, ready = Room.NOT_READY, aiMode, hero, suite = 1;
 
         public bool IsAI
         {
@@ -645,14 +645,14 @@ namespace GameServer
             });
         }
 
-        // RpcChangeSuiteSkill(hero, pos): a player picks one of its own heroes, the roomer an AI's;
+        // RpcChangeSuiteSkill(hero, suite, pos): a player picks one of its own heroes and its skill suite, the roomer an AI's;
         // RpcRoomStartStatusBack(resetAll, isPvp, roomerUID, userUID, readyStatus, selectHero) gives the seat's hero
         private static void RpcChangeSuiteSkill(Peer peer, object[] args)
         {
             RoomCall(peer, (a, r) =>
             {
                 int hero = RoomArg.Int(args, 0);
-                RoomMember m = r == null ? null : r.At(RoomArg.Int(args, 1));
+                RoomMember m = r == null ? null : r.At(RoomArg.Int(args, 2));
                 if (m == null || (m.account != a && !(m.IsAI && r.roomerUid == a.uid)))
                 {
                     return;
@@ -660,6 +660,7 @@ namespace GameServer
                 if (m.IsAI ? RoomMaps.IsHero(hero) : a.Heroes().Contains(hero))
                 {
                     m.hero = hero;
+                    m.suite = RoomArg.Int(args, 1);
                     a.selectAvator = m.IsAI ? a.selectAvator : hero;
                 }
                 PushRoom(r, "RpcRoomStartStatusBack", false, r.type == Room.PVP, r.roomerUid.ToString(), m.Uid, 0, m.hero.ToString());
@@ -714,8 +715,8 @@ namespace GameServer
             PushRoom(r, "RpcRoomStartStatusBack", false, r.type == Room.PVP, r.roomerUid.ToString(), a.uid, ready, string.Empty);
         }
 
-        // opens the battle with the room's players and AIs; RpcEntryGameBack(isFight, pvpPveFb, battleIP, battlePort,
-        // roomId, mapId, token, entryType, error, isMatch) to each player
+        // opens the battle with the room's players (the skills of their suites) and AIs; RpcEntryGameBack(isFight, pvpPveFb,
+        // battleIP, battlePort, roomId, mapId, token, entryType, error, isMatch) to each player
         private static void Start(Room r)
         {
             Battle b = BattleService.Open(r.id, r.mapId, r.type, r.gameMode, r.winMode, r.winValue);
@@ -727,7 +728,7 @@ namespace GameServer
                 }
                 else
                 {
-                    b.Add(m.account, m.team, m.hero, m.Uid == r.roomerUid, string.Empty);
+                    b.Add(m.account, m.team, m.hero, m.Uid == r.roomerUid, m.account.SkillList(m.hero, m.suite));
                 }
             }
             r.fighting = true;

@@ -156,13 +156,16 @@ public class BattleNetTests
         }
     }
 
-    // issue #8: log in, open a room, pick a hero, start, and the battle starts through the real Netbase with that hero
+    // issue #8, J16: log in, open a room, pick a hero and its skill suite, put a battle item in its slot, start, and the
+    // battle starts through the real Netbase with that hero and its loadout: worn pieces, battle item, traps, skills
     [Fact]
     public void LobbyRoomStartReachesTheBattleStart()
     {
         string error;
-        Account.Login("bnet8", "pw", out error).openAvator = "1,1:2,1";
+        Account account = Account.Login("bnet8", "pw", out error);
+        account.openAvator = "1,1:2,1";
         LobbyUserInfo user = World.Login("bnet8");
+        account.skillLevels[10] = 2;
         RoomTeamHelper.CleanData(true);
         Host();
         try
@@ -171,11 +174,17 @@ public class BattleNetTests
             Assert.True(World.Until(() => RoomTeamHelper.GetRoomInfoData().isInit, 100f));
             RoomAction.SendChangeSuiteSkill(StaticData.RoleAct.CannonMan, 1, 1);
             Assert.True(World.Until(() => user.selectAvatar == StaticData.RoleAct.CannonMan, 100f));
+            PersonAction.SendFightUseProp(0, PacketItemHelper.GetItem0ByPropId(5001).itemUUID, 1);
             RoomAction.SendStartGame();
             Battle battle = null;
             Assert.True(World.Until(() => (battle = BattleService.Find(user.roomId)) != null, 100f));
             Assert.True(Started(battle.ByUid(user.UID)));
-            Assert.Equal(1, SpawnPlayerInGroup.Instance.GetLocalPlayerInfo().m_NewVocation);
+            PlayerInfo me = SpawnPlayerInGroup.Instance.GetLocalPlayerInfo();
+            Assert.Equal(1, me.m_NewVocation);
+            Assert.Equal(new[] { 1101, 1104, 1105 }, me.equips[StaticData.RoleAct.CannonMan].ConvertAll(e => e.propId));
+            Assert.Equal(new[] { 5001, 5 }, new[] { me.m_PropItems[0].itemId, me.m_PropItems[0].cnt });
+            Assert.Equal(new[] { 1, 10 }, me.m_TrapItemList.ConvertAll(t => t.trapId));
+            Assert.Equal("2,0", me.selectSkill);                          // skills 10 (level 2) and 11 (not open)
         }
         finally
         {

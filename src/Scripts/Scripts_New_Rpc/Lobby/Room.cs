@@ -523,7 +523,7 @@ namespace JALMENO.RPC
         /// <param name="pos">在战斗中tag,此处用来接受websocket 来的消息回调</param>
         public static void SendChangeSuiteSkill(StaticData.RoleAct hero, int suiteNumber, int pos)
         {
-            RpcNetwork.RPC("RpcChangeSuiteSkill", null, hero, pos);
+            RpcNetwork.RPC("RpcChangeSuiteSkill", null, hero, suiteNumber, pos);
         }
     }
 }
