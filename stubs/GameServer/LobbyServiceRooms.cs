@@ -511,14 +511,25 @@ namespace GameServer
             });
         }
 
-        // the others get RpcNotifyRoomUserBack(the player's row), the player the room
+        // the others get RpcNotifyRoomUserBack(the player's row) (in a dungeon room the room's players anew: its panel seats
+        // them from those), the player the room
         private static void Join(Account a, Room r)
         {
             if (a.room != r)
             {
                 Leave(a);
                 RoomMember m = r.Add(a, r.FreeSeat());
-                r.Humans().FindAll(o => o != m).ForEach(o => o.account.Push("RpcNotifyRoomUserBack", MemberRow(r, m)));
+                foreach (RoomMember o in r.Humans().FindAll(o => o != m))
+                {
+                    if (r.type == Room.PVE_FB)
+                    {
+                        SendRoom(o.account, r, false, false);
+                    }
+                    else
+                    {
+                        o.account.Push("RpcNotifyRoomUserBack", MemberRow(r, m));
+                    }
+                }
                 ListChanged(r, 2);
             }
             SendRoom(a, r, false, true);
@@ -606,7 +617,8 @@ namespace GameServer
             });
         }
 
-        // RpcChangeOtherCamp(pos): the player moves to a free seat of the other team; RpcChangeCamp(pos, userUID)
+        // RpcChangeOtherCamp(pos): the player moves to a free seat of the other team; RpcChangeCamp(pos, userUID), then the
+        // room anew (the room panel seats its players from the room's pushes, its old seat left empty)
         private static void RpcChangeOtherCamp(Peer peer, object[] args)
         {
             RoomCall(peer, (a, r) =>
@@ -617,7 +629,9 @@ namespace GameServer
                 {
                     m.pos = pos;
                     m.team = r.TeamOf(pos);
+                    r.members.Sort((x, y) => x.pos.CompareTo(y.pos));
                     PushRoom(r, "RpcChangeCamp", pos, a.uid.ToString());
+                    r.Humans().ForEach(o => SendRoom(o.account, r, false, true));
                 }
             });
         }
@@ -794,8 +808,8 @@ namespace GameServer
 
         // RpcBeginMatchTeam(mode) -> RpcBeginMatchTeamBack, or RpcNoMatchServer when no map offers the mode; two players
         // waiting for one mode get a 1v1 room: RpcMatchComplete(total, cur, mapId, mode, winValue, pos, UID, imgHead,
-        // nickName, lvl, winRate, fleeRate, teamType, selectHero) of each player, to each; the battle starts when both
-        // are ready or after MATCH_PICK_SECONDS
+        // nickName, lvl, winRate, fleeRate, teamType, selectHero) of each player, to each, then the room info (its mode for
+        // the room panel that the last row opened); the battle starts when both are ready or after MATCH_PICK_SECONDS
         private static void RpcBeginMatchTeam(Peer peer, object[] args)
         {
             RoomCall(peer, (a, old) =>
@@ -830,6 +844,7 @@ namespace GameServer
                         to.account.Push("RpcMatchComplete", r.members.Count, i + 1, mapId, mode, winValue, m.pos, m.Uid.ToString(),
                             "1", m.account.nick, m.account.level.ToString(), "0%", "0%", m.team, m.hero.ToString());
                     }
+                    SendRoom(to.account, r, true, false);
                 }
                 r.matchStart = new Timer(_ =>
                 {

@@ -140,8 +140,9 @@ public class RoomTests : IDisposable
         }
     }
 
-    // the roomer's seat controls and the room's pushes: an AI in a free red seat, a player moving to a red seat, the
-    // player's talk bubble, the player kicked from the seat's popup menu
+    // J12: the roomer's seat controls and the room's pushes: an AI in a free red seat, a player moving to a red seat (the
+    // room panel seats him there and empties his old seat), the player's talk bubble, the player kicked from the seat's
+    // popup menu
     [Fact]
     public void RoomerSeatsAnAIAndKicksAPlayerWhoChangedCampAndTalked()
     {
@@ -160,22 +161,24 @@ public class RoomTests : IDisposable
             Assert.Equal(GameValueDefine.PVE_DIFFICULTY_MODE.EASY, RoomTeamHelper.GetRoomPlayerDataFromCache("2").aiMode);
 
             b.Send("RpcChangeOtherCamp", 3);
-            Assert.True(World.Until(() => RoomTeamHelper.GetRoomPlayerDataFromCache(b.Account.uid.ToString()).teamType == 1));
-            Assert.Equal(3, RoomTeamHelper.GetRoomPlayerDataFromCache(b.Account.uid.ToString()).pos);
+            Assert.True(World.Until(() => room.redPlayerInfo[2].playerName.text == b.Nick));
+            Assert.Equal(string.Empty, room.bluePlayerInfo[0].playerName.text);
+            Assert.Equal(1, RoomTeamHelper.GetRoomPlayerDataFromCache(b.Account.uid.ToString()).teamType);
+            Assert.Equal(GameValueDefine.PVE_DIFFICULTY_MODE.EASY, RoomTeamHelper.GetRoomPlayerDataFromCache("2").aiMode);
 
             b.Send("RpcRoomTalk", "gg");
-            UILabel bubble = room.bluePlayerInfo[0].talkPanel.GetComponentInChildren<UILabel>();
+            UILabel bubble = room.redPlayerInfo[2].talkPanel.GetComponentInChildren<UILabel>();
             Assert.True(World.Until(() => bubble.text == "gg"));
 
-            room.bluePlayerInfo[0].gameObject.SendMessage("OnSelect", true);
+            room.redPlayerInfo[2].gameObject.SendMessage("OnSelect", true);
             menu.kicked.SendMessage("OnPress", true);
             b.Wait("RpcUserExit");
             Assert.True(World.Until(() => RoomTeamHelper.GetRoomPlayerDataFromCache(b.Account.uid.ToString()) == null));
         }
     }
 
-    // J13: the match panel queues the player; a second player waiting for the same mode makes a 1v1 room of both; the
-    // match is off when one of them leaves before the battle
+    // J13: the match panel queues the player for the mode chosen; a second player waiting for the same mode makes a 1v1
+    // room of both, which shows the mode; the match is off when one of them leaves before the battle
     [Fact]
     public void MatchQueueMakesARoomOfTwoPlayers()
     {
@@ -187,18 +190,20 @@ public class RoomTests : IDisposable
             m.beginMatch.transform.parent = Child(startBtn, "Background").transform;
             m.closeMatch.transform.parent = Child(m.gameObject, "CloseFrame").transform;
         });
+        match.OnModeSelectChange("占领");
         match.beginMatch.transform.parent.parent.gameObject.SendMessage("OnClick");
         Assert.True(World.Until(() => match.cancelMatch.gameObject.activeSelf && !match.beginMatch.gameObject.activeSelf));
 
         using (OtherPlayer b = new OtherPlayer("room13b"))
         {
-            b.Send("RpcBeginMatchTeam", (int)GameValueDefine.PVP_MODE.SLAUGHTER);
+            b.Send("RpcBeginMatchTeam", (int)GameValueDefine.PVP_MODE.OCCUPY);
             Assert.True(World.Until(() => RoomTeamHelper.GetRoomPlayerDataFromCache(b.Account.uid.ToString()) != null
                 && LoadLinkModel.isCurrentPanel(LoadLinkModel.LOAD_MODEL.PVP_ROOM_PANEL)));
             Assert.Equal(1, RoomTeamHelper.GetRoomPlayerDataFromCache(me.UID.ToString()).teamType);
             Assert.Equal(2, RoomTeamHelper.GetRoomPlayerDataFromCache(b.Account.uid.ToString()).teamType);
-            Assert.Equal(10000, RoomTeamHelper.GetRoomInfoData().mapId);
+            Assert.Equal(10001, RoomTeamHelper.GetRoomInfoData().mapId);              // the first map offering it
             Assert.True(FindObject<PvpRoomInfoSet>().matchTime.gameObject.activeSelf);
+            Assert.True(World.Until(() => FindObject<PvpRoomInfoSet>().modeShowTxt.text == "占领"));
         }
         // the other player gone before the battle, the match is off: back to the lobby
         Assert.True(World.Until(() => LoadLinkModel.isCurrentPanel(LoadLinkModel.LOAD_MODEL.LOBBY)));
@@ -240,6 +245,7 @@ public class RoomTests : IDisposable
     }
 
     // J15: the dungeon room is opened on the first dungeon; a friend invited from the invite list joins with the invite
+    // and shows in the room panel
     [Fact]
     public void DungeonRoomInvitedFriendJoins()
     {
@@ -256,7 +262,7 @@ public class RoomTests : IDisposable
             b.Wait("RpcInvokeToRoom");
             GameServer.Room server = ServerRoomOf(me);
             b.Send("RpcJoinRoom", server.id.ToString(), string.Empty, "0", server.inviteKey);
-            Assert.True(World.Until(() => RoomTeamHelper.GetRoomPlayerDataFromCache(b.Account.uid.ToString()) != null));
+            Assert.True(World.Until(() => room.playerInfo[1].playerName.text.Contains(b.Nick)));
             Assert.Equal(2, RoomTeamHelper.GetRoomPlayerDataFromCache(b.Account.uid.ToString()).pos);
         }
     }
