@@ -50,7 +50,11 @@ namespace GameServer
             peer.account = account;
             account.Attach(peer);
             account.Stock();
-            string rate = "0%";
+            int guildId;
+            lock (Account.Social)
+            {
+                guildId = account.guild == null ? 0 : account.guild.id;
+            }
             // the 37 arguments of LoginHallAction.RpcLoginHallBack, in its order
             peer.Send("RpcLoginHallBack",
                 string.Empty,                       // encryptKey: the lobby is not encrypted
@@ -71,14 +75,15 @@ namespace GameServer
                 account.openAvator,                 // "role,flag:..."
                 account.selectAvator.ToString(),
                 0,                                  // power
-                rate, rate,                         // winRate, fleeRate
-                0L, 0L, 0L, 0L, 0L, 0L,             // winCnt, pvpScore, killCount, battleCount, fleeCount, MVPCount
+                account.WinRate(), account.FleeRate(),
+                (long)account.wins, 0L,             // winCnt, pvpScore
+                (long)account.kills, (long)account.battles, (long)account.flees, 0L, // killCount, battleCount, fleeCount, MVPCount
                 account.selectAvator,               // maxUseRole
-                0L, 0L, 0L,                         // currentExp, curLvlExp, totalExp
+                account.exp, 0L, (long)Account.LEVEL_EXP * account.level, // currentExp, curLvlExp, totalExp: the next level's
                 string.Empty,                       // title
-                0,                                  // unionId
+                guildId,                            // unionId
                 string.Empty,                       // cjPoint
-                0, 0, 0,                            // matchScore, matchCnt, matchWinCnt
+                account.matchScore, 0, 0,           // matchScore, matchCnt, matchWinCnt
                 account.headImg);                   // headImg
         }
 
@@ -90,8 +95,8 @@ namespace GameServer
             {
                 return;
             }
-            // RpcInitUserCollection(money, rmb, vip "lvl,value,days" or empty, tops "userLvl,rankData,rankOld,rankNew")
-            peer.Send("RpcInitUserCollection", account.money, account.rmb, string.Empty, account.level + ",0,0,0");
+            // RpcInitUserCollection(money, rmb, vip "lvl,value,days" or empty, tops: the rank header)
+            peer.Send("RpcInitUserCollection", account.money, account.rmb, string.Empty, TopHeader(account));
             // each area's initial data: a static void HallData<Area>(Peer) in its LobbyService<Area>.cs
             foreach (MethodInfo m in typeof(LobbyService).GetMethods(BindingFlags.Static | BindingFlags.NonPublic))
             {

@@ -1,8 +1,9 @@
 // Stand-in server: rooms and entering a battle. PVP rooms (listed, joined, quick-joined), single-AI rooms, PVE campaign
 // rooms (one player, started at once) and PVE dungeon rooms; ready, start, kick, AI slots, camps, invites, room chat;
-// the match queue (two players of one mode make a 1v1 room); a start opens the battle (BattleService) and sends its
-// address and token. Maps and modes are checked against mapinfo.xml. Room.Find lets the battle side read a room;
-// LobbyService.FightOver tells a room that its battle ended. A player leaves its room and the queue on disconnect.
+// the match queue (two players of one mode make a 1v1 room) and accepted face-to-face fights (a 1v1 room); a start opens
+// the battle (BattleService) and sends its address and token. Maps and modes are checked against mapinfo.xml. Room.Find
+// lets the battle side read a room; LobbyService.FightOver tells a room that its battle ended. A player leaves its room
+// and the queue on disconnect.
 namespace GameServer
 {
     using System;
@@ -296,6 +297,8 @@ namespace GameServer
         private static readonly List<Account> matchQueue = new List<Account>();
         private static readonly Dictionary<Account, int> matchMode = new Dictionary<Account, int>();
         public const int MATCH_PICK_SECONDS = 60, REFUSE_INVITE = 8;
+        private const int F2F_MODE = 0;                                 // PVP_MODE.SLAUGHTER
+        private static readonly Account AI_RECORD = new Account();      // an AI's row: level 1, no record, the first head
 
         // a room call: under the rooms' lock, with the caller's account and its room (null when in none); when the
         // call's connection closes, the account leaves its room and the queue
@@ -361,12 +364,11 @@ namespace GameServer
         // selectHero, headImg
         private static object[] MemberRow(Room r, RoomMember m)
         {
-            Account a = m.account;
+            Account a = m.account ?? AI_RECORD;
             return new object[]
             {
-                m.pos, r.type, a != null ? a.level.ToString() : "1", m.Uid.ToString(), m.Uid == r.roomerUid,
-                a != null ? a.nick : string.Empty, "0%", "0%", m.ready, m.team, m.IsAI, m.IsAI ? m.aiMode : -1,
-                m.hero.ToString(), "1",
+                m.pos, r.type, a.level.ToString(), m.Uid.ToString(), m.Uid == r.roomerUid, a.nick ?? string.Empty, a.WinRate(),
+                a.FleeRate(), m.ready, m.team, m.IsAI, m.IsAI ? m.aiMode : -1, m.hero.ToString(), a.headImg,
             };
         }
 
@@ -842,7 +844,8 @@ namespace GameServer
                     {
                         RoomMember m = r.members[i];
                         to.account.Push("RpcMatchComplete", r.members.Count, i + 1, mapId, mode, winValue, m.pos, m.Uid.ToString(),
-                            "1", m.account.nick, m.account.level.ToString(), "0%", "0%", m.team, m.hero.ToString());
+                            m.account.headImg, m.account.nick, m.account.level.ToString(), m.account.WinRate(), m.account.FleeRate(),
+                            m.team, m.hero.ToString());
                     }
                     SendRoom(to.account, r, true, false);
                 }
@@ -857,6 +860,36 @@ namespace GameServer
                     }
                 }, null, MATCH_PICK_SECONDS * 1000, Timeout.Infinite);
             });
+        }
+
+        // an accepted face-to-face fight: a PVP room of the asker and the one who accepted, one against one on the first map
+        // offering slaughter, each given the room as on a join; false when the asker has gone
+        private static bool FightRoom(Account asker, Peer accepter)
+        {
+            Peer askerPeer = asker.peer;
+            bool opened = false;
+            RoomCall(accepter, (b, old) =>
+            {
+                if (askerPeer == null || !asker.Online)
+                {
+                    return;
+                }
+                RoomCall(askerPeer, (a, askerOld) =>
+                {
+                    int winValue, mode = F2F_MODE;
+                    int mapId = RoomMaps.MatchMap(mode, out winValue);
+                    Leave(a);
+                    Leave(b);
+                    Room r = Room.Open(a, Room.PVP, mapId, mode, RoomMaps.WinMode(mapId, mode), winValue, 2);
+                    r.Add(a, 1);
+                    r.Add(b, 4);
+                    SendRoom(a, r, false, true);
+                    SendRoom(b, r, false, true);
+                    ListChanged(r, 1);
+                    opened = true;
+                });
+            });
+            return opened;
         }
 
         // RpcCancelMatch() -> RpcCancelMatchBack
@@ -876,7 +909,8 @@ namespace GameServer
             RoomCall(peer, (a, r) =>
             {
                 Leave(a);
-                a.Push("RpcMatchRoomUserPush", 1, 1, 1, a.uid.ToString(), "1", a.nick, a.level.ToString(), "0%", "0%", a.uid);
+                a.Push("RpcMatchRoomUserPush", 1, 1, 1, a.uid.ToString(), a.headImg, a.nick, a.level.ToString(), a.WinRate(),
+                    a.FleeRate(), a.uid);
             });
         }
 

@@ -1,6 +1,6 @@
-// Stand-in server: the session and social lobby calls: heartbeat, guide and settings saved, the player's attributes,
-// friends (asked or added at once as the other player's settings say), face-to-face fight requests, a player's
-// detail and the match-score leaderboard.
+// Stand-in server: the session and social lobby calls: heartbeat, guide and settings saved (given back after hall login,
+// RpcPushGameSetting), the player's attributes, friends (asked or added at once as the other player's settings say),
+// face-to-face fight requests (an accepted one puts both in a room), a player's detail and the match-score leaderboard.
 namespace GameServer
 {
     using System;
@@ -11,7 +11,7 @@ namespace GameServer
     {
         private const int ADD_FRIEND = 1;
         private const int SETTING_ADD_FRIEND = 5;
-        private const int F2F_REFUSE = 1;
+        private const int F2F_REFUSE = 1, F2F_ACCEPT = 2;
         private const int TOP_MATCH_SCORE = 1;
         private const int TOP_PAGE_SIZE = 100;
 
@@ -62,8 +62,8 @@ namespace GameServer
             {
                 return;
             }
-            peer.Send("RpcUserAttributeInfoBack", a.nick, a.level, string.Empty, 0, "0%", 0L, 0L,
-                a.guild == null ? string.Empty : a.guild.name, a.selectAvator, 0L, 0L, 0L,
+            peer.Send("RpcUserAttributeInfoBack", a.nick, a.level, string.Empty, 0, a.WinRate(), (long)a.wins, 0L,
+                a.guild == null ? string.Empty : a.guild.name, a.selectAvator, a.exp, 0L, (long)Account.LEVEL_EXP * a.level,
                 string.Empty, a.openAvator, a.selectAvator.ToString(), string.Empty, string.Empty, true);
         }
 
@@ -180,8 +180,8 @@ namespace GameServer
             other.Push("RpcF2FFightBack", string.Empty, me.nick, reqId);
         }
 
-        // RpcF2FFightResp(answer, reqId): a refusal goes back to the asker as RpcF2FFightRespBack("", nick); the room of
-        // an accepted fight is the rooms' part
+        // RpcF2FFightResp(answer, reqId): a refusal goes back to the asker as RpcF2FFightRespBack("", nick); an accepted
+        // fight opens a room of both (the rooms' FightRoom), or tells the one who accepted that the asker is gone
         private static void RpcF2FFightResp(Peer peer, object[] args)
         {
             Account[] req;
@@ -198,10 +198,14 @@ namespace GameServer
             {
                 req[0].Push("RpcF2FFightRespBack", string.Empty, req[1].nick);
             }
+            else if (SocialArgs.Int(args, 0) == F2F_ACCEPT && !FightRoom(req[0], peer))
+            {
+                peer.Send("RpcF2FFightRespBack", "FRIEND_OFFLINE", req[0].nick);
+            }
         }
 
-        // RpcViewDetail(nick, fromTop) -> RpcViewDetailBack("nick,lvl,mvp,kill,assist,dead,count,winRate,fleeRate,head");
-        // the stand-in keeps no battle counts
+        // RpcViewDetail(nick, fromTop) -> RpcViewDetailBack("nick,lvl,mvp,kill,assist,dead,count,winRate,fleeRate,head") of
+        // the account's record (the battles count no MVP and no assists)
         private static void RpcViewDetail(Peer peer, object[] args)
         {
             Account other = Account.ByNick(Arg.Str(args, 0));
@@ -209,7 +213,8 @@ namespace GameServer
             {
                 return;
             }
-            peer.Send("RpcViewDetailBack", string.Join(",", other.nick, other.level, 0, 0, 0, 0, 0, "0%", "0%", other.headImg));
+            peer.Send("RpcViewDetailBack", string.Join(",", other.nick, other.level, 0, other.kills, 0, other.deaths, other.battles,
+                other.WinRate(), other.FleeRate(), other.headImg));
         }
 
         // RpcGetTopData(type, page) -> RpcGetTopDataBack(type, page, rows in all, "nick,lvl,score,rankOld,rankNew;...")
@@ -217,12 +222,11 @@ namespace GameServer
         {
             int type = SocialArgs.Int(args, 0);
             int page = Math.Max(1, SocialArgs.Int(args, 1));
-            List<Account> ranked = Account.All().FindAll(a => !string.IsNullOrEmpty(a.nick));
+            List<Account> ranked = Ranked();
             if (type != TOP_MATCH_SCORE)
             {
                 ranked.Clear();
             }
-            ranked.Sort((x, y) => x.matchScore != y.matchScore ? y.matchScore.CompareTo(x.matchScore) : x.uid.CompareTo(y.uid));
             List<string> rows = new List<string>();
             lock (Account.Social)
             {
@@ -238,6 +242,24 @@ namespace GameServer
                 }
             }
             peer.Send("RpcGetTopDataBack", type, page, ranked.Count, string.Join(";", rows));
+        }
+
+        // the match-score ranking: the accounts with a nick, the higher score first (the older account on a tie)
+        private static List<Account> Ranked()
+        {
+            List<Account> ranked = Account.All().FindAll(a => !string.IsNullOrEmpty(a.nick));
+            ranked.Sort((x, y) => x.matchScore != y.matchScore ? y.matchScore.CompareTo(x.matchScore) : x.uid.CompareTo(y.uid));
+            return ranked;
+        }
+
+        // the player's own rank header "userLvl,rankData,rankOld,rankNew", ranked as RpcGetTopData ranks (0: unranked)
+        private static string TopHeader(Account a)
+        {
+            int rank = Ranked().IndexOf(a) + 1;
+            lock (Account.Social)
+            {
+                return string.Join(",", a.level, a.matchScore, a.lastRank == 0 ? rank : a.lastRank, rank);
+            }
         }
 
         private static void MakeFriends(Account a, Account b)

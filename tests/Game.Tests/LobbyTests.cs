@@ -302,7 +302,7 @@ public class LobbyTests
 
     // J9: the server's pushes of the player's state update the user data and what the lobby home shows: money and
     // diamonds (RpcNotifyPersonInfo, after GM commands), the match score (RpcNotifyRoleExp) and the attributes the
-    // client asks for (RpcUserAttributeInfoBack, after a battle raised the level on the server)
+    // client asks for (RpcUserAttributeInfoBack: the level and experience the server holds)
     [Fact]
     public void StatePushesUpdateTheUserDataAndTheHome()
     {
@@ -321,9 +321,11 @@ public class LobbyTests
         Assert.True(World.Until(() => me.matchScore == 1225));
 
         Account("push1").level = 3;
+        Account("push1").exp = 40;
         JALMENO.RPC.PersonAction.SendGetPersonAttribute(me.UID.ToString());
         Assert.True(World.Until(() => me.roleLevel == 3));
         Assert.Equal("push1", me.nickName);
+        Assert.Equal(new long[] { 40, 0, 300 }, new[] { me.currentExp, me.currentLvlExp, me.nextLvlExp });
         NGUITools.Destroy(home.gameObject);
         NGUITools.Destroy(bar.gameObject);
     }

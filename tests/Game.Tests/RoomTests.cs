@@ -18,13 +18,14 @@ public class RoomTests : IDisposable
         LoadLinkModel.Clear();
     }
 
-    // J10: the room list shows another player's room; a click on its row joins it; back in the PVP lobby, quick join
-    // finds it again
+    // J10: the room list shows another player's room; a click on its row joins it, the roomer's row with his record and
+    // head; back in the PVP lobby, quick join finds it again
     [Fact]
     public void RoomListShowsAnotherPlayersRoomAndJoinsIt()
     {
         using (OtherPlayer b = new OtherPlayer("room10b"))
         {
+            b.Account.battles = 4; b.Account.wins = 3; b.Account.flees = 1; b.Account.headImg = "6";
             b.Send("RpcCreateRoom", 10001, 1, 1, 5, 4, PVP); // 雪原战场, 占领, 5 minutes, 2v2
             b.Wait("RpcRoomInfoPushBack");
             LobbyUserInfo me = Enter("room10a");
@@ -43,6 +44,7 @@ public class RoomTests : IDisposable
             RoomPlayerData roomer = RoomTeamHelper.GetRoomPlayerDataFromCache(b.Account.uid.ToString());
             RoomPlayerData mine = RoomTeamHelper.GetRoomPlayerDataFromCache(me.UID.ToString());
             Assert.True(roomer.isRoomer);
+            Assert.Equal(new[] { "75%", "25%", "6" }, new[] { roomer.winRate, roomer.fleeRate, roomer.playerImg });
             Assert.False(me.isRoomer);
             Assert.Equal(2, mine.teamType);
             Assert.Equal(10001, RoomTeamHelper.GetRoomInfoData().mapId);
@@ -418,7 +420,7 @@ public class RoomTests : IDisposable
 
     // the prefabs of the room panels, which the project lacks: their scripts, seats and hero slots (GUI/Prefabs/PVPRoom,
     // PVEFBRoom), and the create-or-change-room panel, whose mode and team-size buttons have a background sprite
-    static void RoomPanels()
+    public static void RoomPanels()
     {
         GameObject loaded = Resources.Load("GUI/Prefabs/PVPRoom") as GameObject;
         if (loaded != null && loaded.GetComponent<PvpRoomInfoSet>() != null)

@@ -86,7 +86,8 @@ public class SocialTests
 
     // J19: a friend added from the social panel is asked (his settings say so) and, once he accepts, listed online; a
     // face-to-face fight asked from his menu shows the waiting tip until he refuses, which a toast tells; his detail
-    // shows in the player view; deleting him empties the list; a fight asked of him offline gets the server's error
+    // shows in the player view with his record; deleting him empties the list; a fight asked of him offline gets the
+    // server's error; a fight another player asks, accepted in the dialog, puts both in a room
     [Fact]
     public void FriendsFightRequestsAndDetail()
     {
@@ -121,9 +122,12 @@ public class SocialTests
             Assert.False(social.f2fTip.transform.parent.gameObject.activeSelf);
 
             PersonView view = Placeholder.Create<PersonView>();
+            GameServer.Account record = bob.Account;
+            record.battles = 4; record.wins = 3; record.kills = 12; record.deaths = 5; record.flees = 1;
             social.popupMenu.detail.SendMessage("OnPress", true);
             Assert.True(World.Until(() => view.nick.text == "fr1b"));
             Assert.Equal("Lv 1", view.lvl.text);
+            Assert.Equal(new[] { "12", "5", "4", "75%", "25%" }, new[] { view.kill.text, view.dead.text, view.count.text, view.winRate.text, view.fleeRate.text });
 
             social.popupMenu.delete.SendMessage("OnPress", true);
             Assert.True(World.Until(() => me.friends.Count == 0));
@@ -140,11 +144,30 @@ public class SocialTests
             NGUITools.Destroy(social.gameObject);
             NGUITools.Destroy(tab.gameObject);
         }
+        using (OtherPlayer carol = new OtherPlayer("fr1c"))
+        {
+            AlertWindow alert = World.Window<AlertWindow>();
+            RoomTests.RoomPanels();
+            RoomTeamHelper.CleanData(true);
+            carol.Send("RpcF2FFight", "fr1");
+            Assert.True(World.Until(() => alert.messageLabel.text.Contains("fr1c")));
+            alert.okBtn.SendMessage("OnClick");
+            RoomPlayerData asker = null;
+            Assert.True(World.Until(() => (asker = RoomTeamHelper.GetRoomPlayerDataFromCache(carol.Account.uid.ToString())) != null));
+            Assert.True(asker.isRoomer);
+            Assert.Equal(new[] { 1, 2 }, new[] { asker.teamType, RoomTeamHelper.GetRoomPlayerDataFromCache(me.UID.ToString()).teamType });
+            Assert.True(LoadLinkModel.isCurrentPanel(LoadLinkModel.LOAD_MODEL.PVP_ROOM_PANEL));
+            carol.Wait("RpcRoomInfoPushBack");                              // the asker is given the room too
+            JALMENO.RPC.RoomAction.SendExitRoom();
+            carol.Wait("RpcUserExit");
+            NGUITools.Destroy(alert.gameObject);
+        }
     }
 
     // J20: a guild created from the team panel shows with its captain; the captain publishes a bulletin, invites a
     // player (he accepts), appoints him officer and kicks him (confirmed) from his member menu, invites him again and
-    // hands him the captaincy; he hands it back, and the captain disbands the guild (confirmed)
+    // hands him the captaincy; he hands it back; a new start keeps the captain in the guild, and he disbands it
+    // (confirmed)
     [Fact]
     public void GuildIsCreatedRunAndDisbanded()
     {
@@ -186,6 +209,8 @@ public class SocialTests
             Assert.True(World.Until(() => Post(me, "gd1") == 512));
             Assert.Equal(0, Post(me, "gd1b"));
 
+            me = World.Login("gd1");
+            Assert.Equal(Account("gd1").guild.id, me.unionId);
             team.btnDisbandTeam.SendMessage("OnClick");
             Assert.Equal("确定解散战队吗？", confirm.msg.text);
             confirm.okBtn.SendMessage("OnClick");
@@ -198,7 +223,8 @@ public class SocialTests
     }
 
     // J21: the match-score leaderboard fills from the server's ranking when its tab opens: rows in rank order with
-    // name, level, score and title, the top three marked
+    // name, level, score and title, the top three marked; the player's own header (given at hall login) shows the
+    // rank and score the ranking gives him
     [Fact]
     public void LeaderboardFillsFromTheServersRanking()
     {
@@ -207,6 +233,7 @@ public class SocialTests
         Account("top1c").matchScore = 1280;
         JALMENO.RPC.SystemAction.SendGMCommond("score", "1290");
         World.Until(() => Account("top1").matchScore == 1290);
+        World.Login("top1");
         UIFont font = new GameObject("Font").AddComponent<UIFont>();
         UserDataTopList board = Placeholder.Create<UserDataTopList>(null, b => b.myRank.font = font);
         TopTab tab = Placeholder.Create<TopTab>(null, t => t.content = board);
@@ -221,6 +248,7 @@ public class SocialTests
         Assert.Equal("列兵", rows[1].title.text);
         Assert.Equal("icon_mrt_No2", rows[1].topIcon.spriteName);
         Assert.Equal("1", rows[2].userLvl.text);
+        Assert.Equal(new[] { "2", "1290", "1" }, new[] { board.myRank.text, board.myTopData.text, board.myLvl.text });
         NGUITools.Destroy(tab.gameObject);
         NGUITools.Destroy(board.gameObject);
     }
