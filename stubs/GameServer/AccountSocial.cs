@@ -41,19 +41,7 @@ namespace GameServer
 
         public void Push(string name, params object[] args)
         {
-            Peer p = peer;
-            if (p == null)
-            {
-                return;
-            }
-            try
-            {
-                p.Send(name, args);
-            }
-            catch (Exception e)
-            {
-                Program.Log("    " + nick + " not reached: " + e.Message);
-            }
+            LobbyService.Tell(peer, name, args);
         }
 
         public static Account ByNick(string wanted)

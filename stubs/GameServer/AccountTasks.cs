@@ -18,6 +18,10 @@ namespace GameServer
         public const int TASK_WAIT = 1, TASK_ACTIVE = 2, TASK_COMPLETE = 3, TASK_REVERTED = 4;
         // the activities the server counts: Activity.xml ids of the daily login and of a finished battle
         public const int ACTIVITY_LOGIN = 1, ACTIVITY_BATTLE = 2;
+        // the battles a task of taskinfo.xml counts, as its Dest names them: task id, kind (a PvE level won, the monsters
+        // killed in PvE, a PvP battle)
+        private const int PVE_WON = 1, MONSTERS = 2, PVP_BATTLE = 3;
+        private static readonly int[,] TASK_KINDS = { { 1, PVE_WON }, { 2, MONSTERS }, { 3, PVP_BATTLE } };
         // the server's achievement rules for cj.xml's ids: id, target key (0: the achievement itself), battles, wins and
         // kills needed; one with targets is earned when each of them is reached
         private static readonly int[,] ACHIEVEMENTS = { { 1, 0, 1, 0, 0 }, { 2, 0, 0, 0, 100 }, { 3, 1, 1, 0, 0 }, { 3, 2, 0, 0, 10 },
@@ -59,12 +63,12 @@ namespace GameServer
             return string.Join(";", rows);
         }
 
-        /// <summary>A finished battle (the battle stand-in reports it): each accepted task counts it toward its Count,
-        /// the battle activity counts it, achievements are checked (those earned are told to a client showing them);
-        /// gives the tasks it completed.</summary>
-        public List<int> BattleOver(bool won, int killed)
+        /// <summary>A finished battle (the battle stand-in reports it; killed: in PvE the monsters): each accepted task of
+        /// its kind counts it toward its Count, the battle activity counts it, achievements are checked (those earned are
+        /// told to a client showing them); tells whether a task moved.</summary>
+        public bool BattleOver(bool won, int killed, bool pvp = false)
         {
-            List<int> done = new List<int>();
+            bool moved = false;
             lock (this)
             {
                 battles++;
@@ -72,11 +76,13 @@ namespace GameServer
                 kills += killed;
                 foreach (KeyValuePair<int, TaskState> kv in Tasks())
                 {
-                    XElement row = EconomyTables.Find("taskinfo.xml", "task", "Id", kv.Key);
-                    if (kv.Value.state == TASK_ACTIVE && ++kv.Value.progress >= EconomyTables.Int(row, "Count"))
+                    int n = Counted(kv.Key, pvp, won, killed);
+                    if (kv.Value.state == TASK_ACTIVE && n > 0)
                     {
-                        kv.Value.state = TASK_COMPLETE;
-                        done.Add(kv.Key);
+                        int count = EconomyTables.Int(EconomyTables.Find("taskinfo.xml", "task", "Id", kv.Key), "Count");
+                        kv.Value.progress = Math.Min(kv.Value.progress + n, count);
+                        kv.Value.state = kv.Value.progress >= count ? TASK_COMPLETE : TASK_ACTIVE;
+                        moved = true;
                     }
                 }
                 Count(ACTIVITY_BATTLE);
@@ -100,7 +106,21 @@ namespace GameServer
                     Push("RpcCjDataBack", string.Join("@", earned), 3);     // "type,id,yyMMdd@...": newly earned
                 }
             }
-            return done;
+            return moved;
+        }
+
+        // what a battle counts toward a task, by the task's kind (0 for a task of another kind)
+        private static int Counted(int taskId, bool pvp, bool won, int killed)
+        {
+            for (int i = 0; i < TASK_KINDS.GetLength(0); i++)
+            {
+                if (TASK_KINDS[i, 0] == taskId)
+                {
+                    int kind = TASK_KINDS[i, 1];
+                    return kind == PVP_BATTLE ? (pvp ? 1 : 0) : pvp ? 0 : kind == PVE_WON ? (won ? 1 : 0) : killed;
+                }
+            }
+            return 0;
         }
 
         /// <summary>One more of an activity today.</summary>

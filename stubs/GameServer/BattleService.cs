@@ -20,7 +20,8 @@
 // to the sender too); other Server calls are logged and ignored. A PvP battle with a time limit ends when it runs out,
 // the camp with the higher score winning. Game over: RPC_GameOver(result 0 win / 1 lose / 2 draw, exp, money, expPer,
 // levUpExp, "") to each fighter; the map's prize (mapinfo.xml PrizeExp/PrizeMoney, PvE by difficulty) in full for a
-// win, half otherwise, added to the account; then the server closes the connections and the room is told (FightOver).
+// win, half otherwise, added to the account with what the battle counts toward and told to its lobby session
+// (LobbyService.BattleOver); then the server closes the connections and the room is told (FightOver).
 namespace GameServer
 {
     using System;
@@ -407,10 +408,11 @@ namespace GameServer
                     return;
                 }
                 End(b);
+                me.kills += monsters;                   // the monsters count as the reporting fighter's kills
                 foreach (Fighter f in b.fighters.FindAll(o => o.account != null))
                 {
                     int exp, money, levUpExp;
-                    float expPer = Reward(f, won, out exp, out money, out levUpExp);
+                    float expPer = Reward(f, won, (int)star, out exp, out money, out levUpExp);
                     f.Send(1, Call.RPC_SyncPveResult, won ? 0 : 1, exp, money, monsters, f == me ? monsters : 0, f.deaths, 0, 0,
                         guardHp, expPer, levUpExp, monsters, star, b.mapId, b.gameMode, string.Empty);
                 }
@@ -431,7 +433,7 @@ namespace GameServer
                 foreach (Fighter f in b.fighters.FindAll(o => o.account != null))
                 {
                     int exp, money, levUpExp;
-                    float expPer = Reward(f, f.camp == winCamp, out exp, out money, out levUpExp);
+                    float expPer = Reward(f, f.camp == winCamp, 0, out exp, out money, out levUpExp);
                     f.Send(1, Call.RPC_GameOver, winCamp == 0 ? 2 : f.camp == winCamp ? 0 : 1, exp, money, expPer, levUpExp, string.Empty);
                 }
                 CloseAll(b);
@@ -467,19 +469,15 @@ namespace GameServer
             }
         }
 
-        private static float Reward(Fighter f, bool won, out int exp, out int money, out int levUpExp)
+        private static float Reward(Fighter f, bool won, int star, out int exp, out int money, out int levUpExp)
         {
             Battle b = f.battle;
             int level = b.IsPvp ? 0 : Math.Clamp(b.gameMode, 0, 2);
             float share = won ? 1f : 0.5f;
             exp = (int)(MapTable.Prize(b.mapId, "PrizeExp", level) * share);
             money = (int)(MapTable.Prize(b.mapId, "PrizeMoney", level) * share);
-            levUpExp = f.account.GainExp(exp);
-            lock (f.account)
-            {
-                f.account.money += money;
-            }
-            f.account.BattleOver(won, f.kills);     // the tasks, activity and achievements it counts toward
+            // the prize, the record, tasks, activity, achievements and campaign maps it counts toward, told to the lobby
+            levUpExp = LobbyService.BattleOver(f, won, star, exp, money);
             return share;
         }
 

@@ -65,11 +65,11 @@ namespace GameServer
                 account.level,
                 account.nick,
                 string.Empty,                       // equips
-                string.Empty,                       // maps: the client unlocks its default map
+                account.MapRows(),                  // maps: the campaign's open maps (none: the client opens its default)
                 account.TrapRows(),                 // traps "id,strongLvl:..."
                 string.Empty,                       // selectMap: the client's default maps
                 string.Empty,                       // userSkill
-                false,                              // isOpenFb
+                account.DungeonOpen(),              // isOpenFb
                 0,                                  // starLvl
                 string.Empty,                       // gemPageSet
                 account.openAvator,                 // "role,flag:..."

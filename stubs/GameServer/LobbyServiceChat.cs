@@ -72,8 +72,7 @@ namespace GameServer
                     break;
                 case "score":
                     a.matchScore = value;
-                    peer.Send("RpcNotifyRoleExp", false, (int)a.exp, 0L, (long)Account.LEVEL_EXP * a.level, "0%", "0%", 0L,
-                        a.matchScore, 0, 0);
+                    SendRoleExp(peer, a);
                     return;
                 default:
                     Program.Log("    unknown GM command");

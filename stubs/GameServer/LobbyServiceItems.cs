@@ -54,7 +54,7 @@ namespace GameServer
         /// <summary>The money bar: RpcNotifyPersonInfo with the account's money and diamonds.</summary>
         public static void SendMoney(Peer peer, Account a)
         {
-            peer.Send("RpcNotifyPersonInfo", false, false, a.money, a.rmb, string.Empty, string.Empty, -1);
+            Tell(peer, "RpcNotifyPersonInfo", false, false, a.money, a.rmb, string.Empty, string.Empty, -1);
         }
 
         /// <summary>Bag changes: RpcPushPacketItemBack with the changed items (count 0 removes) and what each gained.</summary>

@@ -278,6 +278,40 @@ namespace GameServer
             return 0;
         }
 
+        // the campaign's maps of a kind (PVE, PVE_FB) in the table's order, as the client's MapInfoHelper lists them
+        private static List<int> Campaign(int pve)
+        {
+            Load();
+            List<int> ids = new List<int>();
+            foreach (KeyValuePair<int, MapRow> map in maps)
+            {
+                if (map.Value.pve == pve)
+                {
+                    ids.Add(map.Key);
+                }
+            }
+            return ids;
+        }
+
+        public static int FirstCampaignMap(int pve)
+        {
+            return Campaign(pve)[0];
+        }
+
+        public static int LastCampaignMap()
+        {
+            List<int> ids = Campaign(Room.PVE);
+            return ids[ids.Count - 1];
+        }
+
+        // the kind of a campaign map (PVE, PVE_FB), -1 for another map
+        public static int CampaignKind(int mapId)
+        {
+            Load();
+            MapRow row;
+            return maps.TryGetValue(mapId, out row) ? row.pve : -1;
+        }
+
         public static bool IsHero(int hero)
         {
             Load();

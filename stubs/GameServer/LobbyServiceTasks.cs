@@ -44,11 +44,11 @@ namespace GameServer
             if (exp > 0)
             {
                 int was = a.level;
-                int need = a.GainExp(exp);
-                peer.Send("RpcNotifyRoleExp", false, (int)a.exp, 0L, (long)need, "0%", "0%", 0L, a.matchScore, 0, 0);
+                a.GainExp(exp);
+                SendRoleExp(peer, a);
                 for (int lvl = was + 1; lvl <= a.level; lvl++)
                 {
-                    peer.Send("RpcNotifyUpgradeLvl", lvl);
+                    Tell(peer, "RpcNotifyUpgradeLvl", lvl);
                     Unlock(peer, a, lvl);
                 }
             }
@@ -64,26 +64,32 @@ namespace GameServer
             {
                 int first = EconomyTables.Ints(EconomyTables.Trap(int.Parse(trap)), "Lev", '|')[0];
                 a.traps[int.Parse(trap)] = first;
-                peer.Send("RpcUserTrapPush", trap + "," + first, false);
+                Tell(peer, "RpcUserTrapPush", trap + "," + first, false);
             }
             string skills = a.OpenSkills();
             if (skills.Length > 0)
             {
-                peer.Send("RpcOpenSkillPush", skills, false);
+                Tell(peer, "RpcOpenSkillPush", skills, false);
             }
         }
 
-        // RpcGetActiveTaskListInfo() -> the tasks and the daily task resets (vip.xml's purview 40) at the VIP level
+        // RpcGetActiveTaskListInfo() -> the tasks
         private static void RpcGetActiveTaskListInfo(Peer peer, object[] args)
         {
             Account a = peer.account;
             lock (a)
             {
-                XElement reset = EconomyTables.Rows("vip.xml", "purview").Find(r => EconomyTables.Str(r, "purviewType") == "40");
-                int vip = a.VipLevel();
-                int canRevert = vip > 0 ? EconomyTables.Ints(reset, "vipData", ',')[vip - 1] : 0;
-                peer.Send("RpcGetActiveTaskListInfoBack", a.TaskRows(), canRevert);
+                SendTasks(peer, a);
             }
+        }
+
+        // RpcGetActiveTaskListInfoBack(tasks, the daily task resets (vip.xml's purview 40) at the VIP level)
+        private static void SendTasks(Peer peer, Account a)
+        {
+            XElement reset = EconomyTables.Rows("vip.xml", "purview").Find(r => EconomyTables.Str(r, "purviewType") == "40");
+            int vip = a.VipLevel();
+            int canRevert = vip > 0 ? EconomyTables.Ints(reset, "vipData", ',')[vip - 1] : 0;
+            Tell(peer, "RpcGetActiveTaskListInfoBack", a.TaskRows(), canRevert);
         }
 
         // RpcActiveTask(taskId): a task waiting (or failed) is accepted

@@ -300,9 +300,10 @@ public class LobbyTests
         NGUITools.Destroy(bar.gameObject);
     }
 
-    // J9: the server's pushes of the player's state update the user data and what the lobby home shows: money and
-    // diamonds (RpcNotifyPersonInfo, after GM commands), the match score (RpcNotifyRoleExp) and the attributes the
-    // client asks for (RpcUserAttributeInfoBack: the level and experience the server holds)
+    // J9, J8: the server's pushes of the player's state update the user data and what the lobby home shows: money and
+    // diamonds (RpcNotifyPersonInfo, after GM commands), the match score (RpcNotifyRoleExp), the attributes the client
+    // asks for (RpcUserAttributeInfoBack: the level and experience the server holds), and what a battle won gives
+    // without a new login: the money on the home, the level and experience, the record's win rate
     [Fact]
     public void StatePushesUpdateTheUserDataAndTheHome()
     {
@@ -326,6 +327,12 @@ public class LobbyTests
         Assert.True(World.Until(() => me.roleLevel == 3));
         Assert.Equal("push1", me.nickName);
         Assert.Equal(new long[] { 40, 0, 300 }, new[] { me.currentExp, me.currentLvlExp, me.nextLvlExp });
+
+        World.BattleOver("push1", (int)GameValueDefine.PVP_PVE.PVP, 10000, 0, true, 2, 300, 120);
+        Assert.True(World.Until(() => me.roleLevel == 4));                  // 340 experience of level 3's 300
+        Assert.Equal("8120", home.money.text);
+        Assert.Equal(new long[] { 40, 400 }, new[] { me.currentExp, me.nextLvlExp });
+        Assert.Equal("100%", me.winRate);
         NGUITools.Destroy(home.gameObject);
         NGUITools.Destroy(bar.gameObject);
     }

@@ -213,26 +213,14 @@ public class RoomTests : IDisposable
     }
 
     // J14: the campaign panel shows the chosen map's prizes at its difficulty and loads its one-key trap layout;
-    // its start enters the battle at once
+    // its start enters the battle at once; the map won, the next start opens the next map
     [Fact]
     public void CampaignMapStartEntersTheBattle()
     {
         LobbyUserInfo me = Enter("room14a");
         BattleHost();
-        PveModelInfo pve = Placeholder.Create<PveModelInfo>(null, p =>
-        {
-            p.pveMaps = new[] { Placeholder.Create<PveMapInfo>("Map101", m =>
-            {
-                m.mapId = 101;
-                m.gameObject.AddComponent<BoxCollider>();
-                m.hardSprite.spriteName = "map_hard1";
-            }, p.transform) };
-            p.props = new[] { Child(Child(p.gameObject, "Prop").gameObject, "Icon").AddComponent<UITexture>() };
-            p.propNum = new[] { Child(p.props[0].gameObject, "Num").AddComponent<UILabel>() };
-            p.mapHard.spriteName = p.pageBefore.spriteName = p.pageNext.spriteName = "hard1";
-            p.pageBefore.gameObject.AddComponent<BoxCollider>();
-            p.pageNext.gameObject.AddComponent<BoxCollider>();
-        });
+        PveModelInfo pve = CampaignPanel();
+        Assert.False(pve.pveMaps[1].collider.enabled);                     // 102 locked
         Assert.Equal("荒野小径", pve.mapName.text);
         Assert.Equal("100", pve.money.text);
         Assert.Equal(3, OneKeyTrapData.lstTrap.Count);
@@ -244,6 +232,36 @@ public class RoomTests : IDisposable
         Assert.Equal(new[] { 101, (int)GameValueDefine.PVP_PVE.PVE, 0 }, new[] { battle.mapId, battle.pvpPveFb, battle.gameMode });
         Assert.Equal(battle.token, me.startGameToken);
         Assert.Equal(101, Netbase.Singleton.m_MapID);
+
+        World.BattleOver("room14a", (int)GameValueDefine.PVP_PVE.PVE, 101, 0, true, 0, 50, 100);
+        LoadLinkModel.Clear();
+        Enter("room14a");
+        pve = CampaignPanel();
+        Assert.True(pve.pveMaps[1].collider.enabled);
+        Assert.False(pve.pveMaps[1].lockMap.activeSelf);
+        Assert.True(pve.mapStar[2].gameObject.activeSelf);                 // 101 won with three stars
+        UnityEngine.Object.Destroy(pve.gameObject);
+    }
+
+    // the campaign panel of the first difficulty with the maps 101 and 102 and the chosen map's three stars
+    static PveModelInfo CampaignPanel()
+    {
+        return Placeholder.Create<PveModelInfo>(null, p =>
+        {
+            p.mapStar = new[] { Child(p.gameObject, "Star1").AddComponent<UISprite>(), Child(p.gameObject, "Star2").AddComponent<UISprite>(),
+                Child(p.gameObject, "Star3").AddComponent<UISprite>() };
+            p.pveMaps = Array.ConvertAll(new[] { 101, 102 }, id => Placeholder.Create<PveMapInfo>("Map" + id, m =>
+            {
+                m.mapId = id;
+                m.gameObject.AddComponent<BoxCollider>();
+                m.hardSprite.spriteName = "map_hard1";
+            }, p.transform));
+            p.props = new[] { Child(Child(p.gameObject, "Prop").gameObject, "Icon").AddComponent<UITexture>() };
+            p.propNum = new[] { Child(p.props[0].gameObject, "Num").AddComponent<UILabel>() };
+            p.mapHard.spriteName = p.pageBefore.spriteName = p.pageNext.spriteName = "hard1";
+            p.pageBefore.gameObject.AddComponent<BoxCollider>();
+            p.pageNext.gameObject.AddComponent<BoxCollider>();
+        });
     }
 
     // J15: the dungeon room is opened on the first dungeon; a friend invited from the invite list joins with the invite

@@ -5,8 +5,11 @@ using Xunit;
 // J29: tasks the server keeps: fetched, accepted, abandoned, and completed by the battles its record counts
 public class TaskTests
 {
-    // J29: the task panel lists the tasks; one is accepted with its start button, a battle completes it and its award
-    // button claims taskinfo.xml's award; another accepted one is abandoned without award
+    const int PVE = (int)GameValueDefine.PVP_PVE.PVE;
+
+    // J29: the task panel lists the tasks; one is accepted with its start button, a battle of its kind completes it (the
+    // lobby is told at the battle's end) and its award button claims taskinfo.xml's award; another accepted one, of
+    // another kind, stays accepted and is abandoned without award
     [Fact]
     public void TasksFetchAcceptAbandonAndClaim()
     {
@@ -26,13 +29,13 @@ public class TaskTests
         Assert.True(first.activeIcon.gameObject.activeSelf);
         TaskAction.SendActiveTask(3);
         Assert.True(World.Until(() => TaskInfoHelper.IsActiveUserTask(3)));
+
+        World.BattleOver("eco29", PVE, 101, 0, true, 2, 0, 0);              // a PvE level won
+        Assert.True(World.Until(() => TaskInfoHelper.IsCompleteUserTask(1)));
+        Assert.True(TaskInfoHelper.IsActiveUserTask(3));                    // a PvP task
         TaskAction.SendRevertTask(3);                                       // abandoned: no award
         Assert.True(World.Until(() => State(3) == TaskItem.TaskItemState.TIS_Reverted));
         Assert.Equal(5000, EconomyTests.Money());
-
-        EconomyTests.Server("eco29").BattleOver(true, 2);                   // the server's record of a finished battle
-        TaskAction.GetActiveTaskListInfo();
-        Assert.True(World.Until(() => TaskInfoHelper.IsCompleteUserTask(1)));
         Assert.True(World.Until(() => Content(panel, 1) != null && Content(panel, 1).awardBtn.activeSelf));
         Assert.Equal("(1/1)", Content(panel, 1).conditionCount.text);
         Content(panel, 1).awardBtn.SendMessage("OnClick");
@@ -53,6 +56,27 @@ public class TaskTests
     static TaskItem.TaskItemState State(int taskId)
     {
         return TaskInfoHelper.GetActiveUserTaskItems().Find(t => t.m_TaskID == taskId).m_TaskState;
+    }
+
+    // a battle counts toward an accepted task of its kind only: task 1 a PvE level won, task 2 the monsters killed in PvE
+    // (20), task 3 a PvP battle
+    [Theory]
+    [InlineData(1, PVE, true, 0, TaskItem.TaskItemState.TIS_Complete)]
+    [InlineData(1, PVE, false, 5, TaskItem.TaskItemState.TIS_Active)]
+    [InlineData(1, 1, true, 5, TaskItem.TaskItemState.TIS_Active)]
+    [InlineData(2, PVE, false, 20, TaskItem.TaskItemState.TIS_Complete)]
+    [InlineData(2, 1, true, 20, TaskItem.TaskItemState.TIS_Active)]
+    [InlineData(3, 1, false, 0, TaskItem.TaskItemState.TIS_Complete)]
+    [InlineData(3, PVE, true, 5, TaskItem.TaskItemState.TIS_Active)]
+    public void BattleCountsTowardTasksOfItsKind(int task, int pvpPveFb, bool won, int kills, TaskItem.TaskItemState after)
+    {
+        string name = "eco29k" + task + pvpPveFb + won + kills;
+        EconomyTests.Enter(name, a => a.Tasks()[task].state = GameServer.Account.TASK_ACTIVE);
+        TaskAction.GetActiveTaskListInfo();
+        Assert.True(World.Until(() => TaskInfoHelper.IsInited() && State(task) == TaskItem.TaskItemState.TIS_Active));
+        World.BattleOver(name, pvpPveFb, pvpPveFb == PVE ? 101 : 10000, 0, won, kills, 0, 0);
+        Assert.True(World.Until(() => UserDataHelper.GetPrivateUserData().userActivity.activityData.Count > 0));  // its last push
+        Assert.Equal(after, State(task));
     }
 
     // accepting: a waiting or failed task becomes accepted; any other stays; claiming: only a complete task pays, and once

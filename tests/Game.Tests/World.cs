@@ -52,6 +52,17 @@ public static class World
         Until(() => LoadLinkModel.isCurrentPanel(firstLogin ? LoadLinkModel.LOAD_MODEL.SET_NICK_PANEL : LoadLinkModel.LOAD_MODEL.LOBBY));
         return UserDataHelper.GetPrivateUserData();
     }
+    /// <summary>The battle stand-in's report of the end of a battle of that kind (Room.PVE, PVP, PVE_FB), map and
+    /// difficulty for the account's hero: its prize, record and what it counts toward, told to its lobby session.</summary>
+    public static void BattleOver(string account, int pvpPveFb, int mapId, int mode, bool won, int kills, int exp, int money)
+    {
+        string error;
+        GameServer.Battle battle = new GameServer.Battle { pvpPveFb = pvpPveFb, mapId = mapId, gameMode = mode };
+        GameServer.Fighter f = battle.Add(GameServer.Account.Login(account, "pw", out error), 1, 2, true, string.Empty);
+        f.kills = kills;
+        GameServer.LobbyService.BattleOver(f, won, won ? 3 : 0, exp, money);
+    }
+
     /// <summary>The lobby scene's tip window and panel container (once).</summary>
     public static void Lobby()
     {
