@@ -166,12 +166,14 @@ public class BattleNetTests
         account.openAvator = "1,1:2,1";
         LobbyUserInfo user = World.Login("bnet8");
         account.skillLevels[10] = 2;
+        RoomTests.RoomPanels();
         RoomTeamHelper.CleanData(true);
         Host();
         try
         {
             RoomAction.SendNewSingleAIRoom(10000, 0, 0, 10, 2);
-            Assert.True(World.Until(() => RoomTeamHelper.GetRoomInfoData().isInit, 100f));
+            Assert.True(World.Until(() => UnityEngine.Object.FindObjectOfType<PvpRoomInfoSet>() != null
+                && UnityEngine.Object.FindObjectOfType<PvpRoomInfoSet>().redPlayerInfo[0].playerName.text == "bnet8", 100f));
             RoomAction.SendChangeSuiteSkill(StaticData.RoleAct.CannonMan, 1, 1);
             Assert.True(World.Until(() => user.selectAvatar == StaticData.RoleAct.CannonMan, 100f));
             PersonAction.SendFightUseProp(0, PacketItemHelper.GetItem0ByPropId(5001).itemUUID, 1);
@@ -189,6 +191,9 @@ public class BattleNetTests
         finally
         {
             Leave();
+            WindowHelper.SendNotifyEvent(GameEnum.ACTIVE.DESTROY);          // the room panel the start saved
+            World.Step(0.1f);
+            LoadLinkModel.Clear();
         }
     }
 

@@ -151,7 +151,7 @@ public class RoomTests : IDisposable
         LobbyUserInfo me = Enter("room19a");
         RoomAction.SendCreateRoom(10000, 0, 0, 10, false, 6, PVP);
         PvpRoomInfoSet room = null;
-        Assert.True(World.Until(() => (room = FindObject<PvpRoomInfoSet>()) != null));
+        Assert.True(World.Until(() => (room = FindObject<PvpRoomInfoSet>()) != null && room.redPlayerInfo[0].playerName.text == me.nickName));
         RoomPopupMenu menu = Placeholder.Create<RoomPopupMenu>();
         using (OtherPlayer b = new OtherPlayer("room19b"))
         {
@@ -272,7 +272,8 @@ public class RoomTests : IDisposable
         LobbyUserInfo me = Enter("room15a");
         PveFBRoomInfoset.CreateRoom(0);
         PveFBRoomInfoset room = null;
-        Assert.True(World.Until(() => (room = FindObject<PveFBRoomInfoset>()) != null && room.mapName.text == "女王巢穴"));
+        Assert.True(World.Until(() => (room = FindObject<PveFBRoomInfoset>()) != null && room.mapName.text == "女王巢穴"
+            && room.playerInfo[0].playerName.text == me.nickName));
         Assert.Equal(GameValueDefine.PVP_PVE.PVE_FB, RoomTeamHelper.GetRoomInfoData().pvpPveFb);
         using (OtherPlayer b = new OtherPlayer("room15b"))
         {

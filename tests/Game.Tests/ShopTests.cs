@@ -99,6 +99,7 @@ public class ShopTests
         Assert.Equal(1, PacketItemHelper.GetItemAllCnt(1204));
         Assert.Equal(4950 - 600 - 500, EconomyTests.Money());
         EconomyTests.Done(shop, buy, result, heroes, equips, set);
+        Object.Destroy(new GameObject("ClearResoures").AddComponent<ClearResoures>().gameObject);   // the hero bought, out
     }
 
     // a skill icon of the hero tab, under its button with the button's "Select" mark

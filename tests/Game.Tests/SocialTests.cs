@@ -156,7 +156,7 @@ public class SocialTests
             Assert.True(World.Until(() => (asker = RoomTeamHelper.GetRoomPlayerDataFromCache(carol.Account.uid.ToString())) != null));
             Assert.True(asker.isRoomer);
             Assert.Equal(new[] { 1, 2 }, new[] { asker.teamType, RoomTeamHelper.GetRoomPlayerDataFromCache(me.UID.ToString()).teamType });
-            Assert.True(LoadLinkModel.isCurrentPanel(LoadLinkModel.LOAD_MODEL.PVP_ROOM_PANEL));
+            Assert.True(World.Until(() => Object.FindObjectOfType<PvpRoomInfoSet>().bluePlayerInfo[0].playerName.text == me.nickName));
             carol.Wait("RpcRoomInfoPushBack");                              // the asker is given the room too
             JALMENO.RPC.RoomAction.SendExitRoom();
             carol.Wait("RpcUserExit");
