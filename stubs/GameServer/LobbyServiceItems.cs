@@ -1,9 +1,12 @@
 // Stand-in server: the lobby's item, equipment, gem, trap and skill calls, priced and ruled by the game's tables:
-//   at hall login: worn equipment, open skills, gem pages, traps, the bag and running item cooldowns
+//   at hall login: worn equipment, open skills, gem pages, traps, the bag with the heroes' battle items, running item
+//   cooldowns
 //   RpcChangeHead(head); RpcChangeEquip(uuid, role) -> RpcChangeEquipBack; RpcUnEquipRing(role, uuid) -> RpcUnEquipRingBack
+//   RpcFightUseProp(slot, uuid, role): a battle item into a hero's slot
 //   RpcSell(uuid, group, count) -> money, RpcSellBack(succ, uuid, count sold); RpcUse(uuid, group) -> RpcUseBack,
-//   RpcPropCDTime; RpcPacketTreasureChest / RpcSynthesisKey -> bag changes; RpcMosaicGem, RpcMosaicUninstall,
-//   RpcMeltingGem -> gem pages, bag, money; RpcStrengthSkill -> RpcStrengthSkillBack; RpcStrongTrap -> RpcStrongTrapBack
+//   RpcPropCDTime (while its group cools: the item unchanged, RpcPushPacketItemBack);
+//   RpcPacketTreasureChest / RpcSynthesisKey -> bag changes; RpcMosaicGem, RpcMosaicUninstall, RpcMeltingGem -> gem
+//   pages, bag, money; RpcStrengthSkill -> money, diamonds, RpcStrengthSkillBack; RpcStrongTrap -> RpcStrongTrapBack
 namespace GameServer
 {
     using System;
@@ -27,7 +30,7 @@ namespace GameServer
                 peer.Send("RpcOpenSkillPush", SkillRows(a), false);
                 peer.Send("RpcPushPersonMosaicGem", a.GemPageSet());
                 peer.Send("RpcUserTrapPush", a.TrapRows(), false);
-                peer.Send("RpcGetPacketItemBack", a.BagRows() + "|");
+                peer.Send("RpcGetPacketItemBack", a.BagRows() + "|" + a.FightPropRows());
                 peer.Send("RpcPropCDTime", a.CooldownRows(DateTime.Now));
             }
         }
@@ -51,7 +54,7 @@ namespace GameServer
         /// <summary>The money bar: RpcNotifyPersonInfo with the account's money and diamonds.</summary>
         public static void SendMoney(Peer peer, Account a)
         {
-            peer.Send("RpcNotifyPersonInfo", false, false, a.money, a.rmb, string.Empty, string.Empty, -1);
+            Tell(peer, "RpcNotifyPersonInfo", false, false, a.money, a.rmb, string.Empty, string.Empty, -1);
         }
 
         /// <summary>Bag changes: RpcPushPacketItemBack with the changed items (count 0 removes) and what each gained.</summary>
@@ -136,6 +139,16 @@ namespace GameServer
             }
         }
 
+        // RpcFightUseProp(position, itemUUID, role): a bag item into the hero's battle item slot, or the slot emptied (uuid 0);
+        // the client sets its own slots (no answer)
+        private static void RpcFightUseProp(Peer peer, object[] args)
+        {
+            lock (peer.account)
+            {
+                peer.account.SetFightProp(EconomyArg.Int(args, 2), EconomyArg.Int(args, 0), EconomyArg.Long(args, 1));
+            }
+        }
+
         // RpcSell(itemUUID, group, count): count -1 sells the stack; the price is prop.xml's SellPrice a piece
         private static void RpcSell(Peer peer, object[] args)
         {
@@ -158,7 +171,8 @@ namespace GameServer
             }
         }
 
-        // RpcUse(itemUUID, group): a usable prop (Operation flag 2) not cooling down; its cooldown group starts
+        // RpcUse(itemUUID, group): a usable prop (Operation flag 2) not cooling down; its cooldown group starts; refused, the
+        // item comes back as it is (the bag's buttons wait for an answer)
         private static void RpcUse(Peer peer, object[] args)
         {
             Account a = peer.account;
@@ -176,6 +190,7 @@ namespace GameServer
                 DateTime end;
                 if (!EconomyTables.Can(prop, 2) || (a.cooldowns.TryGetValue(cdId, out end) && end > now))
                 {
+                    SendBag(peer, Changed(it, 0));
                     return;
                 }
                 a.TakeItem(it, 1);
@@ -385,7 +400,7 @@ namespace GameServer
         }
 
         // RpcStrengthSkill(hero, skillId): one level up, below the top level (uphurt has a value for each level from
-        // 0); the next level n costs upNeedMny[n-1] money
+        // 0); the next level n costs upNeedMny[n-1] money and upNeedRmb[n-1] diamonds
         private static void RpcStrengthSkill(Peer peer, object[] args)
         {
             Account a = peer.account;
@@ -397,11 +412,13 @@ namespace GameServer
                 int lvl;
                 bool ok = skill != null && EconomyTables.Int(skill, "role") == hero && a.skillLevels.TryGetValue(skillId, out lvl)
                     && lvl + 1 < EconomyTables.Ints(skill, "uphurt", ',').Length
-                    && a.money >= EconomyTables.Ints(skill, "upNeedMny", ',')[lvl];
+                    && a.money >= EconomyTables.Ints(skill, "upNeedMny", ',')[lvl]
+                    && a.rmb >= EconomyTables.Ints(skill, "upNeedRmb", ',')[lvl];
                 if (ok)
                 {
                     lvl = a.skillLevels[skillId];
                     a.money -= EconomyTables.Ints(skill, "upNeedMny", ',')[lvl];
+                    a.rmb -= EconomyTables.Ints(skill, "upNeedRmb", ',')[lvl];
                     a.skillLevels[skillId] = lvl + 1;
                     SendMoney(peer, a);
                 }

@@ -1,8 +1,9 @@
 // Stand-in server: rooms and entering a battle. PVP rooms (listed, joined, quick-joined), single-AI rooms, PVE campaign
 // rooms (one player, started at once) and PVE dungeon rooms; ready, start, kick, AI slots, camps, invites, room chat;
-// the match queue (two players of one mode make a 1v1 room); a start opens the battle (BattleService) and sends its
-// address and token. Maps and modes are checked against mapinfo.xml. Room.Find lets the battle side read a room;
-// LobbyService.FightOver tells a room that its battle ended. A player leaves its room and the queue on disconnect.
+// the match queue (two players of one mode make a 1v1 room) and accepted face-to-face fights (a 1v1 room); a start opens
+// the battle (BattleService) and sends its address and token. Maps and modes are checked against mapinfo.xml. Room.Find
+// lets the battle side read a room; LobbyService.FightOver tells a room that its battle ended. A player leaves its room
+// and the queue on disconnect.
 namespace GameServer
 {
     using System;
@@ -14,7 +15,7 @@ namespace GameServer
     public class RoomMember
     {
         public Account account; // null: an AI
-        public int pos, team, ready = Room.NOT_READY, aiMode, hero;
+        public int pos, team, ready = Room.NOT_READY, aiMode, hero, suite = 1;
 
         public bool IsAI
         {
@@ -277,6 +278,40 @@ namespace GameServer
             return 0;
         }
 
+        // the campaign's maps of a kind (PVE, PVE_FB) in the table's order, as the client's MapInfoHelper lists them
+        private static List<int> Campaign(int pve)
+        {
+            Load();
+            List<int> ids = new List<int>();
+            foreach (KeyValuePair<int, MapRow> map in maps)
+            {
+                if (map.Value.pve == pve)
+                {
+                    ids.Add(map.Key);
+                }
+            }
+            return ids;
+        }
+
+        public static int FirstCampaignMap(int pve)
+        {
+            return Campaign(pve)[0];
+        }
+
+        public static int LastCampaignMap()
+        {
+            List<int> ids = Campaign(Room.PVE);
+            return ids[ids.Count - 1];
+        }
+
+        // the kind of a campaign map (PVE, PVE_FB), -1 for another map
+        public static int CampaignKind(int mapId)
+        {
+            Load();
+            MapRow row;
+            return maps.TryGetValue(mapId, out row) ? row.pve : -1;
+        }
+
         public static bool IsHero(int hero)
         {
             Load();
@@ -296,6 +331,8 @@ namespace GameServer
         private static readonly List<Account> matchQueue = new List<Account>();
         private static readonly Dictionary<Account, int> matchMode = new Dictionary<Account, int>();
         public const int MATCH_PICK_SECONDS = 60, REFUSE_INVITE = 8;
+        private const int F2F_MODE = 0;                                 // PVP_MODE.SLAUGHTER
+        private static readonly Account AI_RECORD = new Account();      // an AI's row: level 1, no record, the first head
 
         // a room call: under the rooms' lock, with the caller's account and its room (null when in none); when the
         // call's connection closes, the account leaves its room and the queue
@@ -361,12 +398,11 @@ namespace GameServer
         // selectHero, headImg
         private static object[] MemberRow(Room r, RoomMember m)
         {
-            Account a = m.account;
+            Account a = m.account ?? AI_RECORD;
             return new object[]
             {
-                m.pos, r.type, a != null ? a.level.ToString() : "1", m.Uid.ToString(), m.Uid == r.roomerUid,
-                a != null ? a.nick : string.Empty, "0%", "0%", m.ready, m.team, m.IsAI, m.IsAI ? m.aiMode : -1,
-                m.hero.ToString(), "1",
+                m.pos, r.type, a.level.ToString(), m.Uid.ToString(), m.Uid == r.roomerUid, a.nick ?? string.Empty, a.WinRate(),
+                a.FleeRate(), m.ready, m.team, m.IsAI, m.IsAI ? m.aiMode : -1, m.hero.ToString(), a.headImg,
             };
         }
 
@@ -511,14 +547,25 @@ namespace GameServer
             });
         }
 
-        // the others get RpcNotifyRoomUserBack(the player's row), the player the room
+        // the others get RpcNotifyRoomUserBack(the player's row) (in a dungeon room the room's players anew: its panel seats
+        // them from those), the player the room
         private static void Join(Account a, Room r)
         {
             if (a.room != r)
             {
                 Leave(a);
                 RoomMember m = r.Add(a, r.FreeSeat());
-                r.Humans().FindAll(o => o != m).ForEach(o => o.account.Push("RpcNotifyRoomUserBack", MemberRow(r, m)));
+                foreach (RoomMember o in r.Humans().FindAll(o => o != m))
+                {
+                    if (r.type == Room.PVE_FB)
+                    {
+                        SendRoom(o.account, r, false, false);
+                    }
+                    else
+                    {
+                        o.account.Push("RpcNotifyRoomUserBack", MemberRow(r, m));
+                    }
+                }
                 ListChanged(r, 2);
             }
             SendRoom(a, r, false, true);
@@ -606,7 +653,8 @@ namespace GameServer
             });
         }
 
-        // RpcChangeOtherCamp(pos): the player moves to a free seat of the other team; RpcChangeCamp(pos, userUID)
+        // RpcChangeOtherCamp(pos): the player moves to a free seat of the other team; RpcChangeCamp(pos, userUID), then the
+        // room anew (the room panel seats its players from the room's pushes, its old seat left empty)
         private static void RpcChangeOtherCamp(Peer peer, object[] args)
         {
             RoomCall(peer, (a, r) =>
@@ -617,7 +665,9 @@ namespace GameServer
                 {
                     m.pos = pos;
                     m.team = r.TeamOf(pos);
+                    r.members.Sort((x, y) => x.pos.CompareTo(y.pos));
                     PushRoom(r, "RpcChangeCamp", pos, a.uid.ToString());
+                    r.Humans().ForEach(o => SendRoom(o.account, r, false, true));
                 }
             });
         }
@@ -645,14 +695,14 @@ namespace GameServer
             });
         }
 
-        // RpcChangeSuiteSkill(hero, pos): a player picks one of its own heroes, the roomer an AI's;
+        // RpcChangeSuiteSkill(hero, suite, pos): a player picks one of its own heroes and its skill suite, the roomer an AI's;
         // RpcRoomStartStatusBack(resetAll, isPvp, roomerUID, userUID, readyStatus, selectHero) gives the seat's hero
         private static void RpcChangeSuiteSkill(Peer peer, object[] args)
         {
             RoomCall(peer, (a, r) =>
             {
                 int hero = RoomArg.Int(args, 0);
-                RoomMember m = r == null ? null : r.At(RoomArg.Int(args, 1));
+                RoomMember m = r == null ? null : r.At(RoomArg.Int(args, 2));
                 if (m == null || (m.account != a && !(m.IsAI && r.roomerUid == a.uid)))
                 {
                     return;
@@ -660,6 +710,7 @@ namespace GameServer
                 if (m.IsAI ? RoomMaps.IsHero(hero) : a.Heroes().Contains(hero))
                 {
                     m.hero = hero;
+                    m.suite = RoomArg.Int(args, 1);
                     a.selectAvator = m.IsAI ? a.selectAvator : hero;
                 }
                 PushRoom(r, "RpcRoomStartStatusBack", false, r.type == Room.PVP, r.roomerUid.ToString(), m.Uid, 0, m.hero.ToString());
@@ -714,8 +765,8 @@ namespace GameServer
             PushRoom(r, "RpcRoomStartStatusBack", false, r.type == Room.PVP, r.roomerUid.ToString(), a.uid, ready, string.Empty);
         }
 
-        // opens the battle with the room's players and AIs; RpcEntryGameBack(isFight, pvpPveFb, battleIP, battlePort,
-        // roomId, mapId, token, entryType, error, isMatch) to each player
+        // opens the battle with the room's players (the skills of their suites) and AIs; RpcEntryGameBack(isFight, pvpPveFb,
+        // battleIP, battlePort, roomId, mapId, token, entryType, error, isMatch) to each player
         private static void Start(Room r)
         {
             Battle b = BattleService.Open(r.id, r.mapId, r.type, r.gameMode, r.winMode, r.winValue);
@@ -727,7 +778,7 @@ namespace GameServer
                 }
                 else
                 {
-                    b.Add(m.account, m.team, m.hero, m.Uid == r.roomerUid, string.Empty);
+                    b.Add(m.account, m.team, m.hero, m.Uid == r.roomerUid, m.account.SkillList(m.hero, m.suite));
                 }
             }
             r.fighting = true;
@@ -793,8 +844,8 @@ namespace GameServer
 
         // RpcBeginMatchTeam(mode) -> RpcBeginMatchTeamBack, or RpcNoMatchServer when no map offers the mode; two players
         // waiting for one mode get a 1v1 room: RpcMatchComplete(total, cur, mapId, mode, winValue, pos, UID, imgHead,
-        // nickName, lvl, winRate, fleeRate, teamType, selectHero) of each player, to each; the battle starts when both
-        // are ready or after MATCH_PICK_SECONDS
+        // nickName, lvl, winRate, fleeRate, teamType, selectHero) of each player, to each, then the room info (its mode for
+        // the room panel that the last row opened); the battle starts when both are ready or after MATCH_PICK_SECONDS
         private static void RpcBeginMatchTeam(Peer peer, object[] args)
         {
             RoomCall(peer, (a, old) =>
@@ -827,8 +878,10 @@ namespace GameServer
                     {
                         RoomMember m = r.members[i];
                         to.account.Push("RpcMatchComplete", r.members.Count, i + 1, mapId, mode, winValue, m.pos, m.Uid.ToString(),
-                            "1", m.account.nick, m.account.level.ToString(), "0%", "0%", m.team, m.hero.ToString());
+                            m.account.headImg, m.account.nick, m.account.level.ToString(), m.account.WinRate(), m.account.FleeRate(),
+                            m.team, m.hero.ToString());
                     }
+                    SendRoom(to.account, r, true, false);
                 }
                 r.matchStart = new Timer(_ =>
                 {
@@ -841,6 +894,36 @@ namespace GameServer
                     }
                 }, null, MATCH_PICK_SECONDS * 1000, Timeout.Infinite);
             });
+        }
+
+        // an accepted face-to-face fight: a PVP room of the asker and the one who accepted, one against one on the first map
+        // offering slaughter, each given the room as on a join; false when the asker has gone
+        private static bool FightRoom(Account asker, Peer accepter)
+        {
+            Peer askerPeer = asker.peer;
+            bool opened = false;
+            RoomCall(accepter, (b, old) =>
+            {
+                if (askerPeer == null || !asker.Online)
+                {
+                    return;
+                }
+                RoomCall(askerPeer, (a, askerOld) =>
+                {
+                    int winValue, mode = F2F_MODE;
+                    int mapId = RoomMaps.MatchMap(mode, out winValue);
+                    Leave(a);
+                    Leave(b);
+                    Room r = Room.Open(a, Room.PVP, mapId, mode, RoomMaps.WinMode(mapId, mode), winValue, 2);
+                    r.Add(a, 1);
+                    r.Add(b, 4);
+                    SendRoom(a, r, false, true);
+                    SendRoom(b, r, false, true);
+                    ListChanged(r, 1);
+                    opened = true;
+                });
+            });
+            return opened;
         }
 
         // RpcCancelMatch() -> RpcCancelMatchBack
@@ -860,7 +943,8 @@ namespace GameServer
             RoomCall(peer, (a, r) =>
             {
                 Leave(a);
-                a.Push("RpcMatchRoomUserPush", 1, 1, 1, a.uid.ToString(), "1", a.nick, a.level.ToString(), "0%", "0%", a.uid);
+                a.Push("RpcMatchRoomUserPush", 1, 1, 1, a.uid.ToString(), a.headImg, a.nick, a.level.ToString(), a.WinRate(),
+                    a.FleeRate(), a.uid);
             });
         }
 

@@ -5,8 +5,8 @@ using Xunit;
 // window and dialog framework, the lobby home and the player's state pushes.
 public class LobbyTests
 {
-    // J3: a first login takes the server's proposed nick (random-name button, then OK), gets its first hero and is
-    // offered the guide battle
+    // J3: a first login takes the server's proposed nick (random-name button, then OK), gets its first hero with the
+    // skills its level opens (which the guide battle's hero reads) and is offered the guide battle
     [Fact]
     public void FirstLoginSetsNickAndOffersGuideBattle()
     {
@@ -33,6 +33,7 @@ public class LobbyTests
         Assert.Equal(HeroAttrHelper.GetHeroAttr(2).name, toast.replaceStr);
         Assert.Equal(nick, UserDataHelper.GetPrivateUserData().nickName);
         Assert.Equal(nick, Account("newnk1").nick);
+        Assert.Equal(new[] { "20" }, UserDataHelper.GetPrivateUserData().userSkill[StaticData.RoleAct.CrossbowBoy].ConvertAll(k => k.skillIdStr));
         StartGuideByName guide = Object.FindObjectOfType<StartGuideByName>();
         Assert.True(guide.guideTip.activeSelf);
 
@@ -77,8 +78,8 @@ public class LobbyTests
         Assert.True(Application.quitRequested);
     }
 
-    // J5: the settings panel's choices go to the server as the settings string when it closes, and the string read back
-    // on the next start sets a fresh panel's controls to the same choices
+    // J5: the settings panel's choices go to the server as the settings string when it closes; on the next start the
+    // server gives the string back after hall login, and it sets a fresh panel's controls to the same choices
     [Fact]
     public void SettingsPersistAndReadBackOnTheNextStart()
     {
@@ -97,8 +98,11 @@ public class LobbyTests
         Assert.True(World.Until(() => Account("set1").setting.Length > 0));
         Assert.Equal("0,0,0.3,0.8,0.4,0,1,1,0,0", Account("set1").setting);
 
+        Object.Destroy(panel.gameObject);
+        World.Step(0.1f);
+        SetUpHelper.Instance.StringSplit(string.Empty);                    // a new start: the defaults until the server's
+        World.Login("set1");
         SetUpModel next = SettingsPanel();
-        SetUpHelper.Instance.StringSplit(Account("set1").setting);
         Assert.True(next.windowMode.isChecked);
         Assert.True(next.gameLowQuality.isChecked);
         Assert.Equal(0.3f, next.backgroundMusic.sliderValue, 3);
@@ -300,9 +304,10 @@ public class LobbyTests
         NGUITools.Destroy(bar.gameObject);
     }
 
-    // J9: the server's pushes of the player's state update the user data and what the lobby home shows: money and
-    // diamonds (RpcNotifyPersonInfo, after GM commands), the match score (RpcNotifyRoleExp) and the attributes the
-    // client asks for (RpcUserAttributeInfoBack, after a battle raised the level on the server)
+    // J9, J8: the server's pushes of the player's state update the user data and what the lobby home shows: money and
+    // diamonds (RpcNotifyPersonInfo, after GM commands), the match score (RpcNotifyRoleExp), the attributes the client
+    // asks for (RpcUserAttributeInfoBack: the level and experience the server holds), and what a battle won gives
+    // without a new login: the money on the home, the level and experience, the record's win rate
     [Fact]
     public void StatePushesUpdateTheUserDataAndTheHome()
     {
@@ -321,9 +326,17 @@ public class LobbyTests
         Assert.True(World.Until(() => me.matchScore == 1225));
 
         Account("push1").level = 3;
+        Account("push1").exp = 40;
         JALMENO.RPC.PersonAction.SendGetPersonAttribute(me.UID.ToString());
         Assert.True(World.Until(() => me.roleLevel == 3));
         Assert.Equal("push1", me.nickName);
+        Assert.Equal(new long[] { 40, 0, 300 }, new[] { me.currentExp, me.currentLvlExp, me.nextLvlExp });
+
+        World.BattleOver("push1", (int)GameValueDefine.PVP_PVE.PVP, 10000, 0, true, 2, 300, 120);
+        Assert.True(World.Until(() => me.roleLevel == 4));                  // 340 experience of level 3's 300
+        Assert.Equal("8120", home.money.text);
+        Assert.Equal(new long[] { 40, 400 }, new[] { me.currentExp, me.nextLvlExp });
+        Assert.Equal("100%", me.winRate);
         NGUITools.Destroy(home.gameObject);
         NGUITools.Destroy(bar.gameObject);
     }

@@ -18,13 +18,14 @@ public class RoomTests : IDisposable
         LoadLinkModel.Clear();
     }
 
-    // J10: the room list shows another player's room; a click on its row joins it; back in the PVP lobby, quick join
-    // finds it again
+    // J10: the room list shows another player's room; a click on its row joins it, the roomer's row with his record and
+    // head; back in the PVP lobby, quick join finds it again
     [Fact]
     public void RoomListShowsAnotherPlayersRoomAndJoinsIt()
     {
         using (OtherPlayer b = new OtherPlayer("room10b"))
         {
+            b.Account.battles = 4; b.Account.wins = 3; b.Account.flees = 1; b.Account.headImg = "6";
             b.Send("RpcCreateRoom", 10001, 1, 1, 5, 4, PVP); // 雪原战场, 占领, 5 minutes, 2v2
             b.Wait("RpcRoomInfoPushBack");
             LobbyUserInfo me = Enter("room10a");
@@ -43,6 +44,7 @@ public class RoomTests : IDisposable
             RoomPlayerData roomer = RoomTeamHelper.GetRoomPlayerDataFromCache(b.Account.uid.ToString());
             RoomPlayerData mine = RoomTeamHelper.GetRoomPlayerDataFromCache(me.UID.ToString());
             Assert.True(roomer.isRoomer);
+            Assert.Equal(new[] { "75%", "25%", "6" }, new[] { roomer.winRate, roomer.fleeRate, roomer.playerImg });
             Assert.False(me.isRoomer);
             Assert.Equal(2, mine.teamType);
             Assert.Equal(10001, RoomTeamHelper.GetRoomInfoData().mapId);
@@ -140,15 +142,16 @@ public class RoomTests : IDisposable
         }
     }
 
-    // the roomer's seat controls and the room's pushes: an AI in a free red seat, a player moving to a red seat, the
-    // player's talk bubble, the player kicked from the seat's popup menu
+    // J12: the roomer's seat controls and the room's pushes: an AI in a free red seat, a player moving to a red seat (the
+    // room panel seats him there and empties his old seat), the player's talk bubble, the player kicked from the seat's
+    // popup menu
     [Fact]
     public void RoomerSeatsAnAIAndKicksAPlayerWhoChangedCampAndTalked()
     {
         LobbyUserInfo me = Enter("room19a");
         RoomAction.SendCreateRoom(10000, 0, 0, 10, false, 6, PVP);
         PvpRoomInfoSet room = null;
-        Assert.True(World.Until(() => (room = FindObject<PvpRoomInfoSet>()) != null));
+        Assert.True(World.Until(() => (room = FindObject<PvpRoomInfoSet>()) != null && room.redPlayerInfo[0].playerName.text == me.nickName));
         RoomPopupMenu menu = Placeholder.Create<RoomPopupMenu>();
         using (OtherPlayer b = new OtherPlayer("room19b"))
         {
@@ -160,22 +163,24 @@ public class RoomTests : IDisposable
             Assert.Equal(GameValueDefine.PVE_DIFFICULTY_MODE.EASY, RoomTeamHelper.GetRoomPlayerDataFromCache("2").aiMode);
 
             b.Send("RpcChangeOtherCamp", 3);
-            Assert.True(World.Until(() => RoomTeamHelper.GetRoomPlayerDataFromCache(b.Account.uid.ToString()).teamType == 1));
-            Assert.Equal(3, RoomTeamHelper.GetRoomPlayerDataFromCache(b.Account.uid.ToString()).pos);
+            Assert.True(World.Until(() => room.redPlayerInfo[2].playerName.text == b.Nick));
+            Assert.Equal(string.Empty, room.bluePlayerInfo[0].playerName.text);
+            Assert.Equal(1, RoomTeamHelper.GetRoomPlayerDataFromCache(b.Account.uid.ToString()).teamType);
+            Assert.Equal(GameValueDefine.PVE_DIFFICULTY_MODE.EASY, RoomTeamHelper.GetRoomPlayerDataFromCache("2").aiMode);
 
             b.Send("RpcRoomTalk", "gg");
-            UILabel bubble = room.bluePlayerInfo[0].talkPanel.GetComponentInChildren<UILabel>();
+            UILabel bubble = room.redPlayerInfo[2].talkPanel.GetComponentInChildren<UILabel>();
             Assert.True(World.Until(() => bubble.text == "gg"));
 
-            room.bluePlayerInfo[0].gameObject.SendMessage("OnSelect", true);
+            room.redPlayerInfo[2].gameObject.SendMessage("OnSelect", true);
             menu.kicked.SendMessage("OnPress", true);
             b.Wait("RpcUserExit");
             Assert.True(World.Until(() => RoomTeamHelper.GetRoomPlayerDataFromCache(b.Account.uid.ToString()) == null));
         }
     }
 
-    // J13: the match panel queues the player; a second player waiting for the same mode makes a 1v1 room of both; the
-    // match is off when one of them leaves before the battle
+    // J13: the match panel queues the player for the mode chosen; a second player waiting for the same mode makes a 1v1
+    // room of both, which shows the mode; the match is off when one of them leaves before the battle
     [Fact]
     public void MatchQueueMakesARoomOfTwoPlayers()
     {
@@ -187,18 +192,20 @@ public class RoomTests : IDisposable
             m.beginMatch.transform.parent = Child(startBtn, "Background").transform;
             m.closeMatch.transform.parent = Child(m.gameObject, "CloseFrame").transform;
         });
+        match.OnModeSelectChange("占领");
         match.beginMatch.transform.parent.parent.gameObject.SendMessage("OnClick");
         Assert.True(World.Until(() => match.cancelMatch.gameObject.activeSelf && !match.beginMatch.gameObject.activeSelf));
 
         using (OtherPlayer b = new OtherPlayer("room13b"))
         {
-            b.Send("RpcBeginMatchTeam", (int)GameValueDefine.PVP_MODE.SLAUGHTER);
+            b.Send("RpcBeginMatchTeam", (int)GameValueDefine.PVP_MODE.OCCUPY);
             Assert.True(World.Until(() => RoomTeamHelper.GetRoomPlayerDataFromCache(b.Account.uid.ToString()) != null
                 && LoadLinkModel.isCurrentPanel(LoadLinkModel.LOAD_MODEL.PVP_ROOM_PANEL)));
             Assert.Equal(1, RoomTeamHelper.GetRoomPlayerDataFromCache(me.UID.ToString()).teamType);
             Assert.Equal(2, RoomTeamHelper.GetRoomPlayerDataFromCache(b.Account.uid.ToString()).teamType);
-            Assert.Equal(10000, RoomTeamHelper.GetRoomInfoData().mapId);
+            Assert.Equal(10001, RoomTeamHelper.GetRoomInfoData().mapId);              // the first map offering it
             Assert.True(FindObject<PvpRoomInfoSet>().matchTime.gameObject.activeSelf);
+            Assert.True(World.Until(() => FindObject<PvpRoomInfoSet>().modeShowTxt.text == "占领"));
         }
         // the other player gone before the battle, the match is off: back to the lobby
         Assert.True(World.Until(() => LoadLinkModel.isCurrentPanel(LoadLinkModel.LOAD_MODEL.LOBBY)));
@@ -206,26 +213,14 @@ public class RoomTests : IDisposable
     }
 
     // J14: the campaign panel shows the chosen map's prizes at its difficulty and loads its one-key trap layout;
-    // its start enters the battle at once
+    // its start enters the battle at once; the map won, the next start opens the next map
     [Fact]
     public void CampaignMapStartEntersTheBattle()
     {
         LobbyUserInfo me = Enter("room14a");
         BattleHost();
-        PveModelInfo pve = Placeholder.Create<PveModelInfo>(null, p =>
-        {
-            p.pveMaps = new[] { Placeholder.Create<PveMapInfo>("Map101", m =>
-            {
-                m.mapId = 101;
-                m.gameObject.AddComponent<BoxCollider>();
-                m.hardSprite.spriteName = "map_hard1";
-            }, p.transform) };
-            p.props = new[] { Child(Child(p.gameObject, "Prop").gameObject, "Icon").AddComponent<UITexture>() };
-            p.propNum = new[] { Child(p.props[0].gameObject, "Num").AddComponent<UILabel>() };
-            p.mapHard.spriteName = p.pageBefore.spriteName = p.pageNext.spriteName = "hard1";
-            p.pageBefore.gameObject.AddComponent<BoxCollider>();
-            p.pageNext.gameObject.AddComponent<BoxCollider>();
-        });
+        PveModelInfo pve = CampaignPanel();
+        Assert.False(pve.pveMaps[1].collider.enabled);                     // 102 locked
         Assert.Equal("荒野小径", pve.mapName.text);
         Assert.Equal("100", pve.money.text);
         Assert.Equal(3, OneKeyTrapData.lstTrap.Count);
@@ -237,16 +232,48 @@ public class RoomTests : IDisposable
         Assert.Equal(new[] { 101, (int)GameValueDefine.PVP_PVE.PVE, 0 }, new[] { battle.mapId, battle.pvpPveFb, battle.gameMode });
         Assert.Equal(battle.token, me.startGameToken);
         Assert.Equal(101, Netbase.Singleton.m_MapID);
+
+        World.BattleOver("room14a", (int)GameValueDefine.PVP_PVE.PVE, 101, 0, true, 0, 50, 100);
+        LoadLinkModel.Clear();
+        Enter("room14a");
+        pve = CampaignPanel();
+        Assert.True(pve.pveMaps[1].collider.enabled);
+        Assert.False(pve.pveMaps[1].lockMap.activeSelf);
+        Assert.True(pve.mapStar[2].gameObject.activeSelf);                 // 101 won with three stars
+        UnityEngine.Object.Destroy(pve.gameObject);
+    }
+
+    // the campaign panel of the first difficulty with the maps 101 and 102 and the chosen map's three stars
+    static PveModelInfo CampaignPanel()
+    {
+        return Placeholder.Create<PveModelInfo>(null, p =>
+        {
+            p.mapStar = new[] { Child(p.gameObject, "Star1").AddComponent<UISprite>(), Child(p.gameObject, "Star2").AddComponent<UISprite>(),
+                Child(p.gameObject, "Star3").AddComponent<UISprite>() };
+            p.pveMaps = Array.ConvertAll(new[] { 101, 102 }, id => Placeholder.Create<PveMapInfo>("Map" + id, m =>
+            {
+                m.mapId = id;
+                m.gameObject.AddComponent<BoxCollider>();
+                m.hardSprite.spriteName = "map_hard1";
+            }, p.transform));
+            p.props = new[] { Child(Child(p.gameObject, "Prop").gameObject, "Icon").AddComponent<UITexture>() };
+            p.propNum = new[] { Child(p.props[0].gameObject, "Num").AddComponent<UILabel>() };
+            p.mapHard.spriteName = p.pageBefore.spriteName = p.pageNext.spriteName = "hard1";
+            p.pageBefore.gameObject.AddComponent<BoxCollider>();
+            p.pageNext.gameObject.AddComponent<BoxCollider>();
+        });
     }
 
     // J15: the dungeon room is opened on the first dungeon; a friend invited from the invite list joins with the invite
+    // and shows in the room panel
     [Fact]
     public void DungeonRoomInvitedFriendJoins()
     {
         LobbyUserInfo me = Enter("room15a");
         PveFBRoomInfoset.CreateRoom(0);
         PveFBRoomInfoset room = null;
-        Assert.True(World.Until(() => (room = FindObject<PveFBRoomInfoset>()) != null && room.mapName.text == "女王巢穴"));
+        Assert.True(World.Until(() => (room = FindObject<PveFBRoomInfoset>()) != null && room.mapName.text == "女王巢穴"
+            && room.playerInfo[0].playerName.text == me.nickName));
         Assert.Equal(GameValueDefine.PVP_PVE.PVE_FB, RoomTeamHelper.GetRoomInfoData().pvpPveFb);
         using (OtherPlayer b = new OtherPlayer("room15b"))
         {
@@ -256,7 +283,7 @@ public class RoomTests : IDisposable
             b.Wait("RpcInvokeToRoom");
             GameServer.Room server = ServerRoomOf(me);
             b.Send("RpcJoinRoom", server.id.ToString(), string.Empty, "0", server.inviteKey);
-            Assert.True(World.Until(() => RoomTeamHelper.GetRoomPlayerDataFromCache(b.Account.uid.ToString()) != null));
+            Assert.True(World.Until(() => room.playerInfo[1].playerName.text.Contains(b.Nick)));
             Assert.Equal(2, RoomTeamHelper.GetRoomPlayerDataFromCache(b.Account.uid.ToString()).pos);
         }
     }
@@ -412,7 +439,7 @@ public class RoomTests : IDisposable
 
     // the prefabs of the room panels, which the project lacks: their scripts, seats and hero slots (GUI/Prefabs/PVPRoom,
     // PVEFBRoom), and the create-or-change-room panel, whose mode and team-size buttons have a background sprite
-    static void RoomPanels()
+    public static void RoomPanels()
     {
         GameObject loaded = Resources.Load("GUI/Prefabs/PVPRoom") as GameObject;
         if (loaded != null && loaded.GetComponent<PvpRoomInfoSet>() != null)
