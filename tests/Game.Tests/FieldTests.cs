@@ -314,7 +314,6 @@ public class FieldTests : IDisposable
         HeroPrefab();
         scene.Add(Placeholder.Create<ConfigSingle>(null, c => c.m_stand_alone = true).gameObject);
         if (ReferenceEquals(Netbase.Singleton, null)) Placeholder.Create<Netbase>();
-        Netbase.Singleton.m_IsSingleMode = true;
         Netbase.Singleton.m_IsPvPMode = pvp ? GameValueDefine.PVP_PVE.PVP : GameValueDefine.PVP_PVE.PVE;   // as the lobby sets it
         GameObject camera = new GameObject("Main Camera", typeof(Camera));
         camera.tag = "MainCamera";
@@ -580,7 +579,6 @@ public class FieldTests : IDisposable
         foreach (TrapGridComponent grid in TrapGridComponent.m_TrapGridList.ToArray())
             foreach (TrapInfo t in grid.m_TrapList.Values) if (t.m_RoleAttribute) UnityEngine.Object.Destroy(t.m_RoleAttribute.gameObject);
         ConfigSingle.stand_alone = false;
-        if (!ReferenceEquals(Netbase.Singleton, null)) Netbase.Singleton.m_IsSingleMode = false;
         RoleInfo.Clear();
         PlayerGroup.Clear();
         RoleInfo.SelfRoleID = -1;

@@ -805,7 +805,7 @@ public class TrapAttributeComponent : RoleAttributeBase
     {
         if (IsAccountSkillHit() && m_IsSet)
         {
-            if (!Netbase.Singleton.m_IsSingleMode)
+            if (!ConfigSingle.stand_alone)
             {
                 this.RPC("RPC_SellTrap", RPCMode.Server);
             }
