@@ -9,38 +9,57 @@ using Xunit;
 // (Local_SpawnPlayerInit, stand-alone rules) fills, run by the frame loop
 public class FieldTests : IDisposable
 {
-    // J42: a trap is chosen with its shortcut, placed on the grid (its cells blocked, its crystals paid), fires on a
-    // monster entering its range, and is sold (cells freed, crystals refunded at the sell rate)
+    // J42: the guide's ground sting (trap 1) and the slow trap (4) are chosen with their shortcuts and placed on a floor
+    // grid (cells blocked, crystals paid); on a monster entering its range each fires and cools down for its own row's CD,
+    // the sting hurting it, the slow trap slowing it by Effect1 for Effect2 seconds; a trap sold (E, stand-alone as the
+    // guide) is gone, its cells free and its crystals refunded at the sell rate
     [Fact]
-    public void TrapIsPlacedFiresAndIsSold()
+    public void TrapsArePlacedFireAtTheirOwnCDAndAreSold()
     {
-        PlayerInfo me = Battle("10,1:1,1", new Vector3(30, 0, 0));
-        TrapGridComponent grid = Grid();
+        PlayerInfo me = Battle("1,1:4,1", new Vector3(30, 0, 0));
+        TrapGridComponent grid = Grid(TrapType.TT_Ground);
         TrapSkillControl traps = me.m_RoleAttribute.m_TrapControl;
-        TrapItem item = TrapItemHelper.GetTrapInfoByXml(10);
+        TrapItem sting = TrapItemHelper.GetTrapInfoByXml(1), slow = TrapItemHelper.GetTrapInfoByXml(4);
 
         Press("ChangeShortCut");                                    // Q: trap mode
-        Press("ShortCut1");                                         // the first trap of the player's list: 10
+        Press("ShortCut1");                                         // the first trap of the player's list: 1
         Assert.True(traps.enabled);
         traps.SelectTarget(grid.GetComponent<ObjAttribute>(), Aim(grid, new Vector3(3, 0, 3)));
         Assert.Equal((int)GameEnum.TrapReturn.TR_OK, traps.OnKeyTrapLeftDown());
         TrapAttributeComponent trap = (TrapAttributeComponent)grid.m_TrapList.Values.Single().m_RoleAttribute;
         Assert.Equal(new[] { 22, 23, 32, 33 }, Blocked(grid));      // the 2x2 footprint around the vertex (3, 3)
-        Assert.Equal(450 - item.crystalValue, me.CrystalCur);
-        Assert.Equal((450 - item.crystalValue).ToString(), warGUIPveTc.Instance.m_moneyValue.text);
+        Press("ShortCut2");                                         // the slow trap
+        traps.SelectTarget(grid.GetComponent<ObjAttribute>(), Aim(grid, new Vector3(5, 0, 3)));
+        Assert.Equal((int)GameEnum.TrapReturn.TR_OK, traps.OnKeyTrapLeftDown());
+        TrapAttributeComponent slowTrap = (TrapAttributeComponent)grid.m_TrapList.Values.Single(t => t.m_RoleAttribute != trap).m_RoleAttribute;
+        Assert.Equal(450 - sting.crystalValue - slow.crystalValue, me.CrystalCur);
+        Assert.Equal((450 - sting.crystalValue - slow.crystalValue).ToString(), warGUIPveTc.Instance.m_moneyValue.text);
 
         MonsterAttribute monster = Monster(new Vector3(3, 0, 4));
-        float hp = monster.HPCur;
-        trap.SendMessage("OnTriggerEnter", monster.collider);       // physics: the monster walks into its range
+        float hp = monster.HPCur, speed = monster.m_RS;
+        trap.SendMessage("OnTriggerEnter", monster.collider);       // physics: the monster walks into their ranges
+        slowTrap.SendMessage("OnTriggerEnter", monster.collider);
         Step(1);
-        float hurt = item.trapEffect1[0] * (1 - monster.GetArmorRelief(item.trapEffect2[0]));   // level 1: Effect1/2[0]
+        float hurt = sting.trapEffect1[0] * (1 - monster.GetArmorRelief(0));    // level 1: Effect1[0], no armor relief
         Assert.Equal(hp - (hurt * (1 - monster.m_DefencePer) - monster.m_Defence), monster.HPCur, 3);
-        Assert.Equal(GameEnum.SkillReturn.SR_ErrCD, trap.GetComponent<RS_SkillBase>().CheckCanUseSkill());
+        Assert.Equal((1 - slow.trapEffect1[0]) * speed, monster.m_RS, 3);
+        Step(1.2f);                                                 // 2.2 s: past the slow's Effect2[0] (2 s)
+        Assert.Equal(speed, monster.m_RS, 3);
+        RS_SkillBase stingSkill = trap.GetComponent<RS_SkillBase>(), slowSkill = slowTrap.GetComponent<RS_SkillBase>();
+        Step(0.7f);
+        Assert.Equal(GameEnum.SkillReturn.SR_ErrCD, stingSkill.CheckCanUseSkill());
+        Step(0.2f);                                                 // 3.1 s: past row 1's CD (3 s)
+        Assert.Equal(GameEnum.SkillReturn.SR_OK, stingSkill.CheckCanUseSkill());
+        Step(1.8f);
+        Assert.Equal(GameEnum.SkillReturn.SR_ErrCD, slowSkill.CheckCanUseSkill());
+        Step(0.2f);                                                 // 5.1 s: past row 4's CD (5 s)
+        Assert.Equal(GameEnum.SkillReturn.SR_OK, slowSkill.CheckCanUseSkill());
 
+        float crystals = me.CrystalCur;
         traps.SelectTarget(trap, Aim(trap, trap.transform.position));
         Press("Sell");
-        Assert.Equal(450 - item.crystalValue * (1 - me.m_RoleAttribute.GetTrapSellRate()), me.CrystalCur, 3);
-        Assert.Empty(Blocked(grid));
+        Assert.Equal(crystals + sting.crystalValue * me.m_RoleAttribute.GetTrapSellRate(), me.CrystalCur, 3);
+        Assert.Equal(new[] { 24, 25, 34, 35 }, Blocked(grid));      // only the slow trap's cells
         Step(1.2f);
         Assert.False(trap);
     }
@@ -368,7 +387,9 @@ public class FieldTests : IDisposable
     // a trap grid of the level: 10 x 10 cells of 1 m from its frame's origin, aimed at through its collider
     TrapGridComponent Grid(TrapType type = TrapType.TT_Wall)
     {
-        TrapPrefab();
+        TrapPrefab<RS_TrapWallSting>("RT_WallSting", TrapType.TT_Wall);
+        TrapPrefab<RS_TrapSting>("RT_Sting", TrapType.TT_Ground);
+        TrapPrefab<RS_TrapSlow>("RT_Slow", TrapType.TT_Ground);
         GameObject frame = new GameObject("TrapGrids");
         scene.Add(frame);
         return Placeholder.Create<TrapGridComponent>("TrapGrid_Wall_01", g =>
@@ -474,17 +495,17 @@ public class FieldTests : IDisposable
         });
     }
 
-    // the wall sting (trap 10): its footprint, its skill (a burst hitting the enemies within 2.5 m) and the brain that
-    // fires it when one enters its range
-    static void TrapPrefab()
+    // a trap (the wall sting 10, the ground sting 1, the slow trap 4): its footprint, its skill (a burst hitting the
+    // enemies within 2.5 m) and the brain that fires it when one enters its range
+    static void TrapPrefab<T>(string name, TrapType type) where T : RS_SkillBase
     {
-        string path = ResourcePath.GM_TRAP_PREFABS + "RT_WallSting";
+        string path = ResourcePath.GM_TRAP_PREFABS + name;
         if (Resources.Load(path) != null) return;
         Placeholder.ResourcePrefab(path, go =>
         {
             go.AddComponent<BoxCollider>().isTrigger = true;
             TrapAttributeComponent trap = go.AddComponent<TrapAttributeComponent>();
-            trap.m_TrapType = TrapType.TT_Wall;
+            trap.m_TrapType = type;
             trap.m_ObjAttributeType = ObjAttributeType.OAT_Trap;
             trap.m_NummberPrefab = Number();
             go.AddComponent<TrapObstacleComponent>();
@@ -493,10 +514,10 @@ public class FieldTests : IDisposable
             go.AddComponent<SkillIncant>();
             go.AddComponent<SkillDischarge>();
             go.AddComponent<RoleSkillControl>();
-            RS_TrapWallSting sting = go.AddComponent<RS_TrapWallSting>();
-            sting.m_SkillHitKind = StaticData.SkillHitKind.SHK_OtherEnemy;
-            sting.m_RealsePoint = StaticData.RealsePoint.LocalZero;
-            sting.m_FirePiece = Burst("StingBurst", 2.5f);
+            T skill = go.AddComponent<T>();
+            skill.m_SkillHitKind = StaticData.SkillHitKind.SHK_OtherEnemy;
+            skill.m_RealsePoint = StaticData.RealsePoint.LocalZero;
+            skill.m_FirePiece = Burst(name + "Burst", 2.5f);
             go.AddComponent<TrapBrainBase>();
         });
     }
@@ -516,7 +537,10 @@ public class FieldTests : IDisposable
             go.AddComponent<Locomotion_Point>();
             go.AddComponent<CharacterAnimation>();
             go.AddComponent<CDTimer>();
-            go.AddComponent<BuffControl>();
+            BuffConfig buffs = go.AddComponent<BuffConfig>();
+            buffs.m_BuffIDs = new[] { StaticData.BuffIDs.Buff_TrapSlow };
+            buffs.m_BuffPrefabs = new[] { Placeholder.Prefab("Buff_TrapSlow", b => b.AddComponent<Buff_TrapSlow>()) };
+            go.AddComponent<BuffControl>().buffConfig = buffs;
             go.AddComponent<SkillIncant>();
             go.AddComponent<SkillDischarge>();
             go.AddComponent<RoleSkillControl>();

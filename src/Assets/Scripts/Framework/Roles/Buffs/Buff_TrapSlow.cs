@@ -18,4 +18,14 @@ public class Buff_TrapSlow : BuffBase
             this.m_BuffCDTime = this.m_BuffCDTimeBase = 5f;
         }
     }
+
+    //infos[0]: 减速的比例 (陷阱的Effect1)
+    public override void InitBuffContent(params object[] infos)
+    {
+        if (infos.Length > 0)
+        {
+            m_BuffContentList.Add(new BuffContent_MoveSpdPer(this, -(float)infos[0]));
+        }
+        base.InitBuffContent(infos);
+    }
 }
