@@ -254,7 +254,9 @@ public class BattleNetTests
         camera.AddComponent<CameraCon>().m_MainCameraPos = new GameObject("CameraPos").transform;
         camera.transform.parent = Scene("Map").transform;
         new GameObject("ScenesDestoryControl", typeof(ScenesDestoryControl)).transform.parent = Scene("Control").transform;
-        new GameObject("GUI", typeof(warGUIInPut), typeof(warGUIcentre)).transform.parent = Scene("Gui").transform;
+        GameObject gui = new GameObject("GUI", typeof(warGUIInPut), typeof(warGUIcentre));
+        gui.transform.parent = Scene("Gui").transform;
+        World.MiniMap(gui.transform);
         Placeholder.Create<warGUIStarting>().transform.parent = Scene("Starting").transform;
         Placeholder.Create<warGUITalkPanel>().transform.parent = Scene("Talk").transform;
         GameObject[] starts = { StartPoint(PlayerCamp.playerCamp.PC_Red), StartPoint(PlayerCamp.playerCamp.PC_Blue) };

@@ -94,7 +94,8 @@ public class FieldTests : IDisposable
         Assert.Equal(placed + (ret == GameEnum.TrapReturn.TR_OK ? 1 : 0), grid.m_TrapList.Count);
     }
 
-    // J43: map 101's first wave spawns from its table, opens the door and walks its path to the crystal; a monster takes
+    // J43: map 101's first wave spawns from its table, opens the door and walks its path to the crystal, each monster
+    // marked on the minimap (J45); a monster takes
     // the hero who comes near as its target by threat and attacks him; monsters at the crystal hurt it, the guardian's
     // HP follows it on the HUD, and at 0 the game is over for the monsters
     [Fact]
@@ -113,6 +114,7 @@ public class FieldTests : IDisposable
         Assert.Equal(wave.SpawnCount, monsters.Length);
         Assert.All(monsters, m => Assert.Equal(MonsterInfoHelper.GetMonsterItem(StaticData.MonsterPrefabID.MA_Beggar).GetHPBase(wave.MonsterLv), m.m_HPMax));
         Assert.All(monsters, m => Assert.True(m.transform.position.z > 5));   // past the path's first point
+        Assert.Equal(monsters.Length, warGUIMap.Instance.m_ParentsTeam[1].transform.childCount);   // each on the minimap
 
         MonsterAttribute last = monsters.OrderBy(m => m.transform.position.z).First();
         me.m_RoleAttribute.transform.position = last.transform.position + new Vector3(1, 0, 0);
@@ -240,7 +242,7 @@ public class FieldTests : IDisposable
     }
 
     // J45: the PVP HUD shows the camps' scores and the fight's time left as the server syncs them, the time counting
-    // down with the frames, and the hero's HP after an enemy's hit
+    // down with the frames, both heroes on the minimap, and the hero's HP after an enemy's hit
     [Fact]
     public void HudShowsScoresTimeLeftAndHealth()
     {
@@ -265,6 +267,7 @@ public class FieldTests : IDisposable
         Rpc(spawn, "RPC_SyncPlayerCamp", 2000L, 2, 2, string.Empty, false, string.Empty, string.Empty, 1, 0, 0, 0, 600f, string.Empty);
         Rpc(spawn, "RPC_SyncPlayerRole", 2, "enemy", new Vector3(-5, 0, -5), 0, 2, 0, 0, 0, 0, 0, 0, 1, 0, 0, 0);
         Step(0.5f);
+        Assert.Equal(2, warGUIMap.Instance.m_ParentsTeam[0].transform.childCount);   // the players' marks
         RoleAttributeBase hero = me.m_RoleAttribute;
         hero.OnHurtHP(150, spawn.GetRole(2), StaticData.SkillHitAttribute.SHA_Nature);
         Assert.Equal((int)hero.HPCur + "/" + (int)hero.m_HPMax, warGUIRedenergyUpdate.Instance.hpValue.text);
@@ -346,6 +349,7 @@ public class FieldTests : IDisposable
         centre.SpwanDesc = new GameObject("SpawnDesc");
         centre.SpwanDesc.transform.parent = gui.transform;
         centre.spawnTxt = Placeholder.Create<UILabel>("SpawnTxt", null, gui.transform);
+        World.MiniMap(gui.transform);
         centre.userHint = Placeholder.Create<warGUIHintMessage>(null, h => h.messageItem = new[] { Placeholder.Create<warGUItimeLapseHideTxt>() }, gui.transform);
         if (!pvp) Placeholder.Create<warGUIPveTc>(null, t => t.m_shakeObj.AddComponent<Animation>(), gui.transform);
         if (hud != null) hud(gui);

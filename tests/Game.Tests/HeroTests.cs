@@ -284,6 +284,7 @@ public class HeroTests : IDisposable
         GameObject gui = new GameObject("GUI", typeof(warGUIInPut), typeof(warGUIcentre));
         gui.GetComponent<warGUIcentre>().userHint = Placeholder.Create<warGUIHintMessage>(null,
             h => h.messageItem = new[] { Placeholder.Create<warGUItimeLapseHideTxt>(null, null, gui.transform) }, gui.transform);
+        World.MiniMap(gui.transform);
         scene.Add(gui);
         scene.Add(Placeholder.Create<warGUIStarting>().gameObject);
         if (hud != null) hud(gui);

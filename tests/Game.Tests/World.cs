@@ -101,6 +101,20 @@ public static class World
         pools.SetActive(true);
     }
 
+    /// <summary>The battle HUD's minimap (warGUIMap) under `hud`, as the HUD prefab holds it: its camera, the mark
+    /// prefab with its "point" sprite, a colour a mark kind and a parent a layer (0 players, 1 monsters, ..., 5 traps).</summary>
+    public static warGUIMap MiniMap(Transform hud)
+    {
+        return Placeholder.Create<warGUIMap>(null, m =>
+        {
+            m.MinCamera.AddComponent<Camera>();
+            Placeholder.Create<UIFilledSprite>("point", null, m.pointPrefab.transform);
+            m.m_Color = new Color32[9];
+            m.m_ParentsTeam = new GameObject[6];
+            for (int i = 0; i < 6; i++) (m.m_ParentsTeam[i] = new GameObject("Layer" + i)).transform.parent = m.transform;
+        }, hud);
+    }
+
     /// <summary>Puts the script T (its references filled as Placeholder does) on the panel prefab that LoadLinkModel
     /// loads for `model`, through the game's own preload list (ModelPools.firstInitObject), as the real prefabs came.</summary>
     public static void Prefab<T>(LoadLinkModel.LOAD_MODEL model, Action<T> setup = null) where T : Component

@@ -345,6 +345,7 @@ public class MonsterSpawnTF : MonsterSpawn
                     instantiateMonsterAttribute.OnDoMonsterDestroy += DestroyMonster;
 
                     instantiateMonsterAttribute.InitMonsterAttribute(smi.MonsterLv, smi.DropId, difficultyMode);
+                    warGUIcentre.Instance.AddObject(instantiateMonster, warGUIcentre.MapMark.Monster);
 
                     MonsterBrain[] brains = instantiateMonster.GetComponents<MonsterBrain>();
 

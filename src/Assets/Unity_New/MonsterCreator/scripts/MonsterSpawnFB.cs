@@ -348,6 +348,7 @@ public class MonsterSpawnFB : MonsterSpawn
 
                     monsterTmp.InitMonsterAttribute(smi.MonsterLv + round, smi.DropId, difficultyMode);
                     monsterTmp.m_MonsterType = (MonsterAttribute.MonsterType)smi.MonsterType;
+                    warGUIcentre.Instance.AddObject(instantiateMonster, warGUIcentre.MapMark.Monster);
 
 					//a multi monster can only have one brain
                     MonsterBrain[] tmpBrains = instantiateMonster.GetComponents<MonsterBrain>();

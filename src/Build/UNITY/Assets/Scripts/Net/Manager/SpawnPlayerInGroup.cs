@@ -1709,6 +1709,7 @@ public class SpawnPlayerInGroup : MonoBehaviour
         if (warGUIcentre.Instance && warGUIcentre.Instance)
         {
               warGUIcentre.Instance.AddTeamInforMoble(go);
+              warGUIcentre.Instance.AddObject(go, warGUIcentre.MapMark.Player);
         }
     }
 
@@ -1988,6 +1989,7 @@ public class SpawnPlayerInGroup : MonoBehaviour
         if (warGUIcentre.Instance && warGUIcentre.Instance)
         {
             warGUIcentre.Instance.AddTeamInforMoble(go);
+            warGUIcentre.Instance.AddObject(go, warGUIcentre.MapMark.Player);
         }
     }
 
