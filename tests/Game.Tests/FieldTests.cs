@@ -135,6 +135,21 @@ public class FieldTests : IDisposable
         Assert.False(hit);                                          // the monsters' brains stop
     }
 
+    // J39: every drop of a kill loads: the queen (map 101's second wave) draws twice from her drop list (dropinfo 2), and both
+    // goods come down where she fell
+    [Fact]
+    public void EveryDropOfAKillLoads()
+    {
+        UnityEngine.Random.seed = 1;
+        PlayerInfo me = Battle("1,1", new Vector3(30, 0, 0));
+        MonsterAttribute queen = Monster(new Vector3(3, 0, 4), "bosshorse", 1);
+        queen.OnHurtHP(queen.HPCur, me.m_RoleAttribute, StaticData.SkillHitAttribute.SHA_Nature);
+        Step(0.2f);
+        DropGoods[] goods = UnityEngine.Object.FindObjectsOfType<DropGoods>();
+        Assert.Equal(Drop.GetDropListInfo(2).DropCount, goods.Length);
+        Assert.All(goods, g => Assert.Equal(new Vector2(3, 4), new Vector2(g.transform.position.x, g.transform.position.z)));
+    }
+
     // a monster's threat list: its head, the target its brain attacks, is the role with the most threat; threat added
     // moves a role up, threat taken away moves it down, and to 0 or below it leaves the list
     [Theory]
@@ -419,12 +434,13 @@ public class FieldTests : IDisposable
         return Enumerable.Range(0, grid.TrapGrid.NumberOfCells).Where(grid.TrapGrid.IsBlocked).ToArray();
     }
 
-    // a monster the level's spawn point brings in, as the server's RPC_SyncMonster has it (MonsterSpawnTF.SyncMonster)
-    MonsterAttribute Monster(Vector3 at)
+    // a monster of a wave (a beggar of the first unless named) the level's spawn point brings in, as the server's
+    // RPC_SyncMonster has it (MonsterSpawnTF.SyncMonster)
+    MonsterAttribute Monster(Vector3 at, string name = "beggar", int wave = 0)
     {
         MonsterSpawnTF spawn = MonsterSpawn.GetInstance(0) as MonsterSpawnTF ?? Level();
         int objid = RoleInfo.AllocateRoleID();
-        spawn.SyncMonster(RoleInfo.SelfObjID, 0, objid, 0, (int)PlayerCamp.playerCamp.PC_Monster, "beggar", 0, at, 0, 1);
+        spawn.SyncMonster(RoleInfo.SelfObjID, 0, objid, wave, (int)PlayerCamp.playerCamp.PC_Monster, name, 0, at, 0, 1);
         Step(0.2f);
         MonsterAttribute monster = (MonsterAttribute)RoleInfo.GetRoleInfo(objid).m_RoleAttribute;
         scene.Add(monster.gameObject);
@@ -437,6 +453,9 @@ public class FieldTests : IDisposable
         MonsterPrefab("beggar", StaticData.MonsterPrefabID.MA_Beggar);
         MonsterPrefab("armor", StaticData.MonsterPrefabID.MA_Armor);
         MonsterPrefab("bosshorse", StaticData.MonsterPrefabID.MA_BossHorse);
+        foreach (string goods in Drop.m_DropXMLList.Values)           // what a kill drops, a prefab a kind
+            if (Resources.Load("assetbundles/DropSceneObj/" + goods) == null)
+                Placeholder.ResourcePrefab("assetbundles/DropSceneObj/" + goods, go => go.AddComponent<DropGoods>());
         GameObject crystal = new GameObject("Crystal");
         crystal.transform.position = new Vector3(0, 0, 30);
         crystal.AddComponent<CampCrystalAttribute>().m_ObjAttributeType = ObjAttributeType.OAT_NPC;
@@ -539,6 +558,7 @@ public class FieldTests : IDisposable
             monster.m_ObjAttributeType = ObjAttributeType.OAT_Monster;
             monster.m_NummberPrefab = Number();
             go.AddComponent<Locomotion_Point>();
+            go.AddComponent<Drop>();
             go.AddComponent<CharacterAnimation>();
             go.AddComponent<CDTimer>();
             BuffConfig buffs = go.AddComponent<BuffConfig>();
@@ -604,6 +624,7 @@ public class FieldTests : IDisposable
         SpawnPlayerInGroup spawn = SpawnPlayerInGroup.Instance;
         if (spawn && spawn.GetLocalPlayerInfo() != null) spawn.OnPlayerDisconnected(RoleInfo.SelfObjID);   // drops its monster group
         foreach (GameObject go in scene) if (go) UnityEngine.Object.Destroy(go);
+        foreach (DropGoods goods in UnityEngine.Object.FindObjectsOfType<DropGoods>()) UnityEngine.Object.Destroy(goods.gameObject);
         foreach (TrapGridComponent grid in TrapGridComponent.m_TrapGridList.ToArray())
             foreach (TrapInfo t in grid.m_TrapList.Values) if (t.m_RoleAttribute) UnityEngine.Object.Destroy(t.m_RoleAttribute.gameObject);
         ConfigSingle.stand_alone = false;

@@ -190,7 +190,7 @@ public class Drop : MonoBehaviour
             }
             else
             {
-                result = result + "," + item.uuid + "," + (int)item.dropType;
+                result = result + ";" + item.uuid + "," + (int)item.dropType;
             }
         }
         return result;
