@@ -102,10 +102,10 @@ public class FieldTests : IDisposable
     public void WaveWalksToTheCrystalTargetsByThreatAndEndsTheGame()
     {
         UnityEngine.Random.seed = 1;    // the monsters' random choices, the same each run
-        PlayerInfo me = Battle("10,1", new Vector3(30, 0, 0));
-        MonsterSpawnTF spawn = Level();
+        MonsterSpawnTF spawn = null;
+        PlayerInfo me = Battle("10,1", new Vector3(30, 0, 0), false, 0, hud => spawn = Level());
         CampCrystalAttribute crystal = spawn.m_MonsterTarget.GetComponent<CampCrystalAttribute>();
-        Rpc(SpawnPlayerInGroup.Instance, "RPC_SyncGuardHp", 100, 100);   // the server's guardian HP brings the crystal alive
+        Assert.Equal(100, crystal.HPCur);                           // the stand-alone start gives the crystal its health
         spawn.CltStartSpawnMonster();
         Assert.True(spawn.Pve_door.GetComponent<DoorCon>().IsConllapsed);
         Step(11);
@@ -366,16 +366,18 @@ public class FieldTests : IDisposable
         centre.spawnTxt = Placeholder.Create<UILabel>("SpawnTxt", null, gui.transform);
         World.MiniMap(gui.transform);
         centre.userHint = Placeholder.Create<warGUIHintMessage>(null, h => h.messageItem = new[] { Placeholder.Create<warGUItimeLapseHideTxt>() }, gui.transform);
-        if (!pvp) Placeholder.Create<warGUIPveTc>(null, t => t.m_shakeObj.AddComponent<Animation>(), gui.transform);
         if (hud != null) hud(gui);
         gui.SetActive(true);
         scene.Add(gui);
 
         StartPosition red = StartAt("Red", PlayerCamp.playerCamp.PC_Red, at);
         StartPosition blue = StartAt("Blue", PlayerCamp.playerCamp.PC_Blue, -at);
-        SpawnPlayerInGroup spawn = Placeholder.Create<SpawnPlayerInGroup>(null, s => s.m_StartPosition = new[] { red.gameObject, blue.gameObject });
+        SpawnPlayerInGroup spawn = Placeholder.Create<SpawnPlayerInGroup>(null, s =>
+        {
+            s.m_StartPosition = new[] { red.gameObject, blue.gameObject };
+            s.campCrystals = UnityEngine.Object.FindObjectsOfType<CampCrystalAttribute>();   // the level's, if it has one
+        });
         scene.Add(spawn.gameObject);
-        Rpc(spawn, "RPC_SyncGuardHp", 100, 100);                    // the guardian's HP, as the battle server sends it
 
         GameObject start = new GameObject("Local_SpawnPlayerInit");
         start.SetActive(false);
@@ -390,6 +392,8 @@ public class FieldTests : IDisposable
         init.startPosition = red;
         start.SetActive(true);
         scene.Add(start);
+        // the PVE top bar, on the panel the HUD shows once the hero is born: it starts after the spawn
+        if (!pvp) Placeholder.Create<warGUIPveTc>(null, t => t.m_shakeObj.AddComponent<Animation>(), gui.transform);
         Step(0.2f);
         PlayerInfo me = spawn.GetLocalPlayerInfo();
         scene.Add(me.m_RoleAttribute.gameObject);
@@ -460,7 +464,6 @@ public class FieldTests : IDisposable
         crystal.transform.position = new Vector3(0, 0, 30);
         crystal.AddComponent<CampCrystalAttribute>().m_ObjAttributeType = ObjAttributeType.OAT_NPC;
         scene.Add(crystal);
-        SpawnPlayerInGroup.Instance.campCrystals = new[] { crystal.GetComponent<CampCrystalAttribute>() };
         LinkedPointPathComponent path = Placeholder.Create<LinkedPointPathComponent>("Path", p =>
         {
             p.pathID = 1;

@@ -1271,6 +1271,8 @@ public class SpawnPlayerInGroup : MonoBehaviour
         }
         RPC_SyncPlayerCamp(roleID, objid, camp, equips, isRoomer,
         magicStuff, trapListStr, pvporpve, gameMode, winMode, winCondition, leftTime, skillList);
+        int guardHP = PlayerGroup.GetPlayerGroup(m_GroupID).m_GuardHP;
+        RPC_SyncGuardHp(guardHP, guardHP);
 
     }
     [RPC]
