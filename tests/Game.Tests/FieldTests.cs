@@ -135,6 +135,23 @@ public class FieldTests : IDisposable
         Assert.False(hit);                                          // the monsters' brains stop
     }
 
+    // a campaign map's waves come at the difficulty the battle server gives (its answer to RPC_GetDifficultyMode): map
+    // 101's first wave on normal brings that mode's rows, beggars and armors of level 2
+    [Fact]
+    public void WavesSpawnAtTheDifficultyTheServerGives()
+    {
+        MonsterSpawnTF spawn = null;
+        Battle("1,1", new Vector3(30, 0, 0), false, 0, hud => spawn = Level());
+        Rpc(Netbase.Singleton, "RPC_OnGetDifficultyMode", (int)GameValueDefine.PVE_DIFFICULTY_MODE.NORMAL);
+        spawn.CltStartSpawnMonster();
+        Step(10.2f);                                                // the wave's Time
+        SpawnMonsterInfo wave = spawn.m_MapSpawnMonsterInfo.GetSpawnMonsterInfos((int)GameValueDefine.PVE_DIFFICULTY_MODE.NORMAL, 0).Single();
+        MonsterAttribute[] monsters = UnityEngine.Object.FindObjectsOfType<MonsterAttribute>();
+        Assert.Equal(wave.SpawnCount * wave.MonsterNames.Length, monsters.Length);
+        Assert.Equal(new[] { StaticData.MonsterPrefabID.MA_Beggar, StaticData.MonsterPrefabID.MA_Armor }, monsters.Select(m => m.m_MonsterPrefabID).Distinct().OrderBy(id => id));
+        Assert.All(monsters, m => Assert.Equal(MonsterInfoHelper.GetMonsterItem(m.m_MonsterPrefabID).GetHPBase(wave.MonsterLv), m.m_HPMax));
+    }
+
     // J39: every drop of a kill loads: the queen (map 101's second wave) draws twice from her drop list (dropinfo 2), and both
     // goods come down where she fell
     [Fact]
@@ -631,6 +648,7 @@ public class FieldTests : IDisposable
         foreach (TrapGridComponent grid in TrapGridComponent.m_TrapGridList.ToArray())
             foreach (TrapInfo t in grid.m_TrapList.Values) if (t.m_RoleAttribute) UnityEngine.Object.Destroy(t.m_RoleAttribute.gameObject);
         ConfigSingle.stand_alone = false;
+        MonsterSpawnTF.m_DifficultyMode = GameValueDefine.PVE_DIFFICULTY_MODE.EASY;
         RoleInfo.Clear();
         PlayerGroup.Clear();
         RoleInfo.SelfRoleID = -1;

@@ -185,6 +185,7 @@ public class MonsterSpawnTF : MonsterSpawn
     public PveBackgroundAudioControl Pve_audio;
     public void OnDifficultyMode(GameValueDefine.PVE_DIFFICULTY_MODE mode)
     {
+        m_DifficultyMode = mode;
         if (MonsterSpawn.Instances.Count > 0 && warGUIPveTc.Instance.m_allWave)
             warGUIPveTc.Instance.m_allWave.text = MonsterSpawn.Instances[0].m_MapSpawnMonsterInfo.GetAllWave((int)m_DifficultyMode).ToString();
     }
