@@ -94,27 +94,34 @@ public class FieldTests : IDisposable
         Assert.Equal(placed + (ret == GameEnum.TrapReturn.TR_OK ? 1 : 0), grid.m_TrapList.Count);
     }
 
-    // J43: map 101's first wave spawns from its table, opens the door and walks its path to the crystal, each monster
-    // marked on the minimap (J45); a monster takes
-    // the hero who comes near as its target by threat and attacks him; monsters at the crystal hurt it, the guardian's
-    // HP follows it on the HUD, and at 0 the game is over for the monsters
+    // J43: in the guide battle (map 2, stand-alone) the first wave spawns from its table, opens the door and walks its path
+    // to the crystal, each monster marked on the minimap (J45); a monster takes the hero who comes near as its target by
+    // threat and attacks him; the wave killed, the next wave's row counts down its NextTime and that wave comes by itself;
+    // its monsters at the crystal (given its health by the stand-alone start) hurt it, the guardian's HP follows it on the
+    // HUD, and at 0 the game is over for the monsters
     [Fact]
-    public void WaveWalksToTheCrystalTargetsByThreatAndEndsTheGame()
+    public void WavesFollowOnTheirTimersAndHurtTheCrystalUntilTheGameEnds()
     {
         UnityEngine.Random.seed = 1;    // the monsters' random choices, the same each run
         MonsterSpawnTF spawn = null;
-        PlayerInfo me = Battle("10,1", new Vector3(30, 0, 0), false, 0, hud => spawn = Level());
+        PlayerInfo me = Battle("1,1", new Vector3(30, 0, 0), false, 0, hud =>
+        {
+            hud.GetComponent<warGUIcentre>().spawnTickSN = Placeholder.Create<SpriteNumbers>(null, null, hud.transform);
+            Placeholder.Create<warGUITrap>(null, t => t.myKey = "Trap", hud.transform);
+            Placeholder.Create<warGUIStarting>(null, null, hud.transform);
+            spawn = Level("2_0");
+        });
         CampCrystalAttribute crystal = spawn.m_MonsterTarget.GetComponent<CampCrystalAttribute>();
-        Assert.Equal(100, crystal.HPCur);                           // the stand-alone start gives the crystal its health
+        Assert.Equal(100, crystal.HPCur);
         spawn.CltStartSpawnMonster();
         Assert.True(spawn.Pve_door.GetComponent<DoorCon>().IsConllapsed);
-        Step(11);
+        Step(5.5f);                                                 // past the wave's Time (5 s)
         SpawnMonsterInfo wave = spawn.m_MapSpawnMonsterInfo.GetSpawnMonsterInfos(0, 0).Single();
         MonsterAttribute[] monsters = UnityEngine.Object.FindObjectsOfType<MonsterAttribute>();
         Assert.Equal(wave.SpawnCount, monsters.Length);
         Assert.All(monsters, m => Assert.Equal(MonsterInfoHelper.GetMonsterItem(StaticData.MonsterPrefabID.MA_Beggar).GetHPBase(wave.MonsterLv), m.m_HPMax));
         Assert.All(monsters, m => Assert.True(m.transform.position.z > 5));   // past the path's first point
-        Assert.Equal(monsters.Length, warGUIMap.Instance.m_ParentsTeam[1].transform.childCount);   // each on the minimap
+        Assert.Equal(monsters.Length, warGUIMap.Instance.m_ParentsTeam[1].transform.childCount);
 
         MonsterAttribute last = monsters.OrderBy(m => m.transform.position.z).First();
         me.m_RoleAttribute.transform.position = last.transform.position + new Vector3(1, 0, 0);
@@ -123,16 +130,29 @@ public class FieldTests : IDisposable
         Step(2);
         Assert.True(me.m_RoleAttribute.HPCur < me.m_RoleAttribute.m_HPMax);
 
-        Step(10);
-        Assert.True(crystal.HPCur <= 0);
+        foreach (MonsterAttribute m in monsters) m.OnHurtHP(m.HPCur, me.m_RoleAttribute, StaticData.SkillHitAttribute.SHA_Nature);
+        me.m_RoleAttribute.transform.position = new Vector3(30, 0, 0);   // back out of the monsters' way
+        Step(0.2f);
+        SpawnMonsterInfo next = spawn.m_MapSpawnMonsterInfo.GetSpawnMonsterInfos(0, 1).Single();
+        Assert.Equal(next.Desc, warGUIcentre.Instance.spawnTxt.text);
+        Step(next.NextTime - 1);
+        Assert.Empty(UnityEngine.Object.FindObjectsOfType<MonsterAttribute>());
+        Step(5);                                                    // the countdown's end, then the wave's two armors
+        monsters = UnityEngine.Object.FindObjectsOfType<MonsterAttribute>();
+        Assert.Equal(next.SpawnCount, monsters.Length);
+        Assert.All(monsters, m => Assert.Equal(StaticData.MonsterPrefabID.MA_Armor, m.m_MonsterPrefabID));
+
+        Step(25);
+        Assert.True((int)crystal.HPCur <= 0);
         Assert.Equal(0, warGUIcentre.Instance._watchmenHpCurValue);
         Assert.Equal("0", warGUIPveTc.Instance.m_defendSchedule.fillValue.text);
         Assert.True(warGUIcentre.Instance.pveGameOver);
+        me.m_RoleAttribute.transform.position = monsters[0].transform.position + new Vector3(1, 0, 0);
         float hp = me.m_RoleAttribute.HPCur;
         bool hit = false;
         me.m_RoleAttribute.OnRoleUpdateHP += (go, cur, max) => { hit |= cur < hp; hp = cur; };
         Step(3);
-        Assert.False(hit);                                          // the monsters' brains stop
+        Assert.False(hit);                                          // the monsters' brains stop: the hero beside one is left alone
     }
 
     // a campaign map's waves come at the difficulty the battle server gives (its answer to RPC_GetDifficultyMode): map
@@ -468,8 +488,9 @@ public class FieldTests : IDisposable
         return monster;
     }
 
-    // the PVE level's monster side: the spawn point of map 101, the door it opens, the monsters' path and the crystal
-    MonsterSpawnTF Level()
+    // the PVE level's monster side: the spawn point of a map (101 unless named), the door it opens, the monsters' path and
+    // the crystal
+    MonsterSpawnTF Level(string spawnKey = "101_0")
     {
         MonsterPrefab("beggar", StaticData.MonsterPrefabID.MA_Beggar);
         MonsterPrefab("armor", StaticData.MonsterPrefabID.MA_Armor);
@@ -502,7 +523,7 @@ public class FieldTests : IDisposable
         MonsterSpawnTF spawn = Placeholder.Create<MonsterSpawnTF>("MonsterSpawn", m =>
         {
             m.m_SpawnID = 0;
-            m.m_SpawnKeyID = "101_0";
+            m.m_SpawnKeyID = spawnKey;
             m.m_PointPath = new[] { path };
             m.m_MonsterTarget = crystal;
             m.Pve_door = door.gameObject;
@@ -579,6 +600,7 @@ public class FieldTests : IDisposable
             monster.m_NummberPrefab = Number();
             go.AddComponent<Locomotion_Point>();
             go.AddComponent<Drop>();
+            go.AddComponent<Animation>();
             go.AddComponent<CharacterAnimation>();
             go.AddComponent<CDTimer>();
             BuffConfig buffs = go.AddComponent<BuffConfig>();
