@@ -289,6 +289,7 @@ public class BattleNetTests
     {
         GameObject gui = new GameObject("GUI", typeof(warGUIInPut), typeof(warGUIcentre), typeof(FireButtonInit));
         gui.transform.parent = root;
+        World.MiniMap(gui.transform);
         warGUIcentre centre = gui.GetComponent<warGUIcentre>();
         centre.userHint = Placeholder.Create<warGUIHintMessage>(null, h => h.messageItem = new[] { Placeholder.Create<warGUItimeLapseHideTxt>(null, null, gui.transform) }, gui.transform);
         centre.promptlyReliveWnd = Placeholder.Create<warGUIPromptlyRelive>(null, r => r.reliveTickLabel = new UILabel[0], gui.transform).gameObject;

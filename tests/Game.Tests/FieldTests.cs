@@ -10,38 +10,57 @@ using Xunit;
 // server
 public class FieldTests : IDisposable
 {
-    // J42: a trap is chosen with its shortcut, placed on the grid (its cells blocked, its crystals paid), fires on a
-    // monster entering its range, and is sold (cells freed, crystals refunded at the sell rate)
+    // J42: the guide's ground sting (trap 1) and the slow trap (4) are chosen with their shortcuts and placed on a floor
+    // grid (cells blocked, crystals paid); on a monster entering its range each fires and cools down for its own row's CD,
+    // the sting hurting it, the slow trap slowing it by Effect1 for Effect2 seconds; a trap sold (E, stand-alone as the
+    // guide) is gone, its cells free and its crystals refunded at the sell rate
     [Fact]
-    public void TrapIsPlacedFiresAndIsSold()
+    public void TrapsArePlacedFireAtTheirOwnCDAndAreSold()
     {
-        PlayerInfo me = Battle("10,1:1,1", new Vector3(30, 0, 0));
-        TrapGridComponent grid = Grid();
+        PlayerInfo me = Battle("1,1:4,1", new Vector3(30, 0, 0));
+        TrapGridComponent grid = Grid(TrapType.TT_Ground);
         TrapSkillControl traps = me.m_RoleAttribute.m_TrapControl;
-        TrapItem item = TrapItemHelper.GetTrapInfoByXml(10);
+        TrapItem sting = TrapItemHelper.GetTrapInfoByXml(1), slow = TrapItemHelper.GetTrapInfoByXml(4);
 
         Press("ChangeShortCut");                                    // Q: trap mode
-        Press("ShortCut1");                                         // the first trap of the player's list: 10
+        Press("ShortCut1");                                         // the first trap of the player's list: 1
         Assert.True(traps.enabled);
         traps.SelectTarget(grid.GetComponent<ObjAttribute>(), Aim(grid, new Vector3(3, 0, 3)));
         Assert.Equal((int)GameEnum.TrapReturn.TR_OK, traps.OnKeyTrapLeftDown());
         TrapAttributeComponent trap = (TrapAttributeComponent)grid.m_TrapList.Values.Single().m_RoleAttribute;
         Assert.Equal(new[] { 22, 23, 32, 33 }, Blocked(grid));      // the 2x2 footprint around the vertex (3, 3)
-        Assert.Equal(450 - item.crystalValue, me.CrystalCur);
-        Assert.Equal((450 - item.crystalValue).ToString(), warGUIPveTc.Instance.m_moneyValue.text);
+        Press("ShortCut2");                                         // the slow trap
+        traps.SelectTarget(grid.GetComponent<ObjAttribute>(), Aim(grid, new Vector3(5, 0, 3)));
+        Assert.Equal((int)GameEnum.TrapReturn.TR_OK, traps.OnKeyTrapLeftDown());
+        TrapAttributeComponent slowTrap = (TrapAttributeComponent)grid.m_TrapList.Values.Single(t => t.m_RoleAttribute != trap).m_RoleAttribute;
+        Assert.Equal(450 - sting.crystalValue - slow.crystalValue, me.CrystalCur);
+        Assert.Equal((450 - sting.crystalValue - slow.crystalValue).ToString(), warGUIPveTc.Instance.m_moneyValue.text);
 
         MonsterAttribute monster = Monster(new Vector3(3, 0, 4));
-        float hp = monster.HPCur;
-        trap.SendMessage("OnTriggerEnter", monster.collider);       // physics: the monster walks into its range
+        float hp = monster.HPCur, speed = monster.m_RS;
+        trap.SendMessage("OnTriggerEnter", monster.collider);       // physics: the monster walks into their ranges
+        slowTrap.SendMessage("OnTriggerEnter", monster.collider);
         Step(1);
-        float hurt = item.trapEffect1[0] * (1 - monster.GetArmorRelief(item.trapEffect2[0]));   // level 1: Effect1/2[0]
+        float hurt = sting.trapEffect1[0] * (1 - monster.GetArmorRelief(0));    // level 1: Effect1[0], no armor relief
         Assert.Equal(hp - (hurt * (1 - monster.m_DefencePer) - monster.m_Defence), monster.HPCur, 3);
-        Assert.Equal(GameEnum.SkillReturn.SR_ErrCD, trap.GetComponent<RS_SkillBase>().CheckCanUseSkill());
+        Assert.Equal((1 - slow.trapEffect1[0]) * speed, monster.m_RS, 3);
+        Step(1.2f);                                                 // 2.2 s: past the slow's Effect2[0] (2 s)
+        Assert.Equal(speed, monster.m_RS, 3);
+        RS_SkillBase stingSkill = trap.GetComponent<RS_SkillBase>(), slowSkill = slowTrap.GetComponent<RS_SkillBase>();
+        Step(0.7f);
+        Assert.Equal(GameEnum.SkillReturn.SR_ErrCD, stingSkill.CheckCanUseSkill());
+        Step(0.2f);                                                 // 3.1 s: past row 1's CD (3 s)
+        Assert.Equal(GameEnum.SkillReturn.SR_OK, stingSkill.CheckCanUseSkill());
+        Step(1.8f);
+        Assert.Equal(GameEnum.SkillReturn.SR_ErrCD, slowSkill.CheckCanUseSkill());
+        Step(0.2f);                                                 // 5.1 s: past row 4's CD (5 s)
+        Assert.Equal(GameEnum.SkillReturn.SR_OK, slowSkill.CheckCanUseSkill());
 
+        float crystals = me.CrystalCur;
         traps.SelectTarget(trap, Aim(trap, trap.transform.position));
         Press("Sell");
-        Assert.Equal(450 - item.crystalValue * (1 - me.m_RoleAttribute.GetTrapSellRate()), me.CrystalCur, 3);
-        Assert.Empty(Blocked(grid));
+        Assert.Equal(crystals + sting.crystalValue * me.m_RoleAttribute.GetTrapSellRate(), me.CrystalCur, 3);
+        Assert.Equal(new[] { 24, 25, 34, 35 }, Blocked(grid));      // only the slow trap's cells
         Step(1.2f);
         Assert.False(trap);
     }
@@ -76,25 +95,34 @@ public class FieldTests : IDisposable
         Assert.Equal(placed + (ret == GameEnum.TrapReturn.TR_OK ? 1 : 0), grid.m_TrapList.Count);
     }
 
-    // J43: map 101's first wave spawns from its table, opens the door and walks its path to the crystal; a monster takes
-    // the hero who comes near as its target by threat and attacks him; monsters at the crystal hurt it, the guardian's
-    // HP follows it on the HUD, and at 0 the game is over for the monsters
+    // J43: in the guide battle (map 2, stand-alone) the first wave spawns from its table, opens the door and walks its path
+    // to the crystal, each monster marked on the minimap (J45); a monster takes the hero who comes near as its target by
+    // threat and attacks him; the wave killed, the next wave's row counts down its NextTime and that wave comes by itself;
+    // its monsters at the crystal (given its health by the stand-alone start) hurt it, the guardian's HP follows it on the
+    // HUD, and at 0 the game is over for the monsters
     [Fact]
-    public void WaveWalksToTheCrystalTargetsByThreatAndEndsTheGame()
+    public void WavesFollowOnTheirTimersAndHurtTheCrystalUntilTheGameEnds()
     {
         UnityEngine.Random.seed = 1;    // the monsters' random choices, the same each run
-        PlayerInfo me = Battle("10,1", new Vector3(30, 0, 0));
-        MonsterSpawnTF spawn = Level();
+        MonsterSpawnTF spawn = null;
+        PlayerInfo me = Battle("1,1", new Vector3(30, 0, 0), false, 0, hud =>
+        {
+            hud.GetComponent<warGUIcentre>().spawnTickSN = Placeholder.Create<SpriteNumbers>(null, null, hud.transform);
+            Placeholder.Create<warGUITrap>(null, t => t.myKey = "Trap", hud.transform);
+            Placeholder.Create<warGUIStarting>(null, null, hud.transform);
+            spawn = Level("2_0");
+        });
         CampCrystalAttribute crystal = spawn.m_MonsterTarget.GetComponent<CampCrystalAttribute>();
-        Rpc(SpawnPlayerInGroup.Instance, "RPC_SyncGuardHp", 100, 100);   // the server's guardian HP brings the crystal alive
+        Assert.Equal(100, crystal.HPCur);
         spawn.CltStartSpawnMonster();
         Assert.True(spawn.Pve_door.GetComponent<DoorCon>().IsConllapsed);
-        Step(11);
+        Step(5.5f);                                                 // past the wave's Time (5 s)
         SpawnMonsterInfo wave = spawn.m_MapSpawnMonsterInfo.GetSpawnMonsterInfos(0, 0).Single();
         MonsterAttribute[] monsters = UnityEngine.Object.FindObjectsOfType<MonsterAttribute>();
         Assert.Equal(wave.SpawnCount, monsters.Length);
         Assert.All(monsters, m => Assert.Equal(MonsterInfoHelper.GetMonsterItem(StaticData.MonsterPrefabID.MA_Beggar).GetHPBase(wave.MonsterLv), m.m_HPMax));
         Assert.All(monsters, m => Assert.True(m.transform.position.z > 5));   // past the path's first point
+        Assert.Equal(monsters.Length, warGUIMap.Instance.m_ParentsTeam[1].transform.childCount);
 
         MonsterAttribute last = monsters.OrderBy(m => m.transform.position.z).First();
         me.m_RoleAttribute.transform.position = last.transform.position + new Vector3(1, 0, 0);
@@ -103,16 +131,61 @@ public class FieldTests : IDisposable
         Step(2);
         Assert.True(me.m_RoleAttribute.HPCur < me.m_RoleAttribute.m_HPMax);
 
-        Step(10);
-        Assert.True(crystal.HPCur <= 0);
+        foreach (MonsterAttribute m in monsters) m.OnHurtHP(m.HPCur, me.m_RoleAttribute, StaticData.SkillHitAttribute.SHA_Nature);
+        me.m_RoleAttribute.transform.position = new Vector3(30, 0, 0);   // back out of the monsters' way
+        Step(0.2f);
+        SpawnMonsterInfo next = spawn.m_MapSpawnMonsterInfo.GetSpawnMonsterInfos(0, 1).Single();
+        Assert.Equal(next.Desc, warGUIcentre.Instance.spawnTxt.text);
+        Step(next.NextTime - 1);
+        Assert.Empty(UnityEngine.Object.FindObjectsOfType<MonsterAttribute>());
+        Step(5);                                                    // the countdown's end, then the wave's two armors
+        monsters = UnityEngine.Object.FindObjectsOfType<MonsterAttribute>();
+        Assert.Equal(next.SpawnCount, monsters.Length);
+        Assert.All(monsters, m => Assert.Equal(StaticData.MonsterPrefabID.MA_Armor, m.m_MonsterPrefabID));
+
+        Step(25);
+        Assert.True((int)crystal.HPCur <= 0);
         Assert.Equal(0, warGUIcentre.Instance._watchmenHpCurValue);
         Assert.Equal("0", warGUIPveTc.Instance.m_defendSchedule.fillValue.text);
         Assert.True(warGUIcentre.Instance.pveGameOver);
+        me.m_RoleAttribute.transform.position = monsters[0].transform.position + new Vector3(1, 0, 0);
         float hp = me.m_RoleAttribute.HPCur;
         bool hit = false;
         me.m_RoleAttribute.OnRoleUpdateHP += (go, cur, max) => { hit |= cur < hp; hp = cur; };
         Step(3);
-        Assert.False(hit);                                          // the monsters' brains stop
+        Assert.False(hit);                                          // the monsters' brains stop: the hero beside one is left alone
+    }
+
+    // a campaign map's waves come at the difficulty the battle server gives (its answer to RPC_GetDifficultyMode): map
+    // 101's first wave on normal brings that mode's rows, beggars and armors of level 2
+    [Fact]
+    public void WavesSpawnAtTheDifficultyTheServerGives()
+    {
+        MonsterSpawnTF spawn = null;
+        Battle("1,1", new Vector3(30, 0, 0), false, 0, hud => spawn = Level());
+        Rpc(Netbase.Singleton, "RPC_OnGetDifficultyMode", (int)GameValueDefine.PVE_DIFFICULTY_MODE.NORMAL);
+        spawn.CltStartSpawnMonster();
+        Step(10.2f);                                                // the wave's Time
+        SpawnMonsterInfo wave = spawn.m_MapSpawnMonsterInfo.GetSpawnMonsterInfos((int)GameValueDefine.PVE_DIFFICULTY_MODE.NORMAL, 0).Single();
+        MonsterAttribute[] monsters = UnityEngine.Object.FindObjectsOfType<MonsterAttribute>();
+        Assert.Equal(wave.SpawnCount * wave.MonsterNames.Length, monsters.Length);
+        Assert.Equal(new[] { StaticData.MonsterPrefabID.MA_Beggar, StaticData.MonsterPrefabID.MA_Armor }, monsters.Select(m => m.m_MonsterPrefabID).Distinct().OrderBy(id => id));
+        Assert.All(monsters, m => Assert.Equal(MonsterInfoHelper.GetMonsterItem(m.m_MonsterPrefabID).GetHPBase(wave.MonsterLv), m.m_HPMax));
+    }
+
+    // J39: every drop of a kill loads: the queen (map 101's second wave) draws twice from her drop list (dropinfo 2), and both
+    // goods come down where she fell
+    [Fact]
+    public void EveryDropOfAKillLoads()
+    {
+        UnityEngine.Random.seed = 1;
+        PlayerInfo me = Battle("1,1", new Vector3(30, 0, 0));
+        MonsterAttribute queen = Monster(new Vector3(3, 0, 4), "bosshorse", 1);
+        queen.OnHurtHP(queen.HPCur, me.m_RoleAttribute, StaticData.SkillHitAttribute.SHA_Nature);
+        Step(0.2f);
+        DropGoods[] goods = UnityEngine.Object.FindObjectsOfType<DropGoods>();
+        Assert.Equal(Drop.GetDropListInfo(2).DropCount, goods.Length);
+        Assert.All(goods, g => Assert.Equal(new Vector2(3, 4), new Vector2(g.transform.position.x, g.transform.position.z)));
     }
 
     // a monster's threat list: its head, the target its brain attacks, is the role with the most threat; threat added
@@ -222,7 +295,7 @@ public class FieldTests : IDisposable
     }
 
     // J45: the PVP HUD shows the camps' scores and the fight's time left as the server syncs them, the time counting
-    // down with the frames, and the hero's HP after an enemy's hit
+    // down with the frames, both heroes on the minimap, and the hero's HP after an enemy's hit
     [Fact]
     public void HudShowsScoresTimeLeftAndHealth()
     {
@@ -247,6 +320,7 @@ public class FieldTests : IDisposable
         Rpc(spawn, "RPC_SyncPlayerCamp", 2000L, 2, 2, string.Empty, false, string.Empty, string.Empty, 1, 0, 0, 0, 600f, string.Empty);
         Rpc(spawn, "RPC_SyncPlayerRole", 2, "enemy", new Vector3(-5, 0, -5), 0, 2, 0, 0, 0, 0, 0, 0, 1, 0, 0, 0);
         Step(0.5f);
+        Assert.Equal(2, warGUIMap.Instance.m_ParentsTeam[0].transform.childCount);   // the players' marks
         RoleAttributeBase hero = me.m_RoleAttribute;
         hero.OnHurtHP(150, spawn.GetRole(2), StaticData.SkillHitAttribute.SHA_Nature);
         Assert.Equal((int)hero.HPCur + "/" + (int)hero.m_HPMax, warGUIRedenergyUpdate.Instance.hpValue.text);
@@ -517,7 +591,6 @@ public class FieldTests : IDisposable
         HeroPrefab();
         scene.Add(Placeholder.Create<ConfigSingle>(null, c => c.m_stand_alone = true).gameObject);
         if (ReferenceEquals(Netbase.Singleton, null)) Placeholder.Create<Netbase>();
-        Netbase.Singleton.m_IsSingleMode = true;
         Netbase.Singleton.m_IsPvPMode = pvp ? GameValueDefine.PVP_PVE.PVP : GameValueDefine.PVP_PVE.PVE;   // as the lobby sets it
         GameObject camera = new GameObject("Main Camera", typeof(Camera));
         camera.tag = "MainCamera";
@@ -531,17 +604,20 @@ public class FieldTests : IDisposable
         centre.SpwanDesc = new GameObject("SpawnDesc");
         centre.SpwanDesc.transform.parent = gui.transform;
         centre.spawnTxt = Placeholder.Create<UILabel>("SpawnTxt", null, gui.transform);
+        World.MiniMap(gui.transform);
         centre.userHint = Placeholder.Create<warGUIHintMessage>(null, h => h.messageItem = new[] { Placeholder.Create<warGUItimeLapseHideTxt>() }, gui.transform);
-        if (!pvp) Placeholder.Create<warGUIPveTc>(null, t => t.m_shakeObj.AddComponent<Animation>(), gui.transform);
         if (hud != null) hud(gui);
         gui.SetActive(true);
         scene.Add(gui);
 
         StartPosition red = StartAt("Red", PlayerCamp.playerCamp.PC_Red, at);
         StartPosition blue = StartAt("Blue", PlayerCamp.playerCamp.PC_Blue, -at);
-        SpawnPlayerInGroup spawn = Placeholder.Create<SpawnPlayerInGroup>(null, s => s.m_StartPosition = new[] { red.gameObject, blue.gameObject });
+        SpawnPlayerInGroup spawn = Placeholder.Create<SpawnPlayerInGroup>(null, s =>
+        {
+            s.m_StartPosition = new[] { red.gameObject, blue.gameObject };
+            s.campCrystals = UnityEngine.Object.FindObjectsOfType<CampCrystalAttribute>();   // the level's, if it has one
+        });
         scene.Add(spawn.gameObject);
-        Rpc(spawn, "RPC_SyncGuardHp", 100, 100);                    // the guardian's HP, as the battle server sends it
 
         GameObject start = new GameObject("Local_SpawnPlayerInit");
         start.SetActive(false);
@@ -556,6 +632,8 @@ public class FieldTests : IDisposable
         init.startPosition = red;
         start.SetActive(true);
         scene.Add(start);
+        // the PVE top bar, on the panel the HUD shows once the hero is born: it starts after the spawn
+        if (!pvp) Placeholder.Create<warGUIPveTc>(null, t => t.m_shakeObj.AddComponent<Animation>(), gui.transform);
         Step(0.2f);
         PlayerInfo me = spawn.GetLocalPlayerInfo();
         scene.Add(me.m_RoleAttribute.gameObject);
@@ -572,7 +650,9 @@ public class FieldTests : IDisposable
     // a trap grid of the level: 10 x 10 cells of 1 m from its frame's origin, aimed at through its collider
     TrapGridComponent Grid(TrapType type = TrapType.TT_Wall)
     {
-        TrapPrefab();
+        TrapPrefab<RS_TrapWallSting>("RT_WallSting", TrapType.TT_Wall);
+        TrapPrefab<RS_TrapSting>("RT_Sting", TrapType.TT_Ground);
+        TrapPrefab<RS_TrapSlow>("RT_Slow", TrapType.TT_Ground);
         GameObject frame = new GameObject("TrapGrids");
         scene.Add(frame);
         return Placeholder.Create<TrapGridComponent>("TrapGrid_Wall_01", g =>
@@ -598,29 +678,33 @@ public class FieldTests : IDisposable
         return Enumerable.Range(0, grid.TrapGrid.NumberOfCells).Where(grid.TrapGrid.IsBlocked).ToArray();
     }
 
-    // a monster the level's spawn point brings in, as the server's RPC_SyncMonster has it (MonsterSpawnTF.SyncMonster)
-    MonsterAttribute Monster(Vector3 at)
+    // a monster of a wave (a beggar of the first unless named) the level's spawn point brings in, as the server's
+    // RPC_SyncMonster has it (MonsterSpawnTF.SyncMonster)
+    MonsterAttribute Monster(Vector3 at, string name = "beggar", int wave = 0)
     {
         MonsterSpawnTF spawn = MonsterSpawn.GetInstance(0) as MonsterSpawnTF ?? Level();
         int objid = RoleInfo.AllocateRoleID();
-        spawn.SyncMonster(RoleInfo.SelfObjID, 0, objid, 0, (int)PlayerCamp.playerCamp.PC_Monster, "beggar", 0, at, 0, 1);
+        spawn.SyncMonster(RoleInfo.SelfObjID, 0, objid, wave, (int)PlayerCamp.playerCamp.PC_Monster, name, 0, at, 0, 1);
         Step(0.2f);
         MonsterAttribute monster = (MonsterAttribute)RoleInfo.GetRoleInfo(objid).m_RoleAttribute;
         scene.Add(monster.gameObject);
         return monster;
     }
 
-    // the PVE level's monster side: the spawn point of map 101, the door it opens, the monsters' path and the crystal
-    MonsterSpawnTF Level()
+    // the PVE level's monster side: the spawn point of a map (101 unless named), the door it opens, the monsters' path and
+    // the crystal
+    MonsterSpawnTF Level(string spawnKey = "101_0")
     {
         MonsterPrefab("beggar", StaticData.MonsterPrefabID.MA_Beggar);
         MonsterPrefab("armor", StaticData.MonsterPrefabID.MA_Armor);
         MonsterPrefab("bosshorse", StaticData.MonsterPrefabID.MA_BossHorse);
+        foreach (string goods in Drop.m_DropXMLList.Values)           // what a kill drops, a prefab a kind
+            if (Resources.Load("assetbundles/DropSceneObj/" + goods) == null)
+                Placeholder.ResourcePrefab("assetbundles/DropSceneObj/" + goods, go => go.AddComponent<DropGoods>());
         GameObject crystal = new GameObject("Crystal");
         crystal.transform.position = new Vector3(0, 0, 30);
         crystal.AddComponent<CampCrystalAttribute>().m_ObjAttributeType = ObjAttributeType.OAT_NPC;
         scene.Add(crystal);
-        SpawnPlayerInGroup.Instance.campCrystals = new[] { crystal.GetComponent<CampCrystalAttribute>() };
         LinkedPointPathComponent path = Placeholder.Create<LinkedPointPathComponent>("Path", p =>
         {
             p.pathID = 1;
@@ -642,7 +726,7 @@ public class FieldTests : IDisposable
         MonsterSpawnTF spawn = Placeholder.Create<MonsterSpawnTF>("MonsterSpawn", m =>
         {
             m.m_SpawnID = 0;
-            m.m_SpawnKeyID = "101_0";
+            m.m_SpawnKeyID = spawnKey;
             m.m_PointPath = new[] { path };
             m.m_MonsterTarget = crystal;
             m.Pve_door = door.gameObject;
@@ -678,17 +762,17 @@ public class FieldTests : IDisposable
         });
     }
 
-    // the wall sting (trap 10): its footprint, its skill (a burst hitting the enemies within 2.5 m) and the brain that
-    // fires it when one enters its range
-    static void TrapPrefab()
+    // a trap (the wall sting 10, the ground sting 1, the slow trap 4): its footprint, its skill (a burst hitting the
+    // enemies within 2.5 m) and the brain that fires it when one enters its range
+    static void TrapPrefab<T>(string name, TrapType type) where T : RS_SkillBase
     {
-        string path = ResourcePath.GM_TRAP_PREFABS + "RT_WallSting";
+        string path = ResourcePath.GM_TRAP_PREFABS + name;
         if (Resources.Load(path) != null) return;
         Placeholder.ResourcePrefab(path, go =>
         {
             go.AddComponent<BoxCollider>().isTrigger = true;
             TrapAttributeComponent trap = go.AddComponent<TrapAttributeComponent>();
-            trap.m_TrapType = TrapType.TT_Wall;
+            trap.m_TrapType = type;
             trap.m_ObjAttributeType = ObjAttributeType.OAT_Trap;
             trap.m_NummberPrefab = Number();
             go.AddComponent<TrapObstacleComponent>();
@@ -697,10 +781,10 @@ public class FieldTests : IDisposable
             go.AddComponent<SkillIncant>();
             go.AddComponent<SkillDischarge>();
             go.AddComponent<RoleSkillControl>();
-            RS_TrapWallSting sting = go.AddComponent<RS_TrapWallSting>();
-            sting.m_SkillHitKind = StaticData.SkillHitKind.SHK_OtherEnemy;
-            sting.m_RealsePoint = StaticData.RealsePoint.LocalZero;
-            sting.m_FirePiece = Burst("StingBurst", 2.5f);
+            T skill = go.AddComponent<T>();
+            skill.m_SkillHitKind = StaticData.SkillHitKind.SHK_OtherEnemy;
+            skill.m_RealsePoint = StaticData.RealsePoint.LocalZero;
+            skill.m_FirePiece = Burst(name + "Burst", 2.5f);
             go.AddComponent<TrapBrainBase>();
         });
     }
@@ -718,9 +802,14 @@ public class FieldTests : IDisposable
             monster.m_ObjAttributeType = ObjAttributeType.OAT_Monster;
             monster.m_NummberPrefab = Number();
             go.AddComponent<Locomotion_Point>();
+            go.AddComponent<Drop>();
+            go.AddComponent<Animation>();
             go.AddComponent<CharacterAnimation>();
             go.AddComponent<CDTimer>();
-            go.AddComponent<BuffControl>();
+            BuffConfig buffs = go.AddComponent<BuffConfig>();
+            buffs.m_BuffIDs = new[] { StaticData.BuffIDs.Buff_TrapSlow };
+            buffs.m_BuffPrefabs = new[] { Placeholder.Prefab("Buff_TrapSlow", b => b.AddComponent<Buff_TrapSlow>()) };
+            go.AddComponent<BuffControl>().buffConfig = buffs;
             go.AddComponent<SkillIncant>();
             go.AddComponent<SkillDischarge>();
             go.AddComponent<RoleSkillControl>();
@@ -781,10 +870,11 @@ public class FieldTests : IDisposable
         SpawnPlayerInGroup spawn = SpawnPlayerInGroup.Instance;
         if (spawn && spawn.GetLocalPlayerInfo() != null) spawn.OnPlayerDisconnected(RoleInfo.SelfObjID);   // drops its monster group
         foreach (GameObject go in scene) if (go) UnityEngine.Object.Destroy(go);
+        foreach (DropGoods goods in UnityEngine.Object.FindObjectsOfType<DropGoods>()) UnityEngine.Object.Destroy(goods.gameObject);
         foreach (TrapGridComponent grid in TrapGridComponent.m_TrapGridList.ToArray())
             foreach (TrapInfo t in grid.m_TrapList.Values) if (t.m_RoleAttribute) UnityEngine.Object.Destroy(t.m_RoleAttribute.gameObject);
         ConfigSingle.stand_alone = false;
-        if (!ReferenceEquals(Netbase.Singleton, null)) Netbase.Singleton.m_IsSingleMode = false;
+        MonsterSpawnTF.m_DifficultyMode = GameValueDefine.PVE_DIFFICULTY_MODE.EASY;
         RoleInfo.Clear();
         PlayerGroup.Clear();
         RoleInfo.SelfRoleID = -1;

@@ -185,6 +185,7 @@ public class MonsterSpawnTF : MonsterSpawn
     public PveBackgroundAudioControl Pve_audio;
     public void OnDifficultyMode(GameValueDefine.PVE_DIFFICULTY_MODE mode)
     {
+        m_DifficultyMode = mode;
         if (MonsterSpawn.Instances.Count > 0 && warGUIPveTc.Instance.m_allWave)
             warGUIPveTc.Instance.m_allWave.text = MonsterSpawn.Instances[0].m_MapSpawnMonsterInfo.GetAllWave((int)m_DifficultyMode).ToString();
     }
@@ -345,6 +346,7 @@ public class MonsterSpawnTF : MonsterSpawn
                     instantiateMonsterAttribute.OnDoMonsterDestroy += DestroyMonster;
 
                     instantiateMonsterAttribute.InitMonsterAttribute(smi.MonsterLv, smi.DropId, difficultyMode);
+                    warGUIcentre.Instance.AddObject(instantiateMonster, warGUIcentre.MapMark.Monster);
 
                     MonsterBrain[] brains = instantiateMonster.GetComponents<MonsterBrain>();
 

@@ -1271,6 +1271,8 @@ public class SpawnPlayerInGroup : MonoBehaviour
         }
         RPC_SyncPlayerCamp(roleID, objid, camp, equips, isRoomer,
         magicStuff, trapListStr, pvporpve, gameMode, winMode, winCondition, leftTime, skillList);
+        int guardHP = PlayerGroup.GetPlayerGroup(m_GroupID).m_GuardHP;
+        RPC_SyncGuardHp(guardHP, guardHP);
 
     }
     [RPC]
@@ -1709,6 +1711,7 @@ public class SpawnPlayerInGroup : MonoBehaviour
         if (warGUIcentre.Instance && warGUIcentre.Instance)
         {
               warGUIcentre.Instance.AddTeamInforMoble(go);
+              warGUIcentre.Instance.AddObject(go, warGUIcentre.MapMark.Player);
         }
     }
 
@@ -1988,6 +1991,7 @@ public class SpawnPlayerInGroup : MonoBehaviour
         if (warGUIcentre.Instance && warGUIcentre.Instance)
         {
             warGUIcentre.Instance.AddTeamInforMoble(go);
+            warGUIcentre.Instance.AddObject(go, warGUIcentre.MapMark.Player);
         }
     }
 
