@@ -503,7 +503,7 @@ static class ObjectExtend
 			{
 				//enum methods which are tagged "RPC"
 				for (Type type = c.GetType(); type != null && type != typeof(MonoBehaviour); type = type.BaseType)
-				foreach(MethodInfo m in type.GetMethods(BindingFlags.NonPublic|BindingFlags.Static|BindingFlags.Instance))
+				foreach(MethodInfo m in type.GetMethods(BindingFlags.Public|BindingFlags.NonPublic|BindingFlags.Static|BindingFlags.Instance))
 				{
 
 
