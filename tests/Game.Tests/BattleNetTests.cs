@@ -206,14 +206,20 @@ public class BattleNetTests
     // ---- shared setup ----
 
     // a player on hero 1 (CannonMan) in a battle the lobby opened (with an AI of hero 1 in the other camp for PvP when
-    // kills are counted): the client in the state RpcEntryGameBack leaves it, then the game's own UILoading.LoadingBattleScene
-    internal static Fighter Enter(string name, int mapId, int pvpPveFb, int killTarget = 0, int gameMode = 0)
+    // kills are counted; with a battle item the player put into the hero's first slot in the lobby): the client in the state
+    // RpcEntryGameBack leaves it, then the game's own UILoading.LoadingBattleScene
+    internal static Fighter Enter(string name, int mapId, int pvpPveFb, int killTarget = 0, int gameMode = 0, int prop = 0)
     {
         string error;
         Account account = Account.Login(name, "pw", out error);
         account.openAvator = "1,1:2,1";
         account.selectAvator = 1;
         LobbyUserInfo user = World.Login(name);
+        if (prop > 0)
+        {
+            PersonAction.SendFightUseProp(0, PacketItemHelper.GetItem0ByPropId(prop).itemUUID, 1);
+            Assert.True(World.Until(() => { lock (account) return account.BattleItems(1).StartsWith(prop + ","); }, 100f));
+        }
         Battle battle = BattleService.Open(++roomIds, mapId, pvpPveFb, gameMode, 0, killTarget);
         Fighter me = battle.Add(account, 1, account.selectAvator, true, string.Empty);
         if (killTarget > 0)

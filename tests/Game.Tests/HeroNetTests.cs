@@ -37,16 +37,17 @@ public class HeroNetTests
     }
 
     // J39, J47: the hero's HP and MP are hero_attr 1's at level 1 with its worn pieces' (equip.xml 1104, 1105 × 1.1):
-    // 630 + 176, 210 + 22; the chain's MP (20 × (0.5 + 1/20)) comes back on the HUD; the HUD's potion heals 30% of the HP
-    // the server keeps, a second one within its cooldown is refused. The AI hero takes the player who comes within its
-    // range as its target and casts at it; its hit on the player's last HP makes the player a beast, then dead: the relive
-    // window names the AI and offers the relive at once for a diamond, which brings the hero back with full HP
+    // 630 + 176, 210 + 22; the chain's MP (20 × (0.5 + 1/20)) comes back on the HUD; the HUD's potion (put in the hero's
+    // slot in the lobby) heals 30% of the HP the server keeps, a second one within its cooldown is refused. The AI hero
+    // takes the player who comes within its range as its target and casts at it; its hit on the player's last HP makes the
+    // player a beast, then dead: the relive window names the AI and offers the relive at once for a diamond, which brings
+    // the hero back with full HP
     [Fact]
     public void AiHeroFightsBackAndTheDeadPlayerComesBack()
     {
         string error;
         Account.Login("hnet39", "pw", out error).rmb = 1;
-        Fighter me = BattleNetTests.Enter("hnet39", 10000, PVP, 2);
+        Fighter me = BattleNetTests.Enter("hnet39", 10000, PVP, 2, 0, 5001);
         try
         {
             Assert.True(BattleNetTests.Started(me));
@@ -57,8 +58,6 @@ public class HeroNetTests
             Assert.True(Play(() => { if (mp.Count == 0 || mp[mp.Count - 1] != bar.text) mp.Add(bar.text); return mp.Count == 3; }, 30f));
             Assert.Equal(new[] { "232/232", "221/232", "232/232" }, mp.ToArray());
 
-            SpawnPlayerInGroup.Instance.GetLocalPlayerInfo().GetPropList("5001,0,5,1");   // the slots as RPC_SyncPlayerCamp gives them
-            warGUIPropIcon.Instance.propList();
             GameObject potion = warGUIPropIcon.Instance.propIconList[0].gameObject;
             UILabel count = warGUIPropIcon.Instance.propIconList[0].NumElement;
             lock (me.battle) me.hp = 315f;
