@@ -24,8 +24,8 @@ namespace GameServer
         // a new account's bag: propId, count, level (the head piece is for hero 2, whose other pieces it wears)
         private static readonly int[,] STARTER_BAG =
         {
-            { 1203, 1, 2 }, { 5001, 5, 1 }, { 5002, 3, 1 }, { 7001, 3, 1 }, { 7002, 1, 1 }, { 11001, 10, 1 },
-            { 14001, 3, 1 }, { 16001, 1, 1 }, { 1, 2, 1 },
+            { 1203, 1, 2 }, { 5001, 5, 1 }, { 5002, 3, 1 }, { 5003, 2, 1 }, { 7001, 3, 1 }, { 7002, 1, 1 },
+            { 11001, 10, 1 }, { 14001, 3, 1 }, { 16001, 1, 1 }, { 1, 2, 1 },
         };
         private const int STARTER_NO_WEAR = 3; // the head slot: heroes start without a head piece
         private static readonly int[] STARTER_TRAPS = { 1, 10 }; // trap.xml's "初始拥有" traps

@@ -52,6 +52,7 @@ namespace GameServer
         RPC_OnFireDownTarget = 59, RPC_SyncOnHurtHP = 63, RPC_SyncMP = 73, RPC_SelectRace = 78, RPC_ReliveLocalPlayer = 82,
         RPC_SyncDropInfos = 119, RPC_SyncUsePropRlt = 122, RPC_CreateTargetPiece = 132,
         RPC_IncantSkillOk = 140, RPC_OnGoDead = 39,
+        RPC_AddBuff = 12, RPC_DelBuff = 13, RPC_SyncServerWalkSpd = 19,
     }
 
     // a player of the battle; account null: an AI of the room, played by a client (roleID 0, automaton aiMode + 1)

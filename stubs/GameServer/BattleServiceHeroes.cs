@@ -31,11 +31,18 @@
 //                                   promptly; RPC_SelectRace(hero) the player's: full HP and MP, RPC_SyncPlayerRole to every
 //                                   fighter
 //   RPC_GetSyncAttribute(objid)     RPC_SyncAttribute(hp, mp, hpMax, mpMax, speed, speed, attack speed, 0) to the caller
-//                                   (attack speed: Attack_Spd raised by strongstar.xml's AttackSpdT, as InitAttackSpdT)
+//                                   (speed: RSBase with the hero's speed buff, as RoleAttribute.UpdateAttribute makes it,
+//                                   (1 + per) (RSBase + add); attack speed: Attack_Spd raised by strongstar.xml's AttackSpdT,
+//                                   as InitAttackSpdT)
 //   RPC_SyncPropUse(prop)           a battle item (battle_items.xml) in the account's bag, its group (prop.xml CdId) cool:
 //                                   one used up if disposable, an HP/MP item (type 2, 10, 11: effects "hp,mp", each N or
-//                                   N%) heals (RPC_ResumeHPMP(hp, mp) to every fighter), RPC_SyncUsePropRlt(0, prop, count
-//                                   left, cooldown) to the caller; none: RPC_SyncUsePropRlt(1, prop, 0, 0), cooling: (2, ...)
+//                                   N%) heals (RPC_ResumeHPMP(hp, mp) to every fighter), a buff item (type 8: effects
+//                                   "buff,values") gives the user the buff for the item's time: RPC_AddBuff(buff, time,
+//                                   user) to every fighter, RPC_DelBuff(buff) when the time is over (online the client ends
+//                                   a buff only when told); RPC_SyncUsePropRlt(0, prop, count left, cooldown) to the caller;
+//                                   none: RPC_SyncUsePropRlt(1, prop, 0, 0), cooling: (2, ...)
+//   a speed buff's start and end    RPC_SyncServerWalkSpd(speed, speed) to every fighter on the hero's object (the client's
+//                                   buff reckons the hero's speed, but the hero moves at the speed SendSpeedChange passes on)
 //   RPC_AddBackPackItem(uid, item, count)   a drop picked up goes into the account's bag: RPC_SyncDropInfos(its
 //                                   dropinfo.xml droptype, count, item, count) to the caller
 // Every second a living hero short of MP regains MP_RESUME: RPC_ResumeMP(mp) to every fighter.
@@ -56,6 +63,8 @@ namespace GameServer
         public Life life;
         public int killer = -1;                                                  // the hero that made it a beast
         public readonly Dictionary<int, DateTime> itemReady = new Dictionary<int, DateTime>(); // by cooldown group
+        public readonly Dictionary<int, int> buffs = new Dictionary<int, int>(); // the buffs on the hero: by id, its start
+        public int buffStarts;
     }
 
     public partial class Battle
@@ -70,6 +79,9 @@ namespace GameServer
         public const float RELIVE_SECONDS = 10f; // RoleAttribute.m_WaitReliveTime: a hero's wait under the stand-alone rules
         public const float MP_RESUME = 60f;      // RoleAttributeBase.m_MPResumeBase: MP a second under the stand-alone rules
         private const int ATTACK = 0, ARMOR = 1, MAGIC = 2, RESIST = 3, HP = 4, MP = 5, PVE_FB = 100;
+        private const int BUFF_ITEM = 8;         // BattleItemEffect.EffectType.BIE_ET_ADDBUFF
+        private const int MOVE_SPD_BUFF = 38;    // StaticData.BuffIDs.Buff_ChangeMoveSpd: its own m_MS and m_MSPer, which it
+        private const float MOVE_SPD = 0f, MOVE_SPD_PER = 0.5f;   // takes when RPC_AddBuff starts it (no values come with it)
         private static int lastPiece;
         private static readonly Timer resume = new Timer(_ => Resume(), null, 1000, 1000);
 
@@ -342,8 +354,7 @@ namespace GameServer
                 Fighter f = Hero(b, objid);
                 if (f != null)
                 {
-                    float speed = Float(EconomyTables.Hero(f.hero), "RSBase");
-                    peer.Send(objid, Call.RPC_SyncAttribute, f.hp, f.mp, f.hpMax, f.mpMax, speed, speed, AttackSpeed(f), 0f);
+                    peer.Send(objid, Call.RPC_SyncAttribute, f.hp, f.mp, f.hpMax, f.mpMax, Speed(f), Speed(f), AttackSpeed(f), 0f);
                 }
             }
         }
@@ -386,6 +397,7 @@ namespace GameServer
                     }
                 }
                 Heal(f, row);
+                AddBuff(f, row);
                 peer.Send(peer.objid, Call.RPC_SyncUsePropRlt, 0, prop, owned.count, cooldown);
             }
         }
@@ -402,6 +414,47 @@ namespace GameServer
             f.hp = Math.Min(f.hpMax, f.hp + (type != 10 ? Amount(effects[0], f.hpMax) : 0f));
             f.mp = Math.Min(f.mpMax, f.mp + (type != 11 && effects.Length > 1 ? Amount(effects[1], f.mpMax) : 0f));
             f.battle.SendAll(f.objid, Call.RPC_ResumeHPMP, f.hp, f.mp);
+        }
+
+        // a buff item's buff (BattleItemEffect_AddBuff) on the user for the item's time; a speed buff's speed as it starts and
+        // ends
+        private static void AddBuff(Fighter f, XElement item)
+        {
+            if (EconomyTables.Int(item, "type") != BUFF_ITEM)
+            {
+                return;
+            }
+            Battle b = f.battle;
+            int buff = int.Parse(EconomyTables.Str(item, "effects").Split(',')[0]), start = ++f.buffStarts;
+            f.buffs[buff] = start;
+            b.SendAll(f.objid, Call.RPC_AddBuff, buff, Float(item, "time"), f.objid);
+            SyncSpeed(f, buff);
+            Later(b, Float(item, "time"), () =>
+            {
+                int latest;
+                if (f.buffs.TryGetValue(buff, out latest) && latest == start)   // not started anew since
+                {
+                    f.buffs.Remove(buff);
+                    b.SendAll(f.objid, Call.RPC_DelBuff, buff);
+                    SyncSpeed(f, buff);
+                }
+            });
+        }
+
+        private static void SyncSpeed(Fighter f, int buff)
+        {
+            if (buff == MOVE_SPD_BUFF)
+            {
+                f.battle.SendAll(f.objid, Call.RPC_SyncServerWalkSpd, Speed(f), Speed(f));
+            }
+        }
+
+        // the hero's walk (and run) speed as RoleAttribute.UpdateAttribute makes it: (1 + per) (RSBase + add), per and add
+        // its speed buff's
+        private static float Speed(Fighter f)
+        {
+            bool fast = f.buffs.ContainsKey(MOVE_SPD_BUFF);
+            return (1 + (fast ? MOVE_SPD_PER : 0f)) * (Float(EconomyTables.Hero(f.hero), "RSBase") + (fast ? MOVE_SPD : 0f));
         }
 
         private static float Amount(string effect, float max)

@@ -6,8 +6,8 @@ using GameServer;
 using UnityEngine;
 using Xunit;
 
-// J39, J40, J47: heroes in a PvP battle with an AI, through the game's Netbase against the stand-in battle server, played in
-// real time (the server's waits are real seconds)
+// J39, J40, J41, J47: heroes in a PvP battle with an AI, through the game's Netbase against the stand-in battle server,
+// played in real time (the server's waits are real seconds)
 public class HeroNetTests
 {
     const int PVP = (int)GameValueDefine.PVP_PVE.PVP;
@@ -84,6 +84,43 @@ public class HeroNetTests
         {
             BattleNetTests.Leave();
         }
+    }
+
+    // J41: the speed potion the player put in the hero's slot in the lobby (battle_items.xml 5003: Buff_ChangeMoveSpd, +50%,
+    // for 5 s) moves the hero at 1.5 × its run speed (hero_attr RSBase) while the buff lasts, then at its run speed again
+    [Fact]
+    public void SpeedPotionMovesTheHeroFasterForItsTime()
+    {
+        Fighter me = BattleNetTests.Enter("hnet41", 10000, PVP, 0, 0, 5003);
+        try
+        {
+            Assert.True(BattleNetTests.Started(me));
+            RoleAttribute mine = Role(me);
+            Input.axes["Vertical"] = 1f;
+            Assert.Equal(Hero.rsBase, Pace(mine), 3);
+            warGUIPropIcon.Instance.propIconList[0].gameObject.SendMessage("OnClick");
+            Assert.True(Play(() => Buffed(mine) && Math.Abs(Pace(mine) - 1.5f * Hero.rsBase) < 1e-3, 4f));
+            Assert.True(Play(() => !Buffed(mine) && Math.Abs(Pace(mine) - Hero.rsBase) < 1e-3, 10f));
+        }
+        finally
+        {
+            Input.axes.Remove("Vertical");
+            BattleNetTests.Leave();
+        }
+    }
+
+    static bool Buffed(RoleAttribute role)
+    {
+        return role.m_BuffControl.ContainBuff(StaticData.BuffIDs.Buff_ChangeMoveSpd);
+    }
+
+    // metres a second the hero moves over half a second of frames
+    static float Pace(RoleAttribute role)
+    {
+        PlayerLoop.Step(1f / 30f);
+        Vector3 from = role.transform.position;
+        for (int i = 0; i < 15; i++) PlayerLoop.Step(1f / 30f);
+        return Vector3.Distance(from, role.transform.position) * 2f;
     }
 
     static HeroAttrDefault Hero { get { return HeroAttrHelper.GetHeroAttr(1); } }

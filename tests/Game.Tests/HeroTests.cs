@@ -338,8 +338,9 @@ public class HeroTests : IDisposable
             role.m_StaticNickNamePrefab = Placeholder.Prefab<StaticTextEffect>().gameObject;
             prefab.AddComponent<CDTimer>();
             BuffConfig buffs = prefab.AddComponent<BuffConfig>();
-            buffs.m_BuffIDs = new[] { StaticData.BuffIDs.Buff_AstrictChain, StaticData.BuffIDs.Buff_Item_AddDefence };
-            buffs.m_BuffPrefabs = new[] { Buff<Buff_AstrictChain>(), Buff<Buff_ChangeDefence>() };
+            buffs.m_BuffIDs = new[] { StaticData.BuffIDs.Buff_AstrictChain, StaticData.BuffIDs.Buff_Item_AddDefence,
+                StaticData.BuffIDs.Buff_ChangeMoveSpd };
+            buffs.m_BuffPrefabs = new[] { Buff<Buff_AstrictChain>(), Buff<Buff_ChangeDefence>(), Buff<Buff_ChangeMoveSpd>() };
             prefab.AddComponent<BuffControl>().buffConfig = buffs;
             prefab.AddComponent<SkillIncant>();
             prefab.AddComponent<SkillDischarge>();
