@@ -271,7 +271,7 @@ public class Drop : MonoBehaviour
                 if (tempList.Count > 0)
                 {
                     //随机选择出落地的物品
-                    DropItem randItem = tempList[UnityEngine.Random.Range(0, tempList.Count)];
+                    DropItem randItem = new DropItem(tempList[UnityEngine.Random.Range(0, tempList.Count)]);
                     //id赋值
                     randItem.uuid = DropItem.GetDropItemUID();
                     gList.Add(randItem);
