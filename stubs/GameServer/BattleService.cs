@@ -51,7 +51,7 @@ namespace GameServer
         RPC_GetSyncAttribute = 54, RPC_DischargeOk = 55, RPC_IncantSkill = 56, RPC_DischargeSkill = 57, RPC_CreatePiece = 58,
         RPC_OnFireDownTarget = 59, RPC_SyncOnHurtHP = 63, RPC_SyncMP = 73, RPC_SelectRace = 78, RPC_ReliveLocalPlayer = 82,
         RPC_SyncDropInfos = 119, RPC_SyncUsePropRlt = 122, RPC_CreateTargetPiece = 132,
-        RPC_IncantSkillOk = 140, RPC_OnGoDead = 39,
+        RPC_IncantSkillOk = 140, RPC_OnGoDead = 39, RPC_MonsterGoDead = 107,
     }
 
     // a player of the battle; account null: an AI of the room, played by a client (roleID 0, automaton aiMode + 1)
@@ -412,7 +412,6 @@ namespace GameServer
             {
                 return;
             }
-            Battle b = me.battle;
             int monsters = 0;
             foreach (string pair in killed.Split(';'))
             {
@@ -423,6 +422,13 @@ namespace GameServer
                     monsters += n;
                 }
             }
+            PveOver(me.battle, me, guardHp, monsters);
+        }
+
+        // the end of a PvE battle, won with the crystal standing: RPC_SyncPveResult to every fighter, the monsters killed
+        // counting as me's kills
+        private static void PveOver(Battle b, Fighter me, int guardHp, int monsters)
+        {
             bool won = guardHp > 0;
             float star = won ? Math.Clamp((float)Math.Ceiling(guardHp * 3 / 100f), 1f, 3f) : 0f;
             lock (b)

@@ -1,19 +1,29 @@
 // Stand-in server: the battle's field, its traps, monster waves, crystal, capture points, springs and drops. The
-// client runs the monsters' brains and the damage on the client that hosts them (the roomer's); the server places,
-// paces and relays. Objects it creates are numbered from FIRST_FIELD_OBJID.
+// client runs the monsters' brains on the client that hosts them (the roomer's) and judges the hits; the server places,
+// paces, keeps the monsters' HP and the crystal's, and relays. Objects it creates are numbered from FIRST_FIELD_OBJID.
 //   RPC_GetDifficultyMode(objid)        RPC_OnGetDifficultyMode(room's difficulty) to object 0 of the caller; PvE: the
 //                                       crystal's health RPC_SyncGuardHp(hp, GUARD_HP) to it, object 1
-//   RPC_SetATrap(grid, trap, idx, part, rotate)  a trap of trap.xml on a free grid place: RPC_OnSetATrap(setter, grid,
-//                                       trap, idx, part, rotate, objid, objid) to every fighter, object 1
+//   RPC_SetATrap(grid, trap, idx, part, rotate)  a trap of trap.xml on a free grid place, at the setter's trap level:
+//                                       RPC_OnSetATrap(setter, grid, trap, idx, part, rotate, objid, objid) to every fighter,
+//                                       object 1. Its skill (RS_TrapSting and the others, not in skills.xml) is cast at once
+//                                       and cools down for its trap.xml CDTime at that level (BattleServiceHeroes.cs casts)
 //   RPC_SellTrap() on a trap            its owner's: RPC_OnSellTrap() to every fighter on the trap's object
 //   RPC_StartSpawnMonster(objid)        PvE: RPC_SyncFightState(objid, ready, players) to every fighter; all ready: the
 //                                       map's next wave at the room's difficulty (Config/monster/spawnmonster_<map>_<spawn>
 //                                       .xml), RPC_SyncMonster(host, spawn, 0, objid, wave, monster camp, prefab,
 //                                       difficulty, position, 0, brain, path) to every fighter, object 1, Time / (Count *
-//                                       prefabs) seconds apart
+//                                       prefabs) seconds apart; each with the HP of its monster_attr row at the row's Lv
+//   RPC_AccontSkillHit(skill, target, rp, piece) of a trap, or on a monster or the crystal (BattleServiceHeroes.cs)
+//                                       hurt: a trap's its trap.xml Effect1 at its level (the slow trap's: none), a skill's
+//                                       as a hero's (a monster's figures: monster_attr at its level, the crystal's: none).
+//                                       A monster: RPC_SyncOnHurtHP(hp, hurt, caster, false) to every fighter on it; at 0 HP
+//                                       RPC_MonsterGoDead(the hero that killed it, a trap's owner). The crystal (PvE):
+//                                       RPC_SyncGuardHp(hp, GUARD_HP) to every fighter, object 1; at 0 the client ends
+//                                       the battle lost (RPC_PVEGameOver)
 //   RPC_OnMonsterCross(monster)         RPC_OnDoMonsterCross(monster) to every fighter, object 1; the crystal loses the
 //                                       monster's monster_attr consumechickenhp: RPC_SyncGuardHp(hp, GUARD_HP)
 //   RPC_MA_AutoDead() on a monster      RPC_MA_AutoDead() to every fighter on the monster's object
+//   the last wave out and its monsters dead, the crystal standing: the battle is won (RPC_SyncPveResult, BattleService.cs)
 //   RPC_OnTriggerCharacterDead() on a role  a monster as RPC_MA_AutoDead, a hero as its RPC_GoDead(-1)
 //   RPC_OnPlayerCarrier(down)           RPC_OnPlayerCarrierBack(!down) to every fighter on the hero's object
 //   RPC_OnTriggerEnter/Exit(point, objid)  occupy rooms: the fighter stands on the capture point or leaves it; each
@@ -40,21 +50,32 @@ namespace GameServer
     public class Field
     {
         public int nextObjid = BattleService.FIRST_FIELD_OBJID;
-        public readonly Dictionary<int, int[]> traps = new Dictionary<int, int[]>();    // objid: owner, grid, idx, part
-        public readonly Dictionary<int, string> monsters = new Dictionary<int, string>(); // objid: prefab
+        public readonly Dictionary<int, int[]> traps = new Dictionary<int, int[]>();    // objid: owner, grid, idx, part, trap, level
+        public readonly Dictionary<int, Monster> monsters = new Dictionary<int, Monster>(); // objid: a living monster
         public readonly HashSet<int> ready = new HashSet<int>();
         public readonly HashSet<long> picked = new HashSet<long>();
         public readonly HashSet<int> cooling = new HashSet<int>();
         public readonly Dictionary<int, float> points = new Dictionary<int, float>();     // capture point: progress
         public readonly Dictionary<int, int> standing = new Dictionary<int, int>();       // fighter objid: point
-        public int wave, guardHp = BattleService.GUARD_HP;
+        public int wave, killed, guardHp = BattleService.GUARD_HP;
         public bool spawning;
         public Timer occupy;
+    }
+
+    // a monster of the waves: its monster_attr row, its level (its spawn row's Lv), its HP
+    public class Monster
+    {
+        public XElement attr;
+        public int level;
+        public float hp;
+        public bool crossed;
     }
 
     public static partial class BattleService
     {
         public const int FIRST_FIELD_OBJID = 1000, GUARD_HP = 100, MONSTER_CAMP = 8;
+        public const int CRYSTAL = 51;          // the crystal's objid, as RPC_SyncGuardHp registers it (CampCrystalAttribute)
+        private const int TRAP_SLOW = 10009;    // StaticData.RoleSkills.RS_TrapSlow: its hit slows (a buff), it hurts nothing
         public static int SpringCooldown = 50;    // seconds, as ScenesObjControl.m_CDTime
         public const float OCCUPY_LINE = 5f, OCCUPY_MAX = 10f, OCCUPY_SPEED = 1f;
         private const int OCCUPY = 1;   // PVP_MODE.OCCUPY
@@ -105,8 +126,12 @@ namespace GameServer
                         return;
                     }
                 }
-                int objid = field.nextObjid++;
-                field.traps[objid] = new[] { peer.fighter.objid, grid, idx, part };
+                int objid = field.nextObjid++, level;
+                lock (peer.fighter.account)
+                {
+                    peer.fighter.account.traps.TryGetValue(trap, out level);
+                }
+                field.traps[objid] = new[] { peer.fighter.objid, grid, idx, part, trap, level };
                 b.SendAll(1, Call.RPC_OnSetATrap, peer.fighter.objid, grid, trap, idx, part, rotate, objid, objid);
             }
         }
@@ -204,7 +229,7 @@ namespace GameServer
                     lock (b)
                     {
                         int objid = field.nextObjid++;
-                        field.monsters[objid] = names[k];
+                        field.monsters[objid] = NewMonster(names[k], EconomyTables.Int(row, "Lv"));
                         b.SendAll(1, Call.RPC_SyncMonster, host, spawnRow.Item1, 0, objid, wave, MONSTER_CAMP, names[k],
                             b.gameMode, new Vec3(p[0], p[1], p[2]), 0f, int.Parse(brains[brains.Length == names.Length ? k : 0]),
                             int.Parse(paths[paths.Length == names.Length ? k : 0]));
@@ -216,6 +241,109 @@ namespace GameServer
             {
                 field.wave++;
                 field.spawning = false;
+                Cleared(b, field);
+            }
+        }
+
+        // a monster of a spawn row at its level (MonsterAttribute.InitMonsterAttribute), its HP full
+        private static Monster NewMonster(string prefab, int level)
+        {
+            Monster m = new Monster();
+            m.attr = EconomyTables.Rows("monster_attr.xml", "monster").Find(r => EconomyTables.Str(r, "name") == prefab);
+            m.level = level;
+            m.hp = Figure(m, HP);
+            return m;
+        }
+
+        // a monster's figure (ATTACK, ARMOR, MAGIC, RESIST, HP) at its level as MonsterItem gives it from monster_attr: base +
+        // level x upgrade (the magic attack, skillap, does not grow)
+        private static float Figure(Monster m, int figure)
+        {
+            string[] bases = { "apbase", "armor", "skillap", "res", "hpbase" }, ups = { "apupgrade", "armorupgrade", null, "resupgrade", "hpupgrade" };
+            return m.attr == null ? 0f : Float(m.attr, bases[figure]) + (ups[figure] == null ? 0f : m.level * Float(m.attr, ups[figure]));
+        }
+
+        // a role's figure: a hero's (Attr), a monster's, none for another (the crystal)
+        private static float Figure(Battle b, int objid, int figure)
+        {
+            Monster m;
+            Fighter f = Hero(b, objid);
+            return f != null ? Attr(f, figure) : FieldOf(b).monsters.TryGetValue(objid, out m) ? Figure(m, figure) : 0f;
+        }
+
+        // a trap's trap.xml figure ("a|b|c": Effect1, CDTime) at its owner's trap level, as TrapItemHelper.GetTrapCDTime and
+        // RS_TrapWallSting read it; none below level 1
+        private static float TrapFigure(int[] trap, string field)
+        {
+            string[] values = EconomyTables.Str(EconomyTables.Trap(trap[4]), field).Split('|');
+            int i = trap[5] > 0 ? (trap[5] - 1) % 3 : -1;
+            return i >= 0 && i < values.Length ? float.Parse(values[i], CultureInfo.InvariantCulture) : 0f;
+        }
+
+        // a skill's row: skills.xml's, a trap's skill's its trap's: cast at once, cooling down for its CDTime
+        private static XElement SkillRow(Battle b, int caster, int skill)
+        {
+            int[] trap;
+            return FieldOf(b).traps.TryGetValue(caster, out trap)
+                ? new XElement("skill", new XElement("incantTime", 0), new XElement("cdtime", TrapFigure(trap, "CDTime")))
+                : EconomyTables.Skill(skill);
+        }
+
+        // a hit's hurt, null for no skill or a caster not on the field: a trap's its Effect1 (RS_TrapWallSting: no armor
+        // relief), the slow trap's none; a skill's as RS_SkillBase.DefaultSkillHurt: (hurtp (1 + uphurt%) attack (1 - armor)
+        // + hurtm (1 - upmp%) magic (1 - resistance)) (1 - rp), at the caster's skill level (a monster's: 0)
+        private static float? SkillHurt(Battle b, int caster, int skill, int target, float rp)
+        {
+            int[] trap;
+            Field field = FieldOf(b);
+            XElement row = EconomyTables.Skill(skill);
+            Fighter c = Hero(b, caster);
+            if (field.traps.TryGetValue(caster, out trap))
+            {
+                return skill == TRAP_SLOW ? (float?)null : TrapFigure(trap, "Effect1");
+            }
+            if (row == null || c == null && !field.monsters.ContainsKey(caster))
+            {
+                return null;
+            }
+            int lvl = SkillLevel(c, skill);
+            return (Float(row, "hurtp") * (1 + Up(row, "uphurt", lvl) / 100) * Figure(b, caster, ATTACK) * (1 - Figure(b, target, ARMOR))
+                + Float(row, "hurtm") * (1 - Up(row, "upmp", lvl) / 100) * Figure(b, caster, MAGIC) * (1 - Figure(b, target, RESIST)))
+                * (1 - Math.Clamp(rp, 0f, 1f));
+        }
+
+        // a hit on a monster or on the crystal (RPC_AccontSkillHit): the monster's HP or the crystal's goes down
+        private static void FieldHurt(Battle b, int caster, int target, float hurt)
+        {
+            Monster m;
+            int[] trap;
+            Field field = FieldOf(b);
+            if (field.monsters.TryGetValue(target, out m))
+            {
+                m.hp = Math.Max(0f, m.hp - hurt);
+                b.SendAll(target, Call.RPC_SyncOnHurtHP, m.hp, hurt, caster, false);
+                if (m.hp == 0)
+                {
+                    field.killed++;
+                    field.monsters.Remove(target);
+                    b.SendAll(target, Call.RPC_MonsterGoDead, field.traps.TryGetValue(caster, out trap) ? trap[0] : caster);
+                    Cleared(b, field);
+                }
+            }
+            else if (target == CRYSTAL && !b.IsPvp && field.guardHp > 0)
+            {
+                field.guardHp = Math.Max(0, field.guardHp - (int)Math.Round(hurt));
+                b.SendAll(1, Call.RPC_SyncGuardHp, field.guardHp, GUARD_HP);
+            }
+        }
+
+        // the battle is won once the last wave is out and none of its monsters is left, the crystal standing (the client's
+        // MonsterSpawnTF.OnMonsterDead ends it so stand-alone, where it spawns the waves itself); the roomer reports it
+        private static void Cleared(Battle b, Field field)
+        {
+            if (!field.spawning && field.monsters.Count == 0 && field.guardHp > 0 && Wave(b, field.wave) == null)
+            {
+                PveOver(b, b.fighters.Find(f => f.roomer), field.guardHp, field.killed);
             }
         }
 
@@ -229,13 +357,12 @@ namespace GameServer
             }
             lock (b)
             {
-                string prefab;
+                Monster m;
                 Field field = FieldOf(b);
-                if (field.monsters.TryGetValue(monster, out prefab))
+                if (field.monsters.TryGetValue(monster, out m) && !m.crossed)
                 {
-                    field.monsters.Remove(monster);
-                    XElement attr = EconomyTables.Rows("monster_attr.xml", "monster").Find(m => EconomyTables.Str(m, "name") == prefab);
-                    field.guardHp = Math.Max(0, field.guardHp - (attr == null ? 0 : EconomyTables.Int(attr, "consumechickenhp")));
+                    m.crossed = true;            // it dies next (RPC_MA_AutoDead)
+                    field.guardHp = Math.Max(0, field.guardHp - (m.attr == null ? 0 : EconomyTables.Int(m.attr, "consumechickenhp")));
                     b.SendAll(1, Call.RPC_OnDoMonsterCross, monster);
                     b.SendAll(1, Call.RPC_SyncGuardHp, field.guardHp, GUARD_HP);
                 }
@@ -250,9 +377,11 @@ namespace GameServer
             {
                 lock (b)
                 {
-                    if (FieldOf(b).monsters.Remove(peer.objid))
+                    Field field = FieldOf(b);
+                    if (field.monsters.Remove(peer.objid))
                     {
                         b.SendAll(peer.objid, Call.RPC_MA_AutoDead);
+                        Cleared(b, field);
                     }
                 }
             }

@@ -16,11 +16,12 @@
 //                                   makes the piece) every dischargeTime / pieceCount, then RPC_DischargeOk(skill) to every
 //                                   fighter, as SkillDischarge does stand-alone
 //   RPC_DischargeOk(skill)          RPC_DischargeOk(skill) to every fighter
-//   RPC_AccontSkillHit(skill, target, rp, piece)   a living hero hit by a hero (its client judged the hit and its falloff
-//                                   rp): hurt = (hurtp (1 + uphurt%) attack (1 - armor) + hurtm (1 - upmp%) magic
+//   RPC_AccontSkillHit(skill, target, rp, piece)   a living hero hit by a hero or a monster (its client judged the hit and
+//                                   its falloff rp): hurt = (hurtp (1 + uphurt%) attack (1 - armor) + hurtm (1 - upmp%) magic
 //                                   (1 - resistance)) (1 - rp), as RS_SkillBase.DefaultSkillHurt; RPC_SyncOnHurtHP(hp, hurt,
 //                                   caster, false) to every fighter on the target's object; at 0 HP it turns beast:
-//                                   RPC_OnWaitDead(caster, false), its death comes with RPC_GoDead (BattleService.cs)
+//                                   RPC_OnWaitDead(caster, false), its death comes with RPC_GoDead (BattleService.cs). A
+//                                   trap's hits, and hits on a monster or the crystal: BattleServiceField.cs
 //   RPC_GoLive(saver)               a beast touched by its camp lives with a third of its HP in PvP, all in PvE, and all
 //                                   its MP (RoleAttribute.RPC_OnGoLive stand-alone): RPC_OnGoLive(saver),
 //                                   RPC_ResumeHPMP(hp, mp)
@@ -77,7 +78,7 @@ namespace GameServer
         private static void RPC_IncantSkill(BattlePeer peer, int skill)
         {
             Battle b = Of(peer);
-            XElement row = EconomyTables.Skill(skill);
+            XElement row = b == null ? null : SkillRow(b, peer.objid, skill);
             if (b != null && row != null)
             {
                 int caster = peer.objid;
@@ -165,7 +166,7 @@ namespace GameServer
         private static bool Cast(Battle b, int caster, int skill, int pieces)
         {
             long key = (long)caster << 32 | (uint)skill;
-            XElement row = EconomyTables.Skill(skill);
+            XElement row = SkillRow(b, caster, skill);
             DateTime now = DateTime.UtcNow, ready;
             if (row == null || b.ready.TryGetValue(key, out ready) && ready > now)
             {
@@ -183,32 +184,34 @@ namespace GameServer
             return true;
         }
 
-        // RPC_AccontSkillHit(skill, target objid, rp, piece) from RoleSkillControl.AccountSkillHit
+        // RPC_AccontSkillHit(skill, target objid, rp, piece) from RoleSkillControl.AccountSkillHit of a hero, a monster or a trap
         private static void RPC_AccontSkillHit(BattlePeer peer, int skill, int target, float rp, int piece)
         {
             Battle b = Of(peer);
-            XElement row = EconomyTables.Skill(skill);
-            if (b == null || row == null)
+            if (b == null)
             {
                 return;
             }
             lock (b)
             {
-                Fighter c = Hero(b, peer.objid), t = Hero(b, target);
-                if (c == null || t == null || t.life != Life.Live)
+                Fighter t = Hero(b, target);
+                float? hurt = SkillHurt(b, peer.objid, skill, target, rp);
+                if (hurt == null || t != null && t.life != Life.Live)
                 {
                     return;
                 }
-                int lvl = SkillLevel(c, skill);
-                float hurt = (Float(row, "hurtp") * (1 + Up(row, "uphurt", lvl) / 100) * Attr(c, ATTACK) * (1 - Attr(t, ARMOR))
-                    + Float(row, "hurtm") * (1 - Up(row, "upmp", lvl) / 100) * Attr(c, MAGIC) * (1 - Attr(t, RESIST))) * (1 - Math.Clamp(rp, 0f, 1f));
-                t.hp = Math.Max(0f, t.hp - hurt);
-                b.SendAll(target, Call.RPC_SyncOnHurtHP, t.hp, hurt, c.objid, false);
+                if (t == null)
+                {
+                    FieldHurt(b, peer.objid, target, hurt.Value);
+                    return;
+                }
+                t.hp = Math.Max(0f, t.hp - hurt.Value);
+                b.SendAll(target, Call.RPC_SyncOnHurtHP, t.hp, hurt.Value, peer.objid, false);
                 if (t.hp == 0)
                 {
                     t.life = Life.Beast;
-                    t.killer = c.objid;
-                    b.SendAll(target, Call.RPC_OnWaitDead, c.objid, false);
+                    t.killer = peer.objid;
+                    b.SendAll(target, Call.RPC_OnWaitDead, peer.objid, false);
                 }
             }
         }
@@ -519,10 +522,10 @@ namespace GameServer
             return lvl;
         }
 
-        // a skill's up* list at that level
+        // a skill's up* list at that level (a monster's skill has none)
         private static float Up(XElement skill, string field, int lvl)
         {
-            float[] up = Floats(skill, field);
+            float[] up = EconomyTables.Str(skill, field).Length == 0 ? new float[0] : Floats(skill, field);
             return lvl < up.Length ? up[lvl] : 0f;
         }
 

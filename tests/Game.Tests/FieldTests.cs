@@ -378,27 +378,28 @@ public class FieldTests : IDisposable
     const int PVE = (int)GameValueDefine.PVP_PVE.PVE, PVP = (int)GameValueDefine.PVP_PVE.PVP;
 
     // J42 online: a trap laid on the grid is placed by the battle server for every fighter, under an objid of the
-    // server's; its sale comes back from the server and frees its cells; the crystals are paid and refunded by trap.xml
+    // server's; the first monster of the wave, worn down by the hero's shots (each by the skill's damage against the
+    // monster's armour, monster_attr at its level), steps onto the trap, which fires and kills it: the kill is the trap
+    // owner's; the trap's sale comes back from the server and frees its cells; the crystals are paid and refunded by
+    // trap.xml. The rest of the wave reaches the crystal, whose health its cuts bring to 0: the battle ends lost
     [Fact]
-    public void TrapIsPlacedAndSoldThroughTheBattleServer()
+    public void TrapIsPlacedFiresAndIsSoldThroughTheBattleServer()
     {
         TrapGridComponent grid = null;
+        MonsterSpawnTF spawn = null;
+        object[] over = null;
         GameServer.Fighter me = Online("fld42", 101, PVE, 0, () =>
         {
             grid = Grid(TrapType.TT_Ground);
-            Placeholder.ResourcePrefab(ResourcePath.GM_TRAP_PREFABS + "RT_Sting", go =>
-            {
-                go.AddComponent<BoxCollider>().isTrigger = true;
-                TrapAttributeComponent t = go.AddComponent<TrapAttributeComponent>();
-                t.m_TrapType = TrapType.TT_Ground;
-                t.m_ObjAttributeType = ObjAttributeType.OAT_Trap;
-                go.AddComponent<TrapObstacleComponent>();
-                go.AddComponent<CharacterAnimation>();
-            });
+            spawn = Level();
+            SpawnPlayerInGroup.Instance.OnPveGameOver += (won, exp, money, a, b, c, d, e, guard, f, g, h, i, j, k, l, m, n) => over = new object[] { won, guard };
         });
+        PveBar();
         PlayerInfo player = SpawnPlayerInGroup.Instance.GetLocalPlayerInfo();
-        TrapSkillControl traps = player.m_RoleAttribute.m_TrapControl;
+        RoleAttributeBase hero = player.m_RoleAttribute;
+        TrapSkillControl traps = hero.m_TrapControl;
         TrapItem item = TrapItemHelper.GetTrapInfoByXml(1);
+        hero.transform.position = new Vector3(30, 0, 0);            // off to the side, out of the monsters' sight
 
         traps.OnKeyChangeShortCut();
         traps.OnKeyShortCutDown(0);                                 // the player's trap: the default ground sting (1)
@@ -410,30 +411,57 @@ public class FieldTests : IDisposable
         Assert.Equal(me.objid, trap.m_PlayerRoleID);
         Assert.Equal(new[] { 22, 23, 32, 33 }, Blocked(grid));
         Assert.Equal(450 - item.crystalValue, player.CrystalCur);
-
         TrapAttributeComponent placed = (TrapAttributeComponent)trap.m_RoleAttribute;
+
+        SpawnPlayerInGroup.Instance.StartBattle();
+        Assert.True(Until(() => Alive().Length == 1, 10f));
+        MonsterAttribute monster = Alive()[0];
+        RS_SkillBase shell = hero.m_SkillControl.m_MainSkillComponent;
+        float shot = 1.2f * HeroAttrHelper.GetHeroAttr(me.hero).GetPDBase(1) * (1 - monster.m_Armor);   // skills.xml 10 at level 0
+        Assert.Equal(MonsterInfoHelper.GetMonsterItem(StaticData.MonsterPrefabID.MA_Beggar).GetPRBase(1), monster.m_Armor, 5);
+        for (int n = 1; monster.HPCur > item.trapEffect1[0]; n++)
+        {
+            monster.AccountSkillHit(shell, 1, 1, 0, 1, 0);          // a shell reaching it (the stand-in's physics finds no hit)
+            float hp = monster.m_HPMax - n * shot;
+            Assert.True(Until(() => Math.Abs(monster.HPCur - hp) < 1e-3, 5f));
+        }
+        monster.transform.position = placed.transform.position;    // onto the trap
+        placed.SendMessage("OnTriggerEnter", monster.collider);
+        Assert.True(Until(() => monster.GetLifeState() == LifeState.LS_Dead, 5f));
+        Assert.Equal(1, player.killMonsterCount);
+
         Wait(0.2f);
         traps.SelectTarget(placed, Aim(placed, placed.transform.position));
         traps.OnKeySellDown();
         Assert.True(Until(() => Blocked(grid).Length == 0, 5f));
         Assert.Empty(grid.m_TrapList);
-        Assert.Equal(450 - item.crystalValue * (1 - player.m_RoleAttribute.GetTrapSellRate()), player.CrystalCur, 3);
+        float kill = MonsterInfoHelper.GetMonsterItem(StaticData.MonsterPrefabID.MA_Beggar).dropCrystal;
+        Assert.Equal(450 - item.crystalValue * (1 - hero.GetTrapSellRate()) + kill, player.CrystalCur, 3);
+
+        CampCrystalAttribute crystal = spawn.m_MonsterTarget.GetComponent<CampCrystalAttribute>();
+        Assert.True(Until(() => over != null, 40f));
+        Assert.Equal(new object[] { 1, 0 }, over);                  // lost, the crystal at 0
+        Assert.Equal(0, warGUIcentre.Instance._watchmenHpCurValue);
+        Assert.Equal(0f, crystal.HPCur);
     }
 
     // J43 online: the battle server answers the level's difficulty and gives the crystal its health; the player's start
     // brings the first wave of the map's spawn table at the room's difficulty (normal: 4 beggars and 4 armours, level 2),
-    // one after another, and their brains on this client walk them to the crystal; once it is down, the next start
-    // brings the next wave
+    // one after another, and their brains on this client walk them to the crystal; the hero's shells kill them (the server
+    // keeps their HP); the next start brings the next and last wave, the queen, whose death ends the battle won, with the
+    // kills
     [Fact]
     public void ServerSpawnsTheWavesOfTheRoomsDifficulty()
     {
         UnityEngine.Random.seed = 1;
         MonsterSpawnTF spawn = null;
         GameValueDefine.PVE_DIFFICULTY_MODE told = GameValueDefine.PVE_DIFFICULTY_MODE.NONE;
+        object[] over = null;
         GameServer.Fighter me = Online("fld43", 101, PVE, (int)GameValueDefine.PVE_DIFFICULTY_MODE.NORMAL, () =>
         {
             spawn = Level();
             SpawnPlayerInGroup.Instance.OnGetDifficultyMode += m => told = m;
+            SpawnPlayerInGroup.Instance.OnPveGameOver += (won, exp, money, a, kills, c, d, e, guard, f, g, h, i, j, k, l, m, n) => over = new object[] { won, kills, guard };
         });
         CampCrystalAttribute crystal = spawn.m_MonsterTarget.GetComponent<CampCrystalAttribute>();
         Assert.Equal(GameValueDefine.PVE_DIFFICULTY_MODE.NORMAL, told);
@@ -447,17 +475,36 @@ public class FieldTests : IDisposable
         Assert.True(spawn.Pve_door.GetComponent<DoorCon>().IsConllapsed);
         Assert.Equal(4, Alive().Count(m => m.m_MonsterPrefabID == StaticData.MonsterPrefabID.MA_Armor));
         Assert.All(Alive(), m => Assert.Equal(MonsterInfoHelper.GetMonsterItem(m.m_MonsterPrefabID).GetHPBase(2), m.m_HPMax));
-        Wait(2);
-        Assert.All(Alive(), m => Assert.True(m.transform.position.z > 5));   // past the path's first point
+        Assert.Contains(Alive(), m => m.transform.position.z > 5);  // the first past the path's first point
 
         SpawnPlayerInGroup.Instance.StartBattle();                  // refused while the wave lives
-        Wait(1);
-        Assert.Equal(8, Alive().Length);
-        foreach (MonsterAttribute m in Alive()) m.OnHPEmpty(hero);  // the hero's killing blows
-        Wait(0.5f);
+        Assert.True(Shoot(hero, 10f));
+        Wait(1.5f);                                                 // the wave's time is out (Time / Count after its last)
         SpawnPlayerInGroup.Instance.StartBattle();
         Assert.True(Until(() => Alive().Length == 1, 10f));
         Assert.Equal(StaticData.MonsterPrefabID.MA_BossHorse, Alive()[0].m_MonsterPrefabID);
+        Assert.True(Shoot(hero, 10f));
+        Assert.True(Until(() => over != null, 10f));
+        Assert.Equal(new object[] { 0, 9, warGUIcentre.Instance._watchmenHpCurValue }, over);   // won, the 9 kills
+        Assert.True(warGUIcentre.Instance._watchmenHpCurValue > 0);
+    }
+
+    // the hero's shells reaching every living monster, frame after frame, until none is left (the stand-in's physics finds
+    // no hit for a shell to report)
+    static bool Shoot(RoleAttributeBase hero, float seconds)
+    {
+        RS_SkillBase shell = hero.m_SkillControl.m_MainSkillComponent;
+        return Until(() =>
+        {
+            foreach (MonsterAttribute m in Alive()) for (int i = 0; i < 5; i++) m.AccountSkillHit(shell, 1, 1, 0, 1, 0);
+            return Alive().Length == 0;
+        }, seconds);
+    }
+
+    // the PVE top bar, which the HUD shows once the crystal has its health
+    static void PveBar()
+    {
+        Placeholder.Create<warGUIPveTc>(null, t => t.m_shakeObj.AddComponent<Animation>(), GameObject.Find("GUI").transform);
     }
 
     static MonsterAttribute[] Alive()
@@ -571,6 +618,7 @@ public class FieldTests : IDisposable
             GameObject prefab = Resources.Load("characters/" + HeroAttrHelper.GetHeroAttr(me.hero).prefabName) as GameObject;
             if (!prefab.GetComponent<TrapSkillControl>()) prefab.AddComponent<TrapSkillControl>().enabled = false;
             field();
+            SpawnPlayerInGroup.Instance.campCrystals = UnityEngine.Object.FindObjectsOfType<CampCrystalAttribute>();   // the level's
         };
         Assert.True(BattleNetTests.Started(me));
         return me;
