@@ -448,8 +448,8 @@ public class FieldTests : IDisposable
     // J43 online: the battle server answers the level's difficulty and gives the crystal its health; the player's start
     // brings the first wave of the map's spawn table at the room's difficulty (normal: 4 beggars and 4 armours, level 2),
     // one after another, and their brains on this client walk them to the crystal; the hero's shells kill them (the server
-    // keeps their HP); the next start brings the next and last wave, the queen, whose death ends the battle won, with the
-    // kills
+    // keeps their HP): the drops of his kills load, and a gold one he picks up is his; the next start brings the next and
+    // last wave, the queen, whose death ends the battle won, with the kills
     [Fact]
     public void ServerSpawnsTheWavesOfTheRoomsDifficulty()
     {
@@ -479,6 +479,11 @@ public class FieldTests : IDisposable
 
         SpawnPlayerInGroup.Instance.StartBattle();                  // refused while the wave lives
         Assert.True(Shoot(hero, 10f));
+        Assert.True(Until(() => UnityEngine.Object.FindObjectsOfType<DropGoods>().Length > 0, 5f));
+        PlayerInfo player = SpawnPlayerInGroup.Instance.GetLocalPlayerInfo();
+        DropGoods gold = UnityEngine.Object.FindObjectsOfType<DropGoods>().First(g => g.name.StartsWith(Drop.m_DropXMLList["money"]));
+        hero.SyncGetDropInfo(gold.m_UID);                           // DropGoods, on reaching the hero
+        Assert.True(Until(() => player.m_DropGold > 0, 5f));
         Wait(1.5f);                                                 // the wave's time is out (Time / Count after its last)
         SpawnPlayerInGroup.Instance.StartBattle();
         Assert.True(Until(() => Alive().Length == 1, 10f));

@@ -305,7 +305,7 @@ public class Drop : MonoBehaviour
                     foreach (PlayerInfo p in playerInfos)
                     {
                         p.m_RoleAttribute.SyncDropInfo(gList);
-                        if (ConfigSingle.stand_alone)
+                        if (ConfigSingle.stand_alone || p.objid == RoleInfo.SelfObjID)
                         {
                             RPC_SynDropInfo(DropItemList2String(gList));
                         }

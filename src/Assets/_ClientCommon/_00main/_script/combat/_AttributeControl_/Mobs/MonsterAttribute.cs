@@ -285,6 +285,10 @@ public class MonsterAttribute : RoleAttributeBase
         if (SpawnPlayerInGroup.Instance.m_PlayerInfo.ContainsKey(playerKillerID))
         {
             SpawnPlayerInGroup.Instance.m_PlayerInfo[playerKillerID].AddKillMonsterCount((int)m_MonsterPrefabID);
+            if (IsAccountSkillHit() && m_MosterDrop && m_MosterDrop.DropId > 0)
+            {
+                m_MosterDrop.DropInfoList(SpawnPlayerInGroup.Instance.m_PlayerInfo[playerKillerID].m_RoleAttribute, m_MosterDrop.DropId, this);
+            }
         }
     }
 
