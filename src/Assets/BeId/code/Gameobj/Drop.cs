@@ -271,7 +271,7 @@ public class Drop : MonoBehaviour
                 if (tempList.Count > 0)
                 {
                     //随机选择出落地的物品
-                    DropItem randItem = tempList[UnityEngine.Random.Range(0, tempList.Count)];
+                    DropItem randItem = new DropItem(tempList[UnityEngine.Random.Range(0, tempList.Count)]);
                     //id赋值
                     randItem.uuid = DropItem.GetDropItemUID();
                     gList.Add(randItem);
@@ -305,7 +305,7 @@ public class Drop : MonoBehaviour
                     foreach (PlayerInfo p in playerInfos)
                     {
                         p.m_RoleAttribute.SyncDropInfo(gList);
-                        if (ConfigSingle.stand_alone)
+                        if (ConfigSingle.stand_alone || p.objid == RoleInfo.SelfObjID)
                         {
                             RPC_SynDropInfo(DropItemList2String(gList));
                         }
