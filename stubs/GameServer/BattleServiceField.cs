@@ -43,7 +43,6 @@ namespace GameServer
     using System.IO;
     using System.Runtime.CompilerServices;
     using System.Threading;
-    using System.Threading.Tasks;
     using System.Xml.Linq;
 
     // what a battle's field holds
@@ -510,27 +509,16 @@ namespace GameServer
                 }
                 b.SendAll(1, Call.RPC_SOC_OnDoEffect, spring);
                 XElement hero = EconomyTables.Hero(drinker.hero);
-                int level = drinker.account != null ? drinker.account.level : 1;
                 if (hero != null)
                 {
-                    b.SendAll(role, Call.RPC_ResumeHPMP, Attr(hero, 4, level), Attr(hero, 5, level));
+                    b.SendAll(role, Call.RPC_ResumeHPMP, HeroFigure(hero, HP, Level(drinker)), HeroFigure(hero, MP, Level(drinker)));
                 }
             }
-            Task.Delay(SpringCooldown * 1000).ContinueWith(_ =>
+            Later(b, SpringCooldown, () =>
             {
-                lock (b)
-                {
-                    FieldOf(b).cooling.Remove(spring);
-                    b.SendAll(1, Call.RPC_OnScenesObjCoolDown, spring);
-                }
+                FieldOf(b).cooling.Remove(spring);
+                b.SendAll(1, Call.RPC_OnScenesObjCoolDown, spring);
             });
-        }
-
-        // a hero's attribute at a level, as the client's LoadHeroAttrXml reads it: init_data[i] + level * inc_data[i]
-        private static float Attr(XElement hero, int i, int level)
-        {
-            Func<string, float> at = field => float.Parse(EconomyTables.Str(hero, field).Split(',')[i], CultureInfo.InvariantCulture);
-            return at("init_data") + level * at("inc_data");
         }
 
         // RPC_SyncGetDropInfo(uuid) from the hero a drop flew to

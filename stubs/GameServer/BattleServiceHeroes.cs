@@ -543,8 +543,7 @@ namespace GameServer
         // equip.xml's HP, MP, SkillDg (to attack) and Attack (to magic attack) × (1 + the piece's level / 10)
         private static float Attr(Fighter f, int figure)
         {
-            XElement row = EconomyTables.Hero(f.hero);
-            float value = Floats(row, "init_data")[figure] + Level(f) * Floats(row, "inc_data")[figure];
+            float value = HeroFigure(EconomyTables.Hero(f.hero), figure, Level(f));
             string field = figure == HP ? "HP" : figure == MP ? "MP" : figure == ATTACK ? "SkillDg" : figure == MAGIC ? "Attack" : null;
             List<Item> worn;
             if (field != null && f.account != null && f.account.worn.TryGetValue(f.hero, out worn))
@@ -556,6 +555,12 @@ namespace GameServer
                 }
             }
             return value;
+        }
+
+        // a hero_attr.xml figure at a level, as the client's LoadHeroAttrXml reads it: init_data[i] + level x inc_data[i]
+        private static float HeroFigure(XElement row, int figure, int level)
+        {
+            return Floats(row, "init_data")[figure] + level * Floats(row, "inc_data")[figure];
         }
 
         // Attack_Spd raised by strongstar.xml's AttackSpdT at the hero's level, as RoleAttribute.InitAttackSpdT
