@@ -223,7 +223,7 @@ public class BattleItemEffect_AddBuff : BattleItemEffect
         int buffID = int.Parse(effects.Substring(0, effects.IndexOf(',')));
         if (buffID > 0)
         {
-            string[] effectValues = effects.Substring(effects.IndexOf(',') + 1).Split(',');
+            object[] effectValues = Array.ConvertAll(effects.Substring(effects.IndexOf(',') + 1).Split(','), v => (object)float.Parse(v));
             roleAttributeBase.m_BuffControl.AddBuff((StaticData.BuffIDs)buffID, effectTime, roleAttributeBase, effectValues);
             return true;
         }

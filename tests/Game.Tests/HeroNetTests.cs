@@ -115,7 +115,7 @@ public class HeroNetTests
     }
 
     // metres a second the hero moves over half a second of frames
-    static float Pace(RoleAttribute role)
+    internal static float Pace(RoleAttribute role)
     {
         PlayerLoop.Step(1f / 30f);
         Vector3 from = role.transform.position;

@@ -52,7 +52,7 @@ public class HeroTests : IDisposable
     }
 
     // J39: damage lowers HP, a potion from the HUD heals 30% and cools down, HP at zero kills (the relive panel names the
-    // killer and counts down), the server's respawn revives
+    // killer and counts down), and the hero lives again at the start position after his wait (stand-alone: no server)
     [Fact]
     public void DamagePotionDeathAndRevive()
     {
@@ -93,8 +93,9 @@ public class HeroTests : IDisposable
         Assert.Equal("5", warGUIPromptlyRelive.Instance.promptlyReliveCostLabel.text);
         Assert.Equal("7", warGUIPromptlyRelive.Instance.reliveTickLabel[0].text);
 
-        Rpc(spawn, "RPC_SyncPlayerRole", 100, "hero100", new Vector3(3, 0, 3), 0, 1, 0, 0, 0, 1, 0, 0, 1, 0, 0, 0);
-        Frames(1);
+        Frames(215);
+        Assert.Equal(LifeState.LS_Dead, me.GetLifeState());
+        Frames(15);                                                 // m_WaitReliveTime (10 s) after the death
         Assert.Same(me, spawn.GetRole(100));
         Assert.Equal(me.m_HPMax, me.HPCur);
         Assert.Equal(new Vector3(3, 0, 3), me.transform.position);
@@ -157,6 +158,31 @@ public class HeroTests : IDisposable
         Assert.True(enemy.CanMove());
         Frames(30);
         Assert.True(enemy.transform.position.x > 4f);
+    }
+
+    // J41 stand-alone: the speed potion from the HUD (battle_items.xml 5003, a buff item: Buff_ChangeMoveSpd with the
+    // item's values, +50%, for 5 s) moves the hero at 1.5 × its run speed while the buff lasts, then at its run speed again
+    [Fact]
+    public void SpeedPotionFromTheHudMovesTheHeroFasterForItsTime()
+    {
+        SpawnPlayerInGroup spawn = Battle(hud => Placeholder.Create<warGUIPropIcon>(null,
+            p => p.propIconList = new[] { Placeholder.Create<warGUIIcon>(null, null, hud.transform) }, hud.transform));
+        RoleAttribute me = Spawn(spawn, 100, 1, Vector3.zero, true, "5003,0,2,1");
+        Input.axes["Vertical"] = 1f;
+        try
+        {
+            Assert.Equal(Hero.rsBase, HeroNetTests.Pace(me), 3);
+            warGUIPropIcon.Instance.propIconList[0].gameObject.SendMessage("OnClick");
+            Assert.True(me.m_BuffControl.ContainBuff(StaticData.BuffIDs.Buff_ChangeMoveSpd));
+            Assert.Equal(1.5f * Hero.rsBase, HeroNetTests.Pace(me), 3);
+            Frames(5 * 30);
+            Assert.False(me.m_BuffControl.ContainBuff(StaticData.BuffIDs.Buff_ChangeMoveSpd));
+            Assert.Equal(Hero.rsBase, HeroNetTests.Pace(me), 3);
+        }
+        finally
+        {
+            Input.axes.Remove("Vertical");
+        }
     }
 
     // a defence buff (as battle item effect 6 adds it) raises armor by its share for its duration, which lowers a hit by the
@@ -289,7 +315,9 @@ public class HeroTests : IDisposable
         scene.Add(gui);
         scene.Add(Placeholder.Create<warGUIStarting>().gameObject);
         if (hud != null) hud(gui);
-        SpawnPlayerInGroup spawn = Placeholder.Create<SpawnPlayerInGroup>();
+        StartPosition start = Placeholder.Create<StartPosition>(null, p => p.transform.position = new Vector3(3, 0, 3));
+        SpawnPlayerInGroup spawn = Placeholder.Create<SpawnPlayerInGroup>(null, s => s.m_StartPosition = new[] { start.gameObject });
+        scene.Add(start.gameObject);
         scene.Add(spawn.gameObject);
         Frames(3);
         return spawn;

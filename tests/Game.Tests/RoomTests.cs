@@ -84,8 +84,9 @@ public class RoomTests : IDisposable
         }, home.transform);
     }
 
-    // J11: the lobby's create button opens the create-room panel on a map; its create button opens a room of that map,
-    // mode and win value for 3v3; the roomer's map button reopens the panel, whose next-map button changes the room's map
+    // J11: the lobby's create button opens the create-room panel on a map; its next-map button and mode list pick another
+    // map and its occupy mode; its create button opens a room of that map, mode and win value for 3v3; the roomer's map
+    // button reopens the panel, whose next-map button moves the room to the next map with that map's own mode and value
     [Fact]
     public void CreateRoomPanelOpensTheRoomAndTheRoomerChangesItsMap()
     {
@@ -93,11 +94,16 @@ public class RoomTests : IDisposable
         Placeholder.Create<PvpLobbyHome>().createPvpRoom.SendMessage("OnClick");
         PvpCreateChangeRoom create = null;
         Assert.True(World.Until(() => (create = FindObject<PvpCreateChangeRoom>()) != null));
+        create.nextMap.SendMessage("OnClick");                             // 雪原战场: 屠杀 or 占领
+        create.modeSelect.SendMessage("OnSelect", true);
+        Array.Find(create.modePopupListNode.GetComponentsInChildren<UILabel>(), l => l.text == "占领").SendMessage("OnPress", true);
         string mapName = create.mapName.text, winText = create.winShowTxt.text;
+        Assert.Equal("5分钟", winText);
         create.createRoom.SendMessage("OnClick");
         PvpRoomInfoSet room = null;
         Assert.True(World.Until(() => (room = FindObject<PvpRoomInfoSet>()) != null && room.mapName.text.Length > 0));
         Assert.Equal(mapName, room.mapName.text);
+        Assert.Equal("占领", room.modeShowTxt.text);
         Assert.Equal(winText, room.winShowTxt.text);
         Assert.Equal(6, RoomTeamHelper.GetRoomInfoData().joinLimit);
         Assert.True(me.isRoomer);
@@ -105,10 +111,12 @@ public class RoomTests : IDisposable
         room.mapImg.gameObject.SendMessage("OnClick");
         PvpCreateChangeRoom change = FindObject<PvpCreateChangeRoom>();
         Assert.False(change.createRoom.activeSelf);
-        change.nextMap.SendMessage("OnClick");
+        change.nextMap.SendMessage("OnClick");                             // 竞技场: 屠杀 only
         change.closePanel.SendMessage("OnClick");
         Assert.True(World.Until(() => room.mapName.text != mapName));
         Assert.Equal(MapInfoHelper.GetMapInfo(GameValueDefine.PVP_PVE.PVP, RoomTeamHelper.GetRoomInfoData().mapId).name, room.mapName.text);
+        Assert.Equal("屠杀", room.modeShowTxt.text);
+        Assert.Equal("10杀", room.winShowTxt.text);
     }
 
     // J12: a player joins the room; the roomer's start waits until the others are ready, then gives the battle's address
@@ -288,7 +296,8 @@ public class RoomTests : IDisposable
         }
     }
 
-    // J16: the hero picked in the room's hero panel reaches the room status and the player's selected hero
+    // J16: the hero picked in the room's hero panel reaches the room status and the player's selected hero; the panel's
+    // battle-items tab lists the bag's battle items, and one put in through the compare panel shows in the hero's slot
     [Fact]
     public void PickedHeroReachesTheRoomStatus()
     {
@@ -306,6 +315,14 @@ public class RoomTests : IDisposable
         card.SetDataFromPvpRoom(HeroAttrHelper.GetHeroAttr(1));
         card.gameObject.SendMessage("OnClick");
         Assert.Equal("伊拉塔", panel.heroName.text);
+        Placeholder.Create<SelectPropTab>(null, t => { t.propType = new[] { GameValueDefine.PROP_CLASS_TYPE.FIGHT_Consumables }; t.content = panel; });
+        Packet speed = null;                                               // the tab opens as the panel's only one
+        Assert.True(World.Until(() => (speed = Array.Find(panel.propListGrid.GetComponentsInChildren<Packet>(), p => p.PacketItem.propId == 5003)) != null));
+        Assert.Equal(3, panel.propListGrid.transform.childCount);          // 5001, 5002, 5003
+        speed.gameObject.SendMessage("OnClick");
+        panel.equipComparPanel.equiped[1].ChangeBtn.SendMessage("OnClick");
+        Assert.Equal(5003, panel.avatorFightProps[1].PacketItem.propId);
+        Assert.True(World.Until(() => me.fightUseProp[(int)StaticData.RoleAct.CannonMan].Count == 2));
         panel.submit.SendMessage("OnClick");
         Assert.True(World.Until(() => RoomTeamHelper.GetRoomPlayerDataFromCache(me.UID.ToString()).selectHero == "1"));
         Assert.Equal(StaticData.RoleAct.CannonMan, me.selectAvatar);
@@ -356,19 +373,17 @@ public class RoomTests : IDisposable
         return shown;
     }
 
-    // the create panel keeps the mode when its map changes: a mode the new map lacks gets CreateRoomErrorReturn, which
-    // gives the lobby its create and join buttons back
+    // a create the server refuses (a win value the map lacks) gets CreateRoomErrorReturn, which gives the lobby its create
+    // and join buttons back
     [Fact]
-    public void CreateWithAModeTheMapLacksGivesTheLobbyButtonsBack()
+    public void CreateTheServerRefusesGivesTheLobbyButtonsBack()
     {
         Enter("room21a");
         PvpLobbyHome home = Placeholder.Create<PvpLobbyHome>();
         home.createPvpRoom.SendMessage("OnClick");
         Assert.False(home.createPvpRoom.collider.enabled);
         PvpCreateChangeRoom create = FindObject<PvpCreateChangeRoom>();
-        create.setCurrentMap(MapInfoHelper.GetMapInfo(GameValueDefine.PVP_PVE.PVP, 10001), (int)GameValueDefine.PVP_MODE.OCCUPY, 1, 5, 4);
-        create.nextMap.SendMessage("OnClick");
-        Assert.Equal("竞技场", create.mapName.text);
+        create.setCurrentMap(MapInfoHelper.GetMapInfo(GameValueDefine.PVP_PVE.PVP, 10000), 0, 0, 15, 4);
         create.createRoom.SendMessage("OnClick");
         Assert.True(World.Until(() => home.createPvpRoom.collider.enabled && home.randomJoinPvp.collider.enabled));
         Assert.False(RoomTeamHelper.GetRoomInfoData().isInit);
@@ -419,7 +434,8 @@ public class RoomTests : IDisposable
         if (ReferenceEquals(Netbase.Singleton, null)) Placeholder.Create<Netbase>();
     }
 
-    // the room's hero panel (SelectHero): three skill frames and icons per suite
+    // the room's hero panel (SelectHero): three skill frames and icons per suite, two battle-item slots, and the compare
+    // panel's two slots
     static SelectHero HeroPanel()
     {
         return Placeholder.Create<SelectHero>(null, s =>
@@ -434,6 +450,9 @@ public class RoomTests : IDisposable
             }
             s.skill_select = new[] { Child(s.gameObject, "Suite1"), Child(s.gameObject, "Suite2") };
             s.equipComparPanel.change.icon = Child(s.equipComparPanel.change.gameObject, "Icon").AddComponent<UITexture>();
+            s.equipComparPanel.change.ChangeBtn = Child(s.equipComparPanel.change.gameObject, "ChangeBtn");
+            s.equipComparPanel.equiped = new[] { Placeholder.Create<ComparPropInfo>(null, null, s.transform), Placeholder.Create<ComparPropInfo>(null, null, s.transform) };
+            s.avatorFightProps = new[] { Placeholder.Create<AvatorFightPropSlot>(null, null, s.transform), Placeholder.Create<AvatorFightPropSlot>(null, null, s.transform) };
         });
     }
 

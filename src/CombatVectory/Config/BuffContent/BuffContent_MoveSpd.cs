@@ -23,6 +23,7 @@ public class BuffContent_MoveSpd : BuffContent_Base {
                 m_Buff.m_RoleAttribute.m_MSBuff += m_Spd;
                 m_Buff.m_RoleAttribute.m_MSBuffPer += m_SpdPer;
                 m_Buff.m_RoleAttribute.UpdateAttribute();
+                m_Buff.m_RoleAttribute.SendSpeedChange();
                 m_DoEffectCount++;
                 return true;
             }
@@ -43,6 +44,7 @@ public class BuffContent_MoveSpd : BuffContent_Base {
                     m_Buff.m_RoleAttribute.m_MSBuffPer -= m_SpdPer;
                 }
                 m_Buff.m_RoleAttribute.UpdateAttribute();
+                m_Buff.m_RoleAttribute.SendSpeedChange();
                 return true;
             }
             Debug.LogWarning("The BuffContent don't have the effect role!");

@@ -218,6 +218,11 @@ public class PvpCreateChangeRoom : UWindowNode
         this.mapImg.mainTexture = Resources.Load("GUI/Map/" + this.mapInfo.previewIcon) as Texture2D;
 
         MapInfo.PVP_MapModeDetail selectDetail = this.mapInfo.GetRandomPvpModeDetail();
+        this.mapMode = selectDetail.gameMode;
+        this.winMode = selectDetail.winMode;
+        this.winValue = selectDetail.GetDefaultModeValue();
+        this.modeShowTxt.text = this.mapInfo.ModeDesc[this.mapMode];
+        this.winShowTxt.text = this.winValue + this.mapInfo.getPvpWinDesc(this.mapMode)[1];
     }
 
     /// <summary>

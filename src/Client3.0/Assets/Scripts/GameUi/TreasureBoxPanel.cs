@@ -89,6 +89,7 @@ public class TreasureBoxPanel : MonoBehaviour
 	{
 		foreach(TreasureBoxKeyIcon Bkey in KeyTeam )
 			Bkey.UpdatePacketNum();
+		IntoBox();
 	}
 
 	public void OnDisable()

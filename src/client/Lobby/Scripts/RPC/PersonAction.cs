@@ -568,6 +568,7 @@ namespace JALMENO.RPC
 
 					//添加到聊天消息
 					ChatInfoHelper.AddChatData(ChatInfo.ChatType.SYSTEM,string.Empty,string.Empty,pdata[2],false);
+					PopupTipInfoMsg.SetMsg(popMsg,PopupTipInfoPopup.INFO_LVL.SYSTEM);
 				}
 				
 				popMsg.title = pdata[1];
@@ -576,8 +577,6 @@ namespace JALMENO.RPC
 				popMsg.startTime = long.Parse(pdata[4]) / 1000L;
 				popMsg.endTime =long.Parse(pdata[5]) / 1000L;
 				popMsg.vipShow = int.Parse(pdata[6]);
-				
-				PopupTipInfoMsg.SetMsg(popMsg,PopupTipInfoPopup.INFO_LVL.SYSTEM);
 			}
 		}
 		

@@ -383,28 +383,7 @@ public class SpawnPlayerInGroup : MonoBehaviour
             {
                 if (pos.IsInProtected(info.m_RoleAttribute))
                 {
-                    if (ConfigSingle.stand_alone)//单机版，直接显示起始位置重生
-                    {
-                        RPC_SyncPlayerRole(info.objid,
-                                        info.m_Nick,
-                                        m_StartPosition[0].transform.position,
-                                        0,
-                                        voc,
-                                        info.KillCount,
-                                        info.HelpCount,
-                                        info.SaveCount,
-                                        info.DeadCount,
-                                        info.MorphCount,
-                                        info.killMonsterCount,
-                                        info.m_PlayerLev,
-                                        info.m_PlayerExp,
-                                        info.m_VIPLvl,
-                                        0);
-                    }
-                    else
-                    {
-                        ReliveLocalPlayer(RoleInfo.SelfObjID);
-                    }
+                    ReliveLocalPlayer(RoleInfo.SelfObjID);
                 }
 
             }
@@ -413,12 +392,32 @@ public class SpawnPlayerInGroup : MonoBehaviour
 
     public void ReliveLocalPlayer(int reliveId, int vocation, bool promptly)
     {
+        if (ConfigSingle.stand_alone)//单机版，直接显示起始位置重生
+        {
+            PlayerInfo info = m_PlayerInfo[reliveId];
+            RPC_SyncPlayerRole(info.objid,
+                            info.m_Nick,
+                            m_StartPosition[0].transform.position,
+                            0,
+                            vocation,
+                            info.KillCount,
+                            info.HelpCount,
+                            info.SaveCount,
+                            info.DeadCount,
+                            info.MorphCount,
+                            info.killMonsterCount,
+                            info.m_PlayerLev,
+                            info.m_PlayerExp,
+                            info.m_VIPLvl,
+                            0);
+            return;
+        }
         ObjectExtend.RPC(this, "RPC_ReliveLocalPlayer", RPCMode.Server, reliveId, vocation, promptly);
     }
 
     public void ReliveLocalPlayer(int reliveId)
     {
-        ObjectExtend.RPC(this, "RPC_ReliveLocalPlayer", RPCMode.Server, reliveId, m_LocalVocation, false);
+        ReliveLocalPlayer(reliveId, m_LocalVocation, false);
     }
 
     [RPC]
