@@ -39,9 +39,9 @@ public class HeroNetTests
     // J39, J47: the hero's HP and MP are hero_attr 1's at level 1 with its worn pieces' (equip.xml 1104, 1105 × 1.1):
     // 630 + 176, 210 + 22; the chain's MP (20 × (0.5 + 1/20)) comes back on the HUD; the HUD's potion (put in the hero's
     // slot in the lobby) heals 30% of the HP the server keeps, a second one within its cooldown is refused. The AI hero
-    // takes the player who comes within its range as its target and casts at it; its hit on the player's last HP makes the
-    // player a beast, then dead: the relive window names the AI and offers the relive at once for a diamond, which brings
-    // the hero back with full HP
+    // takes the player who comes within its range, behind it, as its target, turns its aim to him and casts at it; its hit
+    // on the player's last HP makes the player a beast, then dead: the relive window names the AI and offers the relive
+    // at once for a diamond, which brings the hero back with full HP
     [Fact]
     public void AiHeroFightsBackAndTheDeadPlayerComesBack()
     {
@@ -67,7 +67,7 @@ public class HeroNetTests
             Assert.True(Play(() => Hint() == "战斗道具cd中，请稍后再使用", 10f));
 
             lock (me.battle) me.hp = 1f;
-            mine.transform.position = robot.transform.position + new Vector3(0, 0, 12);   // in front of the AI, in its range
+            mine.transform.position = robot.transform.position + new Vector3(0, 0, -12);  // behind the AI, in its range
             robot.transform.FindChild("MidTrans").SendMessage("OnTriggerEnter", mine.collider);
             Assert.True(Play(() => mine.GetLifeState() == LifeState.LS_WaitDead, 30f));
             Assert.Equal(AIOfCharacter.Strategy.fighting, robot.GetComponent<AIOfCharacter>().CurrentDecision);
