@@ -32,8 +32,9 @@
 //                                       every fighter, object 1; past OCCUPY_LINE the point is the camp's and scores it a
 //                                       point a second, RPC_SyncGroupScore("1,red,2,blue")
 //   RPC_SOC_DoEffect(spring, objid)     a spring standing by: RPC_SOC_OnDoEffect(spring) to every fighter, object 1, the
-//                                       hero filled to its hero_attr HP and MP, RPC_ResumeHPMP(hp, mp) on its object;
-//                                       SpringCooldown seconds later RPC_OnScenesObjCoolDown(spring)
+//                                       hero filled to its HP and MP with the pieces it wears (BattleServiceHeroes.cs),
+//                                       RPC_ResumeHPMP(hp, mp) on its object; SpringCooldown seconds later
+//                                       RPC_OnScenesObjCoolDown(spring)
 //   RPC_SyncGetDropInfo(uuid) on a hero a drop not picked yet: RPC_SyncGetDropInfo(uuid) to every fighter on the hero
 namespace GameServer
 {
@@ -495,7 +496,7 @@ namespace GameServer
         private static void RPC_SOC_DoEffect(BattlePeer peer, int spring, int role)
         {
             Battle b = Running(peer);
-            Fighter drinker = b == null ? null : b.fighters.Find(f => f.objid == role);
+            Fighter drinker = b == null ? null : Hero(b, role);
             if (drinker == null)
             {
                 return;
@@ -508,11 +509,9 @@ namespace GameServer
                     return;
                 }
                 b.SendAll(1, Call.RPC_SOC_OnDoEffect, spring);
-                XElement hero = EconomyTables.Hero(drinker.hero);
-                if (hero != null)
-                {
-                    b.SendAll(role, Call.RPC_ResumeHPMP, HeroFigure(hero, HP, Level(drinker)), HeroFigure(hero, MP, Level(drinker)));
-                }
+                drinker.hp = drinker.hpMax;
+                drinker.mp = drinker.mpMax;
+                b.SendAll(role, Call.RPC_ResumeHPMP, drinker.hp, drinker.mp);
             }
             Later(b, SpringCooldown, () =>
             {

@@ -517,10 +517,11 @@ public class FieldTests : IDisposable
         return UnityEngine.Object.FindObjectsOfType<MonsterAttribute>().Where(m => m.GetLifeState() == LifeState.LS_Live).ToArray();
     }
 
-    // J44 online, an occupy room: the hero standing on a capture point moves it toward his (red) camp, second by second
-    // as the server counts, until it is red and scores for red; off it, the point stays; the hero drinks from a spring,
-    // which the server heals him from (to hero_attr's HP at his level) and cools down, and which comes back after its
-    // cooldown
+    // J44 online, an occupy room with an AI: the hero standing on a capture point moves it toward his (red) camp, second
+    // by second as the server counts, until it is red and scores for red; off it, the point stays; the hurt hero drinks
+    // from a spring, which the server heals him from to his full HP (hero_attr 1 at level 1 with his worn pieces, equip.xml
+    // 1104, 1105 × 1.1: 630 + 176) and cools down, and which comes back after its cooldown; the AI's next shell counts
+    // from that HP
     [Fact]
     public void CapturePointAndSpringThroughTheBattleServer()
     {
@@ -544,7 +545,7 @@ public class FieldTests : IDisposable
                 spring = Placeholder.Create<ScenesObjControl>("Spring", c => { c.id = 7; c.gameObject.AddComponent<MeshRenderer>(); });
                 scene.Add(point.gameObject);
                 scene.Add(spring.gameObject);
-            });
+            }, 1);
             RoleAttributeBase hero = SpawnPlayerInGroup.Instance.GetRole(me.objid);
             Material tint = point.GetComponentInChildren<GetEffectMeshRendererMaterial>().materials[0];
 
@@ -561,10 +562,14 @@ public class FieldTests : IDisposable
             Assert.True(PlayerGroup.GetPlayerGroup(1).m_GroupScore[1] >= 3);
 
             hero.HPCur = 200;                                           // hurt in the fight
+            lock (me.battle) me.hp = 200f;
             spring.SendMessage("OnTriggerEnter", hero.collider);
-            float filled = HeroAttrHelper.GetHeroAttr(me.hero).GetHPBase(1);   // hero_attr's HP at his level
-            Assert.True(Until(() => !spring.renderer.enabled && hero.HPCur == filled, 5f));
+            Assert.True(Until(() => !spring.renderer.enabled && hero.HPCur == 806f, 5f));
             Assert.True(Until(() => spring.renderer.enabled, 5f));
+            RoleAttributeBase robot = SpawnPlayerInGroup.Instance.GetRole(me.battle.fighters[1].objid);
+            hero.AccountSkillHit(robot.m_SkillControl.m_MainSkillComponent, 1, 1, 0, 1, 0);   // its shell reaching him
+            float shot = 1.2f * HeroAttrHelper.GetHeroAttr(1).GetPDBase(1) * (1 - HeroAttrHelper.GetHeroAttr(1).GetPRBase(1));
+            Assert.True(Until(() => Math.Abs(hero.HPCur - (806f - shot)) < 1e-3, 5f));
         }
         finally
         {
@@ -609,11 +614,12 @@ public class FieldTests : IDisposable
         Until(() => false, seconds);
     }
 
-    // the player in a battle the lobby opened (BattleNetTests.Enter), its map level also holding what `field` builds
-    GameServer.Fighter Online(string name, int mapId, int pvpPveFb, int gameMode, Action field)
+    // the player in a battle the lobby opened (BattleNetTests.Enter; a kill target brings an AI), its map level also
+    // holding what `field` builds
+    GameServer.Fighter Online(string name, int mapId, int pvpPveFb, int gameMode, Action field, int killTarget = 0)
     {
         World.Boot();
-        GameServer.Fighter me = BattleNetTests.Enter(name, mapId, pvpPveFb, 0, gameMode);
+        GameServer.Fighter me = BattleNetTests.Enter(name, mapId, pvpPveFb, killTarget, gameMode);
         online = true;
         Action<string> level = PlayerLoop.LevelLoader;
         PlayerLoop.LevelLoader = n =>
