@@ -45,7 +45,7 @@ namespace GameServer
         RPC_SetATrap = 80, RPC_GetDifficultyMode = 81, RPC_OnTriggerEnter = 83, RPC_OnTriggerExit = 84, RPC_SOC_DoEffect = 85,
         RPC_OnMonsterCross = 88, RPC_SOC_OnDoEffect = 98, RPC_OnDoMonsterCross = 101, RPC_OnSyncOccupyProgress = 102,
         RPC_ResumeHPMP = 103, RPC_SyncFightState = 106, RPC_OnSetATrap = 109, RPC_OnGetDifficultyMode = 110,
-        RPC_OnSellTrap = 117, RPC_SyncMonster = 118, RPC_SyncGuardHp = 121,
+        RPC_OnSellTrap = 117, RPC_SyncMonster = 118, RPC_SyncGuardHp = 121, RPC_NoticeSpawnNextWave = 108,
         RPC_AddBackPackItem = 11, RPC_SyncAttribute = 18, RPC_GoLive = 23, RPC_SyncPropUse = 26, RPC_OnGoLive = 36,
         RPC_Relive = 37, RPC_OnRelive = 38, RPC_ResumeMP = 47, RPC_OnWaitDead = 50, RPC_AccontSkillHit = 52,
         RPC_GetSyncAttribute = 54, RPC_DischargeOk = 55, RPC_IncantSkill = 56, RPC_DischargeSkill = 57, RPC_CreatePiece = 58,

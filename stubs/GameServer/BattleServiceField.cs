@@ -23,7 +23,10 @@
 //   RPC_OnMonsterCross(monster)         RPC_OnDoMonsterCross(monster) to every fighter, object 1; the crystal loses the
 //                                       monster's monster_attr consumechickenhp: RPC_SyncGuardHp(hp, GUARD_HP)
 //   RPC_MA_AutoDead() on a monster      RPC_MA_AutoDead() to every fighter on the monster's object
-//   the last wave out and its monsters dead, the crystal standing: the battle is won (RPC_SyncPveResult, BattleService.cs)
+//   a wave out and its monsters dead, the crystal standing: RPC_NoticeSpawnNextWave(the next wave's NextTime, its number,
+//                                       difficulty) to every fighter, object 1, and that wave when the time is out (or
+//                                       all are ready sooner); after the last wave the battle is won (RPC_SyncPveResult,
+//                                       BattleService.cs)
 //   RPC_OnTriggerCharacterDead() on a role  a monster as RPC_MA_AutoDead, a hero as its RPC_GoDead(-1)
 //   RPC_OnPlayerCarrier(down)           RPC_OnPlayerCarrierBack(!down) to every fighter on the hero's object
 //   RPC_OnTriggerEnter/Exit(point, objid)  occupy rooms: the fighter stands on the capture point or leaves it; each
@@ -171,13 +174,23 @@ namespace GameServer
                 field.ready.Add(peer.fighter.objid);
                 int ready = players.FindAll(f => field.ready.Contains(f.objid)).Count;
                 b.SendAll(1, Call.RPC_SyncFightState, peer.fighter.objid, ready, players.Count);
-                List<Tuple<int, XElement>> wave = field.spawning || ready < players.Count ? null : Wave(b, field.wave);
-                if (wave != null)
+                if (ready == players.Count)
                 {
-                    field.ready.Clear();
-                    field.spawning = true;
-                    new Thread(() => Spawn(b, field, players[0].objid, wave)) { IsBackground = true }.Start();
+                    NextWave(b, field);
                 }
+            }
+        }
+
+        // the field's next wave, unless one is coming out, its monsters hosted by the first player's client
+        private static void NextWave(Battle b, Field field)
+        {
+            Fighter host = b.fighters.Find(f => f.account != null && !f.left);
+            List<Tuple<int, XElement>> wave = field.spawning || host == null ? null : Wave(b, field.wave);
+            if (wave != null)
+            {
+                field.ready.Clear();
+                field.spawning = true;
+                new Thread(() => Spawn(b, field, host.objid, wave)) { IsBackground = true }.Start();
             }
         }
 
@@ -337,14 +350,25 @@ namespace GameServer
             }
         }
 
-        // the battle is won once the last wave is out and none of its monsters is left, the crystal standing (the client's
-        // MonsterSpawnTF.OnMonsterDead ends it so stand-alone, where it spawns the waves itself); the roomer reports it
+        // a wave out and none of its monsters left, the crystal standing: the next wave's countdown, its row's NextTime, told
+        // to every fighter, and the wave when it ends (sooner if every player starts it); after the last wave the battle is
+        // won (the client's MonsterSpawnTF.OnMonsterDead does both so stand-alone, where it spawns the waves itself), the
+        // roomer reporting it
         private static void Cleared(Battle b, Field field)
         {
-            if (!field.spawning && field.monsters.Count == 0 && field.guardHp > 0 && Wave(b, field.wave) == null)
+            if (field.spawning || field.monsters.Count > 0 || field.guardHp == 0)
+            {
+                return;
+            }
+            List<Tuple<int, XElement>> next = Wave(b, field.wave);
+            if (next == null)
             {
                 PveOver(b, b.fighters.Find(f => f.roomer), field.guardHp, field.killed);
+                return;
             }
+            int wave = field.wave, time = EconomyTables.Int(next[0].Item2, "NextTime");
+            b.SendAll(1, Call.RPC_NoticeSpawnNextWave, time, wave, b.gameMode);
+            Later(b, time, () => { if (field.wave == wave) NextWave(b, field); });
         }
 
         // RPC_OnMonsterCross(monster objid) from the crystal's MonsterTargetPosition

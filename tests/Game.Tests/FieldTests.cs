@@ -445,22 +445,28 @@ public class FieldTests : IDisposable
         Assert.Equal(0f, crystal.HPCur);
     }
 
-    // J43 online: the battle server answers the level's difficulty and gives the crystal its health; the player's start
+    // J43 online: the battle server answers the level's difficulty and gives the crystal its health; the start button
     // brings the first wave of the map's spawn table at the room's difficulty (normal: 4 beggars and 4 armours, level 2),
     // one after another, and their brains on this client walk them to the crystal; the hero's shells kill them (the server
-    // keeps their HP): the drops of his kills load, and a gold one he picks up is his; the next start brings the next and
-    // last wave, the queen, whose death ends the battle won, with the kills
+    // keeps their HP): the drops of his kills load, and a gold one he picks up is his; the wave cleared, the server tells
+    // the next wave's countdown (its row's NextTime), at whose end the next and last wave comes, the queen, whose death
+    // ends the battle won, with the kills
     [Fact]
     public void ServerSpawnsTheWavesOfTheRoomsDifficulty()
     {
         UnityEngine.Random.seed = 1;
         MonsterSpawnTF spawn = null;
+        warGUITrap panel = null;
         GameValueDefine.PVE_DIFFICULTY_MODE told = GameValueDefine.PVE_DIFFICULTY_MODE.NONE;
-        object[] over = null;
+        object[] over = null, next = null;
         GameServer.Fighter me = Online("fld43", 101, PVE, (int)GameValueDefine.PVE_DIFFICULTY_MODE.NORMAL, () =>
         {
             spawn = Level();
+            Transform hud = GameObject.Find("GUI").transform;
+            hud.GetComponent<warGUIcentre>().spawnTickSN = Placeholder.Create<SpriteNumbers>(null, null, hud);
+            panel = Placeholder.Create<warGUITrap>(null, t => t.myKey = "Trap", hud);
             SpawnPlayerInGroup.Instance.OnGetDifficultyMode += m => told = m;
+            SpawnPlayerInGroup.Instance.OnNoticeSpawnNextWave += (mode, time, wave, difficulty) => next = new object[] { time, wave, difficulty };
             SpawnPlayerInGroup.Instance.OnPveGameOver += (won, exp, money, a, kills, c, d, e, guard, f, g, h, i, j, k, l, m, n) => over = new object[] { won, kills, guard };
         });
         CampCrystalAttribute crystal = spawn.m_MonsterTarget.GetComponent<CampCrystalAttribute>();
@@ -470,7 +476,7 @@ public class FieldTests : IDisposable
         RoleAttributeBase hero = SpawnPlayerInGroup.Instance.GetRole(me.objid);
         hero.transform.position = new Vector3(30, 0, 0);            // off to the side, out of the monsters' sight
 
-        SpawnPlayerInGroup.Instance.StartBattle();                  // the start button's call
+        panel.startButton.SendMessage("OnClick");                   // the start button
         Assert.True(Until(() => Alive().Length == 8, 15f));
         Assert.True(spawn.Pve_door.GetComponent<DoorCon>().IsConllapsed);
         Assert.Equal(4, Alive().Count(m => m.m_MonsterPrefabID == StaticData.MonsterPrefabID.MA_Armor));
@@ -484,8 +490,9 @@ public class FieldTests : IDisposable
         DropGoods gold = UnityEngine.Object.FindObjectsOfType<DropGoods>().First(g => g.name.StartsWith(Drop.m_DropXMLList["money"]));
         hero.SyncGetDropInfo(gold.m_UID);                           // DropGoods, on reaching the hero
         Assert.True(Until(() => player.m_DropGold > 0, 5f));
-        Wait(1.5f);                                                 // the wave's time is out (Time / Count after its last)
-        SpawnPlayerInGroup.Instance.StartBattle();
+        Assert.True(Until(() => next != null, 5f));                 // the wave's time out (Time / Count after its last)
+        Assert.Equal(new object[] { 20, 1, (int)GameValueDefine.PVE_DIFFICULTY_MODE.NORMAL }, next);
+        Assert.False(Until(() => Alive().Length > 0, 15f));         // the countdown (online the client shows no start button)
         Assert.True(Until(() => Alive().Length == 1, 10f));
         Assert.Equal(StaticData.MonsterPrefabID.MA_BossHorse, Alive()[0].m_MonsterPrefabID);
         Assert.True(Shoot(hero, 10f));
