@@ -445,22 +445,28 @@ public class FieldTests : IDisposable
         Assert.Equal(0f, crystal.HPCur);
     }
 
-    // J43 online: the battle server answers the level's difficulty and gives the crystal its health; the player's start
+    // J43 online: the battle server answers the level's difficulty and gives the crystal its health; the start button
     // brings the first wave of the map's spawn table at the room's difficulty (normal: 4 beggars and 4 armours, level 2),
     // one after another, and their brains on this client walk them to the crystal; the hero's shells kill them (the server
-    // keeps their HP): the drops of his kills load, and a gold one he picks up is his; the next start brings the next and
-    // last wave, the queen, whose death ends the battle won, with the kills
+    // keeps their HP): the drops of his kills load, and a gold one he picks up is his; the wave cleared, the server tells
+    // the next wave's countdown (its row's NextTime), at whose end the next and last wave comes, the queen, whose death
+    // ends the battle won, with the kills
     [Fact]
     public void ServerSpawnsTheWavesOfTheRoomsDifficulty()
     {
         UnityEngine.Random.seed = 1;
         MonsterSpawnTF spawn = null;
+        warGUITrap panel = null;
         GameValueDefine.PVE_DIFFICULTY_MODE told = GameValueDefine.PVE_DIFFICULTY_MODE.NONE;
-        object[] over = null;
+        object[] over = null, next = null;
         GameServer.Fighter me = Online("fld43", 101, PVE, (int)GameValueDefine.PVE_DIFFICULTY_MODE.NORMAL, () =>
         {
             spawn = Level();
+            Transform hud = GameObject.Find("GUI").transform;
+            hud.GetComponent<warGUIcentre>().spawnTickSN = Placeholder.Create<SpriteNumbers>(null, null, hud);
+            panel = Placeholder.Create<warGUITrap>(null, t => t.myKey = "Trap", hud);
             SpawnPlayerInGroup.Instance.OnGetDifficultyMode += m => told = m;
+            SpawnPlayerInGroup.Instance.OnNoticeSpawnNextWave += (mode, time, wave, difficulty) => next = new object[] { time, wave, difficulty };
             SpawnPlayerInGroup.Instance.OnPveGameOver += (won, exp, money, a, kills, c, d, e, guard, f, g, h, i, j, k, l, m, n) => over = new object[] { won, kills, guard };
         });
         CampCrystalAttribute crystal = spawn.m_MonsterTarget.GetComponent<CampCrystalAttribute>();
@@ -470,7 +476,7 @@ public class FieldTests : IDisposable
         RoleAttributeBase hero = SpawnPlayerInGroup.Instance.GetRole(me.objid);
         hero.transform.position = new Vector3(30, 0, 0);            // off to the side, out of the monsters' sight
 
-        SpawnPlayerInGroup.Instance.StartBattle();                  // the start button's call
+        panel.startButton.SendMessage("OnClick");                   // the start button
         Assert.True(Until(() => Alive().Length == 8, 15f));
         Assert.True(spawn.Pve_door.GetComponent<DoorCon>().IsConllapsed);
         Assert.Equal(4, Alive().Count(m => m.m_MonsterPrefabID == StaticData.MonsterPrefabID.MA_Armor));
@@ -484,8 +490,9 @@ public class FieldTests : IDisposable
         DropGoods gold = UnityEngine.Object.FindObjectsOfType<DropGoods>().First(g => g.name.StartsWith(Drop.m_DropXMLList["money"]));
         hero.SyncGetDropInfo(gold.m_UID);                           // DropGoods, on reaching the hero
         Assert.True(Until(() => player.m_DropGold > 0, 5f));
-        Wait(1.5f);                                                 // the wave's time is out (Time / Count after its last)
-        SpawnPlayerInGroup.Instance.StartBattle();
+        Assert.True(Until(() => next != null, 5f));                 // the wave's time out (Time / Count after its last)
+        Assert.Equal(new object[] { 20, 1, (int)GameValueDefine.PVE_DIFFICULTY_MODE.NORMAL }, next);
+        Assert.False(Until(() => Alive().Length > 0, 15f));         // the countdown (online the client shows no start button)
         Assert.True(Until(() => Alive().Length == 1, 10f));
         Assert.Equal(StaticData.MonsterPrefabID.MA_BossHorse, Alive()[0].m_MonsterPrefabID);
         Assert.True(Shoot(hero, 10f));
@@ -517,10 +524,11 @@ public class FieldTests : IDisposable
         return UnityEngine.Object.FindObjectsOfType<MonsterAttribute>().Where(m => m.GetLifeState() == LifeState.LS_Live).ToArray();
     }
 
-    // J44 online, an occupy room: the hero standing on a capture point moves it toward his (red) camp, second by second
-    // as the server counts, until it is red and scores for red; off it, the point stays; the hero drinks from a spring,
-    // which the server heals him from (to hero_attr's HP at his level) and cools down, and which comes back after its
-    // cooldown
+    // J44 online, an occupy room with an AI: the hero standing on a capture point moves it toward his (red) camp, second
+    // by second as the server counts, until it is red and scores for red; off it, the point stays; the hurt hero drinks
+    // from a spring, which the server heals him from to his full HP (hero_attr 1 at level 1 with his worn pieces, equip.xml
+    // 1104, 1105 × 1.1: 630 + 176) and cools down, and which comes back after its cooldown; the AI's next shell counts
+    // from that HP
     [Fact]
     public void CapturePointAndSpringThroughTheBattleServer()
     {
@@ -544,7 +552,7 @@ public class FieldTests : IDisposable
                 spring = Placeholder.Create<ScenesObjControl>("Spring", c => { c.id = 7; c.gameObject.AddComponent<MeshRenderer>(); });
                 scene.Add(point.gameObject);
                 scene.Add(spring.gameObject);
-            });
+            }, 1);
             RoleAttributeBase hero = SpawnPlayerInGroup.Instance.GetRole(me.objid);
             Material tint = point.GetComponentInChildren<GetEffectMeshRendererMaterial>().materials[0];
 
@@ -561,10 +569,14 @@ public class FieldTests : IDisposable
             Assert.True(PlayerGroup.GetPlayerGroup(1).m_GroupScore[1] >= 3);
 
             hero.HPCur = 200;                                           // hurt in the fight
+            lock (me.battle) me.hp = 200f;
             spring.SendMessage("OnTriggerEnter", hero.collider);
-            float filled = HeroAttrHelper.GetHeroAttr(me.hero).GetHPBase(1);   // hero_attr's HP at his level
-            Assert.True(Until(() => !spring.renderer.enabled && hero.HPCur == filled, 5f));
+            Assert.True(Until(() => !spring.renderer.enabled && hero.HPCur == 806f, 5f));
             Assert.True(Until(() => spring.renderer.enabled, 5f));
+            RoleAttributeBase robot = SpawnPlayerInGroup.Instance.GetRole(me.battle.fighters[1].objid);
+            hero.AccountSkillHit(robot.m_SkillControl.m_MainSkillComponent, 1, 1, 0, 1, 0);   // its shell reaching him
+            float shot = 1.2f * HeroAttrHelper.GetHeroAttr(1).GetPDBase(1) * (1 - HeroAttrHelper.GetHeroAttr(1).GetPRBase(1));
+            Assert.True(Until(() => Math.Abs(hero.HPCur - (806f - shot)) < 1e-3, 5f));
         }
         finally
         {
@@ -609,11 +621,12 @@ public class FieldTests : IDisposable
         Until(() => false, seconds);
     }
 
-    // the player in a battle the lobby opened (BattleNetTests.Enter), its map level also holding what `field` builds
-    GameServer.Fighter Online(string name, int mapId, int pvpPveFb, int gameMode, Action field)
+    // the player in a battle the lobby opened (BattleNetTests.Enter; a kill target brings an AI), its map level also
+    // holding what `field` builds
+    GameServer.Fighter Online(string name, int mapId, int pvpPveFb, int gameMode, Action field, int killTarget = 0)
     {
         World.Boot();
-        GameServer.Fighter me = BattleNetTests.Enter(name, mapId, pvpPveFb, 0, gameMode);
+        GameServer.Fighter me = BattleNetTests.Enter(name, mapId, pvpPveFb, killTarget, gameMode);
         online = true;
         Action<string> level = PlayerLoop.LevelLoader;
         PlayerLoop.LevelLoader = n =>
