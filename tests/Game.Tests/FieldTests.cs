@@ -449,8 +449,8 @@ public class FieldTests : IDisposable
     // brings the first wave of the map's spawn table at the room's difficulty (normal: 4 beggars and 4 armours, level 2),
     // one after another, and their brains on this client walk them to the crystal; the hero's shells kill them (the server
     // keeps their HP): the drops of his kills load, and a gold one he picks up is his; the wave cleared, the server tells
-    // the next wave's countdown (its row's NextTime), at whose end the next and last wave comes, the queen, whose death
-    // ends the battle won, with the kills
+    // the next wave's countdown (its row's NextTime), which the HUD shows with the start button, whose click brings the
+    // next and last wave at once, the queen, whose death ends the battle won, with the kills
     [Fact]
     public void ServerSpawnsTheWavesOfTheRoomsDifficulty()
     {
@@ -463,7 +463,10 @@ public class FieldTests : IDisposable
         {
             spawn = Level();
             Transform hud = GameObject.Find("GUI").transform;
-            hud.GetComponent<warGUIcentre>().spawnTickSN = Placeholder.Create<SpriteNumbers>(null, null, hud);
+            warGUIcentre centre = hud.GetComponent<warGUIcentre>();
+            centre.spawnTickSN = Placeholder.Create<SpriteNumbers>(null, null, hud);
+            centre.spawnTxt = Placeholder.Create<UILabel>("SpawnTxt", null, hud);
+            centre.SpwanDesc = new GameObject("SpawnDesc");
             panel = Placeholder.Create<warGUITrap>(null, t => t.myKey = "Trap", hud);
             SpawnPlayerInGroup.Instance.OnGetDifficultyMode += m => told = m;
             SpawnPlayerInGroup.Instance.OnNoticeSpawnNextWave += (mode, time, wave, difficulty) => next = new object[] { time, wave, difficulty };
@@ -492,8 +495,10 @@ public class FieldTests : IDisposable
         Assert.True(Until(() => player.m_DropGold > 0, 5f));
         Assert.True(Until(() => next != null, 5f));                 // the wave's time out (Time / Count after its last)
         Assert.Equal(new object[] { 20, 1, (int)GameValueDefine.PVE_DIFFICULTY_MODE.NORMAL }, next);
-        Assert.False(Until(() => Alive().Length > 0, 15f));         // the countdown (online the client shows no start button)
-        Assert.True(Until(() => Alive().Length == 1, 10f));
+        Assert.True(Until(() => panel.startButton.activeSelf, 5f));   // the HUD counts down and gives the start button back
+        Assert.Empty(Alive());
+        panel.startButton.SendMessage("OnClick");                   // the only player starts it before the countdown ends
+        Assert.True(Until(() => Alive().Length == 1, 5f));
         Assert.Equal(StaticData.MonsterPrefabID.MA_BossHorse, Alive()[0].m_MonsterPrefabID);
         Assert.True(Shoot(hero, 10f));
         Assert.True(Until(() => over != null, 10f));

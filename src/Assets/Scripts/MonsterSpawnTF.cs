@@ -71,6 +71,8 @@ public class MonsterSpawnTF : MonsterSpawn
         if (Netbase.Singleton.m_IsPvPMode == 0)
         {
             warGUITrap.Instance.SetButtonVisible(true);
+            if (!ConfigSingle.stand_alone)//联网版，倒计时由服务器通知
+                warGUIcentre.Instance.SetSpawnTime((int)nextWaveTime, m_MapSpawnMonsterInfo.GetSpawnMonsterInfos(difficultyMode, waveNum)[0].Desc);
         }
 
         if (Pve_audio)
