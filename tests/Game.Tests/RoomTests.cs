@@ -94,7 +94,7 @@ public class RoomTests : IDisposable
         Placeholder.Create<PvpLobbyHome>().createPvpRoom.SendMessage("OnClick");
         PvpCreateChangeRoom create = null;
         Assert.True(World.Until(() => (create = FindObject<PvpCreateChangeRoom>()) != null));
-        create.nextMap.SendMessage("OnClick");                             // 雪原战场: 屠杀 or 占领
+        while (create.mapName.text != "雪原战场") create.nextMap.SendMessage("OnClick");   // from a random map: 屠杀 or 占领
         create.modeSelect.SendMessage("OnSelect", true);
         Array.Find(create.modePopupListNode.GetComponentsInChildren<UILabel>(), l => l.text == "占领").SendMessage("OnPress", true);
         string mapName = create.mapName.text, winText = create.winShowTxt.text;
