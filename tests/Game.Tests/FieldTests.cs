@@ -481,6 +481,7 @@ public class FieldTests : IDisposable
 
         panel.startButton.SendMessage("OnClick");                   // the start button
         Assert.True(Until(() => Alive().Length == 8, 15f));
+        Wait(0.5f);                                                 // the last one past its first frame's spawn protection
         Assert.True(spawn.Pve_door.GetComponent<DoorCon>().IsConllapsed);
         Assert.Equal(4, Alive().Count(m => m.m_MonsterPrefabID == StaticData.MonsterPrefabID.MA_Armor));
         Assert.All(Alive(), m => Assert.Equal(MonsterInfoHelper.GetMonsterItem(m.m_MonsterPrefabID).GetHPBase(2), m.m_HPMax));
