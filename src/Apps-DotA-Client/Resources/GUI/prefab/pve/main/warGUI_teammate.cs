@@ -128,6 +128,12 @@ public class warGUITeammateInf : warGUI
     {
 		role.OnRoleUpdateHP -= NewRefresWorks;
 		role.OnRoleDestroyed -= OnRoleDestroy;
+		warGUIRoleInfor card = playerIdList[role.gameObject] as warGUIRoleInfor;
+		if (card)
+		{
+			card.gameObject.SetActive(false);
+			unSelect.Add(card);
+		}
 		playerIdList.Remove(role.gameObject);
 	}
 	
