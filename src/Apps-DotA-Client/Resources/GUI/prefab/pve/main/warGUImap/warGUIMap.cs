@@ -62,6 +62,7 @@ public class warGUIMap : warGUI
         pointPrefab.SetActive(false);
 
         try {
+            MapPanelMaterial = new Material(mapPanel.material);
         } catch (System.Exception) {
             Debug.Log("+++++++++++++++++++++++++++++++ mini map missing");
         }
