@@ -112,6 +112,7 @@ public class SkateOperateDriving : Locomotion_Base {
 				m_PlayerInput.DelMoveStateInput(OnMoveStateInputChanged);
 				m_PlayerInput.DelDirectionInput(OnDirectionInputChanged);
 			}
+			m_RegCallBack = false;
 		}
 	}
 	
