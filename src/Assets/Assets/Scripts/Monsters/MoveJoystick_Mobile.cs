@@ -238,7 +238,7 @@ public class MoveJoystick_Mobile : MonoBehaviour {
                 }
 
                 //latch the finger if this is a new touch
-                if (shouldLatchFinger) {
+                if (shouldLatchFinger && lastFingerId != touch.fingerId) {
                     IsfingerDown = true;
                     if (touchPad) {
                         fingerDownPos = InitPos;
