@@ -46,7 +46,7 @@ public class SpawnMonsterInfo {
         string[] posGroup = pos.Split(':');
         foreach (string p in posGroup) {
             string[] ps = p.Split(',');
-            Vector3 v = new Vector3(float.Parse(ps[0]), float.Parse(ps[1]), float.Parse(ps[2]));
+            Vector3 v = new Vector3(float.Parse(ps[0], System.Globalization.CultureInfo.InvariantCulture), float.Parse(ps[1], System.Globalization.CultureInfo.InvariantCulture), float.Parse(ps[2], System.Globalization.CultureInfo.InvariantCulture));
             PositionList.Add(v);
         }
     }
