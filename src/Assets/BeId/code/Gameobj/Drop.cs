@@ -368,7 +368,7 @@ public class Drop : MonoBehaviour
 
             pInfo.m_PVPDropIndex = index;
             
-            this.RPC("RPC_SynGroupDropInfo", pInfo.objid, index);
+            this.RPC("RPC_SynGroupDropInfo", pInfo.objid, dropid, DropItemList2String(gList));
             //只针对当前玩家进行发布
             pInfo.m_RoleAttribute.SyncDropInfo(gList);
         }
