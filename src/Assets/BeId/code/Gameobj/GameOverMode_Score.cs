@@ -66,6 +66,7 @@ public class GameOverMode_Score : GameOverMode
 
             case GameOverSocreMode.DPM_Dec:
                 PlayerCamp p = null;
+                bool tie = false;
 
                 foreach (PlayerCamp pc in pCamps)
                 {
@@ -76,13 +77,14 @@ public class GameOverMode_Score : GameOverMode
                     else if (p.GetCampScore() > pc.GetCampScore())
                     {
                         p = pc;
+                        tie = false;
                     }
                     else if (p.GetCampScore() == pc.GetCampScore())
                     {
-                        p = null;
+                        tie = true;
                     }
                 }
-                return p;
+                return tie ? null : p;
         }
         return null;
     }
