@@ -79,7 +79,7 @@ public class StartNetworkWithPort : MonoBehaviour {
             {
                 case NetworkConnectionError.NoError:
                     //Successful
-                    break;
+                    return;
                 case NetworkConnectionError.ConnectionFailed:
                     //The connection attempt failed without getting a reasonable error code. Look in the log for more information.
                     break;
