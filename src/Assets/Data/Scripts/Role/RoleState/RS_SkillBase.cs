@@ -242,6 +242,7 @@ public class RS_SkillBase : MonoBehaviour {
 						for(int i=0;i<gameSkillList.Count;i++)
 						{
 							SkillItem gameSkill=gameSkillList[i];
+							if(gameSkill.id != (int)RSID) continue;
 							int level=int.Parse(allSelectSkillLvls[i]);
 							if(level>0){
 								u_cdadd=skillItem.GetUpLvlSubCD(level);
@@ -619,8 +620,8 @@ public class RS_SkillBase : MonoBehaviour {
 		if (m_DischargeLoopEffect && null==m_DischargeLoopEffectIns)
 		{
 			if(m_DischargeLoopEffectPoint){
-				GameObject ef = Spawner_c.Spawn(m_DischargeLoopEffect, m_DischargeLoopEffectPoint.transform.position, m_DischargeLoopEffectPoint.transform.rotation);
-				ef.transform.parent=m_DischargeLoopEffectPoint.transform;
+				m_DischargeLoopEffectIns = Spawner_c.Spawn(m_DischargeLoopEffect, m_DischargeLoopEffectPoint.transform.position, m_DischargeLoopEffectPoint.transform.rotation);
+				m_DischargeLoopEffectIns.transform.parent=m_DischargeLoopEffectPoint.transform;
 			}else{
 				m_DischargeLoopEffectIns = Spawner_c.Spawn(m_DischargeLoopEffect, transform.position, transform.rotation);
 				m_DischargeLoopEffectIns.transform.parent = m_RoleAttribute.transform;
@@ -1351,6 +1352,7 @@ public class RS_SkillBase : MonoBehaviour {
         if (hurtP != 0)
         {
 			hurtM=SkillCriticalHitHurt(hurtP,target.m_CriPp);
+			bool isCrit = hurtP!=hurtM;
 			if(m_IsUseStuff){
 				hurtM=hurtM*(1+m_StuffUp);
 			}
@@ -1360,7 +1362,7 @@ public class RS_SkillBase : MonoBehaviour {
 			float finalhurt=hurtM*(1+m_RoleAttribute.m_DamagePer)+m_RoleAttribute.m_Damage;
 
 			OnSkillHurt(target, finalhurt, m_RoleAttribute, StaticData.SkillHitAttribute.SHA_Nature, 
-			            true, hurtP!=hurtM);
+			            true, isCrit);
         }
 	}
 
