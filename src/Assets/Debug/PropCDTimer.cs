@@ -69,8 +69,7 @@ public sealed class PropCDTimer: MonoBehaviour {
 		{
 			tmrValue = new List<PropCDTimerComponent>();
 			cdTimerFilled.Add(cdId,tmrValue);
-		}else
-			return;
+		}
 		
 		tmrValue.Add(new PropCDTimerComponent(){filled=filled});
 	}
