@@ -45,6 +45,11 @@ public class LinkedPointPathComponent : MonoBehaviour {
         Points = PointPoints;
     }
 
+    void OnDestroy()
+    {
+        LinkedPointPaths.Remove(this);
+    }
+
     public static LinkedPointPathComponent GetLinkedPointPath(int id)
     {
         if (LinkedPointPaths != null && LinkedPointPaths.Count > 0)
