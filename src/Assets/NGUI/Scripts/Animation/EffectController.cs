@@ -27,6 +27,8 @@ public class EffectController : MonoBehaviour {
 	bool isStop = false;
 	
 	bool isPlaying;
+	
+	private bool m_Started = false;
 
 	/// <summary>
 	/// 是否显示
@@ -183,6 +185,8 @@ public class EffectController : MonoBehaviour {
 	{
 		if (effectobject == null)
 		{
+			paticalSystems = null;
+			animations = null;
 			if (mygameobject != null && mygameobject == this.gameObject)
 			{
 				effectobject = this.gameObject;
@@ -270,11 +274,15 @@ public class EffectController : MonoBehaviour {
 	
 	void OnEnable()
 	{
-		Start();
+		if (m_Started)
+		{
+			Start();
+		}
 	}
 	
 	void Start()
 	{
+		m_Started = true;
 		if (mygameobject != null && mygameobject.particleEmitter != null)
 		{
 			isparticle = true;
