@@ -296,7 +296,8 @@ public class PacketFightPropPanel : PacketPanel
             AbsPacketItem item = Packet.Select.PacketItem;
             if (go.name == equipBtn.name)
             {
-                if (data.fightUseProp.Count < 2)
+                List<AbsPacketItem> roleProps = data.GetFightProps(role);
+                if (roleProps == null || roleProps.FindAll(p => p != null).Count < 2)
                 {
 
                 }
