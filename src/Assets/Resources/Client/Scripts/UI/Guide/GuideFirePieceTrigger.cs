@@ -76,6 +76,7 @@ public class GuideFirePieceTrigger : GuideTrigger
                 if (item == null)
                 { Debug.LogWarning("GuideClickObjectTrigger StopTrigger object2Click is null!"); continue; }
                 UIEventListener.Get(item).onClick -= OnClickObject;
+                UIEventListener.Get(item).onPress -= OnPressObject;
             }
         }
 
@@ -86,6 +87,7 @@ public class GuideFirePieceTrigger : GuideTrigger
                 if (item == null)
                 { Debug.LogWarning("GuideClickObjectTrigger StopTrigger object2ClickFindOut is null!"); continue; }
                 UIEventListener.Get(item).onClick -= OnClickObject;
+                UIEventListener.Get(item).onPress -= OnPressObject;
             }
         }
     }
@@ -100,6 +102,7 @@ public class GuideFirePieceTrigger : GuideTrigger
                 if (item == null)
                 { Debug.LogWarning("GuideClickObjectTrigger OnGuideStepOk object2Click is null!"); continue; }
                 UIEventListener.Get(item).onClick -= OnClickObject;
+                UIEventListener.Get(item).onPress -= OnPressObject;
             }
         }
 
@@ -110,6 +113,7 @@ public class GuideFirePieceTrigger : GuideTrigger
                 if (item == null)
                 { Debug.LogWarning("GuideClickObjectTrigger OnGuideStepOk object2ClickFindOut is null!"); continue; }
                 UIEventListener.Get(item).onClick -= OnClickObject;
+                UIEventListener.Get(item).onPress -= OnPressObject;
             }
         }
 
