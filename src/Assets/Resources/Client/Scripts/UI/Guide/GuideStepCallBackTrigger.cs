@@ -30,7 +30,7 @@ public class GuideStepCallBackTrigger : GuideStepTrigger
     protected override void Awake()
     {
         base.Awake();
-        cblist.Add(callType, callback);
+        cblist[callType] = callback;
     }
     public override void StartTrigger(GuideModel model = null)
     {
