@@ -27,7 +27,7 @@ public class GuideStepTimerTrigger : GuideStepTrigger
 
     public override void NextStep(GameObject obj)
     {
-        foreach (var item in hideObjectName)
+        foreach (var item in timerOverHiddeObjectName)
         {
             GuideStepModel.SetLock(item, false, false);
         }
