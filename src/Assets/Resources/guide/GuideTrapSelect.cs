@@ -74,6 +74,8 @@ public class GuideTrapSelect : GuideTrigger {
 	
 	public override void OnGuideStepOk()
 	{
+        warPveTrapWin.Instance.SelectLengthNum -= trapCoun;
+        warPveTrapWin.Instance.submitTrap -= closeClick;
         warPveTrapWin.Instance.m_selfSwitch = true;
         warGUI.GuiObj["Hint_Arrow"].transform.parent = warGUI.GuiObj["HintManage"].transform;
         warGUI.GuiObj["Hint_Arrow"].transform.localPosition = new Vector3(0, 0, 0);
