@@ -33,6 +33,7 @@ public class BuffContent_AS : BuffContent_Base {
                     m_Buff.m_RoleAttribute.m_ASCBuff -= m_AS;
                     m_Buff.m_RoleAttribute.m_ASCBuffPer -= m_ASPer;
                 }
+                m_DoEffectCount = 0;
                 m_Buff.m_RoleAttribute.UpdateAttribute();
                 return true;
             } else {
