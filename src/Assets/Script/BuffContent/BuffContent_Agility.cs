@@ -30,6 +30,7 @@ public class BuffContent_Agility : BuffContent_Base {
                     m_Buff.m_RoleAttribute.m_AgilityBuff -= m_Agility;
                     m_Buff.m_RoleAttribute.m_AgilityBuffPer -= m_AgilityPer;
                 }
+                m_DoEffectCount = 0;
                 m_Buff.m_RoleAttribute.UpdateAttribute();
                 return true;
             } else {
