@@ -26,6 +26,7 @@ public class BuffContent_ArmorPer : BuffContent_Base {
                 for (int i = 0; i < m_DoEffectCount; i++) {
                     m_Buff.m_RoleAttribute.BuffDecArmorPer(m_ArmorPer);
                 }
+                m_DoEffectCount = 0;
                 return true;
             } else {
                 Debug.LogWarning("The BuffContent don't have the effect role!");
