@@ -61,12 +61,12 @@ public class CharacterEquipment : MonoBehaviour
     public static Dictionary<string, AssetBundle> m_AssetList = new Dictionary<string, AssetBundle>();
     public static Dictionary<string, Color> GemColor = new Dictionary<string, Color>()
     {
-        {"red", new Color(255,0,84)},
-        {"blue", new Color(42,0,255)},
-        {"green", new Color(5,229,0)},
-        {"yellow", new Color(255,186,0)},
-        {"orange", new Color(255,108,0)},
-        {"purple", new Color(159,0,251)},
+        {"red", new Color32(255,0,84,255)},
+        {"blue", new Color32(42,0,255,255)},
+        {"green", new Color32(5,229,0,255)},
+        {"yellow", new Color32(255,186,0,255)},
+        {"orange", new Color32(255,108,0,255)},
+        {"purple", new Color32(159,0,251,255)},
     };
     private Action callback = null;
     public void SetMaterialState(StaticData.MaterialControlState state)
@@ -225,6 +225,7 @@ public class CharacterEquipment : MonoBehaviour
             if (!String.IsNullOrEmpty(www.error))
             {
                 Debug.LogError("Download Mesh Err! The www.url is :" + www.url);
+                BoneIndexs++;
             }
             else
             {
@@ -302,6 +303,9 @@ public class CharacterEquipment : MonoBehaviour
             if (!String.IsNullOrEmpty(www.error))
             {
                 Debug.LogError("Download Texture Err! The www.url is :" + www.url);
+                m_MaterialsTextures.Add(null);
+                m_MaterialsMaskTexture.Add(null);
+                TextureIndex++;
             }
             else
             {
@@ -346,8 +350,8 @@ public class CharacterEquipment : MonoBehaviour
                 if(callback != null)
                     this.callback();
             }
+            m_Generating = false;
         }
-        m_Generating = false;
     }
     //Link
     private LinkEffect m_linkeffect_1;
@@ -480,6 +484,8 @@ public class CharacterEquipment : MonoBehaviour
         }
         if (gemid == null)
             return;
+        for (int k = 0; k < 3; k++)
+            weapon.m_EquipmentGems[k] = 0;
         for (int j = 0, n = 0; j < 3; j++)
         {
             if (j < gemid.Length && gemid[j] > 0)
