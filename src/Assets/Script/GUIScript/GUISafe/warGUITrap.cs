@@ -132,7 +132,7 @@ using Utils;
 
                 if (tempTrap != null)
                 {
-                    m_trapList.Add(trapList[i].trapId, trapIconList[i].gameObject);
+                    m_trapList.Add((StaticData.RoleTraps)trapList[i].trapId, trapIconList[i].gameObject);
                 }
                 else
                 {
@@ -203,6 +203,7 @@ using Utils;
 		float CrystalCur = pinfo.CrystalCur;
 		foreach(TrapObject po in OneKeyTrapData.lstTrap)
 		{
+			num++;
 			Transform t = GameObject.Find (po.mGrid).transform;
             TrapGridComponent tc = t.GetComponent<TrapGridComponent>();
 			pinfo.m_RoleAttribute.m_TrapControl.SetTrapGrid(tc);
@@ -227,8 +228,6 @@ using Utils;
             {
                 continue;
             }
-
-            num++;
 
 			if( !pinfo.m_RoleAttribute.m_TrapControl.AutoSetTrap(po.mIdx, po.mGridPart, po.mRotate, CrystalCur))//set trap
 			{
