@@ -44,7 +44,7 @@ public class PointPieceAddHP : FirePiece
 			PlayerInfo srcPlayer = m_Player.m_Player as PlayerInfo;
 			foreach (PlayerInfo info in SpawnPlayerInGroup.Instance.m_PlayerInfo.Values)
             {
-                if (info.m_Camp == srcPlayer.m_Camp)
+                if (info.m_Camp == srcPlayer.m_Camp && info.m_RoleAttribute == objAttribute)
                 {
 					if(!m_ColliderList.Contains(info) && ((object)(other.GetType())) == typeof(CharacterController))
 					{
@@ -78,6 +78,7 @@ public class PointPieceAddHP : FirePiece
 							
 							OnPieceHit();
 						}
+						break;
 					}
 				}
 			}
