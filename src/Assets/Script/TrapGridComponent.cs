@@ -339,7 +339,7 @@ public class TrapGridComponent : MonoBehaviour
         {
             return TrapState.TS_CanPlan;
         }
-        m_CurTrap = trap;
+        m_CurTrap = null;
         m_CurIdx = idx;
         m_CurGridPart = curPoint;
         m_CurRotate = rotate;
@@ -411,6 +411,7 @@ public class TrapGridComponent : MonoBehaviour
             }
         }
 
+        m_CurTrap = trap;
         trap.ShowTrapState(TrapState.TS_CanPlan);
         return TrapState.TS_CanPlan;
     }
@@ -737,7 +738,7 @@ public class TrapGridComponent : MonoBehaviour
         }
         else
         {
-            ObjectExtend.RPC(this, "RPC_SetATrap", RPCMode.Server, new object[] { gridid, (int)trap.m_TrapID, idx, gPart, m_CurRotate });
+            ObjectExtend.RPC(this, "RPC_SetATrap", RPCMode.Server, new object[] { gridid, (int)trap.m_TrapID, idx, gPart, rotate });
         }
     }
 
