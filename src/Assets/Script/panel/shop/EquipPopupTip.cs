@@ -72,7 +72,7 @@ public class EquipPopupTip : MonoBehaviour
 		{
 			UIEventListener.Get(this.tryBtn).onClick = new UIEventListener.VoidDelegate(this.OnTryClick);
 		}
-		else
+		if (isBuy)
 		{
 			UIEventListener.Get(this.buyBtn).onClick = new UIEventListener.VoidDelegate(this.OnBuyClick);
 		}
