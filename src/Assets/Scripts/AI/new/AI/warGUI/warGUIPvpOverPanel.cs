@@ -88,7 +88,7 @@ public class warGUIPvpOverPanel : warGUIFloat
     {
         PlayerInfo myself = SpawnPlayerInGroup.Instance.GetLocalPlayerInfo();
         bool ismy = true;
-        if (myself.m_Camp == PlayerCamp.playerCamp.PC_Red)
+        if (myself != null && myself.m_Camp == PlayerCamp.playerCamp.PC_Red)
         {
             ismy = true;
         }
@@ -190,12 +190,16 @@ public class warGUIPvpOverPanel : warGUIFloat
         System.Collections.Generic.List<PlayerInfo>  temp = SpawnPlayerInGroup.Instance.GetSortScore();
         if(temp.Count > 1)
         {
-            if(temp[0] == temp[1])
+            if(temp[0].Score == temp[1].Score)
             {
                 if(playerScore != null && (player.m_RoleID == temp[0].m_RoleID || player.m_RoleID == temp[1].m_RoleID))
                 {
                     playerScore.ScoreTitle.SetActive(true);
                 }
+            }
+            else if(playerScore != null && player.m_RoleID == temp[0].m_RoleID)
+            {
+                playerScore.ScoreTitle.SetActive(true);
             }
         }
         else if(playerScore != null && temp.Count == 1 && player.m_RoleID == temp[0].m_RoleID)
