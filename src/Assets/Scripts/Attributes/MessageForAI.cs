@@ -33,6 +33,14 @@ public class MessageForAI : MonoBehaviour {
     public Strategy CurrentDecision = Strategy.patrol;
 		
 	public List<GameObject> GetEnemyInCollider(){
+		EnemyInCollider.Clear();
+		if (m_AFC && m_AFC.EnemyInCollider != null)
+		{
+			foreach (var enemy in m_AFC.EnemyInCollider)
+			{
+				if (enemy) EnemyInCollider.Add(enemy.gameObject);
+			}
+		}
 		return EnemyInCollider;
 	}
 	
