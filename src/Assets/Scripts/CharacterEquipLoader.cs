@@ -195,7 +195,7 @@ public class CharacterEquipLoader
             }
             if (flag)
             {
-                while (characterMeshs[role][equip.propId] == null)
+                while (characterMeshs[role].ContainsKey(equip.propId) && characterMeshs[role][equip.propId] == null)
                     yield return new WaitForSeconds(.01f);
             }
             else
@@ -210,6 +210,7 @@ public class CharacterEquipLoader
                         if (!meshObj)
                         {
                             Debug.LogError("There is no meshobj in the resource. equip.propid="+equip.propId);
+                            characterMeshs[role].Remove(equip.propId);
                             continue;
                         }
                         SkinnedMeshRenderer smr = meshObj.GetComponent<SkinnedMeshRenderer>();
@@ -385,6 +386,7 @@ public class CharacterEquipLoader
                 {
                     string spath = m_SubPath + equipConfig.texture.ToLower() + "_textures.assetbundle";
                     WWW www = BundleLoad.GetAssetBundle(spath, ServerConfig.Instance.version, false);
+                    yield return www;
 
                     AssetBundleRequest LoadTexture;
                     AssetBundleRequest LoadMaskTexture;
@@ -510,7 +512,7 @@ public class CharacterEquipLoader
         }
         if (flag)
         {
-            while (roleAnimations[AnimationName] == null)
+            while (roleAnimations.ContainsKey(AnimationName) && roleAnimations[AnimationName] == null)
                 yield return new WaitForSeconds(.01f);
         }
         else
@@ -535,6 +537,11 @@ public class CharacterEquipLoader
 
                         ani = (AnimationClip)animationsrequest.asset;
                         roleAnimations[AnimationName] = ani;
+                        www.assetBundle.Unload(false);
+                    }
+                    else
+                    {
+                        roleAnimations.Remove(AnimationName);
                     }
                 }
             }
