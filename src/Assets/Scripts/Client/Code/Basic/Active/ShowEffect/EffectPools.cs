@@ -31,6 +31,7 @@ public class EffectPools : MonoBehaviour
     void OnDestroy()
     {
         isDestroy = true;
+        isPlayEffect = false;
         effectCache.Clear();
         waitList.Clear();
         DestroyWaitToHomeObject();
