@@ -457,7 +457,11 @@ public class PacketItemHelper
 	{
 		inst.items.Remove(item.itemUUID);
 		inst.itemType[item.itemType].Remove(item);
-		inst.itemClassType[item.isStrongType ? GameValueDefine.PROP_CLASS_TYPE.STRONG_category : item.itemClassType].Remove(item);
+		inst.itemClassType[item.itemClassType].Remove(item);
+		if (item.isStrongType)
+		{
+			inst.itemClassType[GameValueDefine.PROP_CLASS_TYPE.STRONG_category].Remove(item);
+		}
 	}
 
 	public static void DecreaseItemCount(long itemUUID, int count)
