@@ -56,9 +56,9 @@ public class ComparPropInfo : Packet {
 			}
 		}
 		if(!isShowChangeBtn) {
-			ChangeBtn.SetActive(false);
+			if(ChangeBtn) ChangeBtn.SetActive(false);
 		} else {
-			ChangeBtn.SetActive(true);
+			if(ChangeBtn) ChangeBtn.SetActive(true);
 		}
 	}
 }
