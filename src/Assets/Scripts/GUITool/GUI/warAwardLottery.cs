@@ -51,7 +51,7 @@ public class warAwardLottery : warGUIFloat {
     {
         //显示卡片
         ShowLotteryGui(true);
-        if (dropList.Count > 0)
+        if (dropList.Count > 0 && !_saveCard.Contains(go))
         {
             string[] str = dropList[0];
             StartInconLottery(int.Parse(str[0]), int.Parse(str[1]), int.Parse(str[2]), go);
@@ -180,13 +180,13 @@ public class warAwardLottery : warGUIFloat {
         switch ((Drop.GoodsType)itemType)
         {
             case Drop.GoodsType.GT_Gold:
-                iconName = "GUI/Icon/Prop/Icon_award_money";
+                iconName = "Prop/Icon_award_money";
                 break;
             case Drop.GoodsType.GT_Exp:
-                iconName = "GUI/Icon/Prop/Icon_award_exp";
+                iconName = "Prop/Icon_award_exp";
                 break;
             case Drop.GoodsType.GT_Coin:
-                iconName = "GUI/Icon/Prop/Icon_award_RMB";
+                iconName = "Prop/Icon_award_RMB";
                 break;
             default:
                 if (_prop != null)
