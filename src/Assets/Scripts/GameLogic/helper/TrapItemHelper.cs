@@ -1,6 +1,7 @@
 using UnityEngine;
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 
 public class TrapItemHelper
 {
@@ -91,7 +92,7 @@ public class TrapItemHelper
         float[] ret = new float[es.Length];
         for (int i = 0; i < es.Length; ++i)
         {
-            if (!float.TryParse(es[i], out ret[i]))
+            if (!float.TryParse(es[i], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out ret[i]))
             {
                 ret[i] = 0f;
                 Debug.LogError("Parse string to float error!PackStr2Floats!" + strs);
@@ -111,7 +112,7 @@ public class TrapItemHelper
         {
             if (es.Length > i)
             {
-                if (!float.TryParse(es[i], out ret[i]))
+                if (!float.TryParse(es[i], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out ret[i]))
                 {
                     ret[i] = last;
                     Debug.LogError("Parse string to float error!!" + strs + ":" + par);
