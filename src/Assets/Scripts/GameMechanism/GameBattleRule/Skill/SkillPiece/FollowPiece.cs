@@ -105,8 +105,8 @@ public class FollowPiece : FirePiece
         Vector3 dir = Vector3.forward;
         if (m_TargetTransform != null)
         {
-            dir = Vector3.Normalize(m_TargetTransform.position - transform.position);
             transform.LookAt(m_TargetTransform);
+            dir = transform.InverseTransformDirection(Vector3.Normalize(m_TargetTransform.position - transform.position));
         }
         transform.Translate(dir * Time.deltaTime * m_PieceSpd);
     }
