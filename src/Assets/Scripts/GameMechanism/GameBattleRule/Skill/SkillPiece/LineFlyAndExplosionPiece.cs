@@ -61,11 +61,7 @@ public class LineFlyAndExplosionPiece : FirePiece
             if (m_IsIgnoreTerrain && oa.m_ObjAttributeType == ObjAttributeType.OAT_Terrain)
                 return;
 
-            if (!m_Trigger)
-            {
-                m_Trigger = true;
-            }
-            else
+            if (m_Trigger)
                 return;
             m_ColliderList.Add(oa);
             float pp = m_PenetrationP;
@@ -86,6 +82,7 @@ public class LineFlyAndExplosionPiece : FirePiece
                 {
                     m_CollisionEffectIns = Spawner_c.Spawn(m_CollisionEffect, hit.point, transform.rotation);
                 }
+                m_Trigger = true;
                 OnPieceHit();
                 StartCoroutine(ExplosionSkill(oa));
             }
