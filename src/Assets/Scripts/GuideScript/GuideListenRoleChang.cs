@@ -30,6 +30,7 @@ public class GuideListenRoleChang : GuideTrigger {
 
 		warGUI.GuiObj["Hint_Key_G"].SetActive(false);
 		
+		SpawnPlayerInGroup.Instance.OnNoticeSpawnNextWave -= OnNoticeSpawnNextWave;
 		SpawnPlayerInGroup.Instance.OnNoticeSpawnNextWave += OnNoticeSpawnNextWave;
 	}
 	
@@ -56,6 +57,8 @@ public class GuideListenRoleChang : GuideTrigger {
 	
 	void roleSelvect(int Num) {
 		warGUIraceSelect.Instance.closeEvent -= roleSelvect;
+		SpawnPlayerInGroup.Instance.OnStartSpawnMonster -= OnStartSpawnMonster;
+		SpawnPlayerInGroup.Instance.OnNoticeSpawnNextWave -= OnNoticeSpawnNextWave;
 		
 		try {
 			HintManage.Instance.AddHintOther(HintManage.warGuiHint.KeyCHint, false);
