@@ -11,8 +11,15 @@ public class GuideMoveAttackTimerTrigger : GuideTimerTrigger {
 		if( GameObject.FindGameObjectWithTag("Player") ) {
 			base.StartTrigger(model);	
 		} else {
-			CancelInvoke("StartTrigger");
-			Invoke("StartTrigger",1.0F);
+			m_RetryModel = model;
+			CancelInvoke("RetryStartTrigger");
+			Invoke("RetryStartTrigger",1.0F);
 		}
+	}
+
+	private GuideModel m_RetryModel;
+
+	private void RetryStartTrigger() {
+		StartTrigger(m_RetryModel);
 	}
 }
