@@ -14,6 +14,7 @@ public class LinkEffect : MonoBehaviour {
 	Transform vertex_2;
 	Transform vertex_3;
 	Transform vertex_4;
+	Mesh mesh;
 	
 	void Awake()
 	{
@@ -61,6 +62,13 @@ public class LinkEffect : MonoBehaviour {
 	void LateUpdate () {
 		Drow();
 	}
+	void OnDestroy()
+	{
+		if (mesh != null)
+		{
+			Destroy(mesh);
+		}
+	}
 	void Drow()
 	{
 		if(PointA != null & PointB != null)
@@ -101,7 +109,11 @@ public class LinkEffect : MonoBehaviour {
 			Vector3 dir4 = vertex_4.position - transform.position;
 			dir4 = transform.InverseTransformPoint(vertex_4.position);
 			
-			MF.sharedMesh = new Mesh();
+			if (mesh == null)
+			{
+				mesh = new Mesh();
+			}
+			MF.sharedMesh = mesh;
 			MF.sharedMesh.vertices = new Vector3[]{dir1,dir2,dir3,dir4};
 			MF.sharedMesh.normals = new Vector3[]{dir1,dir2,dir3,dir4};
 			MF.sharedMesh.uv = new Vector2[4]{new Vector2(0,0),new Vector2(1,0),new Vector2(1,1),new Vector2(1,0)};
