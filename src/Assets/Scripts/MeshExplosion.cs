@@ -36,7 +36,7 @@ public class MeshExplosion : MonoBehaviour {
 				GameObject Object = (GameObject)Instantiate(
 					go, 
 					transform.position + Random.onUnitSphere * characterVolume, Random.rotation);
-				if(transform.parent.transform)
+				if(transform.parent != null)
 				{
 					Object.transform.localScale = transform.parent.localScale;
 				}
