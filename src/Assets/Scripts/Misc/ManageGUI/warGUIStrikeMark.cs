@@ -92,7 +92,7 @@ public class warGUIStrikeMark : warGUIScreenChange
     IEnumerator showStrike()
     {
         yield return new WaitForSeconds(0.5f);
-        if (marks != null && marks.Length > 0)
+        if (enabledEffect && marks != null && marks.Length > 0)
         {
             foreach (UITexture uif in marks)
             {
