@@ -38,7 +38,7 @@ public class MonsterSpawnTF : MonsterSpawn
             {
                 if (arr.Contains((int)monsterAtt.m_MonsterPrefabID))
                 {
-                    break;
+                    continue;
                 }
                 arr.Add((int)monsterAtt.m_MonsterPrefabID);
             }
@@ -617,9 +617,9 @@ public class MonsterSpawnTF : MonsterSpawn
                     }
                 }
                 m_CurTeamMonsterCount = 0;
-                m_Spawning = false;
                 smLast = smi;
             }
+            m_Spawning = false;
             m_CurSpawnMonsterInfoIndex++;
         }//end while
     }
