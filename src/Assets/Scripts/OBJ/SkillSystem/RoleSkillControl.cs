@@ -282,6 +282,10 @@ public class RoleSkillControl : MonoBehaviour
             nIndex ++; 
 
             RS_SkillBase target = GetSkillComponent(skid);
+            if (target == null)
+            {
+                continue;
+            }
             if (!target.IsInBestDistance(dis))
             {
                 continue;
@@ -433,7 +437,7 @@ public class RoleSkillControl : MonoBehaviour
                //AngerBlood 容器
                if (SpawnPlayerInGroup.Instance.GetGameMode() == GameValueDefine.PVP_MODE.ANGER)
                {
-                   if (key >= 0 && key < m_ActivateSkillList.Count)
+                   if (key >= 0 && m_ActivateSkillList.ContainsKey(key + 1))
                    {
                        RS_SkillBase skillCom = m_RoleSkillList[m_ActivateSkillList[key + 1]];
                        if (skillCom != null)
@@ -1353,9 +1357,10 @@ public class RoleSkillControl : MonoBehaviour
         if (m_ActivateSkillList.ContainsKey(index))
         {
             skillId = m_ActivateSkillList[index];
+            m_ActivateSkillList.Remove(index);
         }
 
-        RS_SkillBase skill = m_RoleSkillList[skillId];
+        RS_SkillBase skill = GetSkillComponent(skillId);
         if (skill != null)
         {
             if (warGUIcentre.Instance)
