@@ -287,20 +287,21 @@ public class Behave_SW_BossAroundAndAttack : MonsterBrain, IAgent {
             return BehaveResult.Failure;
         }
 
-        Invoke("UseTheSkill", 20);
+        if (!IsInvoking("UseTheSkill"))
+            Invoke("UseTheSkill", 20);
         return BehaveResult.Failure;
     }
 
     void UseTheSkill() {
-        if (m_NowUseSkill != null && m_NowUseSkill.RSID == StaticData.RoleSkills.RS_FB_BossShieldToss) {
+        if (m_ShieldTossSkill != null) {
             ThreatInfo target = m_MonsterAttribute.m_ThreatList.GetHeadThreatInfo();
 
             if (target != null && null != target.m_RoleAttribute) {
                 if (target.m_RoleAttribute.GetLifeState() != LifeState.LS_Live) {
                     return;
                 }
-                m_NowUseSkill.FireDown();
-                activateSkills.Remove(m_NowUseSkill);
+                m_ShieldTossSkill.FireDown();
+                activateSkills.Remove(m_ShieldTossSkill);
                 StartCoroutine(ExplosionSkill(target.m_RoleAttribute));
             }
         }
