@@ -71,7 +71,7 @@ public class Behave_SW_AroundAndFollowAttack : MonsterBrain, IAgent
 					continue;
 				if( Vector3.Distance( monster.transform.position, this.transform.position ) <= m_FightRange )
 				{
-					if( monster.m_ThreatList.GetThreatNum() <= 0 && monster.m_ThreatList.GetHeadThreatInfo()!=null)
+					if( monster.m_ThreatList.GetThreatNum() > 0 && monster.m_ThreatList.GetHeadThreatInfo()!=null)
 					{
 						RoleAttributeBase roleAttribute = monster.m_ThreatList.GetHeadThreatInfo().m_RoleAttribute;
 						if( roleAttribute == null )
