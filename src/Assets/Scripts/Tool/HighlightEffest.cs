@@ -33,6 +33,8 @@ public class HighlightEffest:MonoBehaviour {
 		else
 		{
             StopAllCoroutines();
+            TweenColor tween = GetComponent<TweenColor>();
+            if (tween) tween.enabled = false;
 			GetComponent<UIWidget>().color = defaultColor;
             StartCoroutine(changColor(onOff));
         }
