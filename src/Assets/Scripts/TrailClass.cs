@@ -24,6 +24,7 @@ public class TrailClass : MonoBehaviour {
 	ArrayList nmls = new ArrayList();
 	// Use this for initialization
 	IEnumerator Start () {
+		myRenderer = GetComponent<Renderer>();
 		if(!myRenderer)
 		{
 			myRenderer = gameObject.AddComponent<MeshRenderer>();
