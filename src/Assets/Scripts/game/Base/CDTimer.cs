@@ -26,7 +26,10 @@ public class CDTimer : MonoBehaviour
 	{
 		lock(m_dlList)
 		{
-			m_dlList.Add(cdid);
+			if(m_diTimer.ContainsKey(cdid))
+			{
+				m_dlList.Add(cdid);
+			}
 		}
 	}
 	public void ResetCDTimer()
