@@ -106,7 +106,7 @@ public class DropItem
         /// <summary>
         /// 只取随机在最大和最小数之间的数量
         /// </summary>
-        dropNumMin = item.dropNumMin + UnityEngine.Random.Range(0, item.dropNumMax - item.dropNumMin);
+        dropNumMin = item.dropNumMin + UnityEngine.Random.Range(0, item.dropNumMax - item.dropNumMin + 1);
         dropNumMax = dropNumMin;
     }
 
