@@ -276,9 +276,12 @@ public class MonsterAttribute : RoleAttributeBase
     private void RPC_MonsterGoDead(int playerKillerID)
     {
         PlayerInfo localPlayerInfo = SpawnPlayerInGroup.Instance.GetLocalPlayerInfo();
-        float crystalCur = localPlayerInfo.CrystalCur;
-        float num = crystalCur + monsterDropCrystal;
-        SpawnPlayerInGroup.Instance.UpdateCrystal(num);
+        if (localPlayerInfo != null)
+        {
+            float crystalCur = localPlayerInfo.CrystalCur;
+            float num = crystalCur + monsterDropCrystal;
+            SpawnPlayerInGroup.Instance.UpdateCrystal(num);
+        }
         ObjectExtend.UnregObject(m_Player.objid);
         DestroyTheMonster();
         OnDoDead();
