@@ -498,6 +498,7 @@ public class PvpRoomInfoSet : SavePanel
 		this.SetPlayer(this.bluePlayerInfo, 2, roomPlayerDataFromCache.teamType, roomPlayerDataFromCache.pos, roomPlayers);
 		if (this.isSingleAI)
 		{
+			this.blueAIClose = 0;
 			RoomPlayerInfo[] array = this.bluePlayerInfo;
 			for (int i = 0; i < array.Length; i++)
 			{
