@@ -30,7 +30,7 @@ public class RS_ShockWave : RS_SkillBase
 
     public override void DoMoveRelativePos(RoleAttributeBase role)
     {
-        Vector3 relativePos = m_FirePiece.transform.TransformPoint(role.transform.position);
+        Vector3 relativePos = m_FirePiece.transform.InverseTransformPoint(role.transform.position);
         if (relativePos.x - m_FirePiece.transform.localPosition.x > 0)
         {
             relativePos.x = 1 + m_FirePiece.transform.localPosition.x;
@@ -40,7 +40,7 @@ public class RS_ShockWave : RS_SkillBase
             relativePos.x = -1 + m_FirePiece.transform.localPosition.x;
         }
 
-        Vector3 targetPos = role.transform.position - m_FirePiece.transform.InverseTransformPoint(relativePos);
+        Vector3 targetPos = role.transform.position - m_FirePiece.transform.TransformPoint(relativePos);
         role.DoMoveRelativePos(
             (int)RSID,
             m_SkillPieceKind,
@@ -58,7 +58,7 @@ public class RS_ShockWave : RS_SkillBase
         if (!base.OnAccontSkillHit(target, pp, ppo, rp, pieceskillParam, pieceId))
             return false;
 
-        DoMoveRelativePos(m_RoleAttribute);
+        DoMoveRelativePos(target);
 
 
         return true;
