@@ -38,7 +38,7 @@ public class RS_SignalBlowUp : RS_SkillBase
 
         if ((m_PieceCnt - 1) == m_DischargeNum)
         {
-            if (m_FirePieceArray != null && m_FirePieceArray.Length > 0)
+            if (m_FirePieceArray != null && m_FirePieceArray.Length > 1)
                 m_FirePiece = m_FirePieceArray[1];
         }
         else
