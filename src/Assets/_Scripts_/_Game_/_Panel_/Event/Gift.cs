@@ -131,7 +131,7 @@ public class Gift : TabContent
             time.text = hour.ToString("D2") + ":" + (min % 60).ToString("D2") + ":" + sec.ToString("D2");
             if (sec == 0 && min == 0 && hour == 0)
             {
-                if (awardGetItFlag[awardGetItFlag.Length - 1].gameObject.activeSelf)
+                if (awardGetItFlag.Length > 0 && awardGetItFlag[awardGetItFlag.Length - 1].gameObject.activeSelf)
                 {
                     for (int i = 0; i < awardGetItFlag.Length; i++)
                     {
