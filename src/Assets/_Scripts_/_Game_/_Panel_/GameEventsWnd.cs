@@ -80,7 +80,7 @@ public class GameEventsWnd : AbsNode
                 else
                 {
                     GameBulletinInfo info = trans[instIdx].GetComponent<GameBulletinInfo>();
-                    info.SetBulletinInfo(new DateTime(1970, 1, 1).AddSeconds(bulletin.startTime).ToLocalTime(), bulletin.data, i % 2 == 0);
+                    info.SetBulletinInfo(new DateTime(1970, 1, 1).AddSeconds(bulletin.startTime).ToLocalTime(), bulletin.title, i % 2 == 0);
                     instIdx++;
                     if (!info.gameObject.activeSelf)
                         info.gameObject.SetActive(true);
