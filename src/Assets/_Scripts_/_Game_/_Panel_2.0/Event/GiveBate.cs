@@ -92,11 +92,10 @@ public class GiveBate : TabContent
                 awardName1[Idx].text = GameTip.GetTip("EXP");
                 awardNumber1[Idx++].text = ai.exp.ToString();
             }
-            for (int j = Idx; j < awardImg1.Length; j++)
-            {
-                awardImg1[j].cachedTransform.parent.gameObject.SetActive(false);
-            }
-            Idx = 0;
+        }
+        for (int j = Idx; j < awardImg1.Length; j++)
+        {
+            awardImg1[j].cachedTransform.parent.gameObject.SetActive(false);
         }
         if (awardGetItFlag.Length > 0)
         {
