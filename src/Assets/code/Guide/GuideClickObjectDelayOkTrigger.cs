@@ -87,6 +87,7 @@ public class GuideClickObjectDelayOkTrigger : GuideDelayOkTrigger
                 }
 
                 UIEventListener.Get(obj).onClick -= OnClickObject;
+                UIEventListener.Get(obj).onPress -= OnPressObject;
             }
         }
         if (object2ClickFindOut != null && object2ClickFindOut.Length > 0)
@@ -99,6 +100,7 @@ public class GuideClickObjectDelayOkTrigger : GuideDelayOkTrigger
                     continue;
                 }
                 UIEventListener.Get(obj).onClick -= OnClickObject;
+                UIEventListener.Get(obj).onPress -= OnPressObject;
             }
         }
     }
@@ -118,6 +120,7 @@ public class GuideClickObjectDelayOkTrigger : GuideDelayOkTrigger
                 }
 
                 UIEventListener.Get(obj).onClick -= OnClickObject;
+                UIEventListener.Get(obj).onPress -= OnPressObject;
             }
         }
         if (object2ClickFindOut != null && object2ClickFindOut.Length > 0)
@@ -130,6 +133,7 @@ public class GuideClickObjectDelayOkTrigger : GuideDelayOkTrigger
                     continue;
                 }
                 UIEventListener.Get(obj).onClick -= OnClickObject;
+                UIEventListener.Get(obj).onPress -= OnPressObject;
             }
         }
     }
