@@ -101,7 +101,7 @@ public class RoleLevUpPanel : MonoBehaviour {
                     HeroAttrDefault attrItem = HeroAttrHelper.GetHeroAttr(int.Parse(info.infoLen[levtype]));
                     icon[iconNum].mainTexture = Resources.Load("GUI/Icon/" + attrItem.iconName + "_head_red") as Texture2D;
                     icon[iconNum].enabled = true;
-                    name[iconNum].text = buffer;
+                    name[iconNum].text = attrItem.name;
                 }
                 if (levtype == LvlUpInfoHelper.LevInfoType.TRAP)
                 {
