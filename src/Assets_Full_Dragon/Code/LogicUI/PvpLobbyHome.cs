@@ -147,7 +147,7 @@ public class PvpLobbyHome : SavePanel {
 		if (singleAI) {
       singleAI.collider.enabled = false;
     }
-    if(!createRoom(false)) {
+    if(!createRoom(singleAI != null && obj == singleAI)) {
       if(createPvpRoom) {
         createPvpRoom.collider.enabled = true;
       }
@@ -174,6 +174,9 @@ public class PvpLobbyHome : SavePanel {
       selectModeValue = mapDetail.GetDefaultModeValue();
     }else {
       map = maps == null ? MapInfoHelper.GetRandomMap(GameValueDefine.PVP_PVE.PVP) : MapInfoHelper.GetMapInfo(GameValueDefine.PVP_PVE.PVP, int.Parse(maps[0]));
+      if (map == null) {
+        return false;
+      }
       mapDetail = map.GetRandomPvpModeDetail();
       selectModeValue = mapDetail.GetRandomModeValue();
     }
