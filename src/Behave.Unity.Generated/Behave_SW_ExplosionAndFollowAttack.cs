@@ -141,6 +141,9 @@ public class Behave_SW_ExplosionAndFollowAttack : MonsterBrain, IAgent
 				}
 				
 				ThreatInfo target = m_MonsterAttribute.m_ThreatList.GetHeadThreatInfo ();
+				if (target == null || target.m_RoleAttribute == null) {
+						return BehaveResult.Failure;
+				}
 				RS_SkillBase skill = GetAttackSkill (target.m_RoleAttribute);
 				
 				float distance = Vector3.Distance (target.m_RoleAttribute.transform.position, this.m_MonsterAttribute.transform.position);
