@@ -300,6 +300,10 @@ public class Behave_SW_FollowAttack : MonsterBrain, IAgent
             {
                 return BehaveResult.Failure;
 			}
+			if (null == m_TargetPosition)
+			{
+				return BehaveResult.Failure;
+			}
 			RoleAttributeBase target = m_TargetPosition.GetComponent<CampCrystalAttribute>();  
 			RS_SkillBase skill = SelectSkill(target, tPos); 
 
