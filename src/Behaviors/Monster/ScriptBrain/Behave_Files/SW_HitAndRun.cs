@@ -173,7 +173,7 @@ public class Behave_SW_HitAndRun : MonsterBrain, Behave.Runtime.IAgent
             return Behave.Runtime.BehaveResult.Failure;
         }
 
-        RoleAttributeBase tRole = m_TargetPosition.GetComponent<CampCrystalAttribute>();
+        RoleAttributeBase tRole = m_TargetPosition ? m_TargetPosition.GetComponent<CampCrystalAttribute>() : null;
 		
         RS_SkillBase tSkillToFire = SelectSkill(tRole, tPos);
 
