@@ -2016,9 +2016,9 @@ public class SpawnPlayerInGroup : MonoBehaviour
         {
             gameObj.GetComponent<StartPosition>().SetPosEnable(false);
         }
-        bool robotState = false;
         foreach (PlayerInfo info in m_PlayerInfo.Values)
         {
+            bool robotState = false;
             if (info.IsRobot)
             {
                 info.m_RoleAttribute.gameObject.GetComponent<NavMeshAgent>().enabled = true;
