@@ -235,6 +235,7 @@ public class TeamPanel : AbsNode {
 			this.bulletinPre = bulletin;
 		}
 		
+		teamNum.text = memList.Count.ToString();
 		foreach(TeamMemInfoData info in memList){
 			if(info.IsCaptain()){
 				teamCaptainName.text = info.nick;
