@@ -156,7 +156,7 @@ public class BuffControl : MonoBehaviour {
                 GameObject buffObj = Spawner_c.Spawn(buffPrefab, targetTrans.position, this.transform.rotation);
                 buffObj.transform.parent = targetTrans.transform;
                 BuffBase newBuff = buffObj.GetComponent<BuffBase>();
-                newBuff.transform.parent = this.transform;
+                newBuff.transform.parent = targetTrans.transform;
                 newBuff.StartBuff(this, m_RoleAttribute, roleInfo.m_RoleAttribute, cdTime);
 
                 m_BuffList.Add((StaticData.BuffIDs)buffID, newBuff);
