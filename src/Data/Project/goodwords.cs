@@ -106,7 +106,7 @@ namespace goodwords
                 if (s1.Length == s2.Length) return 0;
                 if (s1.Length < s2.Length)
                 {
-                    return s2[s1.Length];
+                    return -s2[s1.Length];
                 }
                 else
                 {
@@ -229,7 +229,7 @@ namespace goodwords
                 }
                 else
                 {
-                    range.end = p;
+                    if (dir == direction.backward) range.end = p; else range.start = p;
                     var r = find(offset, range, dest, dir);
                     if (r != null)
                     {
@@ -294,7 +294,7 @@ namespace goodwords
                 running = find(i - ps, running, src[i]);//在当前树中查找达到的深度与当前的字母，返回匹配到的节点范围
                 if (running != null)
                 {
-                    if (running.start == running.end && lines[running.start].Length == i - ps + 1)
+                    if (lines[running.start].Length == i - ps + 1)
                     {
                         if (match_mode)
                         {
@@ -324,6 +324,12 @@ namespace goodwords
                     continue;
                 }
                 i++;
+                if (i == src.Length)
+                {
+                    running = r;
+                    i = ps + 1;
+                    ps = i;
+                }
             }
             return ret;
         }
