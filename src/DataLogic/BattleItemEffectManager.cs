@@ -95,12 +95,27 @@ public class BattleItemEffect_HPMP : BattleItemEffect
             }
             if (effectValues.Length > 1)
             {
-                int changeValue = int.Parse((effectValues[1]).Replace("%", string.Empty));
-                changeMP = (roleAttributeBase.m_MPMax * changeValue / 100.0f);
+                if (effectValues[1].EndsWith("%"))
+                {
+                    int changeValue = int.Parse((effectValues[1]).Replace("%", string.Empty));
+                    changeMP = (roleAttributeBase.m_MPMax * changeValue / 100.0f);
+                }
+                else
+                {
+                    changeMP = int.Parse(effectValues[1]);
+                }
             }
             else
             {
-                changeMP = int.Parse(effectValues[0]);
+                if (effectValues[0].EndsWith("%"))
+                {
+                    int changeValue = int.Parse((effectValues[0]).Replace("%", string.Empty));
+                    changeMP = (roleAttributeBase.m_MPMax * changeValue / 100.0f);
+                }
+                else
+                {
+                    changeMP = int.Parse(effectValues[0]);
+                }
             }
             roleAttributeBase.ResumeHPMP(changeHP, changeMP);
         }
@@ -175,8 +190,15 @@ public class BattleItemEffect_MP : BattleItemEffect
      
             if (effectValues.Length > 1)
             {
-                int changeValue = int.Parse((effectValues[1]).Replace("%", string.Empty));
-                changeMP = (roleAttributeBase.m_MPMax * changeValue / 100.0f);
+                if (effectValues[1].EndsWith("%"))
+                {
+                    int changeValue = int.Parse((effectValues[1]).Replace("%", string.Empty));
+                    changeMP = (roleAttributeBase.m_MPMax * changeValue / 100.0f);
+                }
+                else
+                {
+                    changeMP = int.Parse(effectValues[1]);
+                }
             }
             else
             {
