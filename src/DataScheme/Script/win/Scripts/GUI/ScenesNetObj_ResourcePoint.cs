@@ -264,7 +264,7 @@ public class ScenesNetObj_ResourcePoint : ScenesNetObj_Collider
         m_CampRoleInfo[role.m_Camp].Add(role);
         
         PlayerInfo info = SpawnPlayerInGroup.Instance.GetLocalPlayerInfo();
-        if (info.objid == role.objid)
+        if (info != null && info.objid == role.objid)
         {
             string infoMsg = string.Empty;
             PlayerCamp.playerCamp occupier = GetCampFromProgress(CurOccupyProgress);
