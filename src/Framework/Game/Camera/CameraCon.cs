@@ -223,6 +223,9 @@ public class CameraCon : MonoBehaviour
         MotionBlurIntervaltime = time / 10.0f;
         currentfieldOfView = fov;
         positionDamping = pd;
+        CancelInvoke("MotionBlurOff");
+        CancelInvoke("CameraMotionBlurAuto");
+        InvokeRepeating("CameraMotionBlurAuto", MotionBlurIntervaltime, MotionBlurIntervaltime);
     }
 
     void CameraMotionBlurAuto()
