@@ -128,10 +128,14 @@ public class RichText
                     if (str[i + 1] == '-' && str[i + 2] == ']')
                     {
                         i += 2;
-                        if (rt.text.Length == 0)
+                        if (sb.Length > 0)
                         {
-                            rt.color = string.Empty;
+                            rt.text = sb.ToString();
+                            datas.Add(rt);
+                            sb.Remove(0, sb.Length);
+                            rt = new RichText(false);
                         }
+                        rt.color = string.Empty;
                         hascolor = false;
                         continue;
                     }
