@@ -17,7 +17,7 @@ public class LobbyUserInfo{
 	public LobbyUserInfo(){
 		selectPvpPve=GameValueDefine.PVP_PVE.NONE;
 		isOpenFbMode=hasOnline=canStartGame=isRoomer=directExitRoomAndLobby=isFight=false;
-		blacks=lobbylUsers=new List<string>();
+		blacks=new List<string>();lobbylUsers=new List<string>();
 	}
 
 	public List<string> blacks{ get; set;}
@@ -269,7 +269,7 @@ public class LobbyUserInfo{
 				string[] values=map[0].Split(new char[]{','});
 				values[0]=(values[0].ToCharArray()[0]-128).ToString();
 				this.selectMap[GameValueDefine.PVP_PVE.PVE]=values;
-				this.selectMap[GameValueDefine.PVP_PVE.PVE_FB]=values;
+				this.selectMap[GameValueDefine.PVP_PVE.PVE_FB]=(string[])values.Clone();
 			}
 			
 			if(!string.IsNullOrEmpty(map[1])){
