@@ -68,7 +68,7 @@ public class Packet : PropShow
         }
     }
 
-    void OnDistroy()
+    void OnDestroy()
     {
         if (cache == this)
         {
