@@ -28,7 +28,7 @@ public class Buff_ChangeHPMPResume :BuffBase {
 		
 		if(infos != null&&infos.Length>0){
 			m_HPResume = (float)infos[0];
-			m_MPResume = (float)infos[1];
+			if(infos.Length>1) m_MPResume = (float)infos[1];
 		}
 			
 		if(m_BuffCDTime == 0){
