@@ -31,7 +31,9 @@ public class Buff_ChangeHPMPResumePer :BuffBase {
 		
 		if(infos != null&&infos.Length>0){
 			m_HPResumePer = (float)infos[0];
-			m_MPResumePer = (float)infos[1];
+			if(infos.Length>1){
+				m_MPResumePer = (float)infos[1];
+			}
 		}
 			
 		if(m_BuffCDTime == 0){
