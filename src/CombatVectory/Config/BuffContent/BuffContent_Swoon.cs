@@ -49,6 +49,7 @@ public class BuffContent_Swoon : BuffContent_Base {
 					m_Buff.m_RoleAttribute.DecNoSkill();
 					m_Buff.m_RoleAttribute.DecNoTurn();
 				}
+				m_DoEffectCount = 0;
 
 				m_Buff.m_RoleAttribute.m_SkillControl.ResumeUseMainSkill();
 

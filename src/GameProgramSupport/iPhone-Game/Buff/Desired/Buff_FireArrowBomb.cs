@@ -48,8 +48,9 @@ public class Buff_FireArrowBomb :BuffBase {
 	{
 		base.StartBuff(buffControl,roleAttrib, creater, cdTime, infos);
 		//定身buff.
-		if(m_BuffContentSwoon != null)
-			m_BuffContentSwoon.DoBuffStart();
+		if(m_BuffContentSwoon == null)
+			m_BuffContentSwoon = new BuffContent_Swoon(this);
+		m_BuffContentSwoon.DoBuffStart();
 		
 		Invoke("StartBurnintHP",2);
 	}
