@@ -143,7 +143,7 @@ public class LineFlyHoldPiece : FirePiece
 
         if (m_CollisionEffect != null)
         {
-            m_CollisionEffectIns = (GameObject)Spawner_c.Spawn(m_CollisionEffect, targetPoint.localPosition, targetPoint.localRotation);
+            m_CollisionEffectIns = (GameObject)Spawner_c.Spawn(m_CollisionEffect, targetPoint.position, targetPoint.rotation);
         }
 
     }
@@ -284,7 +284,7 @@ public class LineFlyHoldPiece : FirePiece
 
             if (Vector3.Distance(expos.position, m_StartPos) > m_PieceMaxLong)
             {
-                positionTemp = m_StartPos + Vector3.Normalize(m_StartPos - expos.position) * m_PieceMaxLong;
+                positionTemp = m_StartPos + Vector3.Normalize(expos.position - m_StartPos) * m_PieceMaxLong;
             }
 
             transform.position = positionTemp;
