@@ -95,7 +95,7 @@ public class LineFlyPiece_Buff : FirePiece
                 continue;
 
             if (collider != null)
-                break;
+                continue;
 
             RaycastHit[] hit = null;
 
