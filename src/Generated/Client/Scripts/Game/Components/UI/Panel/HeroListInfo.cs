@@ -243,7 +243,7 @@ public class HeroListInfo : PanelContent
             }
 
 
-            if (SkillItemHelper.GetGameSkill(int.Parse(user.userSkill[user.selectAvatar][0].skillIdStr)).suite == 1)
+            if (SkillItemHelper.GetGameSkill(int.Parse(user.userSkill[role][0].skillIdStr)).suite == 1)
             {
                 if (skillGroup1Select)
                 {
