@@ -10,6 +10,7 @@ public class GuideQkeyToSkill : GuideTimerTrigger
         CancelInvoke("OnGuideStepOk");
         try
         {
+            SpawnPlayerInGroup.Instance.GetLocalPlayerInfo().m_RoleAttribute.m_TrapControl.OnEnableTrapSkill -= OnUserTrap;
             SpawnPlayerInGroup.Instance.GetLocalPlayerInfo().m_RoleAttribute.m_TrapControl.OnEnableTrapSkill += OnUserTrap;
         }
         catch
@@ -38,6 +39,14 @@ public class GuideQkeyToSkill : GuideTimerTrigger
 
     public override void OnGuideStepOk()
     {
+        try
+        {
+            SpawnPlayerInGroup.Instance.GetLocalPlayerInfo().m_RoleAttribute.m_TrapControl.OnEnableTrapSkill -= OnUserTrap;
+        }
+        catch
+        {
+            Debug.LogWarning("The local Player info err!");
+        }
         base.OnGuideStepOk();
     }
 }
