@@ -47,6 +47,7 @@
 
   	public bool IsConnected { get { return socket.Connected; } }
   	public bool canCheckNetData;
+  	bool closed;
   	
     int curRecvLen = 0 ;
 
@@ -222,6 +223,8 @@
   		}
   		catch (Exception e)
   		{
+  			if (!socket.closed && socket.Disconnect != null)
+  				socket.Disconnect(socket, null);
   		}
   	}
 
@@ -232,6 +235,7 @@
   		if (socket.Connected)
   		{
           Netbase.Singleton.m_IsClose = true ;
+          closed = true;
         try{
           socket.Close ();
         }catch{
