@@ -406,7 +406,7 @@
         BK_Intelligence,//智力
         BK_Endurance = 17,//耐力
         BK_PowerAgility = 16,//力量+敏捷
-        BK_Camp,//阵营
+        BK_Camp = 18,//阵营
     }
 
     #region 对应Unity的Animator的效果
