@@ -12,6 +12,7 @@
       // Use this for initialization
       void Start()
       {
+          LatePostion = transform.position;
           Destroy(gameObject, Range / speed);
       }
       // Update is called once per frame
