@@ -57,6 +57,7 @@ public class ChatPanel : UWindowNode
         }
 
         inputTxt.text = string.Empty;
+        ContentListHelper.ClearAll(contentGrid, true);
         StartCoroutine(FlushChat());
     }
 
