@@ -22,8 +22,11 @@ public class RS_ShieldWall : RS_SkillBase
 
     public override float GetCDTime()
     {
-        m_CDTime = (1f + (m_RoleAttribute.m_HPMax / 100f)) * m_CDTime;
-        return base.GetCDTime();
+        float baseCDTime = m_CDTime;
+        m_CDTime = (1f + (m_RoleAttribute.m_HPMax / 100f)) * baseCDTime;
+        float cdTime = base.GetCDTime();
+        m_CDTime = baseCDTime;
+        return cdTime;
     }
     #endregion
 }
