@@ -66,7 +66,14 @@ public class warGUIBuffItem : warGUI  {
         else
         {
             GameObject removeBuff = objList[0] as GameObject;
-            deltBuff((int)newBuff.m_BuffEffectKind, removeBuff);
+            int removeId = 0;
+            foreach (KeyValuePair<int, GameObject> pair in objBuff)
+            {
+                if (pair.Value == removeBuff)
+                    removeId = pair.Key;
+            }
+            al.Remove((BuffIDs)removeId);
+            deltBuff(removeId, removeBuff);
             addBuff((int)newBuff.m_BuffEffectKind, newBuff.m_BuffCDTime, (int)newBuff.m_BuffID, removeBuff);
         }
     }
