@@ -149,6 +149,7 @@ public class Behave_SW_RunAwayAndHelpSkillAndFollowAttack : MonsterBrain, IAgent
 
         if (m_MonsterAttribute.HPCur <= m_LowHP1 * m_MonsterAttribute.m_HPMax)
         {
+            skill = null;
             if (RunAwaySkill != null)
                 if (RunAwaySkill.CheckCanUseSkill() == GameEnum.SkillReturn.SR_OK)
                 {
