@@ -137,7 +137,7 @@ public class Behave_SW_Boss2AroundAndAttack : MonsterBrain, IAgent
         {
             if (skill.RSID == StaticData.RoleSkills.RS_FB_StrengthWhiteArrows)//玩家范围弩箭
             {
-                if (ti.m_RoleAttribute.m_BuffControl.ContainBuff(StaticData.BuffIDs.Buff_LimitMove))
+                if (ti == null || ti.m_RoleAttribute == null || ti.m_RoleAttribute.m_BuffControl.ContainBuff(StaticData.BuffIDs.Buff_LimitMove))
                 {
                     return BehaveResult.Failure;
                 }
@@ -153,14 +153,14 @@ public class Behave_SW_Boss2AroundAndAttack : MonsterBrain, IAgent
             }
             else if (skill.RSID == StaticData.RoleSkills.RS_FB_MultipleLastArrows)//流星箭
             {
-                if (ti.m_RoleAttribute != null)
+                if (ti != null && ti.m_RoleAttribute != null)
                 {
                     if (ti.m_RoleAttribute.m_BuffControl.ContainBuff(StaticData.BuffIDs.Buff_LimitMove))
                     {
                         return BehaveResult.Failure;
                     }
                 }
-                if (ti.m_RoleAttribute != null)
+                if (ti != null && ti.m_RoleAttribute != null)
                 {
                     if (ti.m_RoleAttribute.GetLifeState() != LifeState.LS_Live)
                     { return BehaveResult.Failure; }
