@@ -246,8 +246,16 @@ public class MatchRoomInfoSet : SavePanel {
       // 设置房主的位置
       playerInfo[0].SetData(exitPlayer, true);
     }
+    // 需要移除的位置：房主已移到第一位时移除其原位置，否则移除退出的玩家
+    string removeUID = exitPlayer != playerInfo[0] ? roomerCID : exitUserCID;
+    bool shifting = false;
     // 从第二位开始循环
     for(int i=1; i<playerInfo.Length; i++) {
+      // 从移除的位置开始前移
+      if(!shifting && playerInfo[i].userUID != removeUID) {
+        continue;
+      }
+      shifting = true;
       // 如果是最后一位
       if(i+1 >= playerInfo.Length) {
         playerInfo[i].Reset();
