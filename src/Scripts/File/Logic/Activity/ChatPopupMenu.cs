@@ -15,6 +15,7 @@ public class ChatPopupMenu : MonoBehaviour
 
 	private void OnAddFriendPress(GameObject obj, bool isPress)
 	{
+		if (!isPress) return;
 		JALMENO.RPC.PersonAction.SendAddFriendOrBlack(GameValueDefine.SocialOperation.ADD_FRIEND, this.nickName);
 	}
 
