@@ -37,6 +37,7 @@ public class SelectHero : TabContent, IChangeEquip
     public static int pos = 1;
     private StaticData.RoleAct heroAct = StaticData.RoleAct.AnyOne;
     private int selectSuiteNumber = 1;
+    private int heroSuiteNumber = 1;
     GameValueDefine.PROP_CLASS_TYPE[] types;
     protected List<AbsPacketItem> packets = new List<AbsPacketItem>();
 
@@ -215,7 +216,7 @@ public class SelectHero : TabContent, IChangeEquip
 
     public void OnSubmitClick(GameObject obj)
     {
-        if (heroAct != selectHero)
+        if (heroAct != selectHero || selectSuiteNumber != heroSuiteNumber)
         {
             //修改服务器
             RoomAction.SendChangeSuiteSkill(heroAct, selectSuiteNumber, pos);
@@ -318,6 +319,7 @@ public class SelectHero : TabContent, IChangeEquip
         {
             selectSuiteNumber = 2;
         }
+        heroSuiteNumber = selectSuiteNumber;
     }
 
     public List<AvatarEquipItem> SetAvatorEquipShow(StaticData.RoleAct role)
@@ -527,6 +529,10 @@ public class SelectHero : TabContent, IChangeEquip
     {
         //刷新当前人物装备
         List<AvatarEquipItem> avators = SetAvatorEquipShow(heroAct);
+        if (avators == null)
+        {
+            return;
+        }
         List<AbsPacketItem> equipList = new List<AbsPacketItem>();
         equipList.AddRange(Array.ConvertAll<AvatarEquipItem, AbsPacketItem>(avators.ToArray(), s => s));
         foreach (AbsPacketItem item in equipList)
@@ -573,6 +579,7 @@ public class SelectHero : TabContent, IChangeEquip
             return;
         }
 
+        packets.Clear();
         packets.AddRange(Array.ConvertAll<PacketItem, AbsPacketItem>(packages.ToArray(), s => s));
 
         List<AbsPacketItem> fightProps = UserDataHelper.GetPrivateUserData().GetFightProps(heroAct);
