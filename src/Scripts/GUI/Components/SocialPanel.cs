@@ -18,6 +18,7 @@ public class SocialPanel : TabContent
     public SocialPopupMenu popupMenu;
     string oldTxt;
     private int cd = 8;
+    private Coroutine setDataRoutine;
 
     #region 初始化状态
 
@@ -58,7 +59,8 @@ public class SocialPanel : TabContent
         switch (this.socialType)
         {
             case SocialTab.SocialType.FriendList:
-                StartCoroutine(SetData());
+                if (setDataRoutine != null) StopCoroutine(setDataRoutine);
+                setDataRoutine = StartCoroutine(SetData());
                 break;
             default:
                 break;
@@ -108,7 +110,8 @@ public class SocialPanel : TabContent
         switch (this.socialType)
         {
             case SocialTab.SocialType.FriendList:
-                StartCoroutine(SetData());
+                if (setDataRoutine != null) StopCoroutine(setDataRoutine);
+                setDataRoutine = StartCoroutine(SetData());
                 break;
             default:
                 break;
