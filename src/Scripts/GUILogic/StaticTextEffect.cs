@@ -94,7 +94,7 @@ public class StaticTextEffect : NummberEffect {
         }
         else // 不是自己，找敌人的邪恶方式
         {
-            if (mineInfo.m_Camp != campType)//寻找敌人
+            if (mineInfo != null && mineInfo.m_Camp != campType)//寻找敌人
             {
                 SetBloodColor(PlayerCamp.playerCamp.PC_Red);
                 if (m_EnEmy)
