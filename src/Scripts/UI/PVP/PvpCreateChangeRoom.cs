@@ -321,6 +321,7 @@ public class PvpCreateChangeRoom : UWindowNode
         }
         //除了显示还需要设置mode传递到服务器
         this.mapMode = selectIdx;
+        this.winMode = this.mapInfo.GetPvpModeDetail(mapMode).winMode;
 
         //根据模式设置赢模式
         int[] winValues = this.mapInfo.GetPvpModeDetail(mapMode).winModeValue;
@@ -411,7 +412,7 @@ public class PvpCreateChangeRoom : UWindowNode
         int selectIdx = 0;
         for (int i = 0; i < winValues.Length; i++)
         {
-            if (this.winShowTxt.text.StartsWith(winValues[i].ToString()))
+            if (this.winShowTxt.text == (winValues[i] + this.mapInfo.getPvpWinDesc(this.mapMode)[1]))
             {
                 selectIdx = i;
                 break;
