@@ -46,7 +46,7 @@ public class AwardPanelEffect : PlayEffect{
 		for(int i=0;i<data.count.Count;i++){
 			AwardInfo prop=Instantiate(awardPropPrefab)as AwardInfo;
 			prop.transform.parent=awardNode;
-			prop.transform.localPosition=i==0 ? Vector3.zero :  new Vector3(i*cellWidth,i/maxPerLine*cellHeight,0);
+			prop.transform.localPosition=i==0 ? Vector3.zero :  new Vector3(i%maxPerLine*cellWidth,i/maxPerLine*cellHeight,0);
 			prop.transform.localScale=Vector3.one;
 			NGUITools.SetLayer(prop.gameObject, gameObject.layer);
 			prop.SetAwardInfo(data.id[i],data.count[i],data.getType[i]);
@@ -67,7 +67,7 @@ public class AwardPanelEffect : PlayEffect{
 		{
 			data.getType[0] = EffectEnum.ParticleSystemType.Award_Gold;
 		}
-		awardNode.localPosition = new Vector3(nodePostion.x - (data.id.Count - 1) * avgWidth,nodePostion.y - ((data.id.Count)%maxPerLine == 0 ? nodePostion.y : 0),nodePostion.z);
+		awardNode.localPosition = new Vector3(nodePostion.x - (Mathf.Min(data.id.Count, maxPerLine) - 1) * avgWidth,nodePostion.y - ((data.id.Count)%maxPerLine == 0 ? nodePostion.y : 0),nodePostion.z);
 		if(showGetBtn)
 		{
 			awardBtn.SetActive(true);
