@@ -128,6 +128,8 @@ public class PacketPopupTip : MonoBehaviour
     {
         this.gameObject.SetActive(false);
         sellBtn.collider.enabled = true;
+        if (useBtn)
+            useBtn.collider.enabled = true;
     }
 
     public void OnTryClick(GameObject obj)
