@@ -140,6 +140,7 @@ public class ActivityAward : MonoBehaviour {
             halo.enabled = !activity.getAward.ContainsKey(point);
             getIt.enabled = !halo.enabled;
             box.color = getIt.enabled ? colorGetIt : Color.white;
+            box.spriteName = box.spriteName.Replace("false", "true");
         }
         else
         {
