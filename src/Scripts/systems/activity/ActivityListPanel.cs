@@ -32,6 +32,12 @@ public class ActivityListPanel : MonoBehaviour {
 
     public void OpenActivityList()
     {
+        for (int i = grid.transform.childCount - 1; i >= 0; i--)
+        {
+            Transform child = grid.transform.GetChild(i);
+            child.parent = null;
+            Destroy(child.gameObject);
+        }
         float count = 0;
         int pointCnt = 0;
         int colIndex = 0;
