@@ -56,7 +56,11 @@ public class BundleLoad : MonoBehaviour {
                 }
                 else
                 {
-                    return new WWW(AssetbundleBaseURL + m_BundleName + "?ver=" + ServerConfig.Instance.version);
+                    if (AssetbundleBaseURL.StartsWith("http://"))
+                    {
+                        return new WWW(AssetbundleBaseURL + m_BundleName + "?ver=" + ServerConfig.Instance.version);
+                    }
+                    return new WWW(AssetbundleBaseURL + m_BundleName);
                 }
             }
             return null;
