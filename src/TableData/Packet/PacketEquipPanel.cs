@@ -218,6 +218,13 @@ public class PacketEquipPanel : PacketPanel {
             datas.AddRange(Array.ConvertAll<PacketItem, AbsPacketItem>(equipItems.ToArray(), s => s));
         }
         if (datas != null) {
+            if (datas.Count > grid.transform.childCount) {
+                StopAllCoroutines();
+                ContentListHelper.ClearAll(grid);
+                ContentListHelper.CloneEnumerator<Packet, List<AbsPacketItem>, int>(this.SetData, datas, this, packet.gameObject, grid, datas.Count);
+                grid.ResetScroll();
+                return;
+            }
             int i = 0;
             for (; i < datas.Count; i++) {
                 if (i < grid.transform.childCount) {
