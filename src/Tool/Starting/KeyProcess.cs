@@ -15,7 +15,7 @@ public abstract class KeyProcess : MonoBehaviour
 
     public virtual void ScanKey()
     {
-        if (keyMapping != string.Empty && Input.GetButton(keyMapping))
+        if (keyMapping != string.Empty && Input.GetButtonDown(keyMapping))
         {
             KeyActive();
         }
