@@ -272,6 +272,7 @@ public class FirePiece : MonoBehaviour
 
         m_PenetrationPOld = m_PenetrationP;
         m_Exploded = false;
+        m_InitOk = false;
         m_HitCombol = 0;
         m_StartPos = Vector3.zero;
         m_StartRot = Quaternion.identity;
@@ -432,6 +433,9 @@ public class FirePiece : MonoBehaviour
 
                         m_HitCombol++;
                     }
+
+                    if (m_PenetrationPOld > 0)
+                        m_PenetrationP = penetration;
 
                     if (m_CollisionEffect != null)
                     {
