@@ -216,7 +216,7 @@ public class RoleAttribute : RoleAttributeBase
             {
                 Debug.LogWarning("There is no BuffPrefab " + m_EnergeEffectBuffNext);
             }
-            BuffBase newBb = pgo.GetComponent<BuffBase>();
+            BuffBase newBb = pgo ? pgo.GetComponent<BuffBase>() : null;
             if (!newBb)
                 return;
 
@@ -1201,7 +1201,7 @@ public class RoleAttribute : RoleAttributeBase
 		
 		m_Damage = m_DamageBuff + m_DamageEquip;
 		m_DamagePer = m_DamagePerBuff + m_DamagePerEquip;
-		m_Defence = m_DefencePer + m_DefenceEquip;
+		m_Defence = m_DefenceBuff + m_DefenceEquip;
 		m_DefencePer = m_DefencePerBuff + m_DefencePerEquip;
         //检测资源
         if (m_HPCur > m_HPMax)
@@ -1517,12 +1517,12 @@ public class RoleAttribute : RoleAttributeBase
         if (warGUIcontinuousFire.Instance)
         {
             GameObject pgo = m_BuffControl.GetBuffPrefab(m_EnergeEffectBuffCur);
-            BuffBase bb = pgo.GetComponent<BuffBase>();
+            BuffBase bb = pgo ? pgo.GetComponent<BuffBase>() : null;
             if (!bb)
                 return;
 
             pgo = m_BuffControl.GetBuffPrefab(m_EnergeEffectBuffNext);
-            BuffBase newBb = pgo.GetComponent<BuffBase>();
+            BuffBase newBb = pgo ? pgo.GetComponent<BuffBase>() : null;
             if (!newBb)
                 return;
 
