@@ -91,6 +91,7 @@ public class GuideClickObjectTrigger : GuideTrigger
                 }
 
                 UIEventListener.Get(obj).onClick -= OnClickObject;
+                UIEventListener.Get(obj).onPress -= OnPressObject;
             }
         }
 
@@ -105,6 +106,7 @@ public class GuideClickObjectTrigger : GuideTrigger
                 }
 
                 UIEventListener.Get(obj).onClick -= OnClickObject;
+                UIEventListener.Get(obj).onPress -= OnPressObject;
             }
         }
     }
@@ -124,6 +126,7 @@ public class GuideClickObjectTrigger : GuideTrigger
                 }
 
                 UIEventListener.Get(obj).onClick -= OnClickObject;
+                UIEventListener.Get(obj).onPress -= OnPressObject;
             }
 		}
 
@@ -138,6 +141,7 @@ public class GuideClickObjectTrigger : GuideTrigger
                 }
 
                 UIEventListener.Get(obj).onClick -= OnClickObject;
+                UIEventListener.Get(obj).onPress -= OnPressObject;
             }
         }
     }
