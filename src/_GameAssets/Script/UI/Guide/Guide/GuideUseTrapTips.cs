@@ -45,7 +45,7 @@ public class GuideUseTrapTips : GuideTrigger
         this.trapOutLine.transform.localScale = trapLineScaleV3;
         if (SpawnPlayerInGroup.Instance.GetLocalPlayerInfo().m_RoleAttribute.m_TrapControl.m_TrapSetCount > 0)
         {
-            Invoke("OnGuideStepOk", m_InvokeTime);
+            OnSetATrap(null);
         }
         else
         {
@@ -64,6 +64,7 @@ public class GuideUseTrapTips : GuideTrigger
 
     public void OnSetATrap(TrapAttributeComponent trap)
     {
+        SpawnPlayerInGroup.Instance.GetLocalPlayerInfo().m_RoleAttribute.m_TrapControl.OnSetATrapEvent -= this.OnSetATrap;
         Destroy(this.trapOutLine);
         Destroy(this.moneyOutLine);
         HintManage.Instance.AddHintGv(HintManage.warGuiHint.PicTextHint, false);
