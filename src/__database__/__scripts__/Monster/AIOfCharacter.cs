@@ -33,6 +33,8 @@ public class AIOfCharacter : MonoBehaviour {
     private Dictionary<Strategy, int> MessageOfEnvironment = new Dictionary<Strategy, int>();
 
     private RoleAttributeBase curTarget;
+    private Coroutine fightingRoutine;
+    private Coroutine patrolRoutine;
     public List<RoleAttributeBase> EnemyInCollider = new List<RoleAttributeBase>();
     public List<RoleAttributeBase> FriendInCollider = new List<RoleAttributeBase>();
 
@@ -174,16 +176,16 @@ public class AIOfCharacter : MonoBehaviour {
             case Strategy.evasive:
                 break;
             case Strategy.fighting:
-                StopCoroutine(Fighting());
-                StopCoroutine(Patrol());
-                StartCoroutine(Fighting());
+                if (fightingRoutine != null) StopCoroutine(fightingRoutine);
+                if (patrolRoutine != null) StopCoroutine(patrolRoutine);
+                fightingRoutine = StartCoroutine(Fighting());
                 break;
             case Strategy.follow:
                 break;
             case Strategy.patrol:
-                StopCoroutine(Patrol());
-                StopCoroutine(Fighting());
-                StartCoroutine(Patrol());
+                if (patrolRoutine != null) StopCoroutine(patrolRoutine);
+                if (fightingRoutine != null) StopCoroutine(fightingRoutine);
+                patrolRoutine = StartCoroutine(Patrol());
                 break;
             case Strategy.rescue:                
                 break;
