@@ -208,7 +208,7 @@ public class AgentLocomotion : Locomotion_Base {
             Vector3 nextPoint = m_path.GetNextPoint(transform.position);
             nextPoint.y = 0;//禁止上下移动
 
-            transform.LookAt(nextPoint, Vector3.up);//移动到每一个节点的时候，让身体方向，转向到下一个节点
+            transform.LookAt(new Vector3(nextPoint.x, transform.position.y, nextPoint.z), Vector3.up);//移动到每一个节点的时候，让身体方向，转向到下一个节点
 
             Vector3 goal2d = m_path.Points[m_path.Points.Length - 1];
 
