@@ -462,7 +462,7 @@ public class PlayerInPut : MonoBehaviour
         float mouseX = 0;
 
         mouseX = Input.GetAxis("Mouse X") * _SensitivityValue;
-        if ((bool)(warGUIInPut.Instance.m_JoystickRight))
+        if ((warGUIInPut.Instance != null) && (bool)(warGUIInPut.Instance.m_JoystickRight))
         {
             mouseX = warGUIInPut.Instance.m_JoystickRight.position.x * _SensitivityValue;
         }
@@ -495,7 +495,7 @@ public class PlayerInPut : MonoBehaviour
         float deltaY = 0;
 
         deltaY = Input.GetAxis("Mouse Y") * (_SensitivityValue * _YTimes);
-        if ((bool)(warGUIInPut.Instance.m_JoystickRight))
+        if ((warGUIInPut.Instance != null) && (bool)(warGUIInPut.Instance.m_JoystickRight))
         {
             deltaY = warGUIInPut.Instance.m_JoystickRight.position.y * (_SensitivityValue * _YTimes);
         }
