@@ -169,7 +169,7 @@ public class CjDataHelper
                 }
                 else
                 {
-                    CjDataEasy te = cjDataDic[0][cjId];
+                    CjDataEasy te = cjDataDic[0].ContainsKey(cjId) ? cjDataDic[0][cjId] : null;
                     if (te != null && "NULL".Equals(cjStrs[1]) == false)
                     {
                         te.success = 1;
