@@ -159,7 +159,10 @@ public class HallRoomListHelper
 
     public static void Sort()
     {
-        manager.pvpList.Sort();
+        lock (manager.lockObj)
+        {
+            manager.pvpList.Sort();
+        }
     }
 
     public static HallRoomData GetHallRoomData(string roomId)
