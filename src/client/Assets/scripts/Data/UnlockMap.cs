@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 
 public class UnlockMap
 {
@@ -22,7 +23,7 @@ public class UnlockMap
         foreach (String gm in gameModes)
         {
             String[] g = StringUtil.Split(gm, '_', true);
-            openGameMode.Add(g[0], float.Parse(g[1]));
+            openGameMode.Add(g[0], float.Parse(g[1], CultureInfo.InvariantCulture));
         }
     }
 }
