@@ -80,7 +80,7 @@ public class RoomInfoSet : SavePanel
         if (roomInfoData.isInit)
         {
             SetRoomInfo(roomInfoData.isSingleAI, roomInfoData.pvpPveFb, roomInfoData.roomName, roomInfoData.mapId, roomInfoData.gameMode
-                    , roomInfoData.pvpWinCondition, roomInfoData.anyTimeJoin, false, UserDataHelper.GetPrivateUserData().isRoomer, 0, false, null
+                    , roomInfoData.pvpWinCondition, roomInfoData.anyTimeJoin, false, false, 0, UserDataHelper.GetPrivateUserData().isRoomer, null
             );
             SetPlayerInfo();
         }
@@ -247,7 +247,7 @@ public class RoomInfoSet : SavePanel
         }
         RoomPlayerData[] players = RoomTeamHelper.GetRoomPlayers();
         foreach(var a in players){
-            bandRandomJoin.collider.enabled = a.isRoomer;
+            bandRandomJoin.collider.enabled = UserDataHelper.GetPrivateUserData().isRoomer;
             SetPlayer(a);
         }
     }
