@@ -28,11 +28,13 @@ public class RoomPopupMenu : MonoBehaviour
 
     private void OnAddFriendPress(GameObject obj, bool isPress)
     {
+        if (!isPress) return;
         JALMENO.RPC.PersonAction.SendAddFriendOrBlack(GameValueDefine.SocialOperation.ADD_FRIEND, nickName);
     }
 
     private void OnKickPress(GameObject obj, bool isPress)
     {
+        if (!isPress) return;
         JALMENO.RPC.RoomAction.SendKickOutRoom(this.pos, this.cid);
     }
 
