@@ -35,7 +35,9 @@ public class SDKDelegate
 		GlobalData.g_deviceModel = SystemInfo.deviceModel;
 		string str = SystemInfo.operatingSystem;
 		str = str.Replace(" OS ", string.Empty);
-		str = str.Remove(str.IndexOf("/"));
+		int slashIndex = str.IndexOf("/");
+		if (slashIndex >= 0)
+			str = str.Remove(slashIndex);
 		str = str.Trim();
 		GlobalData.g_operatingSystem = str;
 		
