@@ -334,7 +334,7 @@ public class Locomotion_Point : Locomotion_Base {
 		    transform.LookAt(lookAtPos);
 		    targetRotation = Quaternion.Lerp(targetRotation, transform.rotation, Time.deltaTime * 10);
 		    transform.rotation = new Quaternion(0, targetRotation.y, 0, targetRotation.w);
-		}else{
+		}else if(m_CurTargetPos != Vector3.zero){
 			Vector3 lookAtPos = new Vector3(m_CurTargetPos.x, 0, m_CurTargetPos.z);
 		    Quaternion targetRotation = transform.rotation;
 		    transform.LookAt(lookAtPos);
@@ -692,6 +692,7 @@ public class Locomotion_Point : Locomotion_Base {
 						alinePathManager = null;
 						break;
 					}else{
+						m_CurPoint = point;
 						pathPoint.Add( nextPos );
 						break;
 					}
