@@ -18,9 +18,9 @@ public class RS_MonPurifyBody : RS_SkillBase
             float sRealMount = sBaseMount * pieceskillParam;
             float sHurtHP = -3 * m_RoleAttribute.m_MD;
             float tmp = SkillCriticalHitHurt(sHurtHP);
+            bool isCri = (sHurtHP != tmp);
             if (m_IsUseStuff)
                 tmp *= (1 + m_StuffUp);//如果这个技能在准备时使用了道具，那么在这里增加伤害。
-            bool isCri = (sHurtHP != tmp);
             sHurtHP = tmp;
             target.OnHurtHP(sHurtHP, m_RoleAttribute, StaticData.SkillHitAttribute.SHA_Nature, false, isCri);
             return true;

@@ -1379,6 +1379,7 @@ public class RS_SkillBase : MonoBehaviour {
 		if (hurtP != 0)
 		{
 			hurtM=SkillCriticalHitHurt(hurtP,target.m_CriPp);
+			bool isCrit = hurtP!=hurtM;
 
 			if(m_IsUseStuff){
 				hurtM=hurtM*(1+m_StuffUp);
@@ -1386,7 +1387,7 @@ public class RS_SkillBase : MonoBehaviour {
 			
 			float finalhurt = (hurtM)*(1+m_RoleAttribute.m_DamagePer)+m_RoleAttribute.m_Damage;
 			OnSkillHurt(target, finalhurt, m_RoleAttribute, StaticData.SkillHitAttribute.SHA_Nature, 
-			            true, hurtP!=hurtM);
+			            true, isCrit);
 		}
 	}
 
