@@ -46,22 +46,18 @@ public class LineFlyAndCreatePiece : FirePiece
             if (m_IsIgnoreTerrain && oa.m_ObjAttributeType == ObjAttributeType.OAT_Terrain)
                 return;
 
-            if (!m_Trigger)
-            {
-                m_Trigger = true;
-            }
-            else
+            if (m_Trigger)
                 return;
-            if (m_Player.m_SkillControl.IsHaveSkill(StaticData.RoleSkills.RS_FB_BossShield))
-            {
-                m_Player.m_SkillControl.CreatePiece(1015, oa.transform.localPosition, transform.rotation);
-                ((MonsterAttribute)m_Player).m_StepNow = 2;
-            }
             m_ColliderList.Add(oa);
             float pp = m_PenetrationP;
             pp = oa.AccountSkillHit(m_Skill, m_PenetrationP, m_PenetrationPOld, 0, m_UpgradeForSkillParam, m_PieceID);
             if (pp != m_PenetrationP)
             {
+                if (m_Player.m_SkillControl.IsHaveSkill(StaticData.RoleSkills.RS_FB_BossShield))
+                {
+                    m_Player.m_SkillControl.CreatePiece(1015, oa.transform.localPosition, transform.rotation);
+                    ((MonsterAttribute)m_Player).m_StepNow = 2;
+                }
                 if (m_EnableHitCombol && oa.m_EnableHitCombol)
                 {
                     if (m_HitCombol <= 0)
@@ -76,6 +72,7 @@ public class LineFlyAndCreatePiece : FirePiece
                 {
                     m_CollisionEffectIns = Spawner_c.Spawn(m_CollisionEffect, hit.point, transform.rotation);
                 }
+                m_Trigger = true;
                 OnPieceHit();
             }
         }
