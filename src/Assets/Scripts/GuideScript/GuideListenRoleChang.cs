@@ -38,6 +38,7 @@ public class GuideListenRoleChang : GuideTrigger {
 		warGUI.GuiObj["Hint_PicText"].GetComponent<HintPicText>().updateInf( hintTxt1, "jiji" );
 		SpawnPlayerInGroup.m_GKeyDown = false;
 		HintManage.Instance.AddHintGv(HintManage.warGuiHint.PicTextHint, true);
+		MonsterTargetPosition.Instance.DecTriggerEnterEvent(hintcKey);
 		MonsterTargetPosition.Instance.AddTriggerEnterEvent(hintcKey);
 		if(SpawnPlayerInGroup.Instance && SpawnPlayerInGroup.Instance.GetLocalPlayerInfo() != null) {
 			if(((RoleAttribute)(SpawnPlayerInGroup.Instance.GetLocalPlayerInfo().m_RoleAttribute)).m_ArrowTip != null && SpawnPlayerInGroup.Instance.GetLocalPlayerInfo().m_RoleAttribute != null) {
@@ -50,6 +51,7 @@ public class GuideListenRoleChang : GuideTrigger {
 	
 	void hintcKey(RoleAttributeBase role) {
 		HintManage.Instance.AddHintOther(HintManage.warGuiHint.PicTextHint, false);
+		warGUIraceSelect.Instance.closeEvent -= roleSelvect;
 		warGUIraceSelect.Instance.closeEvent += roleSelvect;
 		HintManage.Instance.AddHintOther(HintManage.warGuiHint.KeyCHint, true);
 		MonsterTargetPosition.Instance.DecTriggerEnterEvent(hintcKey);
