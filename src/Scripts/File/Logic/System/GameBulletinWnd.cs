@@ -44,7 +44,7 @@ public class GameBulletinWnd : AbsNode
                 else
                 {
                     GameBulletinInfo gb = trans[index].GetComponent<GameBulletinInfo>();
-                    gb.SetBulletinInfo(new DateTime(1970, 1, 1).AddSeconds(bi.startTime).ToLocalTime(), bi.data, i % 2 == 0);
+                    gb.SetBulletinInfo(new DateTime(1970, 1, 1).AddSeconds(bi.startTime).ToLocalTime(), bi.title, i % 2 == 0);
                     index++;
                     if (!gb.gameObject.activeSelf)
                     {
