@@ -202,7 +202,15 @@ public class BattleItemEffect_MP : BattleItemEffect
             }
             else
             {
-                changeMP = int.Parse(effectValues[0]);
+                if (effectValues[0].EndsWith("%"))
+                {
+                    int changeValue = int.Parse((effectValues[0]).Replace("%", string.Empty));
+                    changeMP = (roleAttributeBase.m_MPMax * changeValue / 100.0f);
+                }
+                else
+                {
+                    changeMP = int.Parse(effectValues[0]);
+                }
             }
             roleAttributeBase.ResumeHPMP(changeHP, changeMP);
         }
