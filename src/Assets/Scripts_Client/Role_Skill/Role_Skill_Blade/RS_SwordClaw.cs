@@ -78,7 +78,10 @@ public class RS_SwordClaw : RS_SkillBase
             m_CharacterAnimation = GetComponentInChildren<CharacterAnimation>();
         }
 
-        m_IncantAniIndex = m_IncantAniIndex % m_FirePiece_s.Length;
+        if (m_FirePiece_s.Length > 0)
+        {
+            m_IncantAniIndex = m_IncantAniIndex % m_FirePiece_s.Length;
+        }
         if (m_IncantAniIndex < m_IncantAni_s.Length)
         {
             m_IncantAni = m_IncantAni_s[m_IncantAniIndex];
