@@ -18,7 +18,7 @@ public class SkillGroupIcon : PropShow
         }
     }
 
-    private void OnDistroy()
+    private void OnDestroy()
     {
         if (cache == this)
             cache = null;

@@ -17,7 +17,7 @@ public class PveFBChangeMapInfo : PropShow {
     set { cache = value; }
   }
 
-  void OnDistroy() {
+  void OnDestroy() {
     if (cache == this) {
       cache = null;
     }

@@ -21,7 +21,7 @@ public class AvatorEquipSlot : PropShow {
     public bool selected;
     protected bool enable = true;
 	
-	void OnDistroy()
+	void OnDestroy()
 	{
 		if (cache == this)
 		{
