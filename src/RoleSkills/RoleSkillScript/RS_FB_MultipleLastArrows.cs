@@ -69,12 +69,12 @@ public class RS_FB_MultipleLastArrows : RS_SkillBase
                     if (i % 2 == 0)
                     {
                         m_FirePieceInsArray[i].transform.localRotation =
-                            new Quaternion(rot.x, rot.y - ((i + 2) / 2) * (m_Rotation / 100), rot.z, rot.w);
+                            rot * Quaternion.Euler(0f, -((i + 2) / 2) * m_Rotation, 0f);
                     }
                     else
                     {
                         m_FirePieceInsArray[i].transform.localRotation =
-                            new Quaternion(rot.x, rot.y + ((i + 1) / 2) * (m_Rotation / 100), rot.z, rot.w);
+                            rot * Quaternion.Euler(0f, ((i + 1) / 2) * m_Rotation, 0f);
                     }
                 }
                 else
@@ -88,12 +88,12 @@ public class RS_FB_MultipleLastArrows : RS_SkillBase
                         if (i % 2 == 0)
                         {
                             m_FirePieceInsArray[i].transform.localRotation =
-                                new Quaternion(rot.x, rot.y - (i / 2) * (m_Rotation / 100), rot.z, rot.w);
+                                rot * Quaternion.Euler(0f, -(i / 2) * m_Rotation, 0f);
                         }
                         else
                         {
                             m_FirePieceInsArray[i].transform.localRotation =
-                                new Quaternion(rot.x, rot.y + (((i + 1) / 2)) * (m_Rotation / 100), rot.z, rot.w);
+                                rot * Quaternion.Euler(0f, (((i + 1) / 2)) * m_Rotation, 0f);
                         }
                     }
 

@@ -75,11 +75,11 @@ public class RS_StrongArrowsShot : RS_SkillBase
                 {
                             if (i % 2 == 0)//偶数箭
                             {
-                                m_FirePieceInsArray[i].transform.rotation = new Quaternion(rot.x, rot.y - ((i + 2) / 2)*m_Rotation/100f, rot.z, rot.w);
+                                m_FirePieceInsArray[i].transform.rotation = rot * Quaternion.Euler(0f, -((i + 2) / 2) * m_Rotation, 0f);
                             }
                             else
                             {
-                                m_FirePieceInsArray[i].transform.rotation = new Quaternion(rot.x, rot.y + ((i + 1) / 2)*m_Rotation/100f, rot.z, rot.w);
+                                m_FirePieceInsArray[i].transform.rotation = rot * Quaternion.Euler(0f, ((i + 1) / 2) * m_Rotation, 0f);
                             }
                    
                 }
@@ -94,11 +94,11 @@ public class RS_StrongArrowsShot : RS_SkillBase
                                 if (i % 2 == 0)
                                 {
 
-                                    m_FirePieceInsArray[i].transform.rotation = new Quaternion(rot.x, rot.y - (i/2 * m_Rotation/100f), rot.z, rot.w);
+                                    m_FirePieceInsArray[i].transform.rotation = rot * Quaternion.Euler(0f, -(i/2) * m_Rotation, 0f);
                                 }
                                 else
                                 {
-                                    m_FirePieceInsArray[i].transform.rotation = new Quaternion(rot.x, rot.y + (((i + 1) / 2) * m_Rotation/100f), rot.z, rot.w);
+                                    m_FirePieceInsArray[i].transform.rotation = rot * Quaternion.Euler(0f, ((i + 1) / 2) * m_Rotation, 0f);
                                 }
                             
                             }
