@@ -11,6 +11,7 @@ public class InvokeFriendList : UWindowNode {
   public GameObject parent;
   public UILabel titleLabel;
   private InvokeFriend friend;
+  private Coroutine setFriendsRoutine;
 
   public override void OnAwake() {
     friend = PrefabSet.GetPrefab<InvokeFriend>();
@@ -29,7 +30,8 @@ public class InvokeFriendList : UWindowNode {
   }
 
   public override void OnEnableIt() {
-    StartCoroutine(SetFriends());
+    if (setFriendsRoutine != null) StopCoroutine(setFriendsRoutine);
+    setFriendsRoutine = StartCoroutine(SetFriends());
   }
 
   public override void OnDisableIt() { }
@@ -87,7 +89,8 @@ public class InvokeFriendList : UWindowNode {
 
   [DelegateRegAttribute(DelegateRegAttribute.InitType.AWAKE, GameEnum.FLUSH_DATA.FLUSH_FRIENDS)]
   void FlushFriendInfo() {
-    StartCoroutine(SetFriends());
+    if (setFriendsRoutine != null) StopCoroutine(setFriendsRoutine);
+    setFriendsRoutine = StartCoroutine(SetFriends());
   }
   [DelegateRegAttribute(DelegateRegAttribute.InitType.AWAKE, GameEnum.ACTIVE.DESTROY)]
   void DestroyNow() {

@@ -11,6 +11,7 @@ public class ChatFriendList:AbsNode
 
 
     private UIGrid grid;
+    private Coroutine flushFriendRoutine;
 
 
     public override bool EnableAndRegDelegateFirst()
@@ -26,7 +27,8 @@ public class ChatFriendList:AbsNode
     
     public override void OnEnableIt()
     {
-        StartCoroutine(FlushFriend());
+        if (flushFriendRoutine != null) StopCoroutine(flushFriendRoutine);
+        flushFriendRoutine = StartCoroutine(FlushFriend());
     }
 
     public override void OnDisableIt()
@@ -89,6 +91,7 @@ public class ChatFriendList:AbsNode
     [DelegateReg(DelegateRegAttribute.InitType.ON_ENABLE, GameEnum.FLUSH_DATA.FLUSH_FRIENDS)]
     private void SetFriend()
     {
-        StartCoroutine(FlushFriend());
+        if (flushFriendRoutine != null) StopCoroutine(flushFriendRoutine);
+        flushFriendRoutine = StartCoroutine(FlushFriend());
     }
 }
