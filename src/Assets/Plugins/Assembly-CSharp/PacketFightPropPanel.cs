@@ -462,6 +462,12 @@ public class PacketFightPropPanel : PacketPanel
             }
         }
 
+        if (packets.Count > grid.transform.childCount)
+        {
+            ContentListHelper.ClearAll(grid);
+            LoadFightUseProp();
+            return;
+        }
         for (temp = 0; temp < packets.Count; temp++)
         {
             if (temp < grid.transform.childCount)

@@ -548,6 +548,11 @@ public class SelectHero : TabContent, IChangeEquip
             equipList.AddRange(Array.ConvertAll<PacketItem, AbsPacketItem>(packages.ToArray(), s => s));
         }
 
+        if (equipList.Count > propListGrid.transform.childCount)
+        {
+            LoadHeroEquip(heroAct, types);
+            return;
+        }
         int idx = 0;
         while (idx < equipList.Count)
         {
@@ -608,6 +613,11 @@ public class SelectHero : TabContent, IChangeEquip
             }
         }
 
+        if (packets.Count > propListGrid.transform.childCount)
+        {
+            LoadFightUseProp(types);
+            return;
+        }
         idx = 0;
         while (idx < packets.Count)
         {
