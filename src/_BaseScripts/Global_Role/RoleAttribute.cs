@@ -207,7 +207,7 @@ public class RoleAttribute : RoleAttributeBase
         if (warGUIcontinuousFire.Instance && IsMine())
         {
             GameObject pgo = m_BuffControl.GetBuffPrefab(m_EnergeEffectBuffCur);
-            BuffBase bb = pgo.GetComponent<BuffBase>();
+            BuffBase bb = pgo ? pgo.GetComponent<BuffBase>() : null;
             if (!bb)
                 return;
 
