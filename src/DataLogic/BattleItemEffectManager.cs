@@ -1,5 +1,6 @@
 using UnityEngine;
 using System;
+using System.Globalization;
 
 public class BattleItemEffect
 {
@@ -230,7 +231,7 @@ public class BattleItemEffect_AddDamage : BattleItemEffect
 {
     public override bool DoBattleItemEffect(RoleAttributeBase roleAttributeBase)
     {
-        float effectValues = float.Parse(effects.Replace("%", string.Empty)) / 100.0f;
+        float effectValues = float.Parse(effects.Replace("%", string.Empty), CultureInfo.InvariantCulture) / 100.0f;
         roleAttributeBase.m_BuffControl.AddBuff(StaticData.BuffIDs.Buff_Item_AddDamage, effectTime, roleAttributeBase, effectValues);
         return true;
     }
@@ -240,7 +241,7 @@ public class BattleItemEffect_AddDefence : BattleItemEffect
 {
     public override bool DoBattleItemEffect(RoleAttributeBase roleAttributeBase)
     {
-        float effectValues = float.Parse(effects.Replace("%", string.Empty)) / 100.0f;
+        float effectValues = float.Parse(effects.Replace("%", string.Empty), CultureInfo.InvariantCulture) / 100.0f;
         roleAttributeBase.m_BuffControl.AddBuff(StaticData.BuffIDs.Buff_Item_AddDefence, effectTime, roleAttributeBase, effectValues);
         return true;
     }
@@ -253,7 +254,7 @@ public class BattleItemEffect_AddBuff : BattleItemEffect
         int buffID = int.Parse(effects.Substring(0, effects.IndexOf(',')));
         if (buffID > 0)
         {
-            object[] effectValues = Array.ConvertAll(effects.Substring(effects.IndexOf(',') + 1).Split(','), v => (object)float.Parse(v));
+            object[] effectValues = Array.ConvertAll(effects.Substring(effects.IndexOf(',') + 1).Split(','), v => (object)float.Parse(v, CultureInfo.InvariantCulture));
             roleAttributeBase.m_BuffControl.AddBuff((StaticData.BuffIDs)buffID, effectTime, roleAttributeBase, effectValues);
             return true;
         }

@@ -4,6 +4,7 @@ using System.Collections;
 using System.Collections.Generic;
 using Mono.Xml;
 using UnityEngine;
+using System.Globalization;
 
 public class LoadMapCrystalInfo
 {
@@ -118,7 +119,7 @@ public class LoadMapCrystalInfo
                     string[] crystalArr = var_CrystalArrStr.Split(',');
                     for (int i = 0; i < crystalArr.Length; i++)
                     {
-                        crystalList.Add(float.Parse(crystalArr[i]));
+                        crystalList.Add(float.Parse(crystalArr[i], CultureInfo.InvariantCulture));
                     }
 
                     if (!m_MapCrystalInfos.ContainsKey(var_id))

@@ -3,6 +3,7 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Text.RegularExpressions;
+using System.Globalization;
 
 public class SkillItem : AbsPacketItem
 {
@@ -347,12 +348,12 @@ public class SkillItem : AbsPacketItem
             if (m.Value.Substring(1, 1) == "0" || m.Value.Substring(1, 1) == "1" || m.Value.Substring(1, 1) == "2")
             {
                 skillDescRegex.Add(m.Value, m.Value.Substring(1, 1));
-                skillAddValueRegex.Add(m.Value.Substring(1, 1), float.Parse(m.Value.Substring(2)));
+                skillAddValueRegex.Add(m.Value.Substring(1, 1), float.Parse(m.Value.Substring(2), CultureInfo.InvariantCulture));
             }
             else
             {
                 skillDescRegex.Add(m.Value, m.Value.Substring(1, 3));
-                skillAddValueRegex.Add(m.Value.Substring(1, 3), float.Parse(m.Value.Substring(4)));
+                skillAddValueRegex.Add(m.Value.Substring(1, 3), float.Parse(m.Value.Substring(4), CultureInfo.InvariantCulture));
             }
         }
 
@@ -389,7 +390,7 @@ public class SkillItem : AbsPacketItem
                 {
                     if (skillAddValueRegex.ContainsKey(extAttr.Key))
                     {
-                        skillAddValueRegex[extAttr.Key] += float.Parse(extAttr.Value);
+                        skillAddValueRegex[extAttr.Key] += float.Parse(extAttr.Value, CultureInfo.InvariantCulture);
                     }
                 }
             }
@@ -471,9 +472,9 @@ public class SkillItem : AbsPacketItem
         {
             string upArr = valueArray[i];
             float upValue = 0f;
-            if (!float.TryParse(upArr, out upValue))
+            if (!float.TryParse(upArr, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out upValue))
             {
-                upValue = float.Parse(upArr.Substring(0, upArr.Length - 1));
+                upValue = float.Parse(upArr.Substring(0, upArr.Length - 1), CultureInfo.InvariantCulture);
             }
 
             this.upLvlAddHurt.Add(i, upValue);
@@ -483,13 +484,13 @@ public class SkillItem : AbsPacketItem
         valueArray = StringUtil.Split(upMp, ',', true);
         for (int i = 0; i < valueArray.Length; i++)
         {
-            this.upLvlSubMp.Add(i, float.Parse(valueArray[i]));
+            this.upLvlSubMp.Add(i, float.Parse(valueArray[i], CultureInfo.InvariantCulture));
         }
 
         valueArray = StringUtil.Split(upCD, ',', true);
         for (int i = 0; i < valueArray.Length; i++)
         {
-            this.upLvlSubCD.Add(i, float.Parse(valueArray[i]));
+            this.upLvlSubCD.Add(i, float.Parse(valueArray[i], CultureInfo.InvariantCulture));
         }
 
         valueArray = StringUtil.Split(upExtAttDesc, '|', true);
@@ -525,9 +526,9 @@ public class SkillItem : AbsPacketItem
                     DescriptionAttribute obj = (DescriptionAttribute)Attribute.GetCustomAttribute(t.GetField(attName), dt);
 
                     float upValue = 0f;
-                    if (!float.TryParse(attVal, out upValue))
+                    if (!float.TryParse(attVal, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out upValue))
                     {
-                        upValue = float.Parse(attVal.Substring(0, attVal.Length - 1));
+                        upValue = float.Parse(attVal.Substring(0, attVal.Length - 1), CultureInfo.InvariantCulture);
                     }
 
                     curLvlAtt.GetType().GetField(obj.Description).SetValue(curLvlAtt, upValue);

@@ -5,6 +5,7 @@ using Mono.Xml;
 using System.Xml.Schema;
 using UnityEngine;
 using System.Security;
+using System.Globalization;
 
 public class LoadDropInfo : AbsLoadConfig {
 	public override bool load(string txt)
@@ -31,7 +32,7 @@ public class LoadDropInfo : AbsLoadConfig {
 					item.itemId = Array.ConvertAll<string,int>(itemids, (string str) => { return int.Parse(str);});
 					item.itemTime = Array.ConvertAll<string,int>(itemtimes.Split(','), (string str) => { return int.Parse(str);});
 					item.itemName = s.Attribute("itemname");
-					item.dropRate = float.Parse(s.Attribute("droprate"));
+					item.dropRate = float.Parse(s.Attribute("droprate"), CultureInfo.InvariantCulture);
 					string tmpnum = s.Attribute("dropnum");
 					string[] tmparr = tmpnum.Split(',');
 					int numMin = int.Parse(tmparr[0]);

@@ -4,6 +4,7 @@ using Mono.Xml;
 using System.Xml.Schema;
 using UnityEngine;
 using System.Security;
+using System.Globalization;
 
 public class LoadEquipEffectXml : AbsLoadConfig {
 	public override bool load(string txt)
@@ -18,13 +19,13 @@ public class LoadEquipEffectXml : AbsLoadConfig {
 					int.Parse(b.SearchForTextOfTag("Id"))
 				);
 				pItem.armorSuite = int.Parse(b.SearchForTextOfTag("Suite"));
-				pItem.Attack = float.Parse(b.SearchForTextOfTag("Attack"));
-				pItem.Drwm = float.Parse(b.SearchForTextOfTag("Drwm"));
-				pItem.SkillDg = float.Parse(b.SearchForTextOfTag("SkillDg"));
-				pItem.MagicDr = float.Parse(b.SearchForTextOfTag("MagicDr"));
-				pItem.CRI = float.Parse(b.SearchForTextOfTag("CRI"));
-				pItem.hp = float.Parse(b.SearchForTextOfTag("HP"));
-				pItem.mp = float.Parse(b.SearchForTextOfTag("MP"));
+				pItem.Attack = float.Parse(b.SearchForTextOfTag("Attack"), CultureInfo.InvariantCulture);
+				pItem.Drwm = float.Parse(b.SearchForTextOfTag("Drwm"), CultureInfo.InvariantCulture);
+				pItem.SkillDg = float.Parse(b.SearchForTextOfTag("SkillDg"), CultureInfo.InvariantCulture);
+				pItem.MagicDr = float.Parse(b.SearchForTextOfTag("MagicDr"), CultureInfo.InvariantCulture);
+				pItem.CRI = float.Parse(b.SearchForTextOfTag("CRI"), CultureInfo.InvariantCulture);
+				pItem.hp = float.Parse(b.SearchForTextOfTag("HP"), CultureInfo.InvariantCulture);
+				pItem.mp = float.Parse(b.SearchForTextOfTag("MP"), CultureInfo.InvariantCulture);
 			}
 		}catch(Exception e)
 		{

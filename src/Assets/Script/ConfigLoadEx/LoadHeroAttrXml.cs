@@ -4,6 +4,7 @@ using Mono.Xml;
 using System.Xml.Schema;
 using UnityEngine;
 using System.Security;
+using System.Globalization;
 
 public class LoadHeroAttrInfo : AbsLoadConfig {
 	public override bool load(string txt)
@@ -43,25 +44,25 @@ public class LoadHeroAttrInfo : AbsLoadConfig {
 				
 				if(sinln != null)
 				{
-					hpbs = float.Parse(sinln[0]);
-					hxglbs = float.Parse(sinln[1]);
-					cxglbs = float.Parse(sinln[2]);
-					bjlbs = float.Parse(sinln[3]);
-					shglbs = float.Parse(sinln[4]);
-					mpbs = float.Parse(sinln[5]);
-					mddj = float.Parse(sinln[6]);
+					hpbs = float.Parse(sinln[0], CultureInfo.InvariantCulture);
+					hxglbs = float.Parse(sinln[1], CultureInfo.InvariantCulture);
+					cxglbs = float.Parse(sinln[2], CultureInfo.InvariantCulture);
+					bjlbs = float.Parse(sinln[3], CultureInfo.InvariantCulture);
+					shglbs = float.Parse(sinln[4], CultureInfo.InvariantCulture);
+					mpbs = float.Parse(sinln[5], CultureInfo.InvariantCulture);
+					mddj = float.Parse(sinln[6], CultureInfo.InvariantCulture);
 				}
 				
 				if(sincrln != null)
 				{
 					
-					hxgl_add = float.Parse(sincrln[0]);
-					cxgl_add = float.Parse(sincrln[1]);
-					bjl_add = float.Parse(sincrln[2]);
-					shgl_add = float.Parse(sincrln[3]);
-					mp_add = float.Parse(sincrln[4]);
-					hp_add = float.Parse(sincrln[5]);
-					mhf_add = float.Parse(sincrln[6]);
+					hxgl_add = float.Parse(sincrln[0], CultureInfo.InvariantCulture);
+					cxgl_add = float.Parse(sincrln[1], CultureInfo.InvariantCulture);
+					bjl_add = float.Parse(sincrln[2], CultureInfo.InvariantCulture);
+					shgl_add = float.Parse(sincrln[3], CultureInfo.InvariantCulture);
+					mp_add = float.Parse(sincrln[4], CultureInfo.InvariantCulture);
+					hp_add = float.Parse(sincrln[5], CultureInfo.InvariantCulture);
+					mhf_add = float.Parse(sincrln[6], CultureInfo.InvariantCulture);
 				}
 				
 				HeroAttrHelper.InitHeroAttr(
@@ -70,7 +71,7 @@ public class LoadHeroAttrInfo : AbsLoadConfig {
 											b.SearchForTextOfTag("PrefabName"),
 											b.SearchForTextOfTag("Type").Trim(),//类型
 											b.SearchForTextOfTag("Desc"),//描述
-											float.Parse(b.SearchForTextOfTag("Attack_Spd").Trim()),
+											float.Parse(b.SearchForTextOfTag("Attack_Spd").Trim(), CultureInfo.InvariantCulture),
 											shglbs,
 											mp_add,
 											mpbs,
@@ -91,7 +92,7 @@ public class LoadHeroAttrInfo : AbsLoadConfig {
 											b.SearchForTextOfTag("Equip"),//装备
 											b.SearchForTextOfTag("Skill"),//技能
 											int.Parse(b.SearchForTextOfTag("DefaultSkill").Trim()),//天性技能
-											float.Parse(b.SearchForTextOfTag("RSBase").Trim()),//复活基数
+											float.Parse(b.SearchForTextOfTag("RSBase").Trim(), CultureInfo.InvariantCulture),//复活基数
 											exp,
 											b.SearchForTextOfTag("Icon").Trim(),
 											b.SearchForTextOfTag("Res").Trim(),

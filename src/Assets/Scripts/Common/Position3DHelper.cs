@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
+using System.Globalization;
 
 public class Position3DHelper
 {
@@ -11,11 +12,11 @@ public class Position3DHelper
     {
         Dictionary<GameValueDefine.Position3D, Vector3> dictionary = new Dictionary<GameValueDefine.Position3D, Vector3>();
         string[] array = StringUtil.Split(position, ',', true);
-        dictionary.Add(GameValueDefine.Position3D.Position, new Vector3(float.Parse(array[0]), float.Parse(array[1]), float.Parse(array[2])));
+        dictionary.Add(GameValueDefine.Position3D.Position, new Vector3(float.Parse(array[0], CultureInfo.InvariantCulture), float.Parse(array[1], CultureInfo.InvariantCulture), float.Parse(array[2], CultureInfo.InvariantCulture)));
         if (!string.IsNullOrEmpty(scale))
         {
             array = StringUtil.Split(scale, ',', true);
-            dictionary.Add(GameValueDefine.Position3D.Scale, new Vector3(float.Parse(array[0]), float.Parse(array[1]), float.Parse(array[2])));
+            dictionary.Add(GameValueDefine.Position3D.Scale, new Vector3(float.Parse(array[0], CultureInfo.InvariantCulture), float.Parse(array[1], CultureInfo.InvariantCulture), float.Parse(array[2], CultureInfo.InvariantCulture)));
         }
         int result;
         if (int.TryParse(id, out result))

@@ -1,6 +1,7 @@
 using UnityEngine;
 using System.Collections.Generic;
 using Mono.Xml;
+using System.Globalization;
 
 /// <summary>
 /// 生怪
@@ -40,15 +41,15 @@ public class SpawnMonsterHelper
             float size = 1.0f;
             if (!string.IsNullOrEmpty(el.SearchForTextOfTag("size")))
             {
-                size = float.Parse(el.SearchForTextOfTag("size"));
+                size = float.Parse(el.SearchForTextOfTag("size"), CultureInfo.InvariantCulture);
             }
             InitSpawnMonsterInfo(spawnKey, el.SearchForTextOfTag("Mode"), int.Parse(el.SearchForTextOfTag("WavId")),
                 el.SearchForTextOfTag("MonsterId"),
                 el.SearchForTextOfTag("MonsterPrefabName"), int.Parse(el.SearchForTextOfTag("MonsterType")),
                 int.Parse(el.SearchForTextOfTag("Lv")), int.Parse(el.SearchForTextOfTag("DropID")), el.SearchForTextOfTag("BrainID"),
                 int.Parse(el.SearchForTextOfTag("PathType")), el.SearchForTextOfTag("PathId"), int.Parse(el.SearchForTextOfTag("Count")),
-                el.SearchForTextOfTag("Position"), float.Parse(el.SearchForTextOfTag("Time")),
-                float.Parse(el.SearchForTextOfTag("NextTime")), size, el.SearchForTextOfTag("Desc"));
+                el.SearchForTextOfTag("Position"), float.Parse(el.SearchForTextOfTag("Time"), CultureInfo.InvariantCulture),
+                float.Parse(el.SearchForTextOfTag("NextTime"), CultureInfo.InvariantCulture), size, el.SearchForTextOfTag("Desc"));
         }
     }
 

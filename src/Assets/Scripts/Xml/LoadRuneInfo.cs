@@ -1,3 +1,5 @@
+using System.Globalization;
+
 public class LoadRuneInfo : AbsLoadConfig
 {
     public override bool load(string txt)
@@ -15,11 +17,11 @@ public class LoadRuneInfo : AbsLoadConfig
                 string icon = xmlItem.SearchForTextOfTag("icon");
                 string desc = xmlItem.SearchForTextOfTag("desc");
                 int target = int.Parse(xmlItem.SearchForTextOfTag("target"));
-                float rate = float.Parse(xmlItem.SearchForTextOfTag("rate"));
-                float effect = float.Parse(xmlItem.SearchForTextOfTag("effect"));
+                float rate = float.Parse(xmlItem.SearchForTextOfTag("rate"), CultureInfo.InvariantCulture);
+                float effect = float.Parse(xmlItem.SearchForTextOfTag("effect"), CultureInfo.InvariantCulture);
                 int buffID = int.Parse(xmlItem.SearchForTextOfTag("buffid"));
                 int buffTime = int.Parse(xmlItem.SearchForTextOfTag("bufftime"));
-                float buffEffect = float.Parse(xmlItem.SearchForTextOfTag("buffeffect"));
+                float buffEffect = float.Parse(xmlItem.SearchForTextOfTag("buffeffect"), CultureInfo.InvariantCulture);
                 int state = int.Parse(xmlItem.SearchForTextOfTag("state"));
                 string changeSkills=xmlItem.SearchForTextOfTag("skillids");
 

@@ -1,3 +1,5 @@
+using System.Globalization;
+
 public class LoadSkillInfo : AbsLoadConfig
 {
     public override bool load(string txt)
@@ -17,18 +19,18 @@ public class LoadSkillInfo : AbsLoadConfig
                     xmlItem.SearchForTextOfTag("desc"), 
                     bool.Parse(xmlItem.SearchForTextOfTag("defaultskill")), 
                     int.Parse(xmlItem.SearchForTextOfTag("uselvl")),
-                    float.Parse(xmlItem.SearchForTextOfTag("cdtime")),
+                    float.Parse(xmlItem.SearchForTextOfTag("cdtime"), CultureInfo.InvariantCulture),
                     int.Parse(xmlItem.SearchForTextOfTag("mp")),
-                    float.Parse(xmlItem.SearchForTextOfTag("hurtp")),
-                    float.Parse(xmlItem.SearchForTextOfTag("hurtm")),
+                    float.Parse(xmlItem.SearchForTextOfTag("hurtp"), CultureInfo.InvariantCulture),
+                    float.Parse(xmlItem.SearchForTextOfTag("hurtm"), CultureInfo.InvariantCulture),
                     int.Parse(xmlItem.SearchForTextOfTag("hitKind")),
-                    float.Parse(xmlItem.SearchForTextOfTag("penetrationForce")),
-                    float.Parse(xmlItem.SearchForTextOfTag("incantTime")),
-                    float.Parse(xmlItem.SearchForTextOfTag("dischargeTime")),
-                    float.Parse(xmlItem.SearchForTextOfTag("dischargePerTime")),
+                    float.Parse(xmlItem.SearchForTextOfTag("penetrationForce"), CultureInfo.InvariantCulture),
+                    float.Parse(xmlItem.SearchForTextOfTag("incantTime"), CultureInfo.InvariantCulture),
+                    float.Parse(xmlItem.SearchForTextOfTag("dischargeTime"), CultureInfo.InvariantCulture),
+                    float.Parse(xmlItem.SearchForTextOfTag("dischargePerTime"), CultureInfo.InvariantCulture),
                     xmlItem.SearchForTextOfTag("operation"),
 
-                    float.Parse(xmlItem.SearchForTextOfTag("stuffup")),
+                    float.Parse(xmlItem.SearchForTextOfTag("stuffup"), CultureInfo.InvariantCulture),
                     int.Parse(xmlItem.SearchForTextOfTag("suite")),
                     xmlItem.SearchForTextOfTag("upNeedMny"),
                     xmlItem.SearchForTextOfTag("upNeedRmb"),
@@ -37,8 +39,8 @@ public class LoadSkillInfo : AbsLoadConfig
                     xmlItem.SearchForTextOfTag("upcd"),
                     xmlItem.SearchForTextOfTag("uphurt"),
                     xmlItem.SearchForTextOfTag("upeffect"),
-                    float.Parse(xmlItem.SearchForTextOfTag("pieceCount")),
-                    float.Parse(xmlItem.SearchForTextOfTag("distance")),
+                    float.Parse(xmlItem.SearchForTextOfTag("pieceCount"), CultureInfo.InvariantCulture),
+                    float.Parse(xmlItem.SearchForTextOfTag("distance"), CultureInfo.InvariantCulture),
                     int.Parse(xmlItem.SearchForTextOfTag("role"))
                     );
             }

@@ -1,3 +1,5 @@
+using System.Globalization;
+
 public class LoadStrongStarXml : AbsLoadConfig
 {
     public override bool load(string txt)
@@ -12,12 +14,12 @@ public class LoadStrongStarXml : AbsLoadConfig
             {
                 PropItemHelper.InitStrongStarCfg(int.Parse(xmlItem.SearchForTextOfTag("StarLvl")), 
                     xmlItem.SearchForTextOfTag("ItemID"), 
-                    float.Parse(xmlItem.SearchForTextOfTag("SuccRate")), 
-                    float.Parse(xmlItem.SearchForTextOfTag("AddSuccRate")), 
+                    float.Parse(xmlItem.SearchForTextOfTag("SuccRate"), CultureInfo.InvariantCulture), 
+                    float.Parse(xmlItem.SearchForTextOfTag("AddSuccRate"), CultureInfo.InvariantCulture), 
                     int.Parse(xmlItem.SearchForTextOfTag("NeedMaxCnt")), 
                     int.Parse(xmlItem.SearchForTextOfTag("NeedMoney")), 
-                    float.Parse(xmlItem.SearchForTextOfTag("AttrRaisePer").Trim()), 
-                    float.Parse(xmlItem.SearchForTextOfTag("AttackSpdT").Trim()));
+                    float.Parse(xmlItem.SearchForTextOfTag("AttrRaisePer").Trim(), CultureInfo.InvariantCulture), 
+                    float.Parse(xmlItem.SearchForTextOfTag("AttackSpdT").Trim(), CultureInfo.InvariantCulture));
             }
 
         }

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Globalization;
 
 public class VipDataHelper
 {
@@ -17,7 +18,7 @@ public class VipDataHelper
         vip.vipDataType = int.Parse(vipDataType);
         vip.purviewType = (VipData.VIP_PURVIEW)(int.Parse(purivewType));
         vip.groupType = (VipData.VIP_GROUP_TYPE)(int.Parse(groupType));
-        vip.vipData = System.Array.ConvertAll(vipLvlData.Split(','), s => float.Parse(s));
+        vip.vipData = System.Array.ConvertAll(vipLvlData.Split(','), s => float.Parse(s, CultureInfo.InvariantCulture));
         vip.order = System.Array.ConvertAll(orders.Split(','), s => int.Parse(s));
         int count = 1;
 

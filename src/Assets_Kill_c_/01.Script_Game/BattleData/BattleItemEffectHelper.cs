@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Collections;
+using System.Globalization;
 
 
 public class BattleItemEffectHelper{
@@ -15,9 +16,9 @@ public class BattleItemEffectHelper{
         BattleItemEffect item = CreateBattleItemEffect(int.Parse(type));
             item.itemID = int.Parse(id);
             item.effectType = int.Parse(type);
-            item.cooldown = float.Parse(cooldown);
+            item.cooldown = float.Parse(cooldown, CultureInfo.InvariantCulture);
             item.disposable = bool.Parse(disposable);
-            item.effectTime = float.Parse(effectTime);
+            item.effectTime = float.Parse(effectTime, CultureInfo.InvariantCulture);
             item.effects = effects;
 
         SetBattleItemEffect(item.itemID, item);

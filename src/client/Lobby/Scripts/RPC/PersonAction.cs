@@ -11,6 +11,7 @@ using Logic;
 using JALMENO.GUI;
 using JALMENO.Effect;
 using GCGame.Table;
+using System.Globalization;
 
 namespace JALMENO.RPC
 {
@@ -573,7 +574,7 @@ namespace JALMENO.RPC
 				
 				popMsg.title = pdata[1];
 				popMsg.data = pdata[2];
-				popMsg.showTime = float.Parse(pdata[3]);
+				popMsg.showTime = float.Parse(pdata[3], CultureInfo.InvariantCulture);
 				popMsg.startTime = long.Parse(pdata[4]) / 1000L;
 				popMsg.endTime =long.Parse(pdata[5]) / 1000L;
 				popMsg.vipShow = int.Parse(pdata[6]);
