@@ -143,15 +143,28 @@ public class BattleNetTests
         }
     }
 
-    // the server drops the connection: the client tears the battle down (ScenesDestoryControl) and the server ends it
-    [Fact]
-    public void ADroppedConnectionTearsTheBattleDown()
+    // the server drops the connection, closed or reset: the client tears the battle down (ScenesDestoryControl) and the
+    // server ends it
+    [Theory]
+    [InlineData(false)]
+    [InlineData(true)]
+    public void ADroppedConnectionTearsTheBattleDown(bool reset)
     {
-        Fighter me = Enter("bnetdrop", 101, PVE);
+        Fighter me = Enter("bnetdrop" + reset, 101, PVE);
         try
         {
             Assert.True(Started(me));
-            me.peer.Close();
+            if (reset)
+            {
+                System.Net.Sockets.Socket socket = (System.Net.Sockets.Socket)typeof(BattlePeer)
+                    .GetField("socket", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(me.peer);
+                socket.LingerState = new System.Net.Sockets.LingerOption(true, 0);
+                socket.Close();
+            }
+            else
+            {
+                me.peer.Close();
+            }
             Assert.True(World.Until(() => !SpawnPlayerInGroup.Instance && !global::Netbase.IsConnected(), 100f));
             Assert.False(global::Netbase.isFight);
             Assert.Null(BattleService.Find(me.battle.roomId));

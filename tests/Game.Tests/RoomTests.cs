@@ -389,6 +389,17 @@ public class RoomTests : IDisposable
         Assert.False(RoomTeamHelper.GetRoomInfoData().isInit);
     }
 
+    // J12: the lobby's single-AI button opens a room against AI at once, without the create-room panel
+    [Fact]
+    public void SingleAIButtonOpensARoomAgainstAI()
+    {
+        LobbyUserInfo me = Enter("room22a");
+        Placeholder.Create<PvpLobbyHome>().singleAI.SendMessage("OnClick");
+        Assert.True(World.Until(() => FindObject<PvpRoomInfoSet>() != null && RoomTeamHelper.GetRoomInfoData().isSingleAI));
+        Assert.Null(FindObject<PvpCreateChangeRoom>());
+        Assert.True(me.isRoomer);
+    }
+
     // a room push is marked with its kind (PVP_PVE): the room info reaches the room panel of that kind, not the other
     // kind's panel open beside it
     [Theory]

@@ -25,6 +25,10 @@ public class SocialTests
 
             other.Send("RpcChat", 1, "chat1b", "hello all");
             Assert.True(World.Until(() => Lines(chat).Contains("hello all")));
+            chat.gameObject.SetActive(false);
+            chat.gameObject.SetActive(true);                                  // reopened: its history once
+            World.Step(1f);
+            Assert.Equal(new[] { "you **** off", "hello all" }, Lines(chat));
             NGUITools.Destroy(chat.gameObject);
         }
     }
