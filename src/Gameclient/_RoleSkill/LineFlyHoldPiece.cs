@@ -133,7 +133,7 @@ public class LineFlyHoldPiece : FirePiece
         {
             if (holdPieceEffect)
             {
-                holdPieceEffectIns = (GameObject)Spawner_c.Spawn(holdPieceEffect, targetPoint.localPosition, targetPoint.localRotation);
+                holdPieceEffectIns = Spawner_c.Spawn(holdPieceEffect, targetPoint.localPosition, targetPoint.localRotation);
                 holdPieceEffectIns.transform.parent = targetPoint;
                 holdPieceEffectIns.transform.localPosition = Vector3.zero;
             }
@@ -143,7 +143,7 @@ public class LineFlyHoldPiece : FirePiece
 
         if (m_CollisionEffect != null)
         {
-            m_CollisionEffectIns = (GameObject)Spawner_c.Spawn(m_CollisionEffect, targetPoint.position, targetPoint.rotation);
+            m_CollisionEffectIns = Spawner_c.Spawn(m_CollisionEffect, targetPoint.position, targetPoint.rotation);
         }
 
     }
@@ -204,7 +204,7 @@ public class LineFlyHoldPiece : FirePiece
                     }
                     if (m_CollisionEffect != null)
                     {
-                        m_CollisionEffectIns = (GameObject)Spawner_c.Spawn(m_CollisionEffect, pos, transform.rotation);
+                        m_CollisionEffectIns = Spawner_c.Spawn(m_CollisionEffect, pos, transform.rotation);
                     }
 
                     //---------------

@@ -136,7 +136,7 @@ public class LineFlyPiece : FirePiece
 
                     if (m_CollisionEffect != null)
                     {
-                        m_CollisionEffectIns = (GameObject)Spawner_c.Spawn(m_CollisionEffect, pos, transform.rotation);
+                        m_CollisionEffectIns = Spawner_c.Spawn(m_CollisionEffect, pos, transform.rotation);
                     }
 
                     OnPieceHit();

@@ -36,12 +36,12 @@ public class LineFlyPiece_Buff : FirePiece
                     if (m_FollowEffectTransform.Length <= 0 || m_FollowEffectTransform[i] == null)
                     {
                         GameObject effect = null;
-                        effect = (GameObject)Spawner_c.Spawn(m_FollowEffect_Buff[i], transform.position, transform.rotation, transform);
+                        effect = Spawner_c.Spawn(m_FollowEffect_Buff[i], transform.position, transform.rotation, transform);
                         m_FollowEffectIns.Add(effect);
                     }
                     else
                     {
-                        GameObject effectt = (GameObject)Spawner_c.Spawn(m_FollowEffect_Buff[i], m_FollowEffectTransform[i].position, m_FollowEffectTransform[i].rotation, m_FollowEffectTransform[i]);
+                        GameObject effectt = Spawner_c.Spawn(m_FollowEffect_Buff[i], m_FollowEffectTransform[i].position, m_FollowEffectTransform[i].rotation, m_FollowEffectTransform[i]);
                         m_FollowEffectIns.Add(effectt);
                     }
 
@@ -58,12 +58,12 @@ public class LineFlyPiece_Buff : FirePiece
                     if (m_FollowEffectTransform.Length <= 0 || m_FollowEffectTransform[i] == null)
                     {
                         GameObject effect = null;
-                        effect = (GameObject)Spawner_c.Spawn(m_FollowEffect[i], transform.position, transform.rotation, transform);
+                        effect = Spawner_c.Spawn(m_FollowEffect[i], transform.position, transform.rotation, transform);
                         m_FollowEffectIns.Add(effect);
                     }
                     else
                     {
-                        GameObject effectt = (GameObject)Spawner_c.Spawn(m_FollowEffect[i], m_FollowEffectTransform[i].position, m_FollowEffectTransform[i].rotation, m_FollowEffectTransform[i]);
+                        GameObject effectt = Spawner_c.Spawn(m_FollowEffect[i], m_FollowEffectTransform[i].position, m_FollowEffectTransform[i].rotation, m_FollowEffectTransform[i]);
                         m_FollowEffectIns.Add(effectt);
                     }
 
@@ -200,7 +200,7 @@ public class LineFlyPiece_Buff : FirePiece
 
                     if (m_CollisionEffect != null)
                     {
-                        m_CollisionEffectIns = (GameObject)Spawner_c.Spawn(m_CollisionEffect, pos, transform.rotation);
+                        m_CollisionEffectIns = Spawner_c.Spawn(m_CollisionEffect, pos, transform.rotation);
                     }
                     
                     OnPieceHit();
