@@ -175,7 +175,7 @@ public class BattleNetTests
         }
     }
 
-    // issue #8, J16: log in, open a room, pick a hero and its skill suite, put a battle item in its slot, start, and the
+    // J16: log in, open a room, pick a hero and its skill suite, put a battle item in its slot, start, and the
     // battle starts through the real Netbase with that hero and its loadout: worn pieces, battle item, traps, skills
     [Fact]
     public void LobbyRoomStartReachesTheBattleStart()
