@@ -1,5 +1,6 @@
 using UnityEngine;
 using System;
+using System.Globalization;
 
 public class BattleItemEffect
 {
@@ -95,12 +96,27 @@ public class BattleItemEffect_HPMP : BattleItemEffect
             }
             if (effectValues.Length > 1)
             {
-                int changeValue = int.Parse((effectValues[1]).Replace("%", string.Empty));
-                changeMP = (roleAttributeBase.m_MPMax * changeValue / 100.0f);
+                if (effectValues[1].EndsWith("%"))
+                {
+                    int changeValue = int.Parse((effectValues[1]).Replace("%", string.Empty));
+                    changeMP = (roleAttributeBase.m_MPMax * changeValue / 100.0f);
+                }
+                else
+                {
+                    changeMP = int.Parse(effectValues[1]);
+                }
             }
             else
             {
-                changeMP = int.Parse(effectValues[0]);
+                if (effectValues[0].EndsWith("%"))
+                {
+                    int changeValue = int.Parse((effectValues[0]).Replace("%", string.Empty));
+                    changeMP = (roleAttributeBase.m_MPMax * changeValue / 100.0f);
+                }
+                else
+                {
+                    changeMP = int.Parse(effectValues[0]);
+                }
             }
             roleAttributeBase.ResumeHPMP(changeHP, changeMP);
         }
@@ -175,12 +191,27 @@ public class BattleItemEffect_MP : BattleItemEffect
      
             if (effectValues.Length > 1)
             {
-                int changeValue = int.Parse((effectValues[1]).Replace("%", string.Empty));
-                changeMP = (roleAttributeBase.m_MPMax * changeValue / 100.0f);
+                if (effectValues[1].EndsWith("%"))
+                {
+                    int changeValue = int.Parse((effectValues[1]).Replace("%", string.Empty));
+                    changeMP = (roleAttributeBase.m_MPMax * changeValue / 100.0f);
+                }
+                else
+                {
+                    changeMP = int.Parse(effectValues[1]);
+                }
             }
             else
             {
-                changeMP = int.Parse(effectValues[0]);
+                if (effectValues[0].EndsWith("%"))
+                {
+                    int changeValue = int.Parse((effectValues[0]).Replace("%", string.Empty));
+                    changeMP = (roleAttributeBase.m_MPMax * changeValue / 100.0f);
+                }
+                else
+                {
+                    changeMP = int.Parse(effectValues[0]);
+                }
             }
             roleAttributeBase.ResumeHPMP(changeHP, changeMP);
         }
@@ -200,7 +231,7 @@ public class BattleItemEffect_AddDamage : BattleItemEffect
 {
     public override bool DoBattleItemEffect(RoleAttributeBase roleAttributeBase)
     {
-        float effectValues = float.Parse(effects.Replace("%", string.Empty)) / 100.0f;
+        float effectValues = float.Parse(effects.Replace("%", string.Empty), CultureInfo.InvariantCulture) / 100.0f;
         roleAttributeBase.m_BuffControl.AddBuff(StaticData.BuffIDs.Buff_Item_AddDamage, effectTime, roleAttributeBase, effectValues);
         return true;
     }
@@ -210,7 +241,7 @@ public class BattleItemEffect_AddDefence : BattleItemEffect
 {
     public override bool DoBattleItemEffect(RoleAttributeBase roleAttributeBase)
     {
-        float effectValues = float.Parse(effects.Replace("%", string.Empty)) / 100.0f;
+        float effectValues = float.Parse(effects.Replace("%", string.Empty), CultureInfo.InvariantCulture) / 100.0f;
         roleAttributeBase.m_BuffControl.AddBuff(StaticData.BuffIDs.Buff_Item_AddDefence, effectTime, roleAttributeBase, effectValues);
         return true;
     }
@@ -223,7 +254,7 @@ public class BattleItemEffect_AddBuff : BattleItemEffect
         int buffID = int.Parse(effects.Substring(0, effects.IndexOf(',')));
         if (buffID > 0)
         {
-            object[] effectValues = Array.ConvertAll(effects.Substring(effects.IndexOf(',') + 1).Split(','), v => (object)float.Parse(v));
+            object[] effectValues = Array.ConvertAll(effects.Substring(effects.IndexOf(',') + 1).Split(','), v => (object)float.Parse(v, CultureInfo.InvariantCulture));
             roleAttributeBase.m_BuffControl.AddBuff((StaticData.BuffIDs)buffID, effectTime, roleAttributeBase, effectValues);
             return true;
         }

@@ -133,7 +133,7 @@ public class LineFlyHoldPiece : FirePiece
         {
             if (holdPieceEffect)
             {
-                holdPieceEffectIns = (GameObject)Spawner_c.Spawn(holdPieceEffect, targetPoint.localPosition, targetPoint.localRotation);
+                holdPieceEffectIns = Spawner_c.Spawn(holdPieceEffect, targetPoint.localPosition, targetPoint.localRotation);
                 holdPieceEffectIns.transform.parent = targetPoint;
                 holdPieceEffectIns.transform.localPosition = Vector3.zero;
             }
@@ -143,7 +143,7 @@ public class LineFlyHoldPiece : FirePiece
 
         if (m_CollisionEffect != null)
         {
-            m_CollisionEffectIns = (GameObject)Spawner_c.Spawn(m_CollisionEffect, targetPoint.localPosition, targetPoint.localRotation);
+            m_CollisionEffectIns = Spawner_c.Spawn(m_CollisionEffect, targetPoint.position, targetPoint.rotation);
         }
 
     }
@@ -204,7 +204,7 @@ public class LineFlyHoldPiece : FirePiece
                     }
                     if (m_CollisionEffect != null)
                     {
-                        m_CollisionEffectIns = (GameObject)Spawner_c.Spawn(m_CollisionEffect, pos, transform.rotation);
+                        m_CollisionEffectIns = Spawner_c.Spawn(m_CollisionEffect, pos, transform.rotation);
                     }
 
                     //---------------
@@ -284,7 +284,7 @@ public class LineFlyHoldPiece : FirePiece
 
             if (Vector3.Distance(expos.position, m_StartPos) > m_PieceMaxLong)
             {
-                positionTemp = m_StartPos + Vector3.Normalize(m_StartPos - expos.position) * m_PieceMaxLong;
+                positionTemp = m_StartPos + Vector3.Normalize(expos.position - m_StartPos) * m_PieceMaxLong;
             }
 
             transform.position = positionTemp;
