@@ -307,10 +307,20 @@ public class PacketFightPropPanel : PacketPanel
                     return;
                 }
                 PopupTipInfoMsg.SetMsg("PROP_TO_BATTLE", 0f);
+                if (!item.equiped)
+                {
+                    ChangeEquip(roleProps == null ? 0 : roleProps.FindIndex(p => p == null) >= 0 ? roleProps.FindIndex(p => p == null) : roleProps.Count, null, item);
+                }
                 item.equiped = true;
             }
             else
             {
+                if (item.equiped)
+                {
+                    int pos = data.GetFightProps(role).FindIndex(p => p != null && p.itemUUID == item.itemUUID);
+                    PersonAction.SendFightUseProp(pos, 0, (int)role);
+                    SetFightPropClt(pos, null);
+                }
                 item.equiped = false;
             }
 
