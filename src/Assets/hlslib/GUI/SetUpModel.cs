@@ -98,8 +98,8 @@ public class SetUpModel : KeyProcess
             if (SpawnPlayerInGroup.Instance)
             {
                 Application.ExternalCall("CallScreen", "Window");
+                SpawnPlayerInGroup.Instance.OnExit();
             }
-            SpawnPlayerInGroup.Instance.OnExit();
             PersonAction.SendGameSetting(StringSets());
         }
         else
