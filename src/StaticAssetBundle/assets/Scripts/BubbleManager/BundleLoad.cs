@@ -11,6 +11,7 @@ public static class CurrentBundleVersion
 public class BundleLoad : MonoBehaviour {
     public bool m_CacheData = false;
     public string m_BundleName = string.Empty;
+    WWW m_WWW;
     static public string AssetbundleBaseURL
     {
         get
@@ -56,11 +57,15 @@ public class BundleLoad : MonoBehaviour {
                 }
                 else
                 {
+                    if (m_WWW != null)
+                    {
+                        return m_WWW;
+                    }
                     if (AssetbundleBaseURL.StartsWith("http://"))
                     {
-                        return new WWW(AssetbundleBaseURL + m_BundleName + "?ver=" + ServerConfig.Instance.version);
+                        return m_WWW = new WWW(AssetbundleBaseURL + m_BundleName + "?ver=" + ServerConfig.Instance.version);
                     }
-                    return new WWW(AssetbundleBaseURL + m_BundleName);
+                    return m_WWW = new WWW(AssetbundleBaseURL + m_BundleName);
                 }
             }
             return null;
