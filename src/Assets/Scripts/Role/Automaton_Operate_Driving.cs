@@ -75,14 +75,13 @@ public class AutomatonOperateDriving : MonoBehaviour {
 							angle = -Quaternion.Angle(PlayerMesh.transform.rotation,Quaternion.identity);
 						}
 						this.RPC("RPC_OnDirectionInputChanged", RPCMode.Others, (int)(angle*10000), transform.position, transform.rotation);
+						LastRoation = transform.rotation;
 					}
 					else
 					{
 						PlayerMesh = transform.FindChild("PlayerMesh");
 					}
 				}
-				
-				LastRoation = transform.rotation;
 			}
 		}
 		else
