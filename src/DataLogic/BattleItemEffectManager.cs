@@ -81,6 +81,18 @@ public class BattleItemEffect_HPMP : BattleItemEffect
                     changeMP = int.Parse(effectValues[1]) / effectTime;
                 }
             }
+            else
+            {
+                if (effectValues[0].EndsWith("%"))
+                {
+                    int changeValue = int.Parse((effectValues[0]).Replace("%", string.Empty));
+                    changeMP = (roleAttributeBase.m_MPMax * changeValue / 100.0f) / effectTime;
+                }
+                else
+                {
+                    changeMP = int.Parse(effectValues[0]) / effectTime;
+                }
+            }
             roleAttributeBase.m_BuffControl.AddBuff(StaticData.BuffIDs.Buff_ChangeHPMPResume, effectTime, roleAttributeBase, changeHP, changeMP);
         }
         else
@@ -182,6 +194,18 @@ public class BattleItemEffect_MP : BattleItemEffect
                 else
                 {
                     changeMP = int.Parse(effectValues[1]) / effectTime;
+                }
+            }
+            else
+            {
+                if (effectValues[0].EndsWith("%"))
+                {
+                    int changeValue = int.Parse((effectValues[0]).Replace("%", string.Empty));
+                    changeMP = (roleAttributeBase.m_MPMax * changeValue / 100.0f) / effectTime;
+                }
+                else
+                {
+                    changeMP = int.Parse(effectValues[0]) / effectTime;
                 }
             }
             roleAttributeBase.m_BuffControl.AddBuff(StaticData.BuffIDs.Buff_ChangeMPResume, effectTime, roleAttributeBase, changeHP, changeMP);
